@@ -1,0 +1,10 @@
+namespace CMS.UIControls
+{
+    /// <summary>
+    /// Page with data tasks.
+    /// </summary>
+    [Security(Resource = "CMS.Staging", UIElements = "Data")]
+    public abstract class CMSStagingDataPage : CMSStagingPage
+    {
+    }
+}

@@ -1,0 +1,29 @@
+namespace CMS.OnlineMarketing
+{
+    internal class ContactCreatedBefore : SettingsWhere
+    {
+        internal const string SETTINGS_KEY = "CMSContactCreatedBefore";
+
+        public ContactCreatedBefore(int siteId)
+            : base(siteId)
+        {
+        }
+
+
+        protected override string RuleSettingName
+        {
+            get { return SETTINGS_KEY; }
+        }
+
+
+        public override string GetWhere()
+        {
+            // Zero or a negative number of days turns this rule off.
+            if (intValue > 0)
+            {
+                return "ContactCreated <= DATEADD(day, -" + intValue + ", CURRENT_TIMESTAMP) ";
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+namespace CMS.OnlineMarketing
+{
+    internal class ContactLastLogon : SettingsWhere
+    {
+        internal const string SETTINGS_KEY = "CMSContactLastLogon";
+
+        public ContactLastLogon(int siteId)
+            : base(siteId)
+        {
+        }
+
+
+        protected override string RuleSettingName
+        {
+            get { return SETTINGS_KEY; }
+        }
+
+
+        public override string GetWhere()
+        {
+            // Zero or a negative number of days turns this rule off.
+            if (intValue > 0)
+            {
+                return "ContactLastLogon <=  DATEADD(day, -" + intValue + ", CURRENT_TIMESTAMP)";
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace CMS.OnlineMarketing
+{
+    internal class ContactMergedWhen : SettingsWhere
+    {
+        internal const string SETTINGS_KEY = "CMSContactMergedWhen";
+
+
+        public ContactMergedWhen(int siteId)
+            : base(siteId)
+        {
+        }
+
+
+        protected override string RuleSettingName
+        {
+            get { return SETTINGS_KEY; }
+        }
+
+
+        public override string GetWhere()
+        {
+            // Zero or a negative number of days turns this rule off.
+            if (intValue > 0)
+            {
+                return "ContactMergedWhen <=  DATEADD(day, -" + intValue + ", CURRENT_TIMESTAMP)";
+            }
+            return null;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System;
+
+namespace CMS.DataProviderSQL
+{
+    /// <summary>
+    /// Type of the SQL operation
+    /// </summary>
+    public enum SqlOperationTypeEnum
+    {
+        /// <summary>
+        /// Select operation
+        /// </summary>
+        SelectQuery = 1,
+
+        /// <summary>
+        /// Insert operation
+        /// </summary>
+        InsertQuery = 2,
+
+        /// <summary>
+        /// Update operation
+        /// </summary>
+        UpdateQuery = 3,
+
+        /// <summary>
+        /// Delete operation
+        /// </summary>
+        DeleteQuery = 4,
+
+        /// <summary>
+        /// Select operation for selecting documents
+        /// </summary>
+        SelectDocuments = 5,
+
+        /// <summary>
+        /// Select operation for selecting tree structure
+        /// </summary>
+        SearchTree = 6,
+
+        /// <summary>
+        /// Select operation for selecting all records
+        /// </summary>
+        SelectAll = 7,
+
+        /// <summary>
+        /// Select operation for version histories
+        /// </summary>
+        SelectVersions = 8
+    }
+}
