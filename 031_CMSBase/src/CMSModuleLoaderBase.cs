@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using CMS.Core;
+using CMS.SettingsProvider;
 
 namespace CMS.Base
 {

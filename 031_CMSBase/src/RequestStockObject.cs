@@ -12,6 +12,17 @@ namespace CMS.Base
     public class RequestStockObject<ObjectType> : RequestStockValue<ObjectType> where ObjectType : new()
     {
         /// <summary>
+        /// Creates the request stock object, created per request and given to the initializer.
+        /// </summary>
+        /// <param name="requestStockKey">Key of the object in the request items</param>
+        /// <param name="initializer">Sets up each new object, may be null</param>
+        public RequestStockObject(string requestStockKey, Action<ObjectType> initializer)
+            : base(requestStockKey, () => CreateNew(initializer))
+        {
+        }
+
+
+        /// <summary>
         /// Function to create new instance of the class of specified type.
         /// </summary>
         private static ObjectType CreateNew(Action<ObjectType> initializer)

@@ -6,6 +6,8 @@ using CMS.OutputFilter;
 
 namespace CMS.CMSOutputFilter
 {
+    using OutputFilter = CMS.OutputFilter.OutputFilter;
+
     /// <summary>
     /// OutputFilter module. Applies the output filter to the response.
     /// </summary>

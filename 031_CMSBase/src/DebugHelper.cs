@@ -1,0 +1,36 @@
+using System.IO;
+
+namespace CMS.Base
+{
+    /// <summary>
+    /// Debug log files.
+    /// </summary>
+    public static class DebugHelper
+    {
+        /// <summary>
+        /// Folder of the debug log files, App_Data of the web application.
+        /// </summary>
+        public static string LogFolder
+        {
+            get
+            {
+                return Path.Combine(SystemContext.WebApplicationPhysicalPath, "App_Data");
+            }
+        }
+
+
+        /// <summary>
+        /// Creates the folders of the given file path that don't exist yet.
+        /// </summary>
+        /// <param name="path">File path</param>
+        /// <param name="startingPath">Path the folders are created under</param>
+        public static void EnsureDiskPath(string path, string startingPath)
+        {
+            var folder = Path.GetDirectoryName(path.Replace('\\', Path.DirectorySeparatorChar));
+            if (!string.IsNullOrEmpty(folder))
+            {
+                Directory.CreateDirectory(folder);
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+using System.Web;
+
+namespace CMS.Base
+{
+    /// <summary>
+    /// Facts of the running application.
+    /// </summary>
+    public static class SystemContext
+    {
+        private static string mWebApplicationPhysicalPath;
+
+
+        /// <summary>
+        /// Physical path of the web application root: the site folder when hosted, the application base folder otherwise.
+        /// </summary>
+        public static string WebApplicationPhysicalPath
+        {
+            get
+            {
+                return mWebApplicationPhysicalPath ?? (HttpRuntime.AppDomainAppPath ?? AppDomain.CurrentDomain.BaseDirectory).TrimEnd('\\', '/');
+            }
+            set
+            {
+                mWebApplicationPhysicalPath = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Caching;
+
+namespace CMS.GlobalHelper
+{
+    /// <summary>
+    /// Items of the application cache.
+    /// </summary>
+    public static class CacheHelper
+    {
+        private static Cache Cache
+        {
+            get
+            {
+                return HttpRuntime.Cache;
+            }
+        }
+
+
+        /// <summary>
+        /// Cache key: the custom cache item name where one is given, else the key parts joined by '|', in lower case.
+        /// </summary>
+        /// <param name="cacheItemName">Custom cache item name, or null</param>
+        /// <param name="keyParts">Key parts</param>
+        public static string GetCacheItemName(object cacheItemName, params object[] keyParts)
+        {
+            string name = Convert.ToString(cacheItemName);
+            if (!string.IsNullOrEmpty(name))
+            {
+                return name;
+            }
+
+            return string.Join("|", keyParts.Select(p => Convert.ToString(p))).ToLowerInvariant();
+        }
+
+
+        /// <summary>
+        /// Adds the item to the cache.
+        /// </summary>
+        public static void Add(string key, object value, CacheDependency dependencies, DateTime absoluteExpiration, TimeSpan slidingExpiration, CacheItemPriority priority, CacheItemRemovedCallback onRemoveCallback)
+        {
+            Cache.Insert(key, value, dependencies, absoluteExpiration, slidingExpiration, priority, onRemoveCallback);
+        }
+
+
+        /// <summary>
+        /// Gets the cached item, returns false if there is no item of the given type.
+        /// </summary>
+        public static bool TryGetItem<T>(string key, out T value)
+        {
+            object item = Cache.Get(key);
+            if (item is T)
+            {
+                value = (T)item;
+                return true;
+            }
+
+            value = default(T);
+            return false;
+        }
+
+
+        /// <summary>
+        /// Removes the item from the cache.
+        /// </summary>
+        public static void Remove(string key)
+        {
+            Cache.Remove(key);
+        }
+    }
+}

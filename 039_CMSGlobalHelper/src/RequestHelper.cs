@@ -1,0 +1,82 @@
+using System;
+using System.Web;
+using System.Web.Configuration;
+using System.Web.Security;
+
+namespace CMS.GlobalHelper
+{
+    /// <summary>
+    /// Facts of the current request.
+    /// </summary>
+    public static class RequestHelper
+    {
+        /// <summary>
+        /// True if the setting CMSAllowGZip is on and the client accepts gzip.
+        /// </summary>
+        public static bool UseGZip
+        {
+            get
+            {
+                var context = HttpContext.Current;
+                if ((context == null) || !ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSAllowGZip"], false))
+                {
+                    return false;
+                }
+
+                string acceptEncoding = context.Request.Headers["Accept-Encoding"];
+                return (acceptEncoding != null) && (acceptEncoding.IndexOf("gzip", StringComparison.OrdinalIgnoreCase) >= 0);
+            }
+        }
+
+
+        /// <summary>
+        /// True for an asynchronous postback of an update panel.
+        /// </summary>
+        public static bool IsAsyncPostback()
+        {
+            var context = HttpContext.Current;
+            return (context != null) && !string.IsNullOrEmpty(context.Request.Headers["X-MicrosoftAjax"]);
+        }
+
+
+        /// <summary>
+        /// True for a form post of a page.
+        /// </summary>
+        public static bool IsPostBack()
+        {
+            var context = HttpContext.Current;
+            return (context != null) && string.Equals(context.Request.HttpMethod, "POST", StringComparison.OrdinalIgnoreCase);
+        }
+
+
+        /// <summary>
+        /// True for a client callback of a page.
+        /// </summary>
+        public static bool IsCallback()
+        {
+            var context = HttpContext.Current;
+            return (context != null) && (context.Request.Form["__CALLBACKID"] != null);
+        }
+
+
+        /// <summary>
+        /// True if the application uses forms authentication.
+        /// </summary>
+        public static bool IsFormsAuthentication()
+        {
+            var section = (AuthenticationSection)WebConfigurationManager.GetSection("system.web/authentication");
+            return (section != null) && (section.Mode == AuthenticationMode.Forms);
+        }
+
+
+        /// <summary>
+        /// Ends the current response.
+        /// </summary>
+        public static void EndResponse()
+        {
+            var context = HttpContext.Current;
+            context.Response.Flush();
+            context.ApplicationInstance.CompleteRequest();
+        }
+    }
+}

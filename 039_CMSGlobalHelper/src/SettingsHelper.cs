@@ -1,0 +1,22 @@
+using System.Collections.Specialized;
+using System.Configuration;
+
+namespace CMS.GlobalHelper
+{
+    /// <summary>
+    /// Settings of the application configuration file.
+    /// </summary>
+    public static class SettingsHelper
+    {
+        /// <summary>
+        /// The app settings of web.config.
+        /// </summary>
+        public static NameValueCollection AppSettings
+        {
+            get
+            {
+                return ConfigurationManager.AppSettings;
+            }
+        }
+    }
+}

@@ -1,0 +1,59 @@
+using System;
+
+namespace CMS.GlobalHelper
+{
+    /// <summary>
+    /// Converts values of any type to the wanted type, with a default for values that don't convert.
+    /// </summary>
+    public static class ValidationHelper
+    {
+        /// <summary>
+        /// Boolean of the value: a bool, "true"/"false", or a number (non-zero is true).
+        /// </summary>
+        public static bool GetBoolean(object value, bool defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+            if (value is bool)
+            {
+                return (bool)value;
+            }
+
+            string text = Convert.ToString(value).Trim();
+            bool result;
+            if (bool.TryParse(text, out result))
+            {
+                return result;
+            }
+
+            int number;
+            if (int.TryParse(text, out number))
+            {
+                return number != 0;
+            }
+
+            return defaultValue;
+        }
+
+
+        /// <summary>
+        /// Guid of the value.
+        /// </summary>
+        public static Guid GetGuid(object value, Guid defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+            if (value is Guid)
+            {
+                return (Guid)value;
+            }
+
+            Guid result;
+            return Guid.TryParse(Convert.ToString(value), out result) ? result : defaultValue;
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using System;
+
+namespace CMS.Helpers
+{
+    /// <summary>
+    /// String that stands for the enum member.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class EnumStringRepresentationAttribute : Attribute
+    {
+        /// <summary>
+        /// String representation of the member.
+        /// </summary>
+        public string StringRepresentation
+        {
+            get;
+            private set;
+        }
+
+
+        /// <summary>
+        /// Sets the string representation of the member.
+        /// </summary>
+        public EnumStringRepresentationAttribute(string stringRepresentation)
+        {
+            StringRepresentation = stringRepresentation;
+        }
+    }
+}
