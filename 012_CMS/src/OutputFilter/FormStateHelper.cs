@@ -274,7 +274,7 @@ namespace CMS.OutputFilter
         }
 
 
-        private static void RenderSavedForm(SavedFormState state)
+        public static void RenderSavedForm(SavedFormState state)
         {
             HttpContext context = HttpContext.Current;
             try

@@ -1,0 +1,60 @@
+#!/bin/bash
+# Builds, tests and starts the site.
+#   ./build.sh test    install what is missing, build, run the tests; ends with "N passed, N failed"
+#   ./build.sh start   build, then serve web/ on http://127.0.0.1:${CMS_PORT:-8080}/ (fastcgi-mono-server4 behind nginx)
+set -e
+cd "$(dirname "$0")"
+ROOT="$(pwd)"
+export MONO_IOMAP=all
+
+install() {
+    local missing=()
+    command -v mono >/dev/null && command -v mcs >/dev/null || missing+=(mono-complete)
+    command -v fastcgi-mono-server4 >/dev/null || missing+=(mono-fastcgi-server4)
+    command -v nginx >/dev/null || missing+=(nginx-light)
+    command -v gcc >/dev/null || missing+=(gcc)
+    if [ ${#missing[@]} -gt 0 ]; then
+        apt-get update
+        DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
+    fi
+}
+
+build() {
+    dotnet build CMS.csproj -nologo -v q
+    for stub in stubs/*/build.sh; do
+        if [ -f "$stub" ]; then bash "$stub" "$ROOT/web/bin"; fi
+    done
+}
+
+case "$1" in
+    test)
+        install
+        build
+        dotnet build tests/CMS.Tests.csproj -nologo -v q
+        for stub in stubs/*/build.sh; do
+            if [ -f "$stub" ]; then bash "$stub" "$ROOT/tests/bin"; fi
+        done
+        runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe | head -1)
+        set +e
+        mono "$runner" tests/bin/CMS.Tests.dll -noappdomain -parallel none | tee /tmp/cms-test.log
+        status=${PIPESTATUS[0]}
+        set -e
+        summary=$(grep -E "Total: [0-9]+" /tmp/cms-test.log | tail -1)
+        total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+        failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+        errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+        skipped=$(echo "$summary" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+        failed=$((${failed:-0} + ${errors:-0}))
+        echo "$((${total:-0} - failed - ${skipped:-0})) passed, $failed failed"
+        [ "$status" -eq 0 ] && [ -n "$summary" ] && [ "$failed" -eq 0 ]
+        ;;
+    start)
+        install
+        build
+        exec bash scripts/start.sh
+        ;;
+    *)
+        echo "usage: $0 test|start" >&2
+        exit 2
+        ;;
+esac
