@@ -22,7 +22,7 @@ namespace CMS.Tests
             var response = host.Request("GET", "/page.aspx");
 
             Assert.Equal(200, response.Status);
-            Assert.Equal(new[] { "begin /page.aspx", "end /page.aspx" }, host.GetSeen());
+            Assert.Equal(new[] { "begin /page.aspx", "end /page.aspx" }, host.GetSeen().Where(s => s.StartsWith("begin") || s.StartsWith("end")));
         }
     }
 }

@@ -69,6 +69,15 @@ namespace CMS.Tests
 
 
         /// <summary>
+        /// Runs the code in the site's application domain and returns its result.
+        /// </summary>
+        public string Eval(Func<string> function)
+        {
+            return function();
+        }
+
+
+        /// <summary>
         /// Returns the events seen in the site's application domain.
         /// </summary>
         public string[] GetSeen()
@@ -173,7 +182,7 @@ namespace CMS.Tests
 
         public override void SendKnownResponseHeader(int index, string value)
         {
-            ResponseHeaders[GetKnownResponseHeaderName(index)] = value;
+            SendUnknownResponseHeader(GetKnownResponseHeaderName(index), value);
         }
 
         public override void SendUnknownResponseHeader(string name, string value)
