@@ -60,8 +60,9 @@ namespace CMS.TreeEngine
             set
             {
                 // Writing any named value discards a raw string first; otherwise GetData would
-                // keep returning the raw string and ignore the new entry.
-                Value = null;
+                // keep returning the raw string and ignore the new entry. The field is cleared
+                // directly because the Value setter would drop the other named values too.
+                mValue = null;
                 key = key.ToLower();
 
                 // Assigning null removes the key instead of storing null.
