@@ -32,21 +32,25 @@ namespace CMS.Tests
             return At("src");
         }
 
+        // Copies src to copy and moves copy to moved, checking the content on the way.
+        private void CopyAndMove(CMS.IDirectoryUtilities.IDirectoryProvider provider, string src)
+        {
+            Assert.True(Directory.Exists(At("src/sub/deep")));
+            provider.CopyDirectory(src, At("copy"));
+            Assert.Equal("a", File.ReadAllText(At("copy/a.txt")));
+            Assert.Equal("b", File.ReadAllText(At("copy/sub/b.txt")));
+            Assert.True(Directory.Exists(At("copy/sub/deep")));
+            provider.MoveDirectory(At("copy"), At("moved"));
+            Assert.False(Directory.Exists(At("copy")));
+            Assert.Equal("b", File.ReadAllText(At("moved/sub/b.txt")));
+        }
+
         [Fact]
         public void DotNetProviderCreatesCopiesMovesAndDeletesFolders()
         {
             var provider = new DotNetProvider();
             string src = MakeSource(provider);
-            Assert.True(Directory.Exists(At("src/sub/deep")));
-
-            provider.CopyDirectory(src, At("copy"));
-            Assert.Equal("a", File.ReadAllText(At("copy/a.txt")));
-            Assert.Equal("b", File.ReadAllText(At("copy/sub/b.txt")));
-            Assert.True(Directory.Exists(At("copy/sub/deep")));
-
-            provider.MoveDirectory(At("copy"), At("moved"));
-            Assert.False(Directory.Exists(At("copy")));
-            Assert.Equal("b", File.ReadAllText(At("moved/sub/b.txt")));
+            CopyAndMove(provider, src);
 
             // 038 removes the subfolders as well as the files, keeping only the top folder.
             provider.DeleteDirectoryStructure(At("moved"));
@@ -62,18 +66,9 @@ namespace CMS.Tests
         {
             var provider = new Win32Provider();
             string src = MakeSource(provider);
-            Assert.True(Directory.Exists(At("src/sub/deep")));
-
-            provider.CopyDirectory(src, At("copy"));
-            Assert.Equal("a", File.ReadAllText(At("copy/a.txt")));
-            Assert.Equal("b", File.ReadAllText(At("copy/sub/b.txt")));
-            Assert.True(Directory.Exists(At("copy/sub/deep")));
+            CopyAndMove(provider, src);
             // Child paths are joined with backslashes; nothing may land beside the target.
-            Assert.Equal(new[] { At("copy"), At("src") }, Sorted(Directory.GetDirectories(root)));
-
-            provider.MoveDirectory(At("copy"), At("moved"));
-            Assert.False(Directory.Exists(At("copy")));
-            Assert.Equal("b", File.ReadAllText(At("moved/sub/b.txt")));
+            Assert.Equal(new[] { At("moved"), At("src") }, Sorted(Directory.GetDirectories(root)));
 
             // 035 removes only files; every folder stays.
             provider.DeleteDirectoryStructure(At("moved"));
