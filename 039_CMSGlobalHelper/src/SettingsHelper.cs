@@ -18,5 +18,17 @@ namespace CMS.GlobalHelper
                 return ConfigurationManager.AppSettings;
             }
         }
+
+
+        /// <summary>
+        /// The connection strings of web.config.
+        /// </summary>
+        public static ConnectionStringSettingsCollection ConnectionStrings
+        {
+            get
+            {
+                return ConfigurationManager.ConnectionStrings;
+            }
+        }
     }
 }

@@ -39,6 +39,32 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Returns the value as an integer, or the default value when it is null or not an integer.
+        /// </summary>
+        /// <param name="value">Value to convert</param>
+        /// <param name="defaultValue">Value returned when the conversion fails</param>
+        public static int GetInteger(object value, int defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+            if (value is int)
+            {
+                return (int)value;
+            }
+
+            int result;
+            if (int.TryParse(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture).Trim(), System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out result))
+            {
+                return result;
+            }
+
+            return defaultValue;
+        }
+
+
+        /// <summary>
         /// Guid of the value.
         /// </summary>
         public static Guid GetGuid(object value, Guid defaultValue)

@@ -6,7 +6,7 @@ using System.Configuration;
 using System.Data.SqlClient;
 
 using CMS.GlobalHelper;
-using CMS.DirectoryUtilities;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 
 namespace CMS.CustomDataProvider
 {
