@@ -126,7 +126,7 @@ namespace CMS.CustomDataProvider
                 return defaultValue;
             }
 
-            switch (value.ToLower())
+            switch (value.ToLowerCSafe())
             {
                 case "chaos": return System.Data.IsolationLevel.Chaos;
                 case "readcommitted": return System.Data.IsolationLevel.ReadCommitted;
