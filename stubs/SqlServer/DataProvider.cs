@@ -1,0 +1,27 @@
+// Stands in for SQL Server: hands out connections to a SQLite database (Mono.Data.Sqlite) in place
+// of the SqlClient connections of 057_CMSCustomDataProvider.
+using CMS.IDataConnectionLibrary;
+
+namespace CMS.SqlServerStub
+{
+    /// <summary>
+    /// Data provider over SQLite; the connection string is a SQLite one ("Data Source=file.db").
+    /// The default connection string is the process-wide one of CMS.CustomDataProvider.SqlHelper
+    /// (connection string "CMSConnectionString").
+    /// </summary>
+    public class DataProvider : IDataProvider
+    {
+        public IDataConnection GetNewConnection(string connectionString)
+        {
+            IDataConnection dc = new DataConnection();
+            dc.ConnectionString = connectionString;
+            return dc;
+        }
+
+        public string ConnectionString
+        {
+            get { return CMS.CustomDataProvider.SqlHelper.ConnectionString; }
+            set { CMS.CustomDataProvider.SqlHelper.ConnectionString = value; }
+        }
+    }
+}

@@ -1,0 +1,114 @@
+// Stands in for SQL Server: rewrites the few T-SQL forms the code uses into SQLite SQL.
+using System;
+using System.Collections.Generic;
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace CMS.SqlServerStub
+{
+    /// <summary>
+    /// Rewrites only these T-SQL forms: SELECT TOP n / TOP (n) -> LIMIT n, SCOPE_IDENTITY() ->
+    /// last_insert_rowid(), GETDATE() -> datetime('now','localtime'), WITH (NOLOCK) -> removed,
+    /// N'...' -> '...', "int NOT NULL IDENTITY(1,1) PRIMARY KEY" -> "INTEGER PRIMARY KEY AUTOINCREMENT".
+    /// String literals are left untouched.
+    /// </summary>
+    public static class TSqlRewriter
+    {
+        private const RegexOptions Opts = RegexOptions.IgnoreCase | RegexOptions.CultureInvariant;
+
+        // Marks where a string literal was taken out: \u0001 index \u0002
+        private static readonly Regex Literal = new Regex(@"'(?:[^']|'')*'", Opts);
+        private static readonly Regex LiteralMark = new Regex("\u0001(\\d+)\u0002", Opts);
+
+        private static readonly Regex NPrefix = new Regex("(?<![\\w\\]])N(?=\u0001)", Opts);
+        private static readonly Regex ScopeIdentity = new Regex(@"\bSCOPE_IDENTITY\s*\(\s*\)", Opts);
+        private static readonly Regex GetDate = new Regex(@"\bGETDATE\s*\(\s*\)", Opts);
+        private static readonly Regex NoLock = new Regex(@"\s*\bWITH\s*\(\s*NOLOCK\s*\)", Opts);
+        private static readonly Regex Identity = new Regex(
+            @"(?:\bint\b|\[int\])\s+(?:NOT\s+NULL\s+)?IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+(?:NOT\s+NULL\s+)?PRIMARY\s+KEY(?:\s+(?:NON)?CLUSTERED)?", Opts);
+        private static readonly Regex Top = new Regex(
+            @"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+|@\w+)\s*\)|(\d+))\s*", Opts);
+
+
+        /// <summary>
+        /// Returns the query with the T-SQL forms above rewritten for SQLite.
+        /// </summary>
+        public static string Rewrite(string sql)
+        {
+            if (string.IsNullOrEmpty(sql))
+            {
+                return sql;
+            }
+
+            // Take the string literals out so that nothing inside them is rewritten
+            var literals = new List<string>();
+            string text = Literal.Replace(sql, m =>
+            {
+                literals.Add(m.Value);
+                return "\u0001" + (literals.Count - 1) + "\u0002";
+            });
+
+            text = NPrefix.Replace(text, "");
+            text = ScopeIdentity.Replace(text, "last_insert_rowid()");
+            text = GetDate.Replace(text, "datetime('now','localtime')");
+            text = NoLock.Replace(text, "");
+            text = Identity.Replace(text, "INTEGER PRIMARY KEY AUTOINCREMENT");
+            text = RewriteTop(text);
+
+            return LiteralMark.Replace(text, m => literals[int.Parse(m.Groups[1].Value)]);
+        }
+
+
+        /// <summary>
+        /// Each "SELECT [DISTINCT] TOP n" loses its TOP and gets "LIMIT n" at the end of its own
+        /// statement: before the closing parenthesis of its subquery, the next ';' or the end.
+        /// </summary>
+        private static string RewriteTop(string text)
+        {
+            Match m;
+            while ((m = Top.Match(text)).Success)
+            {
+                string count = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value;
+                string head = "SELECT" + (m.Groups[1].Success ? " DISTINCT" : "") + " ";
+                int start = m.Index + m.Length;
+                int end = FindStatementEnd(text, start);
+
+                var sb = new StringBuilder();
+                sb.Append(text, 0, m.Index);
+                sb.Append(head);
+                sb.Append(text.Substring(start, end - start).TrimEnd());
+                sb.Append(" LIMIT ").Append(count);
+                sb.Append(text.Substring(end));
+                text = sb.ToString();
+            }
+            return text;
+        }
+
+
+        private static int FindStatementEnd(string text, int start)
+        {
+            int depth = 0;
+            for (int i = start; i < text.Length; i++)
+            {
+                char c = text[i];
+                if (c == '(')
+                {
+                    depth++;
+                }
+                else if (c == ')')
+                {
+                    if (depth == 0)
+                    {
+                        return i;
+                    }
+                    depth--;
+                }
+                else if ((c == ';') && (depth == 0))
+                {
+                    return i;
+                }
+            }
+            return text.Length;
+        }
+    }
+}
