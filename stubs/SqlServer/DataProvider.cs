@@ -6,22 +6,15 @@ namespace CMS.SqlServerStub
 {
     /// <summary>
     /// Data provider over SQLite; the connection string is a SQLite one ("Data Source=file.db").
-    /// The default connection string is the process-wide one of CMS.CustomDataProvider.SqlHelper
-    /// (connection string "CMSConnectionString").
+    /// The default connection string is 057's process-wide one (connection string "CMSConnectionString").
     /// </summary>
-    public class DataProvider : IDataProvider
+    public class DataProvider : CMS.CustomDataProvider.DataProvider, IDataProvider
     {
-        public IDataConnection GetNewConnection(string connectionString)
+        public new IDataConnection GetNewConnection(string connectionString)
         {
             IDataConnection dc = new DataConnection();
             dc.ConnectionString = connectionString;
             return dc;
-        }
-
-        public string ConnectionString
-        {
-            get { return CMS.CustomDataProvider.SqlHelper.ConnectionString; }
-            set { CMS.CustomDataProvider.SqlHelper.ConnectionString = value; }
         }
     }
 }
