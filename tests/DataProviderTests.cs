@@ -23,7 +23,7 @@ namespace CMS.Tests
 
 
         /// <summary>
-        /// The site's web.config with the given app settings changed and the given connection strings added.
+        /// The site's web.config with the given app settings and the connection string changed.
         /// </summary>
         private static string WebConfig(Dictionary<string, string> settings, string connectionString = null)
         {
@@ -37,7 +37,7 @@ namespace CMS.Tests
             }
             if (connectionString != null)
             {
-                config = config.Replace("<system.web>", "<connectionStrings><add name=\"CMSConnectionString\" connectionString=\"" + connectionString + "\" /></connectionStrings>\n  <system.web>");
+                config = System.Text.RegularExpressions.Regex.Replace(config, "(<add name=\"CMSConnectionString\" connectionString=\")[^\"]*", m => m.Groups[1].Value + connectionString);
             }
             return config;
         }

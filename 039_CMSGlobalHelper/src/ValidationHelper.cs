@@ -65,6 +65,20 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// The value as a string, or the default value when it is null or DBNull.
+        /// </summary>
+        public static string GetString(object value, string defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+
+            return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+
+        /// <summary>
         /// Guid of the value.
         /// </summary>
         public static Guid GetGuid(object value, Guid defaultValue)

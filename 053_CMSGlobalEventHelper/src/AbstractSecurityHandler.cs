@@ -78,6 +78,30 @@ namespace CMS.GlobalEventHelper
         }
 
         /// <summary>
+        /// Occurs when user attempts to perform resource specific operation.
+        /// </summary>
+        public virtual bool OnResourceAuthorization(object userInfo, string resourceName, bool authorized)
+        {
+            return authorized;
+        }
+
+        /// <summary>
+        /// Occurs when user attempts to perform class name specific operation.
+        /// </summary>
+        public virtual bool OnClassNameAuthorization(object userInfo, string className, bool authorized)
+        {
+            return authorized;
+        }
+
+        /// <summary>
+        /// Occurs when user attempts to perform operation on the tree node with the given ID.
+        /// </summary>
+        public virtual bool OnTreeNodeAuthorization(object userInfo, int nodeId, bool authorized)
+        {
+            return authorized;
+        }
+
+        /// <summary>
         /// Occurs when table data source is filtered based on object permissions.
         /// </summary>
         /// <param name="userInfo">UserInfo object.</param>

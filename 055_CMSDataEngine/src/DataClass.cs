@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Runtime.Serialization;
@@ -182,6 +183,15 @@ namespace CMS.DataEngine
             {
                 // Names come from the class structure, not from the row's table.
                 return this.StructureInfo.ColumnNames;
+            }
+        }
+
+
+        List<string> IDataContainer.ColumnNames
+        {
+            get
+            {
+                return new List<string>(this.ColumnNames);
             }
         }
 

@@ -188,7 +188,7 @@ namespace CMS.SqlServerStub
         {
             if (!IsOpen())
             {
-                NativeConnection.ConnectionString = ConnectionString;
+                NativeConnection.ConnectionString = Database.Prepare(ConnectionString);
                 NativeConnection.Open();
             }
         }

@@ -1,0 +1,78 @@
+using System.Data;
+
+using CMS.GlobalHelper;
+using CMS.IDataConnectionLibrary;
+
+namespace CMS.SettingsProvider
+{
+    /// <summary>
+    /// Settings keys of the settings table CMS_SettingsKey. A key is "KeyName" (global) or
+    /// "SiteName.KeyName" (the site's value, or the global one when the site has none).
+    /// </summary>
+    public static class SettingsKeyProvider
+    {
+        /// <summary>
+        /// True when the custom event handlers are called (key CMSUseCustomHandlers).
+        /// </summary>
+        public static bool UseCustomHandlers
+        {
+            get
+            {
+                return GetBoolValue("CMSUseCustomHandlers");
+            }
+        }
+
+
+        /// <summary>
+        /// Value of the key, null when it has none.
+        /// </summary>
+        public static string GetValue(string key)
+        {
+            int dot = key.LastIndexOf('.');
+            string siteName = (dot >= 0) ? key.Substring(0, dot) : "";
+            string keyName = key.Substring(dot + 1);
+
+            if (siteName != "")
+            {
+                DataSet ds = SqlHelperClass.ExecuteQuery("SELECT KeyValue FROM CMS_SettingsKey WHERE KeyName = @KeyName AND SiteID = (SELECT SiteID FROM CMS_Site WHERE SiteName = @SiteName)",
+                    new object[,] { { "@KeyName", keyName, null }, { "@SiteName", siteName, null } }, QueryTypeEnum.SQLQuery);
+                string value = FirstValue(ds);
+                if (value != null)
+                {
+                    return value;
+                }
+            }
+
+            return FirstValue(SqlHelperClass.ExecuteQuery("SELECT KeyValue FROM CMS_SettingsKey WHERE KeyName = @KeyName AND SiteID IS NULL",
+                new object[,] { { "@KeyName", keyName, null } }, QueryTypeEnum.SQLQuery));
+        }
+
+
+        private static string FirstValue(DataSet ds)
+        {
+            if ((ds.Tables.Count == 0) || (ds.Tables[0].Rows.Count == 0))
+            {
+                return null;
+            }
+            return ValidationHelper.GetString(ds.Tables[0].Rows[0][0], null);
+        }
+
+
+        public static string GetStringValue(string key)
+        {
+            return ValidationHelper.GetString(GetValue(key), "");
+        }
+
+
+        public static bool GetBoolValue(string key)
+        {
+            return ValidationHelper.GetBoolean(GetValue(key), false);
+        }
+
+
+        public static int GetIntValue(string key)
+        {
+            return ValidationHelper.GetInteger(GetValue(key), 0);
+        }
+    }
+}

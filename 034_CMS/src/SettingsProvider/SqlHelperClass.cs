@@ -1,0 +1,92 @@
+using System;
+using System.Data;
+
+using CMS.DataEngine;
+using CMS.IDataConnectionLibrary;
+
+namespace CMS.SettingsProvider
+{
+    /// <summary>
+    /// Queries given as text and helpers for SQL.
+    /// </summary>
+    public static class SqlHelperClass
+    {
+        /// <summary>
+        /// Runs the query text (or stored procedure) over a connection of ConnectionHelper.
+        /// </summary>
+        public static DataSet ExecuteQuery(string queryText, object[,] parameters, QueryTypeEnum queryType)
+        {
+            return ConnectionHelper.GetConnection().DataConnection.ExecuteQuery(queryText, parameters, queryType);
+        }
+
+
+        /// <summary>
+        /// True when the connection string is set and a connection opens.
+        /// </summary>
+        public static bool IsDatabaseAvailable
+        {
+            get
+            {
+                if (!ConnectionHelper.IsConnectionStringInitialized)
+                {
+                    return false;
+                }
+                try
+                {
+                    IDataConnection conn = ConnectionHelper.GetConnection().DataConnection;
+                    if (!conn.IsOpen())
+                    {
+                        conn.Open();
+                        conn.Close();
+                    }
+                    return true;
+                }
+                catch (Exception)
+                {
+                    return false;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// True when both values are equal; null and DBNull count as the same.
+        /// </summary>
+        public static bool ObjectsEqual(object obj1, object obj2)
+        {
+            bool null1 = (obj1 == null) || (obj1 == DBNull.Value);
+            bool null2 = (obj2 == null) || (obj2 == DBNull.Value);
+            if (null1 || null2)
+            {
+                return null1 && null2;
+            }
+            return obj1.Equals(obj2);
+        }
+
+
+        /// <summary>
+        /// The two where conditions joined by AND.
+        /// </summary>
+        public static string AddWhereCondition(string original, string condition)
+        {
+            return AddWhereCondition(original, condition, "AND");
+        }
+
+
+        /// <summary>
+        /// The two where conditions joined by the operator; an empty one gives the other.
+        /// </summary>
+        public static string AddWhereCondition(string original, string condition, string op)
+        {
+            if (string.IsNullOrEmpty(condition))
+            {
+                return original;
+            }
+            if (string.IsNullOrEmpty(original))
+            {
+                return condition;
+            }
+            return "(" + original + ") " + op + " (" + condition + ")";
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Reflection;
+
+namespace CMS.GlobalHelper
+{
+    /// <summary>
+    /// Creates objects of classes named by assembly and class name.
+    /// </summary>
+    public static class ClassHelper
+    {
+        /// <summary>
+        /// New object of the class with the given full name: looked up in the loaded assemblies
+        /// (the parts are all built into one assembly), then in the named assembly. Null when the
+        /// class is not found.
+        /// </summary>
+        public static object GetClass(string assemblyName, string className)
+        {
+            Type type = null;
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                type = assembly.GetType(className, false, true);
+                if (type != null)
+                {
+                    break;
+                }
+            }
+
+            if (type == null)
+            {
+                try
+                {
+                    type = Assembly.Load(assemblyName).GetType(className, false, true);
+                }
+                catch (Exception)
+                {
+                    return null;
+                }
+            }
+
+            return (type == null) ? null : Activator.CreateInstance(type);
+        }
+    }
+}

@@ -1,0 +1,187 @@
+using System;
+using System.Data;
+using System.Text;
+using System.Text.RegularExpressions;
+
+using CMS.IDataConnectionLibrary;
+
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// Runs named queries ("classname.queryname") over a connection of the data provider. The
+    /// standard queries select, selectall, insert, update and delete are generated from the class
+    /// structure; any other query is read from the query table CMS_Query, where ##WHERE##,
+    /// ##ORDERBY##, ##TOPN## and ##COLUMNS## stand for the caller's parts.
+    /// </summary>
+    public class GeneralConnection
+    {
+        private readonly IDataConnection mDataConnection;
+
+
+        /// <summary>
+        /// The connection of the data provider.
+        /// </summary>
+        public IDataConnection DataConnection
+        {
+            get
+            {
+                return mDataConnection;
+            }
+        }
+
+
+        public GeneralConnection(IDataConnection dataConnection)
+        {
+            mDataConnection = dataConnection;
+        }
+
+
+        public DataSet ExecuteQuery(string queryName, object[,] parameters)
+        {
+            return ExecuteQuery(queryName, parameters, null, null, -1, null);
+        }
+
+
+        public DataSet ExecuteQuery(string queryName, object[,] parameters, string where)
+        {
+            return ExecuteQuery(queryName, parameters, where, null, -1, null);
+        }
+
+
+        public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy)
+        {
+            return ExecuteQuery(queryName, parameters, where, orderBy, -1, null);
+        }
+
+
+        /// <summary>
+        /// Runs the named query with the where condition, order, top N rows (when above 0) and columns given.
+        /// </summary>
+        public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns)
+        {
+            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns), parameters, QueryTypeEnum.SQLQuery);
+        }
+
+
+        /// <summary>
+        /// Runs the named query and returns the first value of its first result with rows, or null.
+        /// </summary>
+        public object ExecuteScalar(string queryName, object[,] parameters)
+        {
+            DataSet ds = ExecuteQuery(queryName, parameters);
+            foreach (DataTable table in ds.Tables)
+            {
+                if (table.Rows.Count > 0)
+                {
+                    return table.Rows[0][0];
+                }
+            }
+            return null;
+        }
+
+
+        public void ExecuteNonQuery(string queryName, object[,] parameters)
+        {
+            ExecuteQuery(queryName, parameters);
+        }
+
+
+        public void BeginTransaction()
+        {
+            mDataConnection.BeginTransaction();
+        }
+
+
+        public void CommitTransaction()
+        {
+            mDataConnection.CommitTransaction();
+        }
+
+
+        public void RollbackTransaction()
+        {
+            mDataConnection.RollbackTransaction();
+        }
+
+
+        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns)
+        {
+            int dot = queryName.LastIndexOf('.');
+            if (dot <= 0)
+            {
+                throw new Exception("[GeneralConnection.ExecuteQuery]: Query name '" + queryName + "' is not in the form classname.queryname.");
+            }
+
+            string className = queryName.Substring(0, dot);
+            string top = (topN > 0) ? "TOP " + topN + " " : "";
+            string cols = string.IsNullOrEmpty(columns) ? "*" : columns;
+
+            switch (queryName.Substring(dot + 1).ToLowerInvariant())
+            {
+                case "select":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        return "SELECT * FROM [" + info.TableName + "] WHERE [" + info.IDColumn + "] = @ID";
+                    }
+
+                case "selectall":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        string text = "SELECT " + top + cols + " FROM [" + info.TableName + "]";
+                        if (!string.IsNullOrEmpty(where))
+                        {
+                            text += " WHERE " + where;
+                        }
+                        if (!string.IsNullOrEmpty(orderBy))
+                        {
+                            text += " ORDER BY " + orderBy;
+                        }
+                        return text;
+                    }
+
+                case "insert":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        var names = new StringBuilder();
+                        var values = new StringBuilder();
+                        for (int i = 1; i < info.ColumnNames.Length; i++)
+                        {
+                            names.Append((i > 1) ? ", " : "").Append("[").Append(info.ColumnNames[i]).Append("]");
+                            values.Append((i > 1) ? ", " : "").Append("@").Append(info.ColumnNames[i]);
+                        }
+                        return "INSERT INTO [" + info.TableName + "] (" + names + ") VALUES (" + values + "); SELECT SCOPE_IDENTITY() AS [" + info.IDColumn + "]";
+                    }
+
+                case "update":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        var set = new StringBuilder();
+                        for (int i = 1; i < info.ColumnNames.Length; i++)
+                        {
+                            set.Append((i > 1) ? ", " : "").Append("[").Append(info.ColumnNames[i]).Append("] = @").Append(info.ColumnNames[i]);
+                        }
+                        return "UPDATE [" + info.TableName + "] SET " + set + " WHERE [" + info.IDColumn + "] = @" + info.IDColumn;
+                    }
+
+                case "delete":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        return "DELETE FROM [" + info.TableName + "] WHERE [" + info.IDColumn + "] = @ID";
+                    }
+            }
+
+            DataSet ds = mDataConnection.ExecuteQuery("SELECT QueryText FROM CMS_Query WHERE QueryName = @QueryName", new object[,] { { "@QueryName", queryName, null } }, QueryTypeEnum.SQLQuery);
+            if ((ds.Tables.Count == 0) || (ds.Tables[0].Rows.Count == 0))
+            {
+                throw new Exception("[GeneralConnection.ExecuteQuery]: Query '" + queryName + "' not found.");
+            }
+
+            string query = Convert.ToString(ds.Tables[0].Rows[0][0]);
+            query = Regex.Replace(query, @"\s*ORDER\s+BY\s+##ORDERBY##", string.IsNullOrEmpty(orderBy) ? "" : " ORDER BY ##ORDERBY##", RegexOptions.IgnoreCase);
+            return query.Replace("##WHERE##", string.IsNullOrEmpty(where) ? "1 = 1" : where)
+                        .Replace("##ORDERBY##", orderBy)
+                        .Replace("##TOPN##", top)
+                        .Replace("##COLUMNS##", cols);
+        }
+    }
+}

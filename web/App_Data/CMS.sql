@@ -1,0 +1,35 @@
+-- The database of the site: only the tables, columns and rows the code reads and writes.
+-- The standard queries of a class (select, selectall, insert, update, delete) are generated from
+-- CMS_Class (the table of the class; its first column is the ID); other named queries
+-- ("classname.queryname") are rows of CMS_Query.
+
+CREATE TABLE CMS_Class (
+    ClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ClassName nvarchar(100) NOT NULL,
+    ClassTableName nvarchar(100) NOT NULL
+);
+
+CREATE TABLE CMS_Query (
+    QueryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    QueryName nvarchar(200) NOT NULL,
+    QueryText nvarchar(4000) NOT NULL
+);
+
+CREATE TABLE CMS_Site (
+    SiteID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SiteName nvarchar(100) NOT NULL
+);
+
+CREATE TABLE CMS_SettingsKey (
+    KeyID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    KeyName nvarchar(100) NOT NULL,
+    KeyValue nvarchar(4000) NULL,
+    SiteID int NULL
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.class', N'CMS_Class');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.query', N'CMS_Query');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.site', N'CMS_Site');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.settingskey', N'CMS_SettingsKey');
+
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSUseCustomHandlers', N'True');
