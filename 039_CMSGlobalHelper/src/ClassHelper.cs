@@ -18,7 +18,7 @@ namespace CMS.GlobalHelper
             Type type = null;
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                type = assembly.GetType(className, false, true);
+                type = assembly.GetType(className, false);
                 if (type != null)
                 {
                     break;
@@ -29,7 +29,7 @@ namespace CMS.GlobalHelper
             {
                 try
                 {
-                    type = Assembly.Load(assemblyName).GetType(className, false, true);
+                    type = Assembly.Load(assemblyName).GetType(className, false);
                 }
                 catch (Exception)
                 {
