@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Caching;
@@ -68,6 +69,31 @@ namespace CMS.GlobalHelper
         public static void Remove(string key)
         {
             Cache.Remove(key);
+        }
+
+
+        /// <summary>
+        /// Touches the cache keys: stores a dummy item under each key (lower case), so that the cache items depending on the key are dropped.
+        /// </summary>
+        /// <param name="keys">Keys to touch; null is ignored</param>
+        /// <param name="logTasks">Log web farm tasks so that the other servers touch the keys too (there are no web farm tasks yet)</param>
+        /// <param name="ensureKeys">Only create the keys that are missing, leaving the existing ones and their dependent items untouched</param>
+        public static void TouchKeys(IEnumerable<string> keys, bool logTasks, bool ensureKeys)
+        {
+            if (keys == null)
+            {
+                return;
+            }
+
+            foreach (string key in keys.Where(k => !string.IsNullOrEmpty(k)).Select(k => k.ToLowerInvariant()))
+            {
+                if (ensureKeys && (Cache.Get(key) != null))
+                {
+                    continue;
+                }
+
+                Cache.Insert(key, DateTime.Now, null, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration, CacheItemPriority.NotRemovable, null);
+            }
         }
     }
 }

@@ -81,5 +81,44 @@ namespace CMS.GlobalHelper
             Guid result;
             return Guid.TryParse(Convert.ToString(value), out result) ? result : defaultValue;
         }
+
+
+        /// <summary>
+        /// String of the value, or the default value when it is null.
+        /// </summary>
+        public static string GetString(object value, string defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+
+            return Convert.ToString(value);
+        }
+
+
+        /// <summary>
+        /// Date and time of the value: a DateTime, or a string in the current or the invariant culture.
+        /// </summary>
+        public static DateTime GetDateTime(object value, DateTime defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+            if (value is DateTime)
+            {
+                return (DateTime)value;
+            }
+
+            string text = Convert.ToString(value).Trim();
+            DateTime result;
+            if (DateTime.TryParse(text, out result) || DateTime.TryParse(text, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out result))
+            {
+                return result;
+            }
+
+            return defaultValue;
+        }
     }
 }
