@@ -48,7 +48,7 @@ namespace CMS.Core
 
 
         /// <summary>
-        /// Finds the modules of the application assemblies, creates them and runs their pre-initialization and initialization. Runs once.
+        /// Registers the object types of the application assemblies, finds their modules, creates them and runs their pre-initialization and initialization. Runs once.
         /// </summary>
         public static void Init()
         {
@@ -63,6 +63,11 @@ namespace CMS.Core
                 var modules = new List<ModuleInfo>();
                 foreach (var assembly in GetApplicationAssemblies())
                 {
+                    foreach (RegisterObjectTypeAttribute attribute in assembly.GetCustomAttributes(typeof(RegisterObjectTypeAttribute), false))
+                    {
+                        SettingsProvider.TypeInfo.RegisterObjectType(attribute.ObjectType, attribute.Type);
+                    }
+
                     var registered = new HashSet<Type>();
                     foreach (RegisterModuleAttribute attribute in assembly.GetCustomAttributes(typeof(RegisterModuleAttribute), false))
                     {

@@ -201,11 +201,12 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
-        /// Registers the object type name of this module.
+        /// Registers the object type name of this module and its info class.
         /// </summary>
         protected void RegisterObjectType<InfoType>(string objectType)
         {
             mObjectTypes.Add(objectType);
+            TypeInfo.RegisterObjectType(objectType, typeof(InfoType));
         }
 
 

@@ -1,0 +1,111 @@
+using System;
+
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// Public access to the general operations and values of an info object.
+    /// </summary>
+    public class GeneralizedInfo
+    {
+        private readonly BaseInfo mInfo;
+
+
+        /// <summary>
+        /// Creates the access to the given object.
+        /// </summary>
+        internal GeneralizedInfo(BaseInfo info)
+        {
+            mInfo = info;
+        }
+
+
+        /// <summary>
+        /// Inserts or updates the object.
+        /// </summary>
+        public void SetObject()
+        {
+            mInfo.CallSetObject();
+        }
+
+
+        /// <summary>
+        /// Deletes the object.
+        /// </summary>
+        public void DeleteObject()
+        {
+            mInfo.CallDeleteObject();
+        }
+
+
+        /// <summary>
+        /// ID of the object.
+        /// </summary>
+        public int ObjectID
+        {
+            get
+            {
+                return mInfo.ObjectID;
+            }
+        }
+
+
+        /// <summary>
+        /// GUID of the object.
+        /// </summary>
+        public Guid ObjectGUID
+        {
+            get
+            {
+                return mInfo.ObjectGUID;
+            }
+        }
+
+
+        /// <summary>
+        /// Code name of the object.
+        /// </summary>
+        public string ObjectCodeName
+        {
+            get
+            {
+                return mInfo.ObjectCodeName;
+            }
+        }
+
+
+        /// <summary>
+        /// Display name of the object.
+        /// </summary>
+        public string ObjectDisplayName
+        {
+            get
+            {
+                return mInfo.ObjectDisplayName;
+            }
+        }
+
+
+        /// <summary>
+        /// Site ID of the object.
+        /// </summary>
+        public int ObjectSiteID
+        {
+            get
+            {
+                return mInfo.ObjectSiteID;
+            }
+        }
+
+
+        /// <summary>
+        /// Last modification time of the object.
+        /// </summary>
+        public DateTime ObjectLastModified
+        {
+            get
+            {
+                return mInfo.ObjectLastModified;
+            }
+        }
+    }
+}
