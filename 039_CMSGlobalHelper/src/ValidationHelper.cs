@@ -98,20 +98,6 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
-        /// String of the value, or the default value when it is null.
-        /// </summary>
-        public static string GetString(object value, string defaultValue)
-        {
-            if ((value == null) || (value == DBNull.Value))
-            {
-                return defaultValue;
-            }
-
-            return Convert.ToString(value);
-        }
-
-
-        /// <summary>
         /// Date and time of the value: a DateTime, or a string in the current or the invariant culture.
         /// </summary>
         public static DateTime GetDateTime(object value, DateTime defaultValue)
