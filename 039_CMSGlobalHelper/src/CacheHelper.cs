@@ -92,6 +92,9 @@ namespace CMS.GlobalHelper
                     continue;
                 }
 
+                // Mono's cache fails to replace a NotRemovable item in place, so the old key goes
+                // first (which drops the items depending on it, as touching should).
+                Cache.Remove(key);
                 Cache.Insert(key, DateTime.Now, null, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration, CacheItemPriority.NotRemovable, null);
             }
         }

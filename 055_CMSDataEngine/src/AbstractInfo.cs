@@ -188,22 +188,19 @@ namespace CMS.DataEngine
 
 
         /// <summary>
-        /// Returns array of column names (even if column doesn't have non-NULL value in DataRow).
+        /// Returns the column names (even if column doesn't have non-NULL value in DataRow).
         /// If the DataRow is not set, returns null.
         /// </summary>
-        public override string[] ColumnNames
+        protected override List<string> GetColumnNames()
         {
-            get
+            // Object can have only one data row, so do not join with parent.
+            if (mDataClass == null)
             {
-                // Object can have only one data row, so do not join with parent.
-                if (mDataClass == null)
-                {
-                    return null;
-                }
-                else
-                {
-                    return mDataClass.ColumnNames;
-                }
+                return null;
+            }
+            else
+            {
+                return new List<string>(mDataClass.ColumnNames);
             }
         }
 
@@ -232,7 +229,7 @@ namespace CMS.DataEngine
         /// <summary>
         /// Deletes the object
         /// </summary>
-        public override void DeleteObject()
+        protected override void DeleteObject()
         {
             this.Delete();
         }
@@ -241,7 +238,7 @@ namespace CMS.DataEngine
         /// <summary>
         /// Inserts or updates given object
         /// </summary>
-        public override void SetObject()
+        protected override void SetObject()
         {
             if (IDColumn != "[Unknown]")
             {
@@ -433,7 +430,7 @@ namespace CMS.DataEngine
         /// <summary>
         /// Loads the default data
         /// </summary>
-        public virtual void LoadDefaultData()
+        protected override void LoadDefaultData()
         {
             // Nothing
         }

@@ -9,7 +9,8 @@ namespace CMS.DataEngine
 {
     /// <summary>
     /// Runs named queries ("classname.queryname") over a connection of the data provider. The
-    /// standard queries select, selectall, insert, update and delete are generated from the class
+    /// standard queries select, selectall, insert, update, delete and deleteall (rows matching the
+    /// where condition, all rows without one) are generated from the class
     /// structure; any other query is read from the query table CMS_Query, where ##WHERE##,
     /// ##ORDERBY##, ##TOPN## and ##COLUMNS## stand for the caller's parts.
     /// </summary>
@@ -167,6 +168,12 @@ namespace CMS.DataEngine
                     {
                         ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
                         return "DELETE FROM [" + info.TableName + "] WHERE [" + info.IDColumn + "] = @ID";
+                    }
+
+                case "deleteall":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        return "DELETE FROM [" + info.TableName + "]" + (string.IsNullOrEmpty(where) ? "" : " WHERE " + where);
                     }
             }
 

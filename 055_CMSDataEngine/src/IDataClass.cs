@@ -26,5 +26,7 @@ namespace CMS.DataEngine
         void Update();
 
         void Delete(bool preserveData);
+
+        IDataClass Clone();
     }
 }

@@ -168,7 +168,12 @@ namespace CMS.DataEngine
         public bool Contains(object key, out object value)
         {
             // A stored null value and a missing key both return null from the other lookups; this
-            // overload still returns false for a null entry written when nulls are refused.
+            // overload still returns false for a null entry written when nulls are refused. String
+            // keys are normalized like the string indexer, as there is no string overload.
+            if ((key is string) && !CaseSensitive)
+            {
+                key = ((string)key).ToLower();
+            }
             ObjectContainer container = (ObjectContainer)mHashTable[key];
             if (container != null)
             {

@@ -27,9 +27,18 @@ CREATE TABLE CMS_SettingsKey (
     SiteID int NULL
 );
 
+CREATE TABLE Staging_SyncLog (
+    SyncLogID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SyncLogTaskID int NOT NULL,
+    SyncLogServerID int NOT NULL,
+    SyncLogTime datetime NOT NULL,
+    SyncLogError nvarchar(4000) NULL
+);
+
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.class', N'CMS_Class');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.query', N'CMS_Query');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.site', N'CMS_Site');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.settingskey', N'CMS_SettingsKey');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.SyncLog', N'Staging_SyncLog');
 
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSUseCustomHandlers', N'True');

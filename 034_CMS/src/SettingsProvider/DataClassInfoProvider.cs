@@ -18,5 +18,20 @@ namespace CMS.SettingsProvider
             ds.Tables.Add(ClassStructureInfo.GetClassInfo(className, ConnectionHelper.GetConnection()).GetNewTable());
             return ds;
         }
+
+
+        /// <summary>
+        /// Definition of the class, or null when the class is not defined.
+        /// </summary>
+        public static DataClassInfo GetDataClass(string className, GeneralConnection conn)
+        {
+            conn = conn ?? ConnectionHelper.GetConnection();
+            DataSet ds = conn.ExecuteQuery("cms.class.selectall", new object[,] { { "@ClassName", className, null } }, "ClassName = @ClassName");
+            if ((ds.Tables.Count == 0) || (ds.Tables[0].Rows.Count == 0))
+            {
+                return null;
+            }
+            return new DataClassInfo(ds.Tables[0].Rows[0]);
+        }
     }
 }

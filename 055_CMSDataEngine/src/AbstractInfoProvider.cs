@@ -1,0 +1,318 @@
+using System;
+using System.Data;
+
+using CMS.SettingsProvider;
+
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// Provider of the objects of the type TInfo: reads, saves and deletes them and keeps the ones
+    /// it has read in its hashtables (by ID, code name, GUID) as the hashtable settings ask.
+    /// </summary>
+    public abstract class AbstractInfoProvider<TInfo, TProvider>
+        where TInfo : AbstractInfo<TInfo>, new()
+        where TProvider : AbstractInfoProvider<TInfo, TProvider>, new()
+    {
+        private static readonly object mLock = new object();
+        private static TProvider mProviderObject;
+
+        private readonly TypeInfo mTypeInfo;
+        private readonly HashtableSettings mHashtableSettings;
+        private readonly object mTablesLock = new object();
+        private ProviderHashtable mInfosById;
+        private ProviderHashtable mInfosByName;
+        private ProviderHashtable mInfosByGuid;
+        private bool mAllLoaded;
+
+
+        /// <summary>
+        /// The provider object of the type, created on first use.
+        /// </summary>
+        protected static TProvider ProviderObject
+        {
+            get
+            {
+                if (mProviderObject == null)
+                {
+                    lock (mLock)
+                    {
+                        if (mProviderObject == null)
+                        {
+                            mProviderObject = new TProvider();
+                        }
+                    }
+                }
+                return mProviderObject;
+            }
+        }
+
+
+        /// <summary>
+        /// Provider of the type of TInfo without hashtables.
+        /// </summary>
+        protected AbstractInfoProvider()
+            : this(null, null)
+        {
+        }
+
+
+        /// <summary>
+        /// Provider of the type (null: the type of TInfo) keeping the hashtables of the settings (null: none).
+        /// </summary>
+        protected AbstractInfoProvider(TypeInfo typeInfo, HashtableSettings settings)
+        {
+            mTypeInfo = typeInfo ?? new TInfo().TypeInfo;
+            mHashtableSettings = settings ?? new HashtableSettings();
+        }
+
+
+        /// <summary>
+        /// Type information of the provided objects.
+        /// </summary>
+        public TypeInfo TypeInfo
+        {
+            get
+            {
+                return mTypeInfo;
+            }
+        }
+
+
+        #region "Reading"
+
+        /// <summary>
+        /// Query for the objects of the type.
+        /// </summary>
+        /// <param name="checkLicense">Not used yet: no licence limits the object types of this issue</param>
+        public virtual ObjectQuery<TInfo> GetObjectQuery(bool checkLicense = true)
+        {
+            return new ObjectQuery<TInfo>();
+        }
+
+
+        /// <summary>
+        /// The object with the ID, or null; served from the ID hashtable when allowed.
+        /// </summary>
+        public virtual TInfo GetInfoById(int id, bool useHashtable = true)
+        {
+            if (id <= 0)
+            {
+                return null;
+            }
+            TInfo info = useHashtable ? FromTable(IdTable, id) : null;
+            if (info == null)
+            {
+                DataSet ds = ConnectionHelper.GetConnection().ExecuteQuery(mTypeInfo.ObjectClassName + ".select", new object[,] { { "@ID", id, null } });
+                info = Store(FirstInfo(ds));
+            }
+            return info;
+        }
+
+
+        /// <summary>
+        /// The object with the code name, or null; served from the name hashtable when allowed.
+        /// </summary>
+        public virtual TInfo GetInfoByCodeName(string codeName, bool useHashtable = true)
+        {
+            if (string.IsNullOrEmpty(codeName) || (mTypeInfo.CodeNameColumn == TypeInfo.COLUMN_NAME_UNKNOWN))
+            {
+                return null;
+            }
+            TInfo info = useHashtable ? FromTable(NameTable, codeName.ToLowerInvariant()) : null;
+            return info ?? Store(GetObjectQuery().WhereEquals(mTypeInfo.CodeNameColumn, codeName).TopN(1));
+        }
+
+
+        /// <summary>
+        /// The object with the GUID, or null; served from the GUID hashtable when allowed.
+        /// </summary>
+        public virtual TInfo GetInfoByGuid(Guid guid, bool useHashtable = true)
+        {
+            if ((guid == Guid.Empty) || (mTypeInfo.GUIDColumn == TypeInfo.COLUMN_NAME_UNKNOWN))
+            {
+                return null;
+            }
+            TInfo info = useHashtable ? FromTable(GuidTable, guid) : null;
+            return info ?? Store(GetObjectQuery().WhereEquals(mTypeInfo.GUIDColumn, guid).TopN(1));
+        }
+
+
+        private static TInfo FirstInfo(DataSet ds)
+        {
+            if ((ds == null) || (ds.Tables.Count == 0) || (ds.Tables[0].Rows.Count == 0))
+            {
+                return null;
+            }
+            return AbstractInfo<TInfo>.New(ds.Tables[0].Rows[0]);
+        }
+
+        #endregion
+
+
+        #region "Writing"
+
+        /// <summary>
+        /// Inserts the object when it has no ID yet, otherwise updates it; then keeps it in the hashtables.
+        /// </summary>
+        public virtual void SetInfo(TInfo info)
+        {
+            if (info == null)
+            {
+                throw new ArgumentNullException("info", "[AbstractInfoProvider.SetInfo]: No object given.");
+            }
+
+            if (info.ObjectID > 0)
+            {
+                Forget(info.ObjectID);
+                info.Update();
+            }
+            else
+            {
+                info.Insert();
+            }
+            Store(info);
+        }
+
+
+        /// <summary>
+        /// Deletes the object and drops it from the hashtables; null is ignored.
+        /// </summary>
+        public virtual void DeleteInfo(TInfo info)
+        {
+            if (info == null)
+            {
+                return;
+            }
+            Forget(info.ObjectID);
+            info.Delete();
+        }
+
+
+        /// <summary>
+        /// Deletes the rows of the type that match the where condition (all rows for an empty one) and empties the hashtables.
+        /// </summary>
+        public virtual void DeleteData(string where)
+        {
+            ConnectionHelper.GetConnection().ExecuteQuery(mTypeInfo.ObjectClassName + ".deleteall", null, where);
+            lock (mTablesLock)
+            {
+                mInfosById = mInfosByName = mInfosByGuid = null;
+                mAllLoaded = false;
+            }
+        }
+
+        #endregion
+
+
+        #region "Hashtables"
+
+        private ProviderHashtable IdTable
+        {
+            get
+            {
+                return mHashtableSettings.ID ? (mInfosById ?? (mInfosById = new ProviderHashtable())) : null;
+            }
+        }
+
+
+        private ProviderHashtable NameTable
+        {
+            get
+            {
+                return (mHashtableSettings.Name && (mTypeInfo.CodeNameColumn != TypeInfo.COLUMN_NAME_UNKNOWN)) ? (mInfosByName ?? (mInfosByName = new ProviderHashtable())) : null;
+            }
+        }
+
+
+        private ProviderHashtable GuidTable
+        {
+            get
+            {
+                return (mHashtableSettings.GUID && (mTypeInfo.GUIDColumn != TypeInfo.COLUMN_NAME_UNKNOWN)) ? (mInfosByGuid ?? (mInfosByGuid = new ProviderHashtable())) : null;
+            }
+        }
+
+
+        /// <summary>
+        /// The object stored under the key, loading all objects first when the settings ask for it.
+        /// </summary>
+        private TInfo FromTable(ProviderHashtable table, object key)
+        {
+            if (table == null)
+            {
+                return null;
+            }
+            if ((mHashtableSettings.Load == LoadHashtableEnum.All) && !mAllLoaded)
+            {
+                foreach (TInfo info in GetObjectQuery())
+                {
+                    Store(info);
+                }
+                mAllLoaded = true;
+            }
+            lock (mTablesLock)
+            {
+                object value;
+                return table.Contains(key, out value) ? (TInfo)value : null;
+            }
+        }
+
+
+        private TInfo Store(TInfo info)
+        {
+            if (info == null)
+            {
+                return null;
+            }
+            lock (mTablesLock)
+            {
+                if ((IdTable != null) && (info.ObjectID > 0))
+                {
+                    IdTable[(object)info.ObjectID] = info;
+                }
+                if ((NameTable != null) && !string.IsNullOrEmpty(info.ObjectCodeName))
+                {
+                    NameTable[info.ObjectCodeName.ToLowerInvariant()] = info;
+                }
+                if ((GuidTable != null) && (info.ObjectGUID != Guid.Empty))
+                {
+                    GuidTable[(object)info.ObjectGUID] = info;
+                }
+            }
+            return info;
+        }
+
+
+        /// <summary>
+        /// Drops every entry that holds an object with the ID.
+        /// </summary>
+        private void Forget(int id)
+        {
+            lock (mTablesLock)
+            {
+                foreach (ProviderHashtable table in new[] { mInfosById, mInfosByName, mInfosByGuid })
+                {
+                    if (table == null)
+                    {
+                        continue;
+                    }
+                    var keys = new System.Collections.ArrayList();
+                    foreach (System.Collections.DictionaryEntry entry in table.HashTable)
+                    {
+                        var container = entry.Value as ObjectContainer;
+                        if ((container != null) && (container.Value is TInfo) && (((TInfo)container.Value).ObjectID == id))
+                        {
+                            keys.Add(entry.Key);
+                        }
+                    }
+                    foreach (object key in keys)
+                    {
+                        table.Remove(key);
+                    }
+                }
+            }
+        }
+
+        #endregion
+    }
+}
