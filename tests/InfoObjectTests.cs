@@ -110,6 +110,39 @@ namespace CMS.Tests
 
 
         [Fact]
+        public void SearchDocumentOfASyncLogHoldsItsFieldsAndPlainContent()
+        {
+            var host = SiteHost.Create();
+            // The first request starts the application, which loads the modules ("cms.site")
+            host.Request("GET", "/");
+
+            string result = host.Eval(() =>
+            {
+                var settings = ConnectionHelper.ExecuteQuery("cms.class.selectall", new object[,] { { "@ClassName", "Staging.SyncLog", null } }, "ClassName = @ClassName").Tables[0].Rows[0];
+                var definition = new DataClass("cms.class", settings);
+                definition.SetValue("ClassSearchSettings", "<search><item name=\"SyncLogError\" content=\"true\" searchable=\"true\" tokenized=\"false\" /></search>");
+                definition.SetValue("ClassSearchCreationDateColumn", "SyncLogTime");
+                definition.Update();
+
+                SyncLogInfo log = NewLog(4, 1);
+                log.SyncLogError = "<p>Server <b>down</b> &amp; retried</p>";
+                SyncLogInfoProvider.SetSyncLogInfo(log);
+
+                var doc = log.GetSearchDocument(null);
+                var fields = new List<string>();
+                foreach (var field in doc.Fields)
+                {
+                    fields.Add(field.Name + (field.IndexableFieldType.IsStored ? "" : "(unstored)") + "=" + field.GetStringValue());
+                }
+                return (doc.Get("_id") == log.SyncLogID.ToString()) + " " + string.Join("|", fields.Where(f => !f.StartsWith("_id=")));
+            });
+
+            Assert.Equal("True _type=Staging.SyncLog|_culture=invariantifieldivaluei|_created=20240501100000|_site=invariantifieldivaluei"
+                + "|_idcolumnname=SyncLogID|SyncLogError=<p>Server <b>down</b> &amp; retried</p>|_content(unstored)= Server down & retried", result);
+        }
+
+
+        [Fact]
         public void ProviderHashtableKeyAndNullRules()
         {
             var table = new ProviderHashtable();

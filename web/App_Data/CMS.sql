@@ -6,7 +6,9 @@
 CREATE TABLE CMS_Class (
     ClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     ClassName nvarchar(100) NOT NULL,
-    ClassTableName nvarchar(100) NOT NULL
+    ClassTableName nvarchar(100) NOT NULL,
+    ClassSearchSettings nvarchar(4000) NULL,
+    ClassSearchCreationDateColumn nvarchar(100) NULL
 );
 
 CREATE TABLE CMS_Query (
