@@ -6,6 +6,8 @@ using CMS.GlobalHelper;
 using CMS.LicenseProvider;
 using CMS.SettingsProvider;
 
+using UrlHelper = CMS.GlobalHelper.URLHelper;
+
 namespace CMS.SiteProvider
 {
     /// <summary>

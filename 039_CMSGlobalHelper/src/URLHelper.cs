@@ -1,3 +1,4 @@
+using System.Web;
 using System.Web.Hosting;
 
 using CMS.Base;
@@ -9,6 +10,30 @@ namespace CMS.GlobalHelper
     /// </summary>
     public static class URLHelper
     {
+        /// <summary>
+        /// Domain of the current request (host, with the port when it is not the scheme's default),
+        /// or an empty string outside a request.
+        /// </summary>
+        public static string GetCurrentDomain()
+        {
+            HttpContext context = HttpContext.Current;
+            if (context == null)
+            {
+                return string.Empty;
+            }
+
+            try
+            {
+                return context.Request.Url.Authority;
+            }
+            catch (HttpException)
+            {
+                // No request in this context (application start)
+                return string.Empty;
+            }
+        }
+
+
         /// <summary>
         /// Physical path of the virtual path ("~/...") within the web application.
         /// </summary>

@@ -44,3 +44,22 @@ INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.settingskey', N'
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.SyncLog', N'Staging_SyncLog');
 
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSUseCustomHandlers', N'True');
+
+-- Licence keys (033 CMS.LicenseProvider, empty: no key ships) and global role permissions (015 GlobalPermissionProvider)
+CREATE TABLE CMS_LicenseKey (
+    LicenseKeyID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    LicenseDomain nvarchar(255) NOT NULL,
+    LicenseKey nvarchar(4000) NOT NULL
+);
+
+CREATE TABLE CMS_RolePermission (
+    RoleID int NOT NULL,
+    PermissionID int NOT NULL,
+    PRIMARY KEY (RoleID, PermissionID)
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.licensekey', N'CMS_LicenseKey');
+
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.allowpermission', N'INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT @RoleID, @PermissionID WHERE NOT EXISTS (SELECT 1 FROM CMS_RolePermission WHERE RoleID = @RoleID AND PermissionID = @PermissionID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.denypermission', N'DELETE FROM CMS_RolePermission WHERE RoleID = @RoleID AND PermissionID = @PermissionID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.isPermissionToRole', N'SELECT RoleID, PermissionID FROM CMS_RolePermission WHERE RoleID = @RoleID AND PermissionID = @PermissionID');

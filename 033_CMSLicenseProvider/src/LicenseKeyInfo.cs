@@ -1,0 +1,85 @@
+using System;
+using System.Data;
+
+using CMS.DataEngine;
+
+namespace CMS.LicenseProvider
+{
+    /// <summary>
+    /// Licence key stored for a domain (table CMS_LicenseKey).
+    /// </summary>
+    [Serializable]
+    public class LicenseKeyInfo : AbstractInfo<LicenseKeyInfo>
+    {
+        /// <summary>
+        /// Type information.
+        /// </summary>
+        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(LicenseKeyInfoProvider), LicenseObjectType.LICENSEKEY, "cms.licensekey", "LicenseKeyID", null, null, null, "LicenseDomain", null, null, null, null);
+
+
+        /// <summary>
+        /// Licence key ID.
+        /// </summary>
+        public virtual int LicenseKeyID
+        {
+            get
+            {
+                return GetIntegerValue("LicenseKeyID", 0);
+            }
+            set
+            {
+                SetValue("LicenseKeyID", value);
+            }
+        }
+
+
+        /// <summary>
+        /// Domain the key was issued for.
+        /// </summary>
+        public virtual string LicenseDomain
+        {
+            get
+            {
+                return GetStringValue("LicenseDomain", "");
+            }
+            set
+            {
+                SetValue("LicenseDomain", value);
+            }
+        }
+
+
+        /// <summary>
+        /// The key as issued (signed by the issuer).
+        /// </summary>
+        public virtual string LicenseKey
+        {
+            get
+            {
+                return GetStringValue("LicenseKey", "");
+            }
+            set
+            {
+                SetValue("LicenseKey", value);
+            }
+        }
+
+
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public LicenseKeyInfo()
+            : base(TYPEINFO)
+        {
+        }
+
+
+        /// <summary>
+        /// Creates the key from the row.
+        /// </summary>
+        public LicenseKeyInfo(DataRow dr)
+            : base(TYPEINFO, dr)
+        {
+        }
+    }
+}
