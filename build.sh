@@ -36,10 +36,11 @@ case "$1" in
         done
         runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe | head -1)
         set +e
-        mono "$runner" tests/bin/CMS.Tests.dll -noappdomain -parallel none | tee /tmp/cms-test.log
+        log=$(mktemp)
+        mono "$runner" tests/bin/CMS.Tests.dll -noappdomain -parallel none | tee "$log"
         status=${PIPESTATUS[0]}
         set -e
-        summary=$(grep -E "Total: [0-9]+" /tmp/cms-test.log | tail -1)
+        summary=$(grep -E "Total: [0-9]+" "$log" | tail -1)
         total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/')
         failed=$(echo "$summary" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
         errors=$(echo "$summary" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
