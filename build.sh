@@ -34,6 +34,8 @@ case "$1" in
         for stub in stubs/*/build.sh; do
             if [ -f "$stub" ]; then bash "$stub" "$ROOT/tests/bin"; fi
         done
+        # The test sites don't need their files watched; many watchers would pass the inotify limit
+        export MONO_MANAGED_WATCHER=disabled
         runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe | head -1)
         set +e
         log=$(mktemp)
