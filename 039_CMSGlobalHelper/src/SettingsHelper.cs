@@ -1,6 +1,8 @@
 using System.Collections.Specialized;
 using System.Configuration;
 
+using CMS.DataEngine;
+
 namespace CMS.GlobalHelper
 {
     /// <summary>
@@ -29,6 +31,22 @@ namespace CMS.GlobalHelper
             {
                 return ConfigurationManager.ConnectionStrings;
             }
+        }
+
+
+        /// <summary>
+        /// True when any of the provider hashtables is not created yet, so that they must be (re)loaded.
+        /// </summary>
+        public static bool LoadTables(params ProviderHashtable[] tables)
+        {
+            foreach (ProviderHashtable table in tables)
+            {
+                if (table == null)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 }

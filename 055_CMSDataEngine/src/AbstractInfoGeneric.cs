@@ -30,11 +30,17 @@ namespace CMS.DataEngine
 
 
         /// <summary>
-        /// Creates the object of the type from the row (a new empty row when null).
+        /// Creates the object of the type from the row (a new empty row when null). A list type
+        /// (a type over another one) keeps the whole row as its related data, so the joined
+        /// columns its query reads beside the class's own ones can be read too.
         /// </summary>
         protected AbstractInfo(TypeInfo typeInfo, DataRow dr)
             : base(typeInfo, dr)
         {
+            if ((dr != null) && (typeInfo != null) && (typeInfo.OriginalObjectType != typeInfo.ObjectType))
+            {
+                RelatedData = new DataRowContainer(dr);
+            }
         }
 
 

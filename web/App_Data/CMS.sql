@@ -44,3 +44,21 @@ INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.settingskey', N'
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.SyncLog', N'Staging_SyncLog');
 
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSUseCustomHandlers', N'True');
+
+-- 032 CMS.Synchronization, sync-log list: staging servers and tasks (only the columns the list
+-- reads) and the list query staging.synclog.selectlog (log rows with their server's and task's
+-- columns).
+CREATE TABLE Staging_Server (
+    ServerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ServerName nvarchar(100) NOT NULL
+);
+
+CREATE TABLE Staging_Task (
+    TaskID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaskTitle nvarchar(450) NOT NULL
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.Server', N'Staging_Server');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.Task', N'Staging_Task');
+
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'staging.synclog.selectlog', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT Staging_SyncLog.*, Staging_Server.*, Staging_Task.* FROM Staging_SyncLog LEFT JOIN Staging_Server ON Staging_SyncLog.SyncLogServerID = Staging_Server.ServerID LEFT JOIN Staging_Task ON Staging_SyncLog.SyncLogTaskID = Staging_Task.TaskID) AS SyncLogList WHERE ##WHERE## ORDER BY ##ORDERBY##');

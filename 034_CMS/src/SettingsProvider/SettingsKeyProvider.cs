@@ -1,5 +1,7 @@
+using System;
 using System.Data;
 
+using CMS.DataEngine;
 using CMS.GlobalHelper;
 using CMS.IDataConnectionLibrary;
 
@@ -73,6 +75,32 @@ namespace CMS.SettingsProvider
         public static int GetIntValue(string key)
         {
             return ValidationHelper.GetInteger(GetValue(key), 0);
+        }
+
+
+        /// <summary>
+        /// Stores the key's value for its name and site (the global value for site 0): the stored
+        /// key of that name and site is updated, or a new one is inserted.
+        /// </summary>
+        public static void SetValue(SettingsKeyInfo keyInfo)
+        {
+            if (keyInfo == null)
+            {
+                throw new ArgumentNullException("keyInfo");
+            }
+
+            SettingsKeyInfo existing = new ObjectQuery<SettingsKeyInfo>()
+                .WhereEquals("KeyName", keyInfo.KeyName)
+                .WhereEquals("SiteID", (keyInfo.SiteID > 0) ? (object)keyInfo.SiteID : null);
+            if (existing != null)
+            {
+                keyInfo.KeyID = existing.KeyID;
+                keyInfo.Update();
+            }
+            else
+            {
+                keyInfo.Insert();
+            }
         }
     }
 }
