@@ -1,4 +1,5 @@
 using CMS.Base;
+using CMS.DataEngine;
 using CMS.Helpers;
 using CMS.MacroEngine;
 

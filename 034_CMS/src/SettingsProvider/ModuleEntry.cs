@@ -13,7 +13,7 @@ namespace CMS.SettingsProvider
         #region "Variables"
 
         private readonly Dictionary<string, Func<object[], object>> mCommands = new Dictionary<string, Func<object[], object>>(StringComparer.OrdinalIgnoreCase);
-        private readonly Dictionary<string, object> mContexts = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<string, IContext> mContexts = new Dictionary<string, IContext>(StringComparer.OrdinalIgnoreCase);
         private readonly List<string> mObjectTypes = new List<string>();
 
         #endregion
@@ -185,7 +185,7 @@ namespace CMS.SettingsProvider
         /// <summary>
         /// Registers the context object under the given name.
         /// </summary>
-        protected void RegisterContext(string name, object context)
+        protected void RegisterContext(string name, IContext context)
         {
             mContexts[name] = context;
         }
@@ -239,9 +239,9 @@ namespace CMS.SettingsProvider
         /// <summary>
         /// Gets the context registered by the module, or null.
         /// </summary>
-        public object GetContext(string name)
+        public IContext GetContext(string name)
         {
-            object context;
+            IContext context;
             return mContexts.TryGetValue(name, out context) ? context : null;
         }
 
@@ -280,7 +280,7 @@ namespace CMS.SettingsProvider
         /// <summary>
         /// Gets the context object of the given name from the loaded modules, or null.
         /// </summary>
-        public static object GetModuleContext(string name)
+        public static IContext GetModuleContext(string name)
         {
             foreach (var info in Modules)
             {
