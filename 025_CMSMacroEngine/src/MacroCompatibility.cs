@@ -7,9 +7,11 @@ namespace CMS.MacroEngine
     using CMS.Base;
     using CMS.Core;
     using CMS.DataEngine;
+    using CMS.GlobalHelper;
     using CMS.Helpers;
     using CMS.IO;
     using CMS.MacroEngine.Internal;
+    using CMS.SettingsProvider;
 
     /// <summary>
     /// Provides backward compatibility.

@@ -13,5 +13,11 @@ namespace CMS.Base
         /// <param name="siteName">Site name, null for global</param>
         /// <param name="exceptionOnFailure">Throw instead of returning false</param>
         bool IsAuthorizedPerResource(string resourceName, string permissionName, string siteName, bool exceptionOnFailure);
+
+
+        /// <summary>
+        /// True if the user is a global administrator.
+        /// </summary>
+        bool UserIsGlobalAdministrator { get; }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web;
 using System.Xml.Linq;
 
 namespace CMS.GlobalHelper
@@ -43,6 +45,30 @@ namespace CMS.GlobalHelper
         {
             string value;
             return Strings.TryGetValue(stringName, out value) ? value : stringName;
+        }
+
+
+        /// <summary>
+        /// The text with each {$key$} replaced by the resource string of the key (HTML-encoded when encode
+        /// is true). The application has one set of resource strings, so the culture and the fallback to the
+        /// default culture change nothing.
+        /// </summary>
+        /// <param name="inputText">Text to localize</param>
+        /// <param name="culture">Culture code</param>
+        /// <param name="encode">HTML-encode the resource strings</param>
+        /// <param name="useDefault">Fall back to the default culture</param>
+        public static string LocalizeString(string inputText, string culture, bool encode, bool useDefault)
+        {
+            if (string.IsNullOrEmpty(inputText) || !inputText.Contains("{$"))
+            {
+                return inputText;
+            }
+
+            return Regex.Replace(inputText, @"\{\$(.+?)\$\}", m =>
+            {
+                string value = GetString(m.Groups[1].Value.Trim());
+                return encode ? HttpUtility.HtmlEncode(value) : value;
+            });
         }
     }
 }

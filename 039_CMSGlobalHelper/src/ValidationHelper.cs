@@ -79,6 +79,17 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// True if the value is a number or a text of a number (invariant culture).
+        /// </summary>
+        public static bool IsDouble(object value)
+        {
+            double result;
+            string text = GetString(value, null);
+            return (text != null) && double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result);
+        }
+
+
+        /// <summary>
         /// Guid of the value.
         /// </summary>
         public static Guid GetGuid(object value, Guid defaultValue)

@@ -60,5 +60,14 @@ namespace CMS
         {
             return value.IndexOf(character);
         }
+
+
+        /// <summary>
+        /// Index of the text in the value (invariant culture), -1 if not found.
+        /// </summary>
+        public static int IndexOfCSafe(this string value, string text, bool ignoreCase)
+        {
+            return value.IndexOf(text, ignoreCase ? StringComparison.InvariantCultureIgnoreCase : StringComparison.InvariantCulture);
+        }
     }
 }

@@ -17,5 +17,14 @@ namespace CMS.SettingsProvider
                 list.Add(objectType);
             }
         }
+
+
+        /// <summary>
+        /// Resource string key of the object type's name: "ObjectType." with the dots of the type as underscores.
+        /// </summary>
+        public static string GetObjectTypeResourceKey(string objectType)
+        {
+            return "ObjectType." + objectType.Replace('.', '_');
+        }
     }
 }

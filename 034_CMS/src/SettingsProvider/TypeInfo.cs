@@ -337,6 +337,25 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Info class registered for the object type, or null.
+        /// </summary>
+        /// <param name="objectType">Object type name</param>
+        public static Type GetInfoType(string objectType)
+        {
+            if (string.IsNullOrEmpty(objectType))
+            {
+                return null;
+            }
+
+            lock (registryLock)
+            {
+                Type infoType;
+                return registeredTypes.TryGetValue(objectType, out infoType) ? infoType : null;
+            }
+        }
+
+
+        /// <summary>
         /// Type information of the object type declared by the info class as a public static field or property, or null.
         /// </summary>
         /// <param name="infoType">Info class</param>

@@ -1,0 +1,18 @@
+using CMS.SettingsProvider;
+
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// SQL text helpers.
+    /// </summary>
+    public static class SqlHelper
+    {
+        /// <summary>
+        /// The two where conditions joined with AND; an empty one gives the other.
+        /// </summary>
+        public static string AddWhereCondition(string original, string condition)
+        {
+            return SqlHelperClass.AddWhereCondition(original, condition);
+        }
+    }
+}

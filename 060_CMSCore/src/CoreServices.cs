@@ -1,0 +1,105 @@
+using System;
+using System.Diagnostics;
+
+using CMS.DataEngine;
+using CMS.GlobalHelper;
+
+namespace CMS.Core
+{
+    /// <summary>
+    /// The services the framework code calls without knowing their providers.
+    /// </summary>
+    public static class CoreServices
+    {
+        private static readonly EventLogService mEventLog = new EventLogService();
+        private static readonly LocalizationService mLocalization = new LocalizationService();
+
+
+        /// <summary>
+        /// Event log.
+        /// </summary>
+        public static EventLogService EventLog
+        {
+            get
+            {
+                return mEventLog;
+            }
+        }
+
+
+        /// <summary>
+        /// Resource strings.
+        /// </summary>
+        public static LocalizationService Localization
+        {
+            get
+            {
+                return mLocalization;
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Writes events to the application's trace listeners (the event log table has no provider in
+    /// the build yet); nothing is written inside a CMSActionContext with LogEvents off.
+    /// </summary>
+    public class EventLogService
+    {
+        /// <summary>
+        /// Logs the event.
+        /// </summary>
+        /// <param name="eventType">Event type: I (information), W (warning) or E (error)</param>
+        /// <param name="source">Source of the event</param>
+        /// <param name="eventCode">Event code</param>
+        /// <param name="eventDescription">Description</param>
+        public void LogEvent(string eventType, string source, string eventCode, string eventDescription)
+        {
+            if (!CMSActionContext.CurrentLogEvents)
+            {
+                return;
+            }
+
+            string message = source + " " + eventCode + ": " + eventDescription;
+            switch (eventType)
+            {
+                case "E":
+                    Trace.TraceError(message);
+                    break;
+
+                case "W":
+                    Trace.TraceWarning(message);
+                    break;
+
+                default:
+                    Trace.TraceInformation(message);
+                    break;
+            }
+        }
+
+
+        /// <summary>
+        /// Logs the exception as an error event.
+        /// </summary>
+        public void LogException(string source, string eventCode, Exception ex)
+        {
+            LogEvent("E", source, eventCode, (ex == null) ? "" : ex.ToString());
+        }
+    }
+
+
+    /// <summary>
+    /// Resource strings of the application (ResHelper).
+    /// </summary>
+    public class LocalizationService
+    {
+        /// <summary>
+        /// Resource string of the key, or the key itself if there is none. The application has one set of
+        /// resource strings, so the culture and the fallback to the default culture change nothing.
+        /// </summary>
+        public string GetString(string resourceKey, string culture = null, bool useDefault = true)
+        {
+            return ResHelper.GetString(resourceKey);
+        }
+    }
+}
