@@ -78,6 +78,17 @@ namespace CMS.MacroEngine
         {
             throw new NotImplementedException();
         }
+
+        public static void RegisterContainer(Type containerType, Type targetType)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+
+    internal static partial class MacroRegistrations
+    {
+        static partial void RegisterCollections();
     }
 
 
