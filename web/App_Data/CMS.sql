@@ -44,3 +44,24 @@ INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.settingskey', N'
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.SyncLog', N'Staging_SyncLog');
 
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSUseCustomHandlers', N'True');
+
+-- Event log (003 CMS.EventLog): EventLogInfo / EventLogProvider, class CMS.EventLog.
+CREATE TABLE CMS_EventLog (
+    EventID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    EventType nvarchar(5) NOT NULL,
+    EventTime datetime NOT NULL,
+    Source nvarchar(100) NULL,
+    EventCode nvarchar(100) NULL,
+    UserID int NULL,
+    UserName nvarchar(250) NULL,
+    IPAddress nvarchar(100) NULL,
+    NodeID int NULL,
+    DocumentName nvarchar(100) NULL,
+    EventDescription nvarchar(4000) NULL,
+    EventUrl nvarchar(2000) NULL,
+    SiteID int NULL,
+    EventMachineName nvarchar(100) NULL,
+    EventUserAgent nvarchar(4000) NULL,
+    EventUrlReferrer nvarchar(2000) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'CMS.EventLog', N'CMS_EventLog');
