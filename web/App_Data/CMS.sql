@@ -81,3 +81,24 @@ INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.Server', N'S
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.Task', N'Staging_Task');
 
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'staging.synclog.selectlog', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT Staging_SyncLog.*, Staging_Server.*, Staging_Task.* FROM Staging_SyncLog LEFT JOIN Staging_Server ON Staging_SyncLog.SyncLogServerID = Staging_Server.ServerID LEFT JOIN Staging_Task ON Staging_SyncLog.SyncLogTaskID = Staging_Task.TaskID) AS SyncLogList WHERE ##WHERE## ORDER BY ##ORDERBY##');
+
+-- Event log (003 CMS.EventLog): EventLogInfo / EventLogProvider, class CMS.EventLog.
+CREATE TABLE CMS_EventLog (
+    EventID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    EventType nvarchar(5) NOT NULL,
+    EventTime datetime NOT NULL,
+    Source nvarchar(100) NULL,
+    EventCode nvarchar(100) NULL,
+    UserID int NULL,
+    UserName nvarchar(250) NULL,
+    IPAddress nvarchar(100) NULL,
+    NodeID int NULL,
+    DocumentName nvarchar(100) NULL,
+    EventDescription nvarchar(4000) NULL,
+    EventUrl nvarchar(2000) NULL,
+    SiteID int NULL,
+    EventMachineName nvarchar(100) NULL,
+    EventUserAgent nvarchar(4000) NULL,
+    EventUrlReferrer nvarchar(2000) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'CMS.EventLog', N'CMS_EventLog');
