@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 
 using CMS.DataEngine;
+using CMS.EventLog;
 using CMS.MacroEngine;
 using CMS.SettingsProvider;
 using TypeInfo = CMS.SettingsProvider.TypeInfo;
@@ -150,29 +151,6 @@ namespace CMS.Tests
         }
 
 
-        /// <summary>
-        /// Collects the trace messages (the event log writes to the trace).
-        /// </summary>
-        public class TraceLog : TraceListener
-        {
-            public readonly List<string> Lines = new List<string>();
-
-            public override void Write(string message)
-            {
-            }
-
-            public override void WriteLine(string message)
-            {
-                Lines.Add(message);
-            }
-
-            public override void TraceEvent(TraceEventCache eventCache, string source, TraceEventType eventType, int id, string message)
-            {
-                Lines.Add(eventType + " " + message.Split('\n')[0].Trim());
-            }
-        }
-
-
         [Fact]
         public void TransformingObjectTypesLogsAFailingTypeAndGoesOnWithTheNext()
         {
@@ -180,18 +158,16 @@ namespace CMS.Tests
 
             string result = host.Eval(() =>
             {
-                var log = new TraceLog();
-                Trace.Listeners.Add(log);
                 AddLogs("1/1/timeout");
 
                 MacroCompatibility.TransformToDataMacros(new[] { "no.such.type", SyncLogInfo.OBJECT_TYPE });
                 MacroCompatibility.TransformToDataMacros(null, true);
 
-                Trace.Listeners.Remove(log);
-                return string.Join("|", log.Lines) + "|" + SyncLogInfoProvider.GetSyncLogs().Single().SyncLogError;
+                var logged = new EventLogProvider().GetObjectQuery().WhereEquals("Source", "MacroCompatibility").Single();
+                return logged.EventType + " " + logged.EventCode + ": " + logged.EventDescription.Split('\n')[0].Trim() + "|" + SyncLogInfoProvider.GetSyncLogs().Single().SyncLogError;
             });
 
-            Assert.Equal("Error MacroCompatibility TRANSFORMTODATAMACROS: System.InvalidOperationException: Object type 'no.such.type' is not registered.|timeout", result);
+            Assert.Equal("E TRANSFORMTODATAMACROS: System.InvalidOperationException: Object type 'no.such.type' is not registered.|timeout", result);
         }
     }
 }

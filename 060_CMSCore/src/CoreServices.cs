@@ -1,7 +1,7 @@
 using System;
-using System.Diagnostics;
 
 using CMS.DataEngine;
+using CMS.EventLog;
 using CMS.GlobalHelper;
 
 namespace CMS.Core
@@ -41,8 +41,8 @@ namespace CMS.Core
 
 
     /// <summary>
-    /// Writes events to the application's trace listeners (the event log table has no provider in
-    /// the build yet); nothing is written inside a CMSActionContext with LogEvents off.
+    /// Writes events to the event log through EventLogProvider; nothing is written inside a
+    /// CMSActionContext with LogEvents off, or when the event log can't be written.
     /// </summary>
     public class EventLogService
     {
@@ -55,25 +55,9 @@ namespace CMS.Core
         /// <param name="eventDescription">Description</param>
         public void LogEvent(string eventType, string source, string eventCode, string eventDescription)
         {
-            if (!CMSActionContext.CurrentLogEvents)
+            if (CMSActionContext.CurrentLogEvents)
             {
-                return;
-            }
-
-            string message = source + " " + eventCode + ": " + eventDescription;
-            switch (eventType)
-            {
-                case "E":
-                    Trace.TraceError(message);
-                    break;
-
-                case "W":
-                    Trace.TraceWarning(message);
-                    break;
-
-                default:
-                    Trace.TraceInformation(message);
-                    break;
+                Log(() => EventLogProvider.LogEvent(eventType, source, eventCode, eventDescription));
             }
         }
 
@@ -83,7 +67,25 @@ namespace CMS.Core
         /// </summary>
         public void LogException(string source, string eventCode, Exception ex)
         {
-            LogEvent("E", source, eventCode, (ex == null) ? "" : ex.ToString());
+            if (CMSActionContext.CurrentLogEvents)
+            {
+                Log(() => EventLogProvider.LogException(source, eventCode, ex));
+            }
+        }
+
+
+        /// <summary>
+        /// Writes the event; an event log that can't be written (no database) doesn't fail the caller.
+        /// </summary>
+        private static void Log(Action write)
+        {
+            try
+            {
+                write();
+            }
+            catch (Exception)
+            {
+            }
         }
     }
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 
+using CMS.Core;
 using CMS.MacroEngine;
 
 namespace CMS.DataEngine
@@ -72,7 +73,7 @@ namespace CMS.DataEngine
             var info = value as BaseInfo;
             if ((info != null) && !CheckMacroSecurity(info, ParamUser))
             {
-                System.Diagnostics.Trace.TraceWarning("[MacroResolver]: Access to the object '" + info.Generalized.ObjectDisplayName + "' denied for the macro.");
+                CoreServices.EventLog.LogEvent("W", "MacroResolver", "MACROSECURITY", "Access to the object '" + info.Generalized.ObjectDisplayName + "' denied for the macro.");
                 return null;
             }
             return value;

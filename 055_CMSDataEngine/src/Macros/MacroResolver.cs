@@ -7,6 +7,7 @@ using System.Globalization;
 using System.Reflection;
 using System.Web;
 
+using CMS.Core;
 using CMS.GlobalHelper;
 using CMS.MacroEngine;
 using CMS.SettingsProvider;
@@ -511,7 +512,7 @@ namespace CMS.DataEngine
                 {
                     if (!MacroSecurityProcessor.CheckMacroIntegrity(macro.Expression))
                     {
-                        Trace.TraceWarning("[MacroResolver]: The signature of the macro '" + macro.GetWholeMacroExpression() + "' is not valid, the macro is not resolved.");
+                        CoreServices.EventLog.LogEvent("W", "MacroResolver", "MACROSIGNATURE", "The signature of the macro '" + macro.GetWholeMacroExpression() + "' is not valid, the macro is not resolved.");
                         return "";
                     }
                     ParamUser = user;
@@ -542,7 +543,7 @@ namespace CMS.DataEngine
             }
             catch (Exception ex)
             {
-                Trace.TraceError("[MacroResolver]: The macro '" + macro.GetWholeMacroExpression() + "' failed: " + ex);
+                CoreServices.EventLog.LogException("MacroResolver", "RESOLVEMACRO", ex);
                 return "";
             }
             finally
