@@ -68,5 +68,47 @@ namespace CMS.Base
                 return mItems.Remove(key);
             }
         }
+
+
+        /// <summary>
+        /// Snapshot of the keys, taken under the lock, so enumerating it never races with writers.
+        /// </summary>
+        public List<TKey> Keys
+        {
+            get
+            {
+                lock (mLock)
+                {
+                    return new List<TKey>(mItems.Keys);
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Number of items.
+        /// </summary>
+        public int Count
+        {
+            get
+            {
+                lock (mLock)
+                {
+                    return mItems.Count;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Removes all items.
+        /// </summary>
+        public void Clear()
+        {
+            lock (mLock)
+            {
+                mItems.Clear();
+            }
+        }
     }
 }

@@ -98,5 +98,30 @@ namespace CMS.GlobalHelper
                 Cache.Insert(key, DateTime.Now, null, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration, CacheItemPriority.NotRemovable, null);
             }
         }
+
+
+        #region "Performance counters"
+
+        /// <summary>
+        /// Items removed from the cache.
+        /// </summary>
+        public static CMSPerformanceCounter Removed { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Items that expired.
+        /// </summary>
+        public static CMSPerformanceCounter Expired { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Items dropped because a dependency changed.
+        /// </summary>
+        public static CMSPerformanceCounter DependencyChanged { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Items dropped to free memory.
+        /// </summary>
+        public static CMSPerformanceCounter Underused { get; } = new CMSPerformanceCounter();
+
+        #endregion
     }
 }

@@ -78,5 +78,58 @@ namespace CMS.GlobalHelper
             context.Response.Flush();
             context.ApplicationInstance.CompleteRequest();
         }
+
+
+        /// <summary>
+        /// Answers the current request with "404 Not Found" and ends it.
+        /// </summary>
+        public static void Respond404()
+        {
+            var response = HttpContext.Current.Response;
+            response.Clear();
+            response.StatusCode = 404;
+            response.StatusDescription = "Not Found";
+            response.End();
+        }
+
+
+        #region "Performance counters"
+
+        /// <summary>
+        /// Page requests.
+        /// </summary>
+        public static CMSPerformanceCounter TotalPageRequests { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Requests of system pages.
+        /// </summary>
+        public static CMSPerformanceCounter TotalSystemPageRequests { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Requests of files.
+        /// </summary>
+        public static CMSPerformanceCounter TotalGetFileRequests { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Requests of other resources.
+        /// </summary>
+        public static CMSPerformanceCounter TotalNonPageRequests { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Requests answered with "page not found".
+        /// </summary>
+        public static CMSPerformanceCounter TotalPageNotFoundRequests { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Requests being processed.
+        /// </summary>
+        public static CMSPerformanceCounter PendingRequests { get; } = new CMSPerformanceCounter();
+
+        /// <summary>
+        /// Requests of robots.txt.
+        /// </summary>
+        public static CMSPerformanceCounter TotalPageRobotsTxtRequests { get; } = new CMSPerformanceCounter();
+
+        #endregion
     }
 }

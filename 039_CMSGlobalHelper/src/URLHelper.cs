@@ -1,3 +1,4 @@
+using System;
 using System.Web;
 using System.Web.Hosting;
 
@@ -46,6 +47,137 @@ namespace CMS.GlobalHelper
 
             string relative = virtualPath.TrimStart('~').TrimStart('/').Replace('/', System.IO.Path.DirectorySeparatorChar);
             return System.IO.Path.Combine(SystemContext.WebApplicationPhysicalPath, relative);
+        }
+
+
+        /// <summary>
+        /// Query parameter of the document alias path.
+        /// </summary>
+        public const string AliasPathParameterName = "aliaspath";
+
+        /// <summary>
+        /// Query parameter of the culture.
+        /// </summary>
+        public const string LanguageParameterName = "lang";
+
+
+        /// <summary>
+        /// Virtual path of the application ("/" or "/app"); "/" outside a request.
+        /// </summary>
+        private static string ApplicationPath
+        {
+            get
+            {
+                string path = HostingEnvironment.ApplicationVirtualPath;
+                if (string.IsNullOrEmpty(path) && (HttpContext.Current != null))
+                {
+                    path = HttpContext.Current.Request.ApplicationPath;
+                }
+                return string.IsNullOrEmpty(path) ? "/" : path;
+            }
+        }
+
+
+        /// <summary>
+        /// The URL without its query string (and fragment).
+        /// </summary>
+        public static string RemoveQuery(string url)
+        {
+            if (url == null)
+            {
+                return null;
+            }
+
+            int index = url.IndexOfAny(new[] { '?', '#' });
+            return (index >= 0) ? url.Substring(0, index) : url;
+        }
+
+
+        /// <summary>
+        /// The URL without the application path at its start ("/app/a.aspx" gives "/a.aspx").
+        /// </summary>
+        public static string RemoveApplicationPath(string url)
+        {
+            string appPath = ApplicationPath.TrimEnd('/');
+            if (string.IsNullOrEmpty(url) || (appPath == ""))
+            {
+                return url;
+            }
+
+            if (url.StartsWith(appPath, StringComparison.OrdinalIgnoreCase) && ((url.Length == appPath.Length) || (url[appPath.Length] == '/') || (url[appPath.Length] == '?')))
+            {
+                return url.Substring(appPath.Length);
+            }
+            return url;
+        }
+
+
+        /// <summary>
+        /// The URL with a leading "~" replaced by the application path ("~/a.aspx" gives "/app/a.aspx").
+        /// </summary>
+        public static string ResolveUrl(string url)
+        {
+            if (string.IsNullOrEmpty(url) || !url.StartsWith("~", StringComparison.Ordinal))
+            {
+                return url;
+            }
+
+            return ApplicationPath.TrimEnd('/') + "/" + url.Substring(1).TrimStart('/');
+        }
+
+
+        /// <summary>
+        /// Application-relative URL ("~/a.aspx?x=1") of the current request, null outside a request.
+        /// </summary>
+        public static string CurrentURL
+        {
+            get
+            {
+                var context = HttpContext.Current;
+                return (context != null) ? "~" + EnsureSlash(RemoveApplicationPath(context.Request.RawUrl)) : null;
+            }
+        }
+
+
+        /// <summary>
+        /// Application-relative path ("~/a.aspx") of the current request, without the query; null outside a request.
+        /// </summary>
+        public static string CurrentRelativePath
+        {
+            get
+            {
+                var context = HttpContext.Current;
+                return (context != null) ? "~" + EnsureSlash(RemoveApplicationPath(context.Request.Path)) : null;
+            }
+        }
+
+
+        /// <summary>
+        /// Application-relative path ("~/a.aspx") of the URI, without the query; null for null.
+        /// </summary>
+        public static string GetAppRelativePath(Uri uri)
+        {
+            if (uri == null)
+            {
+                return null;
+            }
+
+            return "~" + EnsureSlash(RemoveApplicationPath(uri.AbsolutePath));
+        }
+
+
+        /// <summary>
+        /// Redirects the current request to the URL ("~/" resolved) and ends it.
+        /// </summary>
+        public static void Redirect(string url)
+        {
+            HttpContext.Current.Response.Redirect(ResolveUrl(url), true);
+        }
+
+
+        private static string EnsureSlash(string path)
+        {
+            return (path ?? "").StartsWith("/", StringComparison.Ordinal) ? path : "/" + path;
         }
     }
 }

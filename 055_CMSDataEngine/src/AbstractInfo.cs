@@ -56,6 +56,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// The public access of an info object, which exposes its data container.
+        /// </summary>
+        protected override GeneralizedInfo CreateGeneralized()
+        {
+            return new GeneralizedAbstractInfo(this);
+        }
+
+
+        /// <summary>
         /// Value of the specified column.
         /// </summary>
         /// <param name="columnName">Name of the column</param>

@@ -319,8 +319,48 @@ namespace CMS.DataEngine
         {
             get
             {
-                return mGeneralized ?? (mGeneralized = new GeneralizedInfo(this));
+                return mGeneralized ?? (mGeneralized = CreateGeneralized());
             }
+        }
+
+
+        /// <summary>
+        /// Creates the public access to the object's general operations.
+        /// </summary>
+        protected virtual GeneralizedInfo CreateGeneralized()
+        {
+            return new GeneralizedInfo(this);
+        }
+
+
+        /// <summary>
+        /// True if this object is known to hold current data whatever the invalidations say (false by default).
+        /// </summary>
+        public virtual bool IsObjectValid
+        {
+            get;
+            protected set;
+        }
+
+
+        /// <summary>
+        /// True if the object (or every object of its type) was invalidated at or after the given time,
+        /// so a copy made then no longer holds current data.
+        /// </summary>
+        /// <param name="since">Time the copy was made</param>
+        public bool IsObjectInvalid(DateTime since)
+        {
+            return TypeInfo.IsObjectInvalid(ObjectID, since);
+        }
+
+
+        /// <summary>
+        /// Records that the object changed now, so the copies made before are no longer valid.
+        /// </summary>
+        /// <param name="logTask">Leave a web farm task so that the other servers record it too</param>
+        public void Invalidate(bool logTask)
+        {
+            TypeInfo.ObjectInvalidated(ObjectID, logTask);
         }
 
         #endregion

@@ -11,9 +11,33 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Data container of the object; null for objects that have none.
+        /// </summary>
+        public virtual IDataClass DataClass
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+
+        /// <summary>
+        /// Class name of the object's data.
+        /// </summary>
+        public string ObjectClassName
+        {
+            get
+            {
+                return mInfo.ObjectClassName;
+            }
+        }
+
+
+        /// <summary>
         /// Creates the access to the given object.
         /// </summary>
-        internal GeneralizedInfo(BaseInfo info)
+        protected internal GeneralizedInfo(BaseInfo info)
         {
             mInfo = info;
         }

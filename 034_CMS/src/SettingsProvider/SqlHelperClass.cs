@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using CMS.DataEngine;
+using CMS.GlobalHelper;
 using CMS.IDataConnectionLibrary;
 
 namespace CMS.SettingsProvider
@@ -88,5 +89,23 @@ namespace CMS.SettingsProvider
             }
             return "(" + original + ") " + op + " (" + condition + ")";
         }
+
+
+        /// <summary>
+        /// Name of this server (the machine name), as it is logged with events and web farm tasks.
+        /// </summary>
+        public static string MachineName
+        {
+            get
+            {
+                return Environment.MachineName;
+            }
+        }
+
+
+        /// <summary>
+        /// Queries running now (health monitoring counter).
+        /// </summary>
+        public static CMSPerformanceCounter RunningQueries { get; } = new CMSPerformanceCounter();
     }
 }

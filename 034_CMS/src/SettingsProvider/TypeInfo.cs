@@ -25,6 +25,11 @@ namespace CMS.SettingsProvider
         private static readonly Dictionary<string, TypeInfo> typeInfos = new Dictionary<string, TypeInfo>(StringComparer.OrdinalIgnoreCase);
 
         private readonly string mOriginalObjectType;
+        private bool? mIsMainObject;
+
+        private readonly object mInvalidationLock = new object();
+        private readonly Dictionary<int, DateTime> mInvalidatedObjects = new Dictionary<int, DateTime>();
+        private DateTime mAllObjectsInvalidated = DateTime.MinValue;
 
         #endregion
 
@@ -182,6 +187,33 @@ namespace CMS.SettingsProvider
         /// </summary>
         public bool ColumnsInvalidated { get; internal set; }
 
+        /// <summary>
+        /// True for a main object type, one that stands on its own: by default a type that has no parent
+        /// object type and is not a binding.
+        /// </summary>
+        public bool IsMainObject
+        {
+            get
+            {
+                return mIsMainObject ?? (!IsBinding && (ParentObjectType == COLUMN_NAME_UNKNOWN));
+            }
+            set
+            {
+                mIsMainObject = value;
+            }
+        }
+
+        /// <summary>
+        /// True for a type made over another type (a list type), which only repeats the other's objects.
+        /// </summary>
+        public bool Inherited
+        {
+            get
+            {
+                return (mOriginalObjectType != null);
+            }
+        }
+
         #endregion
 
 
@@ -283,6 +315,63 @@ namespace CMS.SettingsProvider
         /// Raises OnGetContent.
         /// </summary>
         public void RaiseOnGetContent(BaseInfo infoObj, string content) => OnGetContent?.Invoke(infoObj, content);
+
+        #endregion
+
+
+        #region "Invalidation"
+
+        /// <summary>
+        /// Records that the object of the ID changed now, so the copies made before are no longer valid.
+        /// </summary>
+        /// <param name="objectId">Object ID</param>
+        /// <param name="logTask">Leave a web farm task so that the other servers record it too</param>
+        public void ObjectInvalidated(int objectId, bool logTask)
+        {
+            lock (mInvalidationLock)
+            {
+                mInvalidatedObjects[objectId] = DateTime.Now;
+            }
+
+            if (logTask)
+            {
+                WebSyncHelperClass.CreateTask(WebFarmTaskTypeEnum.ObjectInvalidated, ObjectType, objectId.ToString(), null);
+            }
+        }
+
+
+        /// <summary>
+        /// Records that all objects of the type changed now.
+        /// </summary>
+        /// <param name="logTask">Leave a web farm task so that the other servers record it too</param>
+        public void InvalidateAllObjects(bool logTask)
+        {
+            lock (mInvalidationLock)
+            {
+                mAllObjectsInvalidated = DateTime.Now;
+                mInvalidatedObjects.Clear();
+            }
+
+            if (logTask)
+            {
+                WebSyncHelperClass.CreateTask(WebFarmTaskTypeEnum.AllObjectsInvalidated, ObjectType, "", null);
+            }
+        }
+
+
+        /// <summary>
+        /// True if the object of the ID (or every object of the type) was invalidated at or after the given time.
+        /// </summary>
+        /// <param name="objectId">Object ID</param>
+        /// <param name="since">Time the caller's copy was made</param>
+        public bool IsObjectInvalid(int objectId, DateTime since)
+        {
+            lock (mInvalidationLock)
+            {
+                DateTime invalidated;
+                return (mAllObjectsInvalidated >= since) || (mInvalidatedObjects.TryGetValue(objectId, out invalidated) && (invalidated >= since));
+            }
+        }
 
         #endregion
 

@@ -1,0 +1,19 @@
+using System.Web;
+
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// The browser of the current request.
+    /// </summary>
+    public static class BrowserHelper
+    {
+        /// <summary>
+        /// User agent of the current request, an empty string when there is none or no request.
+        /// </summary>
+        public static string GetUserAgent()
+        {
+            var context = HttpContext.Current;
+            return ((context != null) ? context.Request.UserAgent : null) ?? "";
+        }
+    }
+}
