@@ -2,6 +2,7 @@ using System;
 using System.Web;
 
 using CMS.DataEngine;
+using CMS.GlobalHelper;
 
 namespace CMS.EventLog
 {
@@ -16,6 +17,18 @@ namespace CMS.EventLog
         /// Type, source, code and description of the event last written, for events that must not repeat it.
         /// </summary>
         private static string mLastEventKey;
+
+
+        /// <summary>
+        /// Warnings logged (health monitoring counter).
+        /// </summary>
+        public static CMSPerformanceCounter Warnings { get; } = new CMSPerformanceCounter();
+
+
+        /// <summary>
+        /// Errors logged (health monitoring counter).
+        /// </summary>
+        public static CMSPerformanceCounter Errors { get; } = new CMSPerformanceCounter();
 
 
         public EventLogProvider()

@@ -102,3 +102,48 @@ CREATE TABLE CMS_EventLog (
     EventUrlReferrer nvarchar(2000) NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'CMS.EventLog', N'CMS_EventLog');
+
+-- Request and infrastructure helpers of the CMSHelper part (issue 4, WP-B): sessions of the online users
+-- (039 SessionManager), the e-mail queue count (023 EmailInfoProvider), scheduled tasks
+-- (037 TaskInfo, class cms.scheduledtask), web farm tasks (034 WebSyncHelperClass).
+CREATE TABLE CMS_Session (
+    SessionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SessionIdentificator nvarchar(50) NOT NULL,
+    SessionUserID int NULL,
+    SessionSiteID int NULL,
+    SessionLastActive datetime NOT NULL,
+    SessionExpires datetime NOT NULL,
+    SessionExpired bit NOT NULL,
+    SessionUserIsHidden bit NOT NULL
+);
+
+CREATE TABLE CMS_Email (
+    EmailID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    EmailStatus int NOT NULL,
+    EmailLastSendResult nvarchar(4000) NULL,
+    EmailSiteID int NULL
+);
+
+CREATE TABLE CMS_ScheduledTask (
+    TaskID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaskName nvarchar(200) NOT NULL,
+    TaskNextRunTime datetime NULL,
+    TaskEnabled bit NOT NULL,
+    TaskSiteID int NULL,
+    TaskAssemblyName nvarchar(200) NULL,
+    TaskClass nvarchar(200) NULL
+);
+
+CREATE TABLE CMS_WebFarmTask (
+    TaskID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaskType nvarchar(50) NOT NULL,
+    TaskTarget nvarchar(450) NULL,
+    TaskTextData nvarchar(4000) NULL,
+    TaskBinaryData varbinary(8000) NULL,
+    TaskCreated datetime NOT NULL,
+    TaskMachineName nvarchar(100) NULL
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.scheduledtask', N'CMS_ScheduledTask');
+
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.email.selectcountforsites', N'SELECT EmailSiteID, COUNT(*) AS EmailCount FROM CMS_Email WHERE ##WHERE## GROUP BY EmailSiteID');
