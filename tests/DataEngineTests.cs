@@ -39,7 +39,7 @@ namespace CMS.Tests
                 }
                 cn.CommitTransaction();
 
-                DataSet ds = ConnectionHelper.ExecuteQuery("cms.settingskey.selectall", null, "KeyName <> 'CMSUseCustomHandlers'", "KeyName", 5, "KeyName, KeyValue");
+                DataSet ds = ConnectionHelper.ExecuteQuery("cms.settingskey.selectall", null, "KeyName IN ('Rolled', 'Kept')", "KeyName", 5, "KeyName, KeyValue");
                 var rows = new List<string>();
                 foreach (DataRow dr in ds.Tables[0].Rows)
                 {

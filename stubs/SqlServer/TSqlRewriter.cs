@@ -16,8 +16,8 @@ namespace CMS.SqlServerStub
     {
         private const RegexOptions Opts = RegexOptions.IgnoreCase | RegexOptions.CultureInvariant;
 
-        // Marks where a string literal was taken out: \u0001 index \u0002
-        private static readonly Regex Literal = new Regex(@"'(?:[^']|'')*'", Opts);
+        // A line comment or a string literal; a literal taken out is marked \u0001 index \u0002
+        private static readonly Regex Literal = new Regex(@"--[^\r\n]*|'(?:[^']|'')*'", Opts);
         private static readonly Regex LiteralMark = new Regex("\u0001(\\d+)\u0002", Opts);
 
         private static readonly Regex NPrefix = new Regex("(?<![\\w\\]])N(?=\u0001)", Opts);
@@ -40,10 +40,14 @@ namespace CMS.SqlServerStub
                 return sql;
             }
 
-            // Take the string literals out so that nothing inside them is rewritten
+            // Take the string literals out so that nothing inside them is rewritten; drop line comments
             var literals = new List<string>();
             string text = Literal.Replace(sql, m =>
             {
+                if (m.Value.StartsWith("--"))
+                {
+                    return "";
+                }
                 literals.Add(m.Value);
                 return "\u0001" + (literals.Count - 1) + "\u0002";
             });
