@@ -102,3 +102,147 @@ CREATE TABLE CMS_EventLog (
     EventUrlReferrer nvarchar(2000) NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'CMS.EventLog', N'CMS_EventLog');
+
+-- Security and identity data (015 CMS.SiteProvider): sites with their domain and domain aliases,
+-- users and their settings, sites and cultures, roles (site roles and global ones, SiteID NULL)
+-- with time-limited memberships, resources (modules) with their sites, permissions of resources
+-- and classes, UI elements, and the named queries of the permission checks.
+ALTER TABLE CMS_Site ADD SiteDomainName nvarchar(400) NULL;
+
+CREATE TABLE CMS_SiteDomainAlias (
+    SiteDomainAliasID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SiteID int NOT NULL,
+    SiteDomainAliasName nvarchar(400) NOT NULL,
+    SiteDefaultVisitorCulture nvarchar(50) NULL
+);
+
+CREATE TABLE CMS_User (
+    UserID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserName nvarchar(100) NOT NULL,
+    UserPassword nvarchar(100) NULL,
+    UserIsEditor bit NULL,
+    UserIsGlobalAdministrator bit NULL,
+    PreferredCultureCode nvarchar(10) NULL,
+    PreferredUICultureCode nvarchar(10) NULL,
+    UserPasswordLastChanged datetime NULL
+);
+
+CREATE TABLE CMS_UserSettings (
+    UserSettingsID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserSettingsUserID int NOT NULL,
+    UserGender int NULL,
+    UserDateOfBirth datetime NULL,
+    UserTimeZone nvarchar(100) NULL
+);
+
+CREATE TABLE CMS_UserSite (
+    UserSiteID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    SiteID int NOT NULL
+);
+
+CREATE TABLE CMS_UserCulture (
+    UserCultureID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    SiteID int NOT NULL,
+    CultureCode nvarchar(10) NOT NULL
+);
+
+CREATE TABLE CMS_Role (
+    RoleID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    RoleName nvarchar(100) NOT NULL,
+    SiteID int NULL,
+    RoleGroupID int NULL,
+    RoleIsGroupAdministrator bit NULL
+);
+
+CREATE TABLE CMS_UserRole (
+    UserRoleID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    RoleID int NOT NULL,
+    ValidTo datetime NULL
+);
+
+CREATE TABLE CMS_Resource (
+    ResourceID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ResourceName nvarchar(100) NOT NULL
+);
+
+CREATE TABLE CMS_ResourceSite (
+    ResourceSiteID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ResourceID int NOT NULL,
+    SiteID int NOT NULL
+);
+
+CREATE TABLE CMS_Permission (
+    PermissionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    PermissionName nvarchar(100) NOT NULL,
+    ResourceID int NULL,
+    ClassID int NULL
+);
+
+CREATE TABLE CMS_UIElement (
+    ElementID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ElementName nvarchar(200) NOT NULL,
+    ElementResourceID int NOT NULL
+);
+
+CREATE TABLE CMS_RoleUIElement (
+    RoleUIElementID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    RoleID int NOT NULL,
+    ElementID int NOT NULL
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.sitedomainalias', N'CMS_SiteDomainAlias');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.user', N'CMS_User');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.usersettings', N'CMS_UserSettings');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.usersite', N'CMS_UserSite');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.userculture', N'CMS_UserCulture');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.role', N'CMS_Role');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.userrole', N'CMS_UserRole');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.resource', N'CMS_Resource');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.resourcesite', N'CMS_ResourceSite');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.permission', N'CMS_Permission');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.uielement', N'CMS_UIElement');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.roleuielement', N'CMS_RoleUIElement');
+
+
+-- The site Default answers on 127.0.0.1 and its alias localhost. The user public is the anonymous
+-- visitor, administrator the global administrator; editor is in the site role Editors, which
+-- holds the permission Modify of CMS.Content and its UI element Content; reader is in no role.
+-- No password is stored: logging on is not part of the site yet.
+INSERT INTO CMS_Site (SiteName, SiteDomainName) VALUES (N'Default', N'127.0.0.1');
+INSERT INTO CMS_SiteDomainAlias (SiteID, SiteDomainAliasName) VALUES (1, N'localhost');
+
+INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'public', 0, 0);
+INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'administrator', 1, 1);
+INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'editor', 1, 0);
+INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'reader', 0, 0);
+INSERT INTO CMS_UserSite (UserID, SiteID) VALUES (2, 1);
+INSERT INTO CMS_UserSite (UserID, SiteID) VALUES (3, 1);
+INSERT INTO CMS_UserSite (UserID, SiteID) VALUES (4, 1);
+
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.Content');
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.Groups');
+INSERT INTO CMS_ResourceSite (ResourceID, SiteID) VALUES (1, 1);
+INSERT INTO CMS_Permission (PermissionName, ResourceID) VALUES (N'Read', 1);
+INSERT INTO CMS_Permission (PermissionName, ResourceID) VALUES (N'Modify', 1);
+INSERT INTO CMS_Permission (PermissionName, ResourceID) VALUES (N'Manage', 2);
+INSERT INTO CMS_UIElement (ElementName, ElementResourceID) VALUES (N'Content', 1);
+
+INSERT INTO CMS_Role (RoleName, SiteID) VALUES (N'Editors', 1);
+INSERT INTO CMS_UserRole (UserID, RoleID) VALUES (3, 1);
+INSERT INTO CMS_RolePermission (RoleID, PermissionID) VALUES (1, 2);
+INSERT INTO CMS_RoleUIElement (RoleID, ElementID) VALUES (1, 1);
+
+-- Roles of a user with their site (NULL for global roles) and the end of the membership.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.getroles', N'SELECT R.RoleID, R.RoleName, S.SiteName, UR.ValidTo FROM CMS_UserRole UR JOIN CMS_Role R ON R.RoleID = UR.RoleID LEFT JOIN CMS_Site S ON S.SiteID = R.SiteID WHERE UR.UserID = @UserID');
+-- Number of the roles of the user valid at @Now, on the site or global, granting the permission.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.isauthorizedperresource', N'SELECT COUNT(*) FROM CMS_UserRole UR JOIN CMS_Role R ON R.RoleID = UR.RoleID JOIN CMS_RolePermission RP ON RP.RoleID = R.RoleID JOIN CMS_Permission P ON P.PermissionID = RP.PermissionID JOIN CMS_Resource RS ON RS.ResourceID = P.ResourceID WHERE UR.UserID = @UserID AND (R.SiteID = @SiteID OR R.SiteID IS NULL) AND (UR.ValidTo IS NULL OR UR.ValidTo > @Now) AND LOWER(RS.ResourceName) = LOWER(@ResourceName) AND LOWER(P.PermissionName) = LOWER(@PermissionName)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.isauthorizedperclass', N'SELECT COUNT(*) FROM CMS_UserRole UR JOIN CMS_Role R ON R.RoleID = UR.RoleID JOIN CMS_RolePermission RP ON RP.RoleID = R.RoleID JOIN CMS_Permission P ON P.PermissionID = RP.PermissionID JOIN CMS_Class C ON C.ClassID = P.ClassID WHERE UR.UserID = @UserID AND (R.SiteID = @SiteID OR R.SiteID IS NULL) AND (UR.ValidTo IS NULL OR UR.ValidTo > @Now) AND LOWER(C.ClassName) = LOWER(@ClassName) AND LOWER(P.PermissionName) = LOWER(@PermissionName)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.isauthorizedperuielement', N'SELECT COUNT(*) FROM CMS_UserRole UR JOIN CMS_Role R ON R.RoleID = UR.RoleID JOIN CMS_RoleUIElement RE ON RE.RoleID = R.RoleID JOIN CMS_UIElement E ON E.ElementID = RE.ElementID JOIN CMS_Resource RS ON RS.ResourceID = E.ElementResourceID WHERE UR.UserID = @UserID AND (R.SiteID = @SiteID OR R.SiteID IS NULL) AND (UR.ValidTo IS NULL OR UR.ValidTo > @Now) AND LOWER(RS.ResourceName) = LOWER(@ResourceName) AND LOWER(E.ElementName) = LOWER(@ElementName)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.isinsite', N'SELECT COUNT(*) FROM CMS_UserSite US JOIN CMS_Site S ON S.SiteID = US.SiteID WHERE US.UserID = @UserID AND LOWER(S.SiteName) = LOWER(@SiteName)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.getcultures', N'SELECT UC.CultureCode FROM CMS_UserCulture UC JOIN CMS_Site S ON S.SiteID = UC.SiteID WHERE UC.UserID = @UserID AND LOWER(S.SiteName) = LOWER(@SiteName)');
+-- The site whose domain or one of whose aliases is @Domain (lower case).
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectbydomain', N'SELECT * FROM CMS_Site WHERE LOWER(SiteDomainName) = @Domain OR SiteID IN (SELECT SiteID FROM CMS_SiteDomainAlias WHERE LOWER(SiteDomainAliasName) = @Domain)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resource.isonsite', N'SELECT COUNT(*) FROM CMS_ResourceSite RS JOIN CMS_Resource R ON R.ResourceID = RS.ResourceID JOIN CMS_Site S ON S.SiteID = RS.SiteID WHERE LOWER(R.ResourceName) = LOWER(@ResourceName) AND LOWER(S.SiteName) = LOWER(@SiteName)');

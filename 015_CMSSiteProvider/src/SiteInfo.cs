@@ -1,0 +1,123 @@
+using System;
+using System.Collections;
+using System.Data;
+
+using CMS;
+using CMS.DataEngine;
+using CMS.SiteProvider;
+
+[assembly: RegisterObjectType(typeof(SiteInfo), SiteInfo.OBJECT_TYPE)]
+
+namespace CMS.SiteProvider
+{
+    /// <summary>
+    /// Site (table CMS_Site): its code name, the domain it answers on and its domain aliases.
+    /// </summary>
+    [Serializable]
+    public class SiteInfo : AbstractInfo<SiteInfo>
+    {
+        /// <summary>
+        /// Object type.
+        /// </summary>
+        public const string OBJECT_TYPE = "cms.site";
+
+
+        /// <summary>
+        /// Type information.
+        /// </summary>
+        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(SiteInfoProvider), OBJECT_TYPE, "cms.site", "SiteID", null, null, "SiteName", "SiteName", null, null, null, null);
+
+
+        private Hashtable mSiteDomainAliases;
+
+
+        /// <summary>
+        /// Creates an empty site.
+        /// </summary>
+        public SiteInfo()
+            : base(TYPEINFO)
+        {
+        }
+
+
+        /// <summary>
+        /// Creates the site from a row of CMS_Site.
+        /// </summary>
+        public SiteInfo(DataRow dr)
+            : base(TYPEINFO, dr)
+        {
+        }
+
+
+        /// <summary>
+        /// Creates the site from the source site's data: the same data when keepSourceData, else a copy.
+        /// </summary>
+        public SiteInfo(SiteInfo sourceInfo, bool keepSourceData)
+            : base(TYPEINFO)
+        {
+            if (sourceInfo == null)
+            {
+                throw new ArgumentNullException("sourceInfo");
+            }
+            mDataClass = keepSourceData ? sourceInfo.DataClass : sourceInfo.DataClass.Clone();
+        }
+
+
+        public virtual int SiteID
+        {
+            get { return GetIntegerValue("SiteID", 0); }
+            set { SetValue("SiteID", value); }
+        }
+
+
+        /// <summary>
+        /// Code name of the site.
+        /// </summary>
+        public virtual string SiteName
+        {
+            get { return GetStringValue("SiteName", ""); }
+            set { SetValue("SiteName", value); }
+        }
+
+
+        /// <summary>
+        /// Main domain of the site (host name without the port).
+        /// </summary>
+        public virtual string DomainName
+        {
+            get { return GetStringValue("SiteDomainName", ""); }
+            set { SetValue("SiteDomainName", value); }
+        }
+
+
+        /// <summary>
+        /// Domain aliases of the site: the lower-case alias name to the alias name as stored. Read
+        /// from CMS_SiteDomainAlias on first use unless set.
+        /// </summary>
+        public virtual Hashtable SiteDomainAliases
+        {
+            get
+            {
+                if (mSiteDomainAliases == null)
+                {
+                    var aliases = new Hashtable();
+                    if (SiteID > 0)
+                    {
+                        DataSet ds = ConnectionHelper.ExecuteQuery("cms.sitedomainalias.selectall", new object[,] { { "@SiteID", SiteID, null } }, "SiteID = @SiteID");
+                        foreach (DataRow dr in ds.Tables[0].Rows)
+                        {
+                            string alias = Convert.ToString(dr["SiteDomainAliasName"]);
+                            aliases[alias.ToLowerInvariant()] = alias;
+                        }
+                    }
+                    mSiteDomainAliases = aliases;
+                }
+                return mSiteDomainAliases;
+            }
+            set
+            {
+                mSiteDomainAliases = value;
+            }
+        }
+    }
+}
