@@ -42,7 +42,8 @@ namespace CMS.Tests
         private static void CopyDirectory(string source, string target)
         {
             Directory.CreateDirectory(target);
-            foreach (var file in Directory.GetFiles(source))
+            // A database left by a started site is not copied: each test site builds a fresh one
+            foreach (var file in Directory.GetFiles(source).Where(f => !f.EndsWith(".db")))
             {
                 File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true);
             }

@@ -19,7 +19,8 @@ CREATE TABLE CMS_Query (
 
 CREATE TABLE CMS_Site (
     SiteID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
-    SiteName nvarchar(100) NOT NULL
+    SiteName nvarchar(100) NOT NULL,
+    SiteDomainName nvarchar(400) NULL
 );
 
 CREATE TABLE CMS_SettingsKey (
@@ -152,8 +153,6 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.email.selectcountfors
 -- users and their settings, sites and cultures, roles (site roles and global ones, SiteID NULL)
 -- with time-limited memberships, resources (modules) with their sites, permissions of resources
 -- and classes, UI elements, and the named queries of the permission checks.
-ALTER TABLE CMS_Site ADD SiteDomainName nvarchar(400) NULL;
-
 CREATE TABLE CMS_SiteDomainAlias (
     SiteDomainAliasID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     SiteID int NOT NULL,
