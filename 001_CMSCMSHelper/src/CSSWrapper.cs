@@ -3,6 +3,7 @@ using System.Web;
 using System.Web.Caching;
 using System.Web.UI.WebControls;
 
+using CMS.DataEngine;
 using CMS.EventLog;
 using CMS.GlobalHelper;
 using CMS.IO;

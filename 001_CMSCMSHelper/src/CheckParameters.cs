@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Web;
 using System.Xml;
 
+using CMS.Base;
 using CMS.IO;
 using CMS.GlobalHelper;
 using CMS.SettingsProvider;

@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Runtime.Serialization;
 using System.Security.Principal;
 
+using CMS.DataEngine;
 using CMS.DocumentEngine;
 using CMS.EventLog;
 using CMS.GlobalHelper;

@@ -35,6 +35,15 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// Keeps the content culture the visitor chose (for a year).
+        /// </summary>
+        public static void SetPreferredCulture(string cultureCode)
+        {
+            CookieHelper.SetValue(PREFERRED_CULTURE_COOKIE, cultureCode, DateTime.Now.AddYears(1));
+        }
+
+
+        /// <summary>
         /// Keeps the user interface culture the visitor chose (for a year).
         /// </summary>
         public static void SetPreferredUICulture(string cultureCode)

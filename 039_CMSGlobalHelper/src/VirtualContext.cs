@@ -25,5 +25,26 @@ namespace CMS.GlobalHelper
                 return (context != null) && (context.Request.RawUrl.IndexOf(VirtualContextPrefix, StringComparison.OrdinalIgnoreCase) >= 0);
             }
         }
+
+
+        /// <summary>
+        /// True if the virtual context of the request names a user: its part after the prefix
+        /// holds the segment "user" followed by the user name ("/cmsctx/user/name/...").
+        /// </summary>
+        public static bool IsUserInitialized
+        {
+            get
+            {
+                if (!IsInitialized)
+                {
+                    return false;
+                }
+                string url = HttpContext.Current.Request.RawUrl;
+                string part = url.Substring(url.IndexOf(VirtualContextPrefix, StringComparison.OrdinalIgnoreCase) + VirtualContextPrefix.Length);
+                string[] segments = part.Split('?')[0].Split('/');
+                int index = Array.FindIndex(segments, s => s.Equals("user", StringComparison.OrdinalIgnoreCase));
+                return (index >= 0) && (index + 1 < segments.Length) && (segments[index + 1] != "");
+            }
+        }
     }
 }

@@ -106,6 +106,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Drops the items read so far; the next enumeration reads them again.
+        /// </summary>
+        protected void ClearItems()
+        {
+            mItems = null;
+        }
+
+
+        /// <summary>
         /// New empty collection of the same kind over the same objects.
         /// </summary>
         protected abstract AbstractObjectCollection CreateNewCollection();

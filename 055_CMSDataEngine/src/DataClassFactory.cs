@@ -32,5 +32,25 @@ namespace CMS.DataEngine
         {
             return new DataClass(className, dr, conn);
         }
+
+
+        /// <summary>
+        /// Copies every column value of the source class data that the target has into the target.
+        /// </summary>
+        public static void CopyClassData(IDataClass source, IDataClass target)
+        {
+            if ((source == null) || (target == null))
+            {
+                return;
+            }
+            foreach (string column in source.ColumnNames)
+            {
+                object value;
+                if (target.ContainsColumn(column) && source.TryGetValue(column, out value))
+                {
+                    target.SetValue(column, value);
+                }
+            }
+        }
     }
 }

@@ -29,6 +29,61 @@ namespace CMS.DataEngine
         public string ObjectType { get; private set; }
 
 
+        /// <summary>
+        /// Whether the items have names: the type has a code name column.
+        /// </summary>
+        public bool ItemsHaveNames
+        {
+            get
+            {
+                TypeInfo typeInfo = TypeInfo.GetTypeInfo(ObjectType);
+                return (typeInfo != null) && (typeInfo.CodeNameColumn != TypeInfo.COLUMN_NAME_UNKNOWN);
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the items are read in the order of their code names (when no order is set).
+        /// </summary>
+        public bool SortNames
+        {
+            get
+            {
+                return mSortNames;
+            }
+            set
+            {
+                mSortNames = value;
+                ClearItems();
+            }
+        }
+
+        private bool mSortNames;
+
+
+        /// <summary>
+        /// Name of the item: its code name.
+        /// </summary>
+        public string GetObjectName(BaseInfo obj)
+        {
+            return (obj != null) ? obj.ObjectCodeName : null;
+        }
+
+
+        /// <summary>
+        /// New collection with the same settings holding only the objects whose column is neither
+        /// null nor empty.
+        /// </summary>
+        public InfoObjectCollection GetSubsetWhereNotEmpty(string columnName)
+        {
+            var subset = (InfoObjectCollection)CloneCollection();
+            subset.mSortNames = mSortNames;
+            string notEmpty = "([" + columnName + "] IS NOT NULL) AND ([" + columnName + "] NOT LIKE N'')";
+            subset.WhereCondition = string.IsNullOrWhiteSpace(WhereCondition) ? notEmpty : "(" + WhereCondition + ") AND " + notEmpty;
+            return subset;
+        }
+
+
         protected override AbstractObjectCollection CreateNewCollection()
         {
             return new InfoObjectCollection(ObjectType);
@@ -53,9 +108,14 @@ namespace CMS.DataEngine
             }
 
             var query = new DataQuery(typeInfo.ObjectClassName, "selectall").Where(WhereCondition).TopN(TopN);
-            if (!string.IsNullOrWhiteSpace(OrderBy))
+            string orderBy = OrderBy;
+            if (string.IsNullOrWhiteSpace(orderBy) && SortNames && ItemsHaveNames)
             {
-                query.OrderBy(OrderBy);
+                orderBy = typeInfo.CodeNameColumn;
+            }
+            if (!string.IsNullOrWhiteSpace(orderBy))
+            {
+                query.OrderBy(orderBy);
             }
             if (!string.IsNullOrWhiteSpace(columns))
             {

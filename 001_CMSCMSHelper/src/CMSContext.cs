@@ -1,0 +1,320 @@
+using System;
+using System.Security.Principal;
+using System.Web;
+using System.Web.Security;
+
+using CMS.GlobalHelper;
+using CMS.PortalEngine;
+using CMS.SiteProvider;
+using CMS.WebAnalytics;
+
+namespace CMS.CMSHelper
+{
+    /// <summary>
+    /// The context of the current request: who the user is, which site the request is for, the
+    /// content culture, the view mode and the visitor's campaign and status. The user and the site
+    /// are read from the database once per request (and again when they have been invalidated).
+    /// </summary>
+    public static class CMSContext
+    {
+        private const string CURRENT_USER_KEY = "CMSContext.CurrentUser";
+        private const string CURRENT_SITE_KEY = "CMSContext.CurrentSite";
+        private const string CURRENT_PAGE_KEY = "CMSContext.CurrentPageInfo";
+        private const string CAMPAIGN_COOKIE = "CMSCampaign";
+        private const string VISITOR_STATUS_COOKIE = "CMSVisitorStatus";
+        private const string VISIT_STATUS_SESSION = "CMSCurrentVisitStatus";
+
+        /// <summary>
+        /// Name of the user that stands for visitors who have not signed in.
+        /// </summary>
+        public const string PUBLIC_USER_NAME = "public";
+
+
+        #region "User"
+
+        /// <summary>
+        /// The current user: the user impersonated in the session (session value
+        /// "ImpersonateUserName"), else the signed-in user of the request, else the user "public".
+        /// Null when the user is not in the database.
+        /// </summary>
+        public static CurrentUserInfo CurrentUser
+        {
+            get
+            {
+                var items = (HttpContext.Current != null) ? HttpContext.Current.Items : null;
+                var user = (items != null) ? items[CURRENT_USER_KEY] as CurrentUserInfo : null;
+                if ((user == null) || !user.IsValid)
+                {
+                    user = LoadCurrentUser();
+                    if (items != null)
+                    {
+                        items[CURRENT_USER_KEY] = user;
+                    }
+                }
+                return user;
+            }
+        }
+
+
+        private static CurrentUserInfo LoadCurrentUser()
+        {
+            string userName = ValidationHelper.GetString(SessionHelper.GetValue("ImpersonateUserName"), "");
+            if (userName == "")
+            {
+                userName = GetIdentityName() ?? PUBLIC_USER_NAME;
+            }
+
+            UserInfo user = UserInfoProvider.GetUserInfo(userName);
+            if ((user == null) && (userName != PUBLIC_USER_NAME))
+            {
+                // A signed-in name that is no (longer a) user is served as a visitor
+                user = UserInfoProvider.GetUserInfo(PUBLIC_USER_NAME);
+            }
+            return (user != null) ? new CurrentUserInfo(user, true) : null;
+        }
+
+
+        /// <summary>
+        /// Name of the authenticated identity of the request, null when none.
+        /// </summary>
+        private static string GetIdentityName()
+        {
+            var context = HttpContext.Current;
+            IIdentity identity = ((context != null) && (context.User != null)) ? context.User.Identity : null;
+            return ((identity != null) && identity.IsAuthenticated && !String.IsNullOrEmpty(identity.Name)) ? identity.Name : null;
+        }
+
+
+        /// <summary>
+        /// Whether the request comes from a signed-in user (not the public user).
+        /// </summary>
+        public static bool IsAuthenticated()
+        {
+            if (GetIdentityName() == null)
+            {
+                return false;
+            }
+            var user = CurrentUser;
+            return (user != null) && !String.Equals(user.UserName, PUBLIC_USER_NAME, StringComparison.OrdinalIgnoreCase);
+        }
+
+
+        /// <summary>
+        /// Signs the user in: sets the forms authentication cookie, and makes the rest of this
+        /// request see the user too. With loadCultures, the user's stored content and user interface
+        /// cultures become the preferred ones.
+        /// </summary>
+        /// <param name="userName">User name</param>
+        /// <param name="createPersistentCookie">Keep the cookie beyond the browser session</param>
+        /// <param name="loadCultures">Take over the user's cultures</param>
+        public static void AuthenticateUser(string userName, bool createPersistentCookie, bool loadCultures)
+        {
+            var context = HttpContext.Current;
+            if (context == null)
+            {
+                return;
+            }
+
+            FormsAuthentication.SetAuthCookie(userName, createPersistentCookie);
+            context.User = new GenericPrincipal(new GenericIdentity(userName, "Forms"), new string[0]);
+            context.Items.Remove(CURRENT_USER_KEY);
+
+            if (loadCultures)
+            {
+                UserInfo user = UserInfoProvider.GetUserInfo(userName);
+                if (user != null)
+                {
+                    if (!String.IsNullOrEmpty(user.PreferredCultureCode))
+                    {
+                        PreferredCultureCode = user.PreferredCultureCode;
+                    }
+                    if (!String.IsNullOrEmpty(user.PreferredUICultureCode))
+                    {
+                        CultureHelper.SetPreferredUICulture(user.PreferredUICultureCode);
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+
+        #region "Site"
+
+        /// <summary>
+        /// The site of the request's domain (or one of its aliases); null when no site has it.
+        /// </summary>
+        public static CurrentSiteInfo CurrentSite
+        {
+            get
+            {
+                var items = (HttpContext.Current != null) ? HttpContext.Current.Items : null;
+                var site = (items != null) ? items[CURRENT_SITE_KEY] as CurrentSiteInfo : null;
+                if ((site == null) || !site.IsValid)
+                {
+                    SiteInfo source = SiteInfoProvider.GetCurrentSite();
+                    site = (source != null) ? new CurrentSiteInfo(source, true) : null;
+                    if ((items != null) && (site != null))
+                    {
+                        items[CURRENT_SITE_KEY] = site;
+                    }
+                }
+                return site;
+            }
+        }
+
+
+        /// <summary>
+        /// Code name of the current site, null when there is none.
+        /// </summary>
+        public static string CurrentSiteName
+        {
+            get
+            {
+                var site = CurrentSite;
+                return (site != null) ? site.SiteName : null;
+            }
+        }
+
+
+        /// <summary>
+        /// ID of the current site, 0 when there is none.
+        /// </summary>
+        public static int CurrentSiteID
+        {
+            get
+            {
+                var site = CurrentSite;
+                return (site != null) ? site.SiteID : 0;
+            }
+        }
+
+        #endregion
+
+
+        #region "Culture, view mode, page"
+
+        /// <summary>
+        /// The visitor's content culture (kept in a cookie), else the current site's default culture.
+        /// </summary>
+        public static string PreferredCultureCode
+        {
+            get
+            {
+                string culture = CultureHelper.GetPreferredCulture();
+                return (culture != "") ? culture : CultureHelper.GetDefaultCulture(CurrentSiteName);
+            }
+            set
+            {
+                CultureHelper.SetPreferredCulture(value);
+            }
+        }
+
+
+        /// <summary>
+        /// The visitor's view mode (live site unless changed).
+        /// </summary>
+        public static ViewModeEnum ViewMode
+        {
+            get
+            {
+                return PortalContext.ViewMode;
+            }
+        }
+
+
+        /// <summary>
+        /// The document page the request shows, null when the request shows none.
+        /// </summary>
+        public static PageInfo CurrentPageInfo
+        {
+            get
+            {
+                return (HttpContext.Current != null) ? HttpContext.Current.Items[CURRENT_PAGE_KEY] as PageInfo : null;
+            }
+            set
+            {
+                if (HttpContext.Current != null)
+                {
+                    HttpContext.Current.Items[CURRENT_PAGE_KEY] = value;
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Raw URL of the request, null outside a request.
+        /// </summary>
+        public static string RawUrl
+        {
+            get
+            {
+                return (HttpContext.Current != null) ? HttpContext.Current.Request.RawUrl : null;
+            }
+        }
+
+
+        /// <summary>
+        /// Resolves the macros in the text with the engine's resolver.
+        /// </summary>
+        public static string ResolveMacros(string text)
+        {
+            return CMS.DataEngine.MacroResolver.GetInstance().ResolveMacros(text);
+        }
+
+        #endregion
+
+
+        #region "Visitor"
+
+        /// <summary>
+        /// The campaign the visitor came by (kept in a cookie for a day), null when none.
+        /// </summary>
+        public static string Campaign
+        {
+            get
+            {
+                return CookieHelper.GetValue(CAMPAIGN_COOKIE);
+            }
+            set
+            {
+                CookieHelper.SetValue(CAMPAIGN_COOKIE, value, DateTime.Now.AddDays(1));
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the visitor is new or returning (kept in a cookie for a year).
+        /// </summary>
+        public static VisitorStatusEnum VisitorStatus
+        {
+            get
+            {
+                return (VisitorStatusEnum)ValidationHelper.GetInteger(CookieHelper.GetValue(VISITOR_STATUS_COOKIE), 0);
+            }
+            set
+            {
+                CookieHelper.SetValue(VISITOR_STATUS_COOKIE, ((int)value).ToString(), DateTime.Now.AddYears(1));
+            }
+        }
+
+
+        /// <summary>
+        /// The visitor's status for the current visit (kept in the session).
+        /// </summary>
+        public static VisitorStatusEnum CurrentVisitStatus
+        {
+            get
+            {
+                object status = SessionHelper.GetValue(VISIT_STATUS_SESSION);
+                return (status is VisitorStatusEnum) ? (VisitorStatusEnum)status : VisitorStatusEnum.Unknown;
+            }
+            set
+            {
+                SessionHelper.SetValue(VISIT_STATUS_SESSION, value);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,23 @@
+namespace CMS.DocumentEngine
+{
+    /// <summary>
+    /// Result of a permission check on a document.
+    /// </summary>
+    public enum AuthorizationResultEnum
+    {
+        /// <summary>
+        /// The user may not.
+        /// </summary>
+        Denied = 0,
+
+        /// <summary>
+        /// The user may.
+        /// </summary>
+        Allowed = 1,
+
+        /// <summary>
+        /// Nothing decided the check (an event handler may still decide it).
+        /// </summary>
+        Undecided = 2
+    }
+}
