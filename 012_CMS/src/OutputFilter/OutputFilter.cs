@@ -186,8 +186,9 @@ namespace CMS.OutputFilter
                     gzip.Write(data, 0, data.Length);
                 }
             }
-            else
+            else if (data.Length > 0)
             {
+                // Mono's response stream refuses an empty write (offset out of range)
                 mOutput.Write(data, 0, data.Length);
             }
 
