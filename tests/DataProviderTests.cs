@@ -43,12 +43,15 @@ namespace CMS.Tests
         }
 
 
+        /// <summary>
+        /// The log without the settings the application start reads (it logs those queries too).
+        /// </summary>
         private static string ReadShared(string path)
         {
             using (var stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
             using (var reader = new StreamReader(stream))
             {
-                return reader.ReadToEnd();
+                return System.Text.RegularExpressions.Regex.Replace(reader.ReadToEnd(), "SELECT KeyValue FROM CMS_SettingsKey .*?\r\n" + Environment.NewLine, "", System.Text.RegularExpressions.RegexOptions.Singleline);
             }
         }
 

@@ -1,8 +1,16 @@
 <%@ Application Language="C#" %>
 <script runat="server">
-    // Application start: finds the modules of the application and initializes them.
+    // Application start: finds the modules of the application and initializes them, then lets the
+    // document, object, security and system events reach the custom handlers (setting CMSUseCustomHandlers).
     void Application_Start(object sender, EventArgs e)
     {
         CMS.Core.ModuleEntryManager.Init();
+        CMS.CMSHelper.HandlerCompatibility.Init();
+    }
+
+    // An error no page handled: raised as the system exception event.
+    void Application_Error(object sender, EventArgs e)
+    {
+        CMS.DataEngine.SystemEvents.Exception.StartEvent(new CMS.DataEngine.SystemEventArgs { Exception = Server.GetLastError() });
     }
 </script>

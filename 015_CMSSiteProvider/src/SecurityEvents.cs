@@ -1,5 +1,7 @@
 using System;
 
+using CMS.DataEngine;
+
 namespace CMS.SiteProvider
 {
     /// <summary>
@@ -34,23 +36,9 @@ namespace CMS.SiteProvider
     /// One security event: its handlers run in the order they were added, each seeing what the
     /// previous ones set in the arguments.
     /// </summary>
-    public class SecurityHandler<TArgs>
+    public class SecurityHandler<TArgs> : SimpleHandler<TArgs>
         where TArgs : EventArgs
     {
-        /// <summary>
-        /// Handlers of the event.
-        /// </summary>
-        public event EventHandler<TArgs> Execute;
-
-
-        /// <summary>
-        /// Runs the handlers with the arguments and returns them.
-        /// </summary>
-        public TArgs StartEvent(TArgs e)
-        {
-            Execute?.Invoke(this, e);
-            return e;
-        }
     }
 
 

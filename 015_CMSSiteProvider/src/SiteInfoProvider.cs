@@ -52,6 +52,15 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// All sites.
+        /// </summary>
+        public static ObjectQuery<SiteInfo> GetSites()
+        {
+            return ProviderObject.GetObjectQuery();
+        }
+
+
+        /// <summary>
         /// Inserts or updates the site.
         /// </summary>
         public static void SetSiteInfo(SiteInfo site)

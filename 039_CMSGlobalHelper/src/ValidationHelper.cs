@@ -65,6 +65,22 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Returns the value as a long integer, or the default value when it is null or not an integer.
+        /// </summary>
+        public static long GetLong(object value, long defaultValue)
+        {
+            if ((value == null) || (value == DBNull.Value))
+            {
+                return defaultValue;
+            }
+
+            long result;
+            string text = Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture).Trim();
+            return long.TryParse(text, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out result) ? result : defaultValue;
+        }
+
+
+        /// <summary>
         /// The value as a string, or the default value when it is null or DBNull.
         /// </summary>
         public static string GetString(object value, string defaultValue)

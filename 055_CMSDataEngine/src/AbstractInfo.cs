@@ -489,10 +489,12 @@ namespace CMS.DataEngine
         {
             // Delete process
             TypeInfo.RaiseOnBeforeDelete(this);
+            ObjectEventArgs objectEvent = ObjectEvents.Delete.RaiseBefore(this, new ObjectEventArgs { Object = this });
             // Before-delete handlers run first and can still read the row; after-delete handlers
             // see the removed state.
             this.DataClass.Delete(true);
             TypeInfo.RaiseOnAfterDelete(this);
+            ObjectEvents.Delete.RaiseAfter(this, objectEvent);
 
             // Update the time stamp
             if (this.TouchCacheDependencies)
@@ -532,10 +534,12 @@ namespace CMS.DataEngine
 
             // Insert process
             TypeInfo.RaiseOnBeforeInsert(this);
+            ObjectEventArgs objectEvent = ObjectEvents.Insert.RaiseBefore(this, new ObjectEventArgs { Object = this });
             // GUID and time stamp are set before the before-insert event so handlers see the final
             // values.
             this.DataClass.Insert();
             TypeInfo.RaiseOnAfterInsert(this);
+            ObjectEvents.Insert.RaiseAfter(this, objectEvent);
 
             // Update the time stamp
             if (this.TouchCacheDependencies)
@@ -570,8 +574,10 @@ namespace CMS.DataEngine
 
             // Update process
             TypeInfo.RaiseOnBeforeUpdate(this);
+            ObjectEventArgs objectEvent = ObjectEvents.Update.RaiseBefore(this, new ObjectEventArgs { Object = this });
             this.DataClass.Update();
             TypeInfo.RaiseOnAfterUpdate(this);
+            ObjectEvents.Update.RaiseAfter(this, objectEvent);
             
 
             // Update the time stamp
