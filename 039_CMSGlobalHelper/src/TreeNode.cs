@@ -7,6 +7,23 @@ namespace CMS.GlobalHelper
     public class TreeNode
     {
         /// <summary>
+        /// New document.
+        /// </summary>
+        public TreeNode()
+        {
+        }
+
+
+        /// <summary>
+        /// New document of the given document type (class name such as "CMS.Folder").
+        /// </summary>
+        public TreeNode(string className)
+        {
+            NodeClassName = className;
+        }
+
+
+        /// <summary>
         /// Node ID.
         /// </summary>
         public int NodeID { get; set; }

@@ -13,11 +13,6 @@ namespace CMS.DocumentEngine
         /// <summary>
         /// The user may.
         /// </summary>
-        Allowed = 1,
-
-        /// <summary>
-        /// Nothing decided the check (an event handler may still decide it).
-        /// </summary>
-        Undecided = 2
+        Allowed = 1
     }
 }
