@@ -1,7 +1,9 @@
 using System;
 using System.Security.Principal;
 using System.Web;
+using System.Web.Routing;
 using System.Web.Security;
+using System.Web.UI;
 
 using CMS.GlobalHelper;
 using CMS.PortalEngine;
@@ -238,6 +240,111 @@ namespace CMS.CMSHelper
                 {
                     HttpContext.Current.Items[CURRENT_PAGE_KEY] = value;
                 }
+            }
+        }
+
+
+        /// <summary>
+        /// The document the request shows, null when it shows none.
+        /// </summary>
+        public static TreeNode CurrentDocument
+        {
+            get { return GetItem("CMSContext.CurrentDocument") as TreeNode; }
+            set { SetItem("CMSContext.CurrentDocument", value); }
+        }
+
+
+        /// <summary>
+        /// Alias path the request asked for: the one set by the URL rewriting, else the request's path within
+        /// the application without its extension ("/a/b.aspx" gives "/a/b"); null outside a request.
+        /// </summary>
+        public static string OriginalAliasPath
+        {
+            get
+            {
+                string path = GetItem("CMSContext.OriginalAliasPath") as string;
+                if ((path != null) || (HttpContext.Current == null))
+                {
+                    return path;
+                }
+                path = HttpContext.Current.Request.AppRelativeCurrentExecutionFilePath.TrimStart('~');
+                int dot = path.LastIndexOf('.');
+                if (dot > path.LastIndexOf('/'))
+                {
+                    path = path.Substring(0, dot);
+                }
+                return (path == "") ? "/" : path;
+            }
+            set
+            {
+                SetItem("CMSContext.OriginalAliasPath", value);
+            }
+        }
+
+
+        /// <summary>
+        /// The object the current page edits, null for none.
+        /// </summary>
+        public static object EditedObject
+        {
+            get { return GetItem("CMSContext.EditedObject"); }
+            set { SetItem("CMSContext.EditedObject", value); }
+        }
+
+
+        /// <summary>
+        /// The parent of the object the current page edits, null for none.
+        /// </summary>
+        public static object EditedObjectParent
+        {
+            get { return GetItem("CMSContext.EditedObjectParent"); }
+            set { SetItem("CMSContext.EditedObjectParent", value); }
+        }
+
+
+        /// <summary>
+        /// Route data of the request (null when no route matched or outside a request).
+        /// </summary>
+        public static RouteData CurrentRouteData
+        {
+            get
+            {
+                return (HttpContext.Current != null) ? HttpContext.Current.Request.RequestContext.RouteData : null;
+            }
+        }
+
+
+        /// <summary>
+        /// The context's values by name (current user, site, document, ...) as a macro source; a new object each time.
+        /// </summary>
+        public static CMSDataContext Current
+        {
+            get { return new CMSDataContext(); }
+        }
+
+
+        /// <summary>
+        /// The server time as the control shows it: in the current user's time zone.
+        /// </summary>
+        /// <param name="control">Control showing the time (may be null)</param>
+        /// <param name="value">Server time</param>
+        public static DateTime GetDateTimeForControl(Control control, DateTime value)
+        {
+            return TimeZoneHelper.ConvertToUserDateTime(value, CurrentUser);
+        }
+
+
+        private static object GetItem(string key)
+        {
+            return (HttpContext.Current != null) ? HttpContext.Current.Items[key] : null;
+        }
+
+
+        private static void SetItem(string key, object value)
+        {
+            if (HttpContext.Current != null)
+            {
+                HttpContext.Current.Items[key] = value;
             }
         }
 

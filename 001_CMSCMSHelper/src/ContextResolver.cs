@@ -14,6 +14,7 @@ using CMS;
 using CMS.SettingsProvider;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
+using CMS.Helpers;
 using CMS.LicenseProvider;
 using CMS.EventLog;
 using CMS.FormEngine;
@@ -855,7 +856,7 @@ namespace CMS.CMSHelper
                 // Convert to the given date format
                 case "tosearchdatetime":
                     DateTime date = ValidationHelper.GetDateTime(result, ValidationHelper.GetDateTime(value, DateTime.MinValue, paramCulture), paramCulture);
-                    result = DateTools.DateToString(date, DateTools.Resolution.SECOND);
+                    result = DateTools.DateToString(date, DateResolution.SECOND);
                     break;
                 // Returns document URL based on the Node Alias path
                 case "geturl":

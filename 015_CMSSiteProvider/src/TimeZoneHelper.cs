@@ -13,23 +13,32 @@ namespace CMS.SiteProvider
         /// </summary>
         public static DateTime GetUserDateTime(UserInfo user)
         {
-            DateTime now = DateTime.Now;
+            return ConvertToUserDateTime(DateTime.Now, user);
+        }
+
+
+        /// <summary>
+        /// The server time in the user's time zone (its settings' UserTimeZone); unchanged for no user,
+        /// no time zone or one the system does not know.
+        /// </summary>
+        public static DateTime ConvertToUserDateTime(DateTime value, UserInfo user)
+        {
             string zone = (user != null) ? user.UserSettings.UserTimeZone : "";
             if (zone == "")
             {
-                return now;
+                return value;
             }
             try
             {
-                return TimeZoneInfo.ConvertTime(now, TimeZoneInfo.FindSystemTimeZoneById(zone));
+                return TimeZoneInfo.ConvertTime(value, TimeZoneInfo.FindSystemTimeZoneById(zone));
             }
             catch (TimeZoneNotFoundException)
             {
-                return now;
+                return value;
             }
             catch (InvalidTimeZoneException)
             {
-                return now;
+                return value;
             }
         }
     }

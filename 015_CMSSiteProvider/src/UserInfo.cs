@@ -52,6 +52,7 @@ namespace CMS.SiteProvider
         /// installation has no memberships, so it stays empty.
         /// </summary>
         protected Hashtable mMembershipRoles;
+        protected Hashtable mMemberships;
 
         /// <summary>
         /// Time until which the loaded roles hold: the end of the first membership to expire
@@ -221,6 +222,40 @@ namespace CMS.SiteProvider
                 }
                 return mSitesRoles;
             }
+        }
+
+
+        /// <summary>
+        /// Memberships of the user: code name (lower case) with the ID of its site, 0 for a global one. This
+        /// installation keeps no memberships, so the table is empty.
+        /// </summary>
+        public Hashtable Memberships
+        {
+            get
+            {
+                return mMemberships ?? (mMemberships = new Hashtable());
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the user has the membership: a global one, or one of the site. A name starting with "."
+        /// only matches global memberships.
+        /// </summary>
+        public bool IsInMembership(string membershipName, string siteName)
+        {
+            if (string.IsNullOrEmpty(membershipName))
+            {
+                return false;
+            }
+            bool globalOnly = membershipName.StartsWith(".");
+            object siteId = Memberships[membershipName.TrimStart('.').ToLowerInvariant()];
+            if (siteId == null)
+            {
+                return false;
+            }
+            int id = (int)siteId;
+            return (id == 0) || (!globalOnly && (id == SiteInfoProvider.GetSiteID(siteName)));
         }
 
 

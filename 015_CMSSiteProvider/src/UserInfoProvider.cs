@@ -95,5 +95,14 @@ namespace CMS.SiteProvider
             }
             return user;
         }
+
+
+        /// <summary>
+        /// Whether the user may do the action with the object, as the object checks it (no object, no permission).
+        /// </summary>
+        public static bool IsAuthorizedPerObject(BaseInfo obj, PermissionsEnum permission, string siteName, UserInfo userInfo)
+        {
+            return UserSecurityHelper.IsAuthorizedPerObject(permission, obj, siteName, userInfo, false);
+        }
     }
 }

@@ -4,6 +4,9 @@ using System.Linq;
 using System.Web;
 using System.Web.Caching;
 
+using CMS.SettingsProvider;
+using CMS.SiteProvider;
+
 namespace CMS.GlobalHelper
 {
     /// <summary>
@@ -97,6 +100,51 @@ namespace CMS.GlobalHelper
                 Cache.Remove(key);
                 Cache.Insert(key, DateTime.Now, null, Cache.NoAbsoluteExpiration, Cache.NoSlidingExpiration, CacheItemPriority.NotRemovable, null);
             }
+        }
+
+
+        /// <summary>
+        /// Prefix of the cache keys of cached macro expressions.
+        /// </summary>
+        public const string BaseCacheKey = "cachedmacro";
+
+
+        /// <summary>
+        /// Minutes the site caches content for (settings key CMSCacheMinutes of the site, else the global one; 0 for none).
+        /// </summary>
+        public static int CacheMinutes(string siteName)
+        {
+            return SettingsKeyProvider.GetIntValue((string.IsNullOrEmpty(siteName) ? "" : siteName + ".") + "CMSCacheMinutes");
+        }
+
+
+        /// <summary>
+        /// Dependency on the cache keys given in the text, one per line.
+        /// </summary>
+        public static CMSCacheDependency GetCacheDependency(string dependencies)
+        {
+            return GetCacheDependency((dependencies ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+
+        /// <summary>
+        /// Dependency on the cache keys given in the strings, each of one or more lines.
+        /// </summary>
+        public static CMSCacheDependency GetCacheDependency(IEnumerable<string> dependencies)
+        {
+            return GetCacheDependency(null, dependencies);
+        }
+
+
+        /// <summary>
+        /// Dependency on the files and on the cache keys (lines of the key strings, lower case, duplicates once).
+        /// </summary>
+        public static CMSCacheDependency GetCacheDependency(IEnumerable<string> files, IEnumerable<string> keys)
+        {
+            var keyList = (keys ?? Enumerable.Empty<string>())
+                .SelectMany(k => (k ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries))
+                .Select(k => k.Trim().ToLowerInvariant()).Where(k => k != "").Distinct().ToArray();
+            return new CMSCacheDependency((files ?? Enumerable.Empty<string>()).ToArray(), keyList);
         }
 
 

@@ -39,5 +39,27 @@ namespace CMS.GlobalHelper
 
             return (type == null) ? null : Activator.CreateInstance(type);
         }
+
+
+        /// <summary>
+        /// Empty object of the type: "" for a string, the default of a value type, a new object for a class with
+        /// a parameterless constructor, else null (also for a null type).
+        /// </summary>
+        public static object GetEmptyObject(Type type)
+        {
+            if (type == null)
+            {
+                return null;
+            }
+            if (type == typeof(string))
+            {
+                return "";
+            }
+            if (type.IsValueType || (!type.IsAbstract && (type.GetConstructor(Type.EmptyTypes) != null)))
+            {
+                return Activator.CreateInstance(type);
+            }
+            return null;
+        }
     }
 }

@@ -8,6 +8,43 @@ namespace CMS.GlobalHelper
     /// </summary>
     public static class CookieHelper
     {
+        private static readonly CookieValues mInstance = new CookieValues();
+
+
+        /// <summary>
+        /// The cookie values by name, read as GetValue reads them (the Cookies macro source).
+        /// </summary>
+        public static CMS.SettingsProvider.ISimpleDataContainer Instance
+        {
+            get
+            {
+                return mInstance;
+            }
+        }
+
+
+        private class CookieValues : CMS.SettingsProvider.ISimpleDataContainer
+        {
+            public object this[string columnName]
+            {
+                get { return GetValue(columnName); }
+                set { SetValue(columnName, value); }
+            }
+
+
+            public object GetValue(string columnName)
+            {
+                return CookieHelper.GetValue(columnName);
+            }
+
+
+            public bool SetValue(string columnName, object value)
+            {
+                throw new NotSupportedException("[CookieHelper.SetValue]: The cookie values are read-only here.");
+            }
+        }
+
+
         /// <summary>
         /// Value of the cookie: set in this response, or sent with the request. Null if there is none.
         /// </summary>

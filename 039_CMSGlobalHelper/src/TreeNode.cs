@@ -1,3 +1,6 @@
+using System;
+using System.Collections;
+
 namespace CMS.GlobalHelper
 {
     /// <summary>
@@ -39,5 +42,53 @@ namespace CMS.GlobalHelper
         /// Code name of the document's class (page type), e.g. "cms.menuitem".
         /// </summary>
         public string NodeClassName { get; set; }
+
+
+        /// <summary>
+        /// Class name of the document (the same as NodeClassName).
+        /// </summary>
+        public string ClassName
+        {
+            get
+            {
+                return NodeClassName;
+            }
+        }
+
+
+        /// <summary>
+        /// The document's own field values by column name (case-insensitive); null for a column it lacks.
+        /// </summary>
+        public Hashtable DocumentContent { get; } = new Hashtable(StringComparer.OrdinalIgnoreCase);
+
+
+        /// <summary>
+        /// Provider the document was read with (null for none).
+        /// </summary>
+        public TreeProvider TreeProvider { get; set; }
+
+
+        /// <summary>
+        /// New document of type T and of the given class, carrying the node's identity, provider and field values.
+        /// </summary>
+        public static T New<T>(TreeNode node, string className, TreeProvider provider)
+            where T : TreeNode, new()
+        {
+            T result = new T
+            {
+                NodeClassName = className,
+                TreeProvider = provider
+            };
+            if (node != null)
+            {
+                result.NodeID = node.NodeID;
+                result.NodeSiteID = node.NodeSiteID;
+                foreach (DictionaryEntry field in node.DocumentContent)
+                {
+                    result.DocumentContent[field.Key] = field.Value;
+                }
+            }
+            return result;
+        }
     }
 }

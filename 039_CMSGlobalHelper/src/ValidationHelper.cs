@@ -147,5 +147,55 @@ namespace CMS.GlobalHelper
 
             return defaultValue;
         }
+
+
+        /// <summary>
+        /// Date and time of the value: a DateTime, or a string in the given culture (null or empty for the
+        /// current one), else in the invariant culture.
+        /// </summary>
+        public static DateTime GetDateTime(object value, DateTime defaultValue, string culture)
+        {
+            if (string.IsNullOrEmpty(culture) || (value is DateTime) || !(value is string))
+            {
+                return GetDateTime(value, defaultValue);
+            }
+
+            DateTime result;
+            if (DateTime.TryParse(((string)value).Trim(), System.Globalization.CultureInfo.GetCultureInfo(culture), System.Globalization.DateTimeStyles.None, out result))
+            {
+                return result;
+            }
+            return GetDateTime(value, defaultValue);
+        }
+
+
+        /// <summary>
+        /// The value converted to T: by the helpers above for bool, int, long, string, Guid and DateTime, else
+        /// the value itself when it is a T, else by Convert; default(T) when it can't be converted.
+        /// </summary>
+        public static T GetValue<T>(object value)
+        {
+            Type type = typeof(T);
+            object result;
+            if (type == typeof(bool)) result = GetBoolean(value, false);
+            else if (type == typeof(int)) result = GetInteger(value, 0);
+            else if (type == typeof(long)) result = GetLong(value, 0);
+            else if (type == typeof(string)) result = GetString(value, null);
+            else if (type == typeof(Guid)) result = GetGuid(value, Guid.Empty);
+            else if (type == typeof(DateTime)) result = GetDateTime(value, DateTime.MinValue);
+            else if ((value is T) || (value == null)) return (T)value;
+            else
+            {
+                try
+                {
+                    result = Convert.ChangeType(value, Nullable.GetUnderlyingType(type) ?? type, System.Globalization.CultureInfo.InvariantCulture);
+                }
+                catch (Exception)
+                {
+                    return default(T);
+                }
+            }
+            return (T)result;
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 
 namespace CMS.DataEngine
 {
@@ -130,6 +131,43 @@ namespace CMS.DataEngine
             {
                 return mInfo.ObjectLastModified;
             }
+        }
+
+
+        /// <summary>
+        /// GUID column of the object's type, "[Unknown]" for none.
+        /// </summary>
+        public string GUIDColumn
+        {
+            get { return mInfo.GUIDColumn; }
+        }
+
+
+        /// <summary>
+        /// Code name column of the object's type, "[Unknown]" for none.
+        /// </summary>
+        public string CodeNameColumn
+        {
+            get { return mInfo.CodeNameColumn; }
+        }
+
+
+        /// <summary>
+        /// Site ID column of the object's type, "[Unknown]" for none.
+        /// </summary>
+        public string SiteIDColumn
+        {
+            get { return mInfo.SiteIDColumn; }
+        }
+
+
+        /// <summary>
+        /// The first object of the same type meeting the WHERE condition (all objects for an empty one), null for none.
+        /// </summary>
+        public BaseInfo GetObject(string where)
+        {
+            var objects = new InfoObjectCollection(mInfo.TypeInfo.ObjectType) { WhereCondition = where, TopN = 1 };
+            return objects.Cast<BaseInfo>().FirstOrDefault();
         }
     }
 }

@@ -41,5 +41,17 @@ namespace CMS.DataEngine
             info = Activator.CreateInstance(infoType) as BaseInfo;
             return (info != null) ? mReadOnlyObjects.GetOrAdd(objectType, info) : null;
         }
+
+
+        /// <summary>
+        /// A new empty object of the registered object type, the caller's own; null when the type is not
+        /// registered or its info class has no parameterless constructor.
+        /// </summary>
+        /// <param name="objectType">Object type name</param>
+        public static BaseInfo GetObject(string objectType)
+        {
+            BaseInfo readOnly = GetReadOnlyObject(objectType);
+            return (readOnly != null) ? (BaseInfo)Activator.CreateInstance(readOnly.GetType()) : null;
+        }
     }
 }

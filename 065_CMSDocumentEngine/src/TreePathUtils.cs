@@ -20,5 +20,20 @@ namespace CMS.DocumentEngine
             int slash = path.LastIndexOf('/');
             return (slash <= 0) ? "/" : path.Substring(0, slash);
         }
+
+
+        /// <summary>
+        /// Virtual URL of the document with the alias path: "~/a/b.aspx"; the root (or an empty path) gives "~/".
+        /// </summary>
+        /// <param name="aliasPath">Alias path</param>
+        public static string GetUrl(string aliasPath)
+        {
+            string path = (aliasPath ?? "").Trim().TrimEnd('/');
+            if (path == "")
+            {
+                return "~/";
+            }
+            return "~" + (path.StartsWith("/") ? "" : "/") + path + ".aspx";
+        }
     }
 }

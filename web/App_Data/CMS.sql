@@ -290,3 +290,14 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.getcultures', N'
 -- The site whose domain or one of whose aliases is @Domain (lower case).
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectbydomain', N'SELECT * FROM CMS_Site WHERE LOWER(SiteDomainName) = @Domain OR SiteID IN (SELECT SiteID FROM CMS_SiteDomainAlias WHERE LOWER(SiteDomainAliasName) = @Domain)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resource.isonsite', N'SELECT COUNT(*) FROM CMS_ResourceSite RS JOIN CMS_Resource R ON R.ResourceID = RS.ResourceID JOIN CMS_Site S ON S.SiteID = RS.SiteID WHERE LOWER(R.ResourceName) = LOWER(@ResourceName) AND LOWER(S.SiteName) = LOWER(@SiteName)');
+
+-- Context resolver and CMS macro methods (issue 5, 001): transformations of the classes
+-- (013 TransformationInfo, read by the ApplyTransformation/Transform macro methods).
+CREATE TABLE CMS_Transformation (
+    TransformationID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TransformationName nvarchar(100) NOT NULL,
+    TransformationClassID int NOT NULL,
+    TransformationCode nvarchar(4000) NULL,
+    TransformationType nvarchar(50) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.transformation', N'CMS_Transformation');

@@ -32,6 +32,18 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Code name of the class (column ClassName).
+        /// </summary>
+        public string ClassName
+        {
+            get
+            {
+                return GetString("ClassName");
+            }
+        }
+
+
+        /// <summary>
         /// Search settings of the class's columns (column ClassSearchSettings).
         /// </summary>
         public SearchSettings ClassSearchSettingsInfos

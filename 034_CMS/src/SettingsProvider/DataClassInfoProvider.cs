@@ -33,5 +33,14 @@ namespace CMS.SettingsProvider
             }
             return new DataClassInfo(ds.Tables[0].Rows[0]);
         }
+
+
+        /// <summary>
+        /// Definition of the class, or null when the class is not defined.
+        /// </summary>
+        public static DataClassInfo GetDataClass(string className)
+        {
+            return GetDataClass(className, null);
+        }
     }
 }

@@ -92,6 +92,32 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// The text safe inside an N'...' SQL string literal: quotes doubled; with escapeLikePatterns also
+        /// "_", "%" and "[" escaped for a LIKE pattern.
+        /// </summary>
+        public static string GetSafeQueryString(string text, bool escapeLikePatterns)
+        {
+            if (string.IsNullOrEmpty(text))
+            {
+                return text;
+            }
+            text = text.Replace("'", "''");
+            return escapeLikePatterns ? CMS.SiteProvider.SecurityHelper.EscapeLikeQueryPatterns(text, true, true, true) : text;
+        }
+
+
+        /// <summary>
+        /// Database schema of the site's objects: settings key CMSDatabaseSchema of the site (else the
+        /// global one), "dbo" when none is set.
+        /// </summary>
+        public static string GetDBSchemaOrDefault(string siteName)
+        {
+            string schema = SettingsKeyProvider.GetStringValue((string.IsNullOrEmpty(siteName) ? "" : siteName + ".") + "CMSDatabaseSchema");
+            return string.IsNullOrWhiteSpace(schema) ? "dbo" : schema.Trim();
+        }
+
+
+        /// <summary>
         /// Name of this server (the machine name), as it is logged with events and web farm tasks.
         /// </summary>
         public static string MachineName
