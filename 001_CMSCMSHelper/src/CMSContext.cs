@@ -362,11 +362,11 @@ namespace CMS.CMSHelper
 
 
         /// <summary>
-        /// Resolves the macros in the text with the engine's resolver.
+        /// Resolves the macros in the text with the context resolver (context macros included).
         /// </summary>
         public static string ResolveMacros(string text)
         {
-            return CMS.DataEngine.MacroResolver.GetInstance().ResolveMacros(text);
+            return ContextResolver.GetInstance().ResolveMacros(text);
         }
 
         #endregion
