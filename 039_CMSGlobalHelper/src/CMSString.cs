@@ -1,5 +1,3 @@
-using System;
-
 namespace CMS.GlobalHelper
 {
     /// <summary>
@@ -12,7 +10,7 @@ namespace CMS.GlobalHelper
         /// </summary>
         public static bool Equals(string strA, string strB, bool ignoreCase)
         {
-            return string.Equals(strA, strB, ignoreCase ? StringComparison.InvariantCultureIgnoreCase : StringComparison.InvariantCulture);
+            return strA.EqualsCSafe(strB, ignoreCase);
         }
     }
 }

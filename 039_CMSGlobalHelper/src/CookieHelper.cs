@@ -8,39 +8,14 @@ namespace CMS.GlobalHelper
     /// </summary>
     public static class CookieHelper
     {
-        private static readonly CookieValues mInstance = new CookieValues();
-
-
         /// <summary>
-        /// The cookie values by name, read as GetValue reads them (the Cookies macro source).
+        /// The cookie values of the request by name (the Cookies macro source), the same container the web services read.
         /// </summary>
         public static CMS.SettingsProvider.ISimpleDataContainer Instance
         {
             get
             {
-                return mInstance;
-            }
-        }
-
-
-        private class CookieValues : CMS.SettingsProvider.ISimpleDataContainer
-        {
-            public object this[string columnName]
-            {
-                get { return GetValue(columnName); }
-                set { SetValue(columnName, value); }
-            }
-
-
-            public object GetValue(string columnName)
-            {
-                return CookieHelper.GetValue(columnName);
-            }
-
-
-            public bool SetValue(string columnName, object value)
-            {
-                throw new NotSupportedException("[CookieHelper.SetValue]: The cookie values are read-only here.");
+                return CMS.Helpers.ServiceCookieHelper.Instance;
             }
         }
 
