@@ -1,11 +1,16 @@
 <%@ Application Language="C#" %>
 <script runat="server">
     // Application start: finds the modules of the application and initializes them, then lets the
-    // document, object, security and system events reach the custom handlers (setting CMSUseCustomHandlers).
+    // document, object, security and system events reach the custom handlers (setting CMSUseCustomHandlers),
+    // and the scheduled tasks run at the end of the requests (setting CMSRunSchedulerWithinRequest).
     void Application_Start(object sender, EventArgs e)
     {
         CMS.Core.ModuleEntryManager.Init();
         CMS.CMSHelper.HandlerCompatibility.Init();
+        if (CMS.Scheduler.SchedulingHelper.RunSchedulerWithinRequest)
+        {
+            CMS.CMSHelper.CMSApplicationModule.EndRequest += CMS.Scheduler.SchedulingTimer.EndRequest;
+        }
     }
 
     // An error no page handled: raised as the system exception event.

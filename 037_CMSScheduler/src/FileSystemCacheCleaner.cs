@@ -5,7 +5,7 @@ using CMS.SiteProvider;
 using CMS.DataEngine;
 using CMS.IO;
 using CMS.EventLog;
-using CMS.Helpers;
+using CMS.GlobalHelper;
 
 namespace CMS.Scheduler
 {

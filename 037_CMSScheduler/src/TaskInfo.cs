@@ -56,12 +56,62 @@ namespace CMS.Scheduler
 
 
         /// <summary>
-        /// Time of the next run.
+        /// Name shown to the users.
+        /// </summary>
+        public virtual string TaskDisplayName
+        {
+            get { return GetStringValue("TaskDisplayName", ""); }
+            set { SetValue("TaskDisplayName", value); }
+        }
+
+
+        /// <summary>
+        /// Data the task's class reads (such as the GUID of the object it works on).
+        /// </summary>
+        public virtual string TaskData
+        {
+            get { return GetStringValue("TaskData", ""); }
+            set { SetValue("TaskData", value); }
+        }
+
+
+        /// <summary>
+        /// The run interval, encoded by SchedulingHelper.EncodeInterval.
+        /// </summary>
+        public virtual string TaskInterval
+        {
+            get { return GetStringValue("TaskInterval", ""); }
+            set { SetValue("TaskInterval", value); }
+        }
+
+
+        /// <summary>
+        /// Result of the last run: empty on success, else the error.
+        /// </summary>
+        public virtual string TaskLastResult
+        {
+            get { return GetStringValue("TaskLastResult", ""); }
+            set { SetValue("TaskLastResult", value); }
+        }
+
+
+        /// <summary>
+        /// True if the task is deleted after its last run.
+        /// </summary>
+        public virtual bool TaskDeleteAfterLastRun
+        {
+            get { return GetBooleanValue("TaskDeleteAfterLastRun", false); }
+            set { SetValue("TaskDeleteAfterLastRun", value); }
+        }
+
+
+        /// <summary>
+        /// Time of the next run, none (ZERO_TIME) when the task runs no more.
         /// </summary>
         public virtual DateTime TaskNextRunTime
         {
             get { return GetDateTimeValue("TaskNextRunTime", DateTimeHelper.ZERO_TIME); }
-            set { SetValue("TaskNextRunTime", value); }
+            set { SetValue("TaskNextRunTime", (value == DateTimeHelper.ZERO_TIME) ? null : (object)value); }
         }
 
 

@@ -20,5 +20,23 @@ namespace CMS.Scheduler
         {
             return ConnectionHelper.GetConnection().ExecuteQuery(TaskInfo.OBJECT_TYPE + ".selectall", null, where, orderBy, topN, columns);
         }
+
+
+        /// <summary>
+        /// Inserts the task, or updates it when it has an ID.
+        /// </summary>
+        public static void SetTaskInfo(TaskInfo task)
+        {
+            ProviderObject.SetInfo(task);
+        }
+
+
+        /// <summary>
+        /// Deletes the task with the ID.
+        /// </summary>
+        public static void DeleteTaskInfo(int taskId)
+        {
+            ProviderObject.DeleteInfo(ProviderObject.GetInfoById(taskId));
+        }
     }
 }

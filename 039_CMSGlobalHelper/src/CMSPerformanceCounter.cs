@@ -61,6 +61,18 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Adds to the global value (a negative value subtracts).
+        /// </summary>
+        public void Increment(long value)
+        {
+            lock (mLock)
+            {
+                mValue += value;
+            }
+        }
+
+
+        /// <summary>
         /// Value of the site (null or empty: the global value); 0 when the site has none.
         /// </summary>
         /// <param name="siteName">Site name, or null for the global value</param>

@@ -110,6 +110,18 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Folder of the cache kept on disk (the file-system output cache), one subfolder a site.
+        /// </summary>
+        public static string PersistentDirectory
+        {
+            get
+            {
+                return "~/App_Data/Persistent";
+            }
+        }
+
+
+        /// <summary>
         /// Minutes the site caches content for (settings key CMSCacheMinutes of the site, else the global one; 0 for none).
         /// </summary>
         public static int CacheMinutes(string siteName)

@@ -13,11 +13,25 @@ namespace CMS.IO
         /// <param name="startingPath">Path the folders are created under</param>
         public static void EnsureDiskPath(string path, string startingPath)
         {
-            string folder = System.IO.Path.GetDirectoryName(path.Replace('\\', System.IO.Path.DirectorySeparatorChar));
+            string folder = System.IO.Path.GetDirectoryName(Path.GetLocalPath(path));
             if (!string.IsNullOrEmpty(folder))
             {
                 System.IO.Directory.CreateDirectory(folder);
             }
+        }
+
+
+        /// <summary>
+        /// Joins the parts into one path (see <see cref="Path.Combine"/>).
+        /// </summary>
+        public static string CombinePath(params string[] paths)
+        {
+            string result = "";
+            foreach (string path in paths)
+            {
+                result = Path.Combine(result, path);
+            }
+            return result;
         }
     }
 }

@@ -132,7 +132,12 @@ CREATE TABLE CMS_ScheduledTask (
     TaskEnabled bit NOT NULL,
     TaskSiteID int NULL,
     TaskAssemblyName nvarchar(200) NULL,
-    TaskClass nvarchar(200) NULL
+    TaskClass nvarchar(200) NULL,
+    TaskDisplayName nvarchar(200) NULL,
+    TaskData nvarchar(4000) NULL,
+    TaskInterval nvarchar(1000) NULL,
+    TaskLastResult nvarchar(4000) NULL,
+    TaskDeleteAfterLastRun bit NULL
 );
 
 CREATE TABLE CMS_WebFarmTask (
@@ -146,6 +151,14 @@ CREATE TABLE CMS_WebFarmTask (
 );
 
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.scheduledtask', N'CMS_ScheduledTask');
+
+-- Scheduled tasks (037 SchedulingExecutor): the file-system output cache cleaner of the site (hourly) and the
+-- online users' session update (every minute); files older than CMSFileSystemOutputCacheMinutes are removed.
+INSERT INTO CMS_ScheduledTask (TaskName, TaskDisplayName, TaskNextRunTime, TaskEnabled, TaskSiteID, TaskAssemblyName, TaskClass, TaskInterval)
+    VALUES (N'DeleteFileSystemCache', N'Delete old file-system cache files', '2024-01-01 00:00:00', 1, 1, N'CMS.Scheduler', N'CMS.Scheduler.FileSystemCacheCleaner', N'hour;2024-01-01T00:00:00;1');
+INSERT INTO CMS_ScheduledTask (TaskName, TaskDisplayName, TaskNextRunTime, TaskEnabled, TaskSiteID, TaskAssemblyName, TaskClass, TaskInterval)
+    VALUES (N'UpdateDatabaseSession', N'Update the database sessions', '2024-01-01 00:00:00', 1, NULL, N'CMS.CMSHelper', N'CMS.CMSHelper.UpdateDatabaseSession', N'minute;2024-01-01T00:00:00;1');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSFileSystemOutputCacheMinutes', N'60');
 
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.email.selectcountforsites', N'SELECT EmailSiteID, COUNT(*) AS EmailCount FROM CMS_Email WHERE ##WHERE## GROUP BY EmailSiteID');
 
