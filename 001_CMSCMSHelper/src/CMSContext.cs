@@ -423,5 +423,82 @@ namespace CMS.CMSHelper
         }
 
         #endregion
+
+
+        #region "Module context"
+
+        /// <summary>
+        /// Version of the system: the version of the application's assembly.
+        /// </summary>
+        public static readonly string SYSTEM_VERSION_NUMBER = typeof(CMSContext).Assembly.GetName().Version.ToString();
+
+
+        private static CMS.SettingsProvider.IContext mContextObject;
+
+
+        /// <summary>
+        /// The context registered by the CMSHelper module as "CMSContext": its properties are the public static properties of CMSContext.
+        /// </summary>
+        public static CMS.SettingsProvider.IContext ContextObject
+        {
+            get
+            {
+                return mContextObject ?? (mContextObject = new StaticPropertiesContext(typeof(CMSContext)));
+            }
+        }
+
+
+        /// <summary>
+        /// Context resolver of the current request (context macros included).
+        /// </summary>
+        public static ContextResolver CurrentResolver
+        {
+            get
+            {
+                return ContextResolver.GetInstance();
+            }
+        }
+
+
+        /// <summary>
+        /// Context whose properties are the public static properties of a class.
+        /// </summary>
+        private class StaticPropertiesContext : CMS.SettingsProvider.IContext
+        {
+            private readonly Type mType;
+
+
+            public StaticPropertiesContext(Type type)
+            {
+                mType = type;
+            }
+
+
+            public System.Collections.Generic.IEnumerable<string> Properties
+            {
+                get
+                {
+                    return Array.ConvertAll(mType.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static), p => p.Name);
+                }
+            }
+
+
+            public object GetProperty(string name)
+            {
+                object value;
+                TryGetProperty(name, out value, false);
+                return value;
+            }
+
+
+            public bool TryGetProperty(string name, out object value, bool virtualMode)
+            {
+                System.Reflection.PropertyInfo property = mType.GetProperty(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase);
+                value = (property != null) ? property.GetValue(null, null) : null;
+                return property != null;
+            }
+        }
+
+        #endregion
     }
 }

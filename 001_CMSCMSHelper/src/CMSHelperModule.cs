@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 
+using CMS.DataEngine;
 using CMS.SettingsProvider;
 using CMS.PortalEngine;
 using CMS.DocumentEngine;

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 
 using CMS.DataEngine;
 using CMS.GlobalHelper;
+using CMS.IDataConnectionLibrary;
 using CMS.LicenseProvider;
 using CMS.SettingsProvider;
 using CMS.Scheduler;

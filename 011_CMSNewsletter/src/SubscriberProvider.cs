@@ -8,6 +8,7 @@ using System.Text;
 using CMS.DataEngine;
 using CMS.EventLog;
 using CMS.GlobalHelper;
+using CMS.IDataConnectionLibrary;
 using CMS.LicenseProvider;
 using CMS.SettingsProvider;
 using CMS.SiteProvider;

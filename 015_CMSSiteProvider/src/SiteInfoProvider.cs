@@ -70,6 +70,19 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// ID of the current site, 0 for none.
+        /// </summary>
+        public static int CurrentSiteID
+        {
+            get
+            {
+                SiteInfo site = GetCurrentSite();
+                return (site != null) ? site.SiteID : 0;
+            }
+        }
+
+
+        /// <summary>
         /// The site whose domain or one of whose domain aliases is the host of the current request
         /// (without the port, in any case); null outside a request or when no site has the domain.
         /// </summary>

@@ -104,5 +104,15 @@ namespace CMS.SiteProvider
         {
             return UserSecurityHelper.IsAuthorizedPerObject(permission, obj, siteName, userInfo, false);
         }
+    
+
+
+        /// <summary>
+        /// The users matching the where condition, in the order, top N (above 0), with the columns (null for all).
+        /// </summary>
+        public static DataSet GetUsers(string where, string orderBy, int topN, string columns)
+        {
+            return ConnectionHelper.ExecuteQuery("cms.user.selectall", null, where, orderBy, topN, columns);
+        }
     }
 }

@@ -74,6 +74,16 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// Number of the user's bounced newsletter mails (int.MaxValue: blocked).
+        /// </summary>
+        public virtual int UserBounces
+        {
+            get { return GetIntegerValue("UserBounces", 0); }
+            set { SetValue("UserBounces", value); }
+        }
+
+
+        /// <summary>
         /// ID of the user's time zone as the system knows it (TimeZoneInfo), empty for the server's.
         /// </summary>
         public virtual string UserTimeZone

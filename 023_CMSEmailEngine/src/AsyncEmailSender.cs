@@ -1,6 +1,7 @@
 using System;
 using System.Security.Principal;
 
+using CMS.DataEngine;
 using CMS.GlobalHelper;
 using CMS.EventLog;
 

@@ -26,7 +26,12 @@ namespace CMS.LicenseProvider
 		/// <summary>
 		/// Delete action.
 		/// </summary>
-		Delete
+		Delete,
+
+		/// <summary>
+		/// Check that the objects are no more than the limit (after a decrement of the limit).
+		/// </summary>
+		Decrement
 	}
     #endregion
 

@@ -1,3 +1,10 @@
+using System.Collections.Generic;
+using System.Data;
+
+using CMS.GlobalHelper;
+using CMS.IDataConnectionLibrary;
+using CMS.SettingsProvider;
+
 namespace CMS.LicenseProvider
 {
     /// <summary>
@@ -23,6 +30,34 @@ namespace CMS.LicenseProvider
             {
                 throw new LicenseException("[LicenseHelper.RequestFeature]: The feature '" + feature + "' is not available for the domain '" + domain + "': no verified licence key.");
             }
+        }
+
+
+        /// <summary>
+        /// The stored licence keys that grant the feature (only verified keys do); none are made.
+        /// </summary>
+        public static List<LicenseKeyInfo> GetAllAvailableKeys(FeatureEnum feature)
+        {
+            List<LicenseKeyInfo> keys = new List<LicenseKeyInfo>();
+            foreach (LicenseKeyInfo key in new CMS.DataEngine.ObjectQuery<LicenseKeyInfo>())
+            {
+                if (LicenseKeyInfoProvider.IsFeatureAvailable(key, feature))
+                {
+                    keys.Add(key);
+                }
+            }
+            return keys;
+        }
+
+
+        /// <summary>
+        /// ID of the site whose domain (or domain alias) is the domain, 0 for none.
+        /// </summary>
+        public static int GetSiteIDbyDomain(string domain)
+        {
+            DataSet ds = SqlHelperClass.ExecuteQuery("SELECT SiteID FROM CMS_Site WHERE LOWER(SiteDomainName) = @Domain UNION SELECT SiteID FROM CMS_SiteDomainAlias WHERE LOWER(SiteDomainAliasName) = @Domain",
+                new object[,] { { "@Domain", LicenseKeyInfoProvider.ParseDomainName(domain), null } }, QueryTypeEnum.SQLQuery);
+            return DataHelper.DataSourceIsEmpty(ds) ? 0 : ValidationHelper.GetInteger(ds.Tables[0].Rows[0][0], 0);
         }
     }
 }

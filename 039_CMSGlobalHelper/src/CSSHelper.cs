@@ -38,5 +38,24 @@ namespace CMS.GlobalHelper
 
             return mCharset.Replace(css, "");
         }
+    
+
+
+        /// <summary>
+        /// The style sheet in a style element.
+        /// </summary>
+        public static string GetStyle(string stylesheet)
+        {
+            return "<style type=\"text/css\">\r\n" + stylesheet + "\r\n</style>";
+        }
+
+
+        /// <summary>
+        /// Link element of the style sheet's URL.
+        /// </summary>
+        public static string GetCSSFileLink(string url)
+        {
+            return "<link href=\"" + url + "\" type=\"text/css\" rel=\"stylesheet\" />";
+        }
     }
 }

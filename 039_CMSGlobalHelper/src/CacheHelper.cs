@@ -131,6 +131,15 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Dependency on the file (its physical path).
+        /// </summary>
+        public static CMSCacheDependency GetFileCacheDependency(string path)
+        {
+            return GetCacheDependency(new[] { path }, null);
+        }
+
+
+        /// <summary>
         /// Dependency on the cache keys given in the text, one per line.
         /// </summary>
         public static CMSCacheDependency GetCacheDependency(string dependencies)

@@ -49,6 +49,25 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Resource string of the key, or the key itself if there is none. The application has one set of
+        /// resource strings, so the culture and the fallback to the default culture change nothing.
+        /// </summary>
+        public static string GetString(string stringName, string culture, bool useDefault)
+        {
+            return GetString(stringName);
+        }
+
+
+        /// <summary>
+        /// The text with each {$key$} replaced by its resource string.
+        /// </summary>
+        public static string LocalizeString(string inputText)
+        {
+            return LocalizeString(inputText, null, false, true);
+        }
+
+
+        /// <summary>
         /// The text with each {$key$} replaced by the resource string of the key (HTML-encoded when encode
         /// is true). The application has one set of resource strings, so the culture and the fallback to the
         /// default culture change nothing.
@@ -69,6 +88,26 @@ namespace CMS.GlobalHelper
                 string value = GetString(m.Groups[1].Value.Trim());
                 return encode ? HttpUtility.HtmlEncode(value) : value;
             });
+        }
+    
+
+
+        /// <summary>
+        /// Resource string of the key for the culture, or the default text when there is none.
+        /// </summary>
+        public static string GetAPIString(string stringName, string culture, string defaultValue)
+        {
+            string value;
+            return Strings.TryGetValue(stringName, out value) ? value : defaultValue;
+        }
+
+
+        /// <summary>
+        /// Resource string of the key, or the default text when there is none.
+        /// </summary>
+        public static string GetAPIString(string stringName, string defaultValue)
+        {
+            return GetAPIString(stringName, null, defaultValue);
         }
     }
 }

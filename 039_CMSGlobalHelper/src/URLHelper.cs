@@ -179,5 +179,16 @@ namespace CMS.GlobalHelper
         {
             return (path ?? "").StartsWith("/", StringComparison.Ordinal) ? path : "/" + path;
         }
+    
+
+
+        /// <summary>
+        /// URL of the web application of the current request (scheme, domain and application path, no slash at the end); empty outside a request.
+        /// </summary>
+        public static string GetFullApplicationUrl()
+        {
+            string domain = GetCurrentDomain();
+            return (domain == "") ? "" : HttpContext.Current.Request.Url.Scheme + "://" + domain + HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
+        }
     }
 }

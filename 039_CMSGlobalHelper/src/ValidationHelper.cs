@@ -106,6 +106,17 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Number of the value or of its text (invariant culture), the default when it is none.
+        /// </summary>
+        public static double GetDouble(object value, double defaultValue)
+        {
+            double result;
+            string text = GetString(value, null);
+            return ((text != null) && double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result)) ? result : defaultValue;
+        }
+
+
+        /// <summary>
         /// Guid of the value.
         /// </summary>
         public static Guid GetGuid(object value, Guid defaultValue)
@@ -196,6 +207,17 @@ namespace CMS.GlobalHelper
                 }
             }
             return (T)result;
+        }
+    
+
+
+        /// <summary>
+        /// True if the value is one e-mail address.
+        /// </summary>
+        public static bool IsEmail(object value)
+        {
+            string text = GetString(value, "");
+            return System.Text.RegularExpressions.Regex.IsMatch(text, @"^[^@\s;,<>]+@[^@\s;,<>]+\.[^@\s;,<>]+$");
         }
     }
 }

@@ -45,6 +45,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Creates the object of the type from the data: a copy of it, or the data itself when keepSourceData is true.
+        /// </summary>
+        protected AbstractInfo(TypeInfo typeInfo, IDataClass sourceData, bool keepSourceData)
+            : base(typeInfo, sourceData, keepSourceData)
+        {
+        }
+
+
+        /// <summary>
         /// Union of the column name lists in their order, each name once whatever its case; null lists are skipped.
         /// </summary>
         protected List<string> CombineColumnNames(params IEnumerable<string>[] lists)

@@ -67,6 +67,27 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Provider of the type of TInfo keeping the hashtables by ID, code name and GUID as asked (the older form).
+        /// </summary>
+        protected AbstractInfoProvider(bool idHashtable, bool nameHashtable, bool guidHashtable, LoadHashtableEnum load)
+            : this(null, new HashtableSettings { ID = idHashtable, Name = nameHashtable, GUID = guidHashtable, Load = load })
+        {
+        }
+
+
+        /// <summary>
+        /// The provider's hashtables (the older form): ById, ByCodeName, ByGuid, null for one not kept.
+        /// </summary>
+        protected InfoTables infos
+        {
+            get
+            {
+                return new InfoTables { ById = IdTable, ByCodeName = NameTable, ByGuid = GuidTable };
+            }
+        }
+
+
+        /// <summary>
         /// Type information of the provided objects.
         /// </summary>
         public TypeInfo TypeInfo
@@ -134,6 +155,50 @@ namespace CMS.DataEngine
             }
             TInfo info = useHashtable ? FromTable(GuidTable, guid) : null;
             return info ?? Store(GetObjectQuery().WhereEquals(mTypeInfo.GUIDColumn, guid).TopN(1));
+        }
+
+
+        /// <summary>
+        /// The object of the site (siteId) with the code name, or null.
+        /// </summary>
+        public virtual TInfo GetInfoByCodeName(string codeName, int siteId, bool useHashtable)
+        {
+            if (string.IsNullOrEmpty(codeName) || (mTypeInfo.CodeNameColumn == TypeInfo.COLUMN_NAME_UNKNOWN))
+            {
+                return null;
+            }
+            return Store(GetObjectQuery().WhereEquals(mTypeInfo.CodeNameColumn, codeName).WhereEquals(mTypeInfo.SiteIDColumn, siteId).TopN(1));
+        }
+
+
+        /// <summary>
+        /// The object of the site (siteId) with the GUID, or null.
+        /// </summary>
+        public virtual TInfo GetInfoByGuid(Guid guid, int siteId)
+        {
+            if ((guid == Guid.Empty) || (mTypeInfo.GUIDColumn == TypeInfo.COLUMN_NAME_UNKNOWN))
+            {
+                return null;
+            }
+            return Store(GetObjectQuery().WhereEquals(mTypeInfo.GUIDColumn, guid).WhereEquals(mTypeInfo.SiteIDColumn, siteId).TopN(1));
+        }
+
+
+        /// <summary>
+        /// The objects of the type (query selectall) with the where condition, order, top N (above 0) and columns.
+        /// </summary>
+        protected virtual InfoDataSet<TInfo> GetData(QueryDataParameters parameters, string where, string orderBy, int topN, string columns, bool binaryData)
+        {
+            return ExecuteQuery(mTypeInfo.ObjectClassName + ".selectall", parameters, where, orderBy, topN, columns);
+        }
+
+
+        /// <summary>
+        /// Runs the named query and returns its rows as objects of the type.
+        /// </summary>
+        public static InfoDataSet<TInfo> ExecuteQuery(string queryName, QueryDataParameters parameters, string where = null, string orderBy = null, int topN = 0, string columns = null)
+        {
+            return new InfoDataSet<TInfo>(ConnectionHelper.GetConnection().ExecuteQuery(queryName, parameters, where, orderBy, topN, columns));
         }
 
 
@@ -205,6 +270,42 @@ namespace CMS.DataEngine
 
 
         #region "Hashtables"
+
+        /// <summary>
+        /// Empties the hashtables of the provider.
+        /// </summary>
+        /// <param name="logTasks">Not used: the hashtables of the other servers are not cleared</param>
+        public virtual void ClearHashtables(bool logTasks)
+        {
+            lock (mTablesLock)
+            {
+                mInfosById = mInfosByName = mInfosByGuid = null;
+                mAllLoaded = false;
+            }
+        }
+
+
+        /// <summary>
+        /// The hashtables of a provider.
+        /// </summary>
+        public class InfoTables
+        {
+            /// <summary>
+            /// Objects by ID.
+            /// </summary>
+            public ProviderHashtable ById;
+
+            /// <summary>
+            /// Objects by code name.
+            /// </summary>
+            public ProviderHashtable ByCodeName;
+
+            /// <summary>
+            /// Objects by GUID.
+            /// </summary>
+            public ProviderHashtable ByGuid;
+        }
+
 
         private ProviderHashtable IdTable
         {

@@ -214,6 +214,24 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// True if the key is stored.
+        /// </summary>
+        public bool ContainsKey(object key)
+        {
+            return HashTable.ContainsKey(key);
+        }
+
+
+        /// <summary>
+        /// Drops the key.
+        /// </summary>
+        public void Delete(object key)
+        {
+            HashTable.Remove(key);
+        }
+
+
+        /// <summary>
         /// Removes object with specified key from hash
         /// </summary>
         /// <param name="key">Key to remove</param>

@@ -74,6 +74,34 @@ namespace CMS.SettingsProvider
         /// <summary>
         /// ID of the current visitor's contact (command "GetCurrentContactID"), 0 without the online marketing module.
         /// </summary>
+        /// <summary>
+        /// Sets the contact's number of bounced mails (command "SetContactBounces"); nothing without the online marketing module.
+        /// </summary>
+        public static void OnlineMarketingSetContactBounces(int contactId, int bounces)
+        {
+            ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "SetContactBounces", new object[] { contactId, bounces });
+        }
+
+
+        /// <summary>
+        /// The contact's columns (command "GetContactForNewsletters"), null without the online marketing module.
+        /// </summary>
+        public static DataSet OnlineMarketingGetContactForNewsletters(int contactId, string columns)
+        {
+            return ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetContactForNewsletters", new object[] { contactId, columns }) as DataSet;
+        }
+
+
+        /// <summary>
+        /// ContactIDs of the contact group's members above lastMemberId, top N (above 0), without the blocked
+        /// ones when bounce monitoring is on (command "GetContactGroupMemberIDs"), null without the online marketing module.
+        /// </summary>
+        public static DataSet OnlineMarketingGetContactGroupMemberIDs(int contactGroupId, int topN, int lastMemberId, bool monitoringEnabled, int bounceLimit, int newsletterId)
+        {
+            return ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetContactGroupMemberIDs", new object[] { contactGroupId, topN, lastMemberId, monitoringEnabled, bounceLimit, newsletterId }) as DataSet;
+        }
+
+
         public static int OnlineMarketingGetCurrentContactID()
         {
             object result = ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetCurrentContactID", new object[0]);

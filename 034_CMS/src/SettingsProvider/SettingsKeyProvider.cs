@@ -79,6 +79,15 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Value of the key as a number, 0 when it is not one.
+        /// </summary>
+        public static double GetDoubleValue(string key)
+        {
+            return ValidationHelper.GetDouble(GetValue(key), 0);
+        }
+
+
+        /// <summary>
         /// Stores the key's value for its name and site (the global value for site 0): the stored
         /// key of that name and site is updated, or a new one is inserted.
         /// </summary>

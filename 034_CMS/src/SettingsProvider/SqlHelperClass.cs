@@ -22,6 +22,29 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Runs the named query and returns the page of maxRecords rows (all for 0) from the offset;
+        /// totalRecords gets the number of all rows.
+        /// </summary>
+        public static DataSet ExecuteQuery(string queryName, QueryDataParameters parameters, string columns, string where, string orderBy, int topN, int offset, int maxRecords, ref int totalRecords)
+        {
+            DataSet ds = ConnectionHelper.GetConnection().ExecuteQuery(queryName, parameters, where, orderBy, topN, columns);
+            if (ds.Tables.Count > 0)
+            {
+                DataTable table = ds.Tables[0];
+                totalRecords = table.Rows.Count;
+                for (int i = table.Rows.Count - 1; i >= 0; i--)
+                {
+                    if ((i < offset) || ((maxRecords > 0) && (i >= offset + maxRecords)))
+                    {
+                        table.Rows.RemoveAt(i);
+                    }
+                }
+            }
+            return ds;
+        }
+
+
+        /// <summary>
         /// True when the connection string is set and a connection opens.
         /// </summary>
         public static bool IsDatabaseAvailable

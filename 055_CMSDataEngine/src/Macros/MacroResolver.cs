@@ -500,6 +500,18 @@ namespace CMS.DataEngine
         }
 
 
+        /// <summary>
+        /// Resolves the macros in the text with the (name, value) rows as data; the resolved values are HTML-encoded when encode is true.
+        /// </summary>
+        public string ResolveMacros(string text, string[,] values, bool encode)
+        {
+            MacroResolver resolver = CreateChild();
+            resolver.SourceParameters = values;
+            resolver.Settings.EncodeResolvedValues = encode;
+            return resolver.ResolveMacros(text);
+        }
+
+
         private string ResolveMacro(MacroProcessingContext macro)
         {
             string oldParamUser = ParamUser;
