@@ -2,6 +2,7 @@
 # Builds, tests and starts the site.
 #   ./build.sh test    install what is missing, build, run the tests; ends with "N passed, N failed"
 #   ./build.sh start   build, then serve web/ on http://127.0.0.1:${CMS_PORT:-8080}/ (fastcgi-mono-server4 behind nginx)
+#                      with the SMTP receiver on 127.0.0.1:${CMS_SMTP_PORT:-2525} (mails in ${CMS_MAIL_DIR:-/tmp/cms-mail}/new/)
 set -e
 cd "$(dirname "$0")"
 ROOT="$(pwd)"
@@ -13,6 +14,7 @@ install() {
     command -v fastcgi-mono-server4 >/dev/null || missing+=(mono-fastcgi-server4)
     command -v nginx >/dev/null || missing+=(nginx-light)
     command -v gcc >/dev/null || missing+=(gcc)
+    /usr/bin/python3 -c 'import aiosmtpd' 2>/dev/null || missing+=(python3-aiosmtpd)
     if [ ${#missing[@]} -gt 0 ]; then
         apt-get update
         DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
@@ -26,6 +28,14 @@ build() {
     done
 }
 
+# The SMTP receiver (Debian's python3-aiosmtpd, run by Debian's own python3): each mail a file in
+# ${CMS_MAIL_DIR:-/tmp/cms-mail}/new/ (the folder is made as a maildir when absent).
+smtp() {
+    /usr/bin/python3 -m aiosmtpd -n -l 127.0.0.1:"${CMS_SMTP_PORT:-2525}" -c aiosmtpd.handlers.Mailbox "${CMS_MAIL_DIR:-/tmp/cms-mail}" &
+    SMTP_PID=$!
+    trap 'kill $SMTP_PID 2>/dev/null || true' EXIT
+}
+
 case "$1" in
     test)
         install
@@ -36,6 +46,7 @@ case "$1" in
         done
         # The test sites don't need their files watched; many watchers would pass the inotify limit
         export MONO_MANAGED_WATCHER=disabled
+        smtp
         runner=$(find ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48 -name xunit.console.exe | head -1)
         set +e
         log=$(mktemp)
@@ -54,7 +65,8 @@ case "$1" in
     start)
         install
         build
-        exec bash scripts/start.sh
+        smtp
+        bash scripts/start.sh
         ;;
     *)
         echo "usage: $0 test|start" >&2

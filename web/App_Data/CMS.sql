@@ -120,6 +120,14 @@ CREATE TABLE CMS_Session (
 
 CREATE TABLE CMS_Email (
     EmailID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    EmailFrom nvarchar(254) NULL,
+    EmailTo nvarchar(4000) NULL,
+    EmailCc nvarchar(4000) NULL,
+    EmailBcc nvarchar(4000) NULL,
+    EmailSubject nvarchar(450) NULL,
+    EmailBody nvarchar(4000) NULL,
+    EmailPlainTextBody nvarchar(4000) NULL,
+    EmailFormat int NULL,
     EmailStatus int NOT NULL,
     EmailLastSendResult nvarchar(4000) NULL,
     EmailSiteID int NULL
@@ -176,6 +184,9 @@ CREATE TABLE CMS_SiteDomainAlias (
 CREATE TABLE CMS_User (
     UserID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     UserName nvarchar(100) NOT NULL,
+    FirstName nvarchar(100) NULL,
+    LastName nvarchar(100) NULL,
+    Email nvarchar(200) NULL,
     UserPassword nvarchar(100) NULL,
     UserIsEditor bit NULL,
     UserIsGlobalAdministrator bit NULL,
@@ -189,7 +200,8 @@ CREATE TABLE CMS_UserSettings (
     UserSettingsUserID int NOT NULL,
     UserGender int NULL,
     UserDateOfBirth datetime NULL,
-    UserTimeZone nvarchar(100) NULL
+    UserTimeZone nvarchar(100) NULL,
+    UserBounces int NULL
 );
 
 CREATE TABLE CMS_UserSite (
@@ -303,6 +315,145 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.getcultures', N'
 -- The site whose domain or one of whose aliases is @Domain (lower case).
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectbydomain', N'SELECT * FROM CMS_Site WHERE LOWER(SiteDomainName) = @Domain OR SiteID IN (SELECT SiteID FROM CMS_SiteDomainAlias WHERE LOWER(SiteDomainAliasName) = @Domain)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resource.isonsite', N'SELECT COUNT(*) FROM CMS_ResourceSite RS JOIN CMS_Resource R ON R.ResourceID = RS.ResourceID JOIN CMS_Site S ON S.SiteID = RS.SiteID WHERE LOWER(R.ResourceName) = LOWER(@ResourceName) AND LOWER(S.SiteName) = LOWER(@SiteName)');
+
+-- E-mail, newsletters and message boards (issue 11: 023, 011, 010). Mails go to the SMTP server of
+-- CMSSMTPServer (the receiver ./build.sh starts); with CMSEmailQueueEnabled on they wait in CMS_Email.
+ALTER TABLE CMS_User ADD FullName nvarchar(450) NULL;
+CREATE TABLE CMS_EmailTemplate (
+    EmailTemplateID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    EmailTemplateName nvarchar(200) NOT NULL,
+    EmailTemplateDisplayName nvarchar(200) NULL,
+    EmailTemplateSiteID int NULL,
+    EmailTemplateFrom nvarchar(254) NULL,
+    EmailTemplateCc nvarchar(4000) NULL,
+    EmailTemplateBcc nvarchar(4000) NULL,
+    EmailTemplateSubject nvarchar(250) NULL,
+    EmailTemplateText nvarchar(4000) NULL,
+    EmailTemplatePlainText nvarchar(4000) NULL,
+    EmailTemplateGUID uniqueidentifier NULL,
+    EmailTemplateLastModified datetime NULL
+);
+CREATE TABLE CMS_MetaFile (
+    MetaFileID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    MetaFileObjectID int NOT NULL,
+    MetaFileObjectType nvarchar(100) NOT NULL,
+    MetaFileGroupName nvarchar(100) NULL,
+    MetaFileName nvarchar(250) NOT NULL,
+    MetaFileMimeType nvarchar(100) NULL,
+    MetaFileGUID uniqueidentifier NOT NULL,
+    MetaFileBinary varbinary(8000) NULL
+);
+CREATE TABLE Newsletter_Newsletter (
+    NewsletterID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    NewsletterName nvarchar(250) NOT NULL,
+    NewsletterDisplayName nvarchar(250) NOT NULL,
+    NewsletterSiteID int NOT NULL,
+    NewsletterGUID uniqueidentifier NOT NULL,
+    NewsletterSenderName nvarchar(200) NULL,
+    NewsletterSenderEmail nvarchar(200) NULL,
+    NewsletterTemplateID int NULL,
+    NewsletterSubscriptionTemplateID int NULL,
+    NewsletterUnsubscriptionTemplateID int NULL,
+    NewsletterOptInTemplateID int NULL,
+    NewsletterEnableOptIn bit NULL,
+    NewsletterSendOptInConfirmation bit NULL,
+    NewsletterOptInApprovalURL nvarchar(450) NULL,
+    NewsletterUnsubscribeUrl nvarchar(1000) NULL,
+    NewsletterBaseUrl nvarchar(500) NULL,
+    NewsletterDynamicScheduledTaskID int NULL,
+    NewsletterLastModified datetime NULL
+);
+CREATE TABLE Newsletter_Subscriber (
+    SubscriberID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SubscriberEmail nvarchar(400) NULL,
+    SubscriberFirstName nvarchar(200) NULL,
+    SubscriberLastName nvarchar(200) NULL,
+    SubscriberFullName nvarchar(440) NULL,
+    SubscriberSiteID int NOT NULL,
+    SubscriberGUID uniqueidentifier NOT NULL,
+    SubscriberCustomData nvarchar(4000) NULL,
+    SubscriberType nvarchar(100) NULL,
+    SubscriberRelatedID int NULL,
+    SubscriberBounces int NULL,
+    SubscriberLastModified datetime NULL
+);
+CREATE TABLE Newsletter_NewsletterIssue (
+    IssueID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    IssueSubject nvarchar(450) NOT NULL,
+    IssueText nvarchar(4000) NULL,
+    IssueNewsletterID int NOT NULL,
+    IssueTemplateID int NULL,
+    IssueSiteID int NOT NULL,
+    IssueGUID uniqueidentifier NOT NULL,
+    IssueMailoutTime datetime NULL,
+    IssueSentEmails int NULL,
+    IssueOpenedEmails int NULL,
+    IssueUnsubscribed int NULL,
+    IssueBounces int NULL,
+    IssueLastModified datetime NULL
+);
+CREATE TABLE Newsletter_EmailTemplate (
+    TemplateID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TemplateName nvarchar(250) NOT NULL,
+    TemplateDisplayName nvarchar(250) NULL,
+    TemplateType nchar(1) NULL,
+    TemplateSiteID int NOT NULL,
+    TemplateGUID uniqueidentifier NOT NULL,
+    TemplateSubject nvarchar(450) NULL,
+    TemplateHeader nvarchar(4000) NULL,
+    TemplateBody nvarchar(4000) NULL,
+    TemplateFooter nvarchar(4000) NULL,
+    TemplateStylesheetText nvarchar(4000) NULL,
+    TemplateLastModified datetime NULL
+);
+CREATE TABLE Newsletter_SubscriberNewsletter (
+    SubscriberID int NOT NULL,
+    NewsletterID int NOT NULL,
+    SubscribedWhen datetime NOT NULL,
+    SubscriptionApproved bit NULL,
+    SubscriptionApprovedWhen datetime NULL,
+    SubscriptionApprovalHash nvarchar(100) NULL
+);
+CREATE TABLE Board_Subscription (
+    SubscriptionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SubscriptionBoardID int NOT NULL,
+    SubscriptionUserID int NULL,
+    SubscriptionEmail nvarchar(250) NOT NULL,
+    SubscriptionGUID uniqueidentifier NOT NULL,
+    SubscriptionLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.email', N'CMS_Email');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.emailtemplate', N'CMS_EmailTemplate');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'newsletter.newsletter', N'Newsletter_Newsletter');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'newsletter.subscriber', N'Newsletter_Subscriber');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'newsletter.issue', N'Newsletter_NewsletterIssue');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'newsletter.emailtemplate', N'Newsletter_EmailTemplate');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'newsletter.subscribernewsletter', N'Newsletter_SubscriberNewsletter');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'board.subscription', N'Board_Subscription');
+-- Adds @Emails sent mails to the issue and stores the start of its mailout.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.issue.addsentemails', N'UPDATE Newsletter_NewsletterIssue SET IssueSentEmails = COALESCE(IssueSentEmails, 0) + @Emails, IssueMailoutTime = @MailoutTime WHERE IssueID = @IssueID');
+-- Counts an unsubscription from the issue.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.issue.unsubscribe', N'UPDATE Newsletter_NewsletterIssue SET IssueUnsubscribed = COALESCE(IssueUnsubscribed, 0) + 1 WHERE IssueID = @IssueID');
+-- The issues with their statistics (no link tracking: LinkCount is 0).
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.issue.selectAllIssues', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT IssueID, IssueNewsletterID, IssueSubject, IssueMailoutTime, IssueSentEmails, IssueOpenedEmails, IssueUnsubscribed, 0 AS LinkCount, IssueBounces FROM Newsletter_NewsletterIssue) AS I WHERE ##WHERE## ORDER BY ##ORDERBY##');
+-- Subscribers with the e-mail of the user they stand for.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.subscriber.selectview', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT S.*, U.Email, U.UserName FROM Newsletter_Subscriber S LEFT JOIN CMS_User U ON S.SubscriberType = ''cms.user'' AND U.UserID = S.SubscriberRelatedID) AS V WHERE ##WHERE## ORDER BY ##ORDERBY##');
+-- Users of the role with an e-mail, above @LastUserID, without the blocked ones (bounces at the limit) while monitoring is on.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.subscriber.getroleusers', N'SELECT U.UserID, U.Email FROM CMS_User U JOIN CMS_UserRole UR ON UR.UserID = U.UserID LEFT JOIN CMS_UserSettings US ON US.UserSettingsUserID = U.UserID WHERE UR.RoleID = @RoleID AND U.UserID > @LastUserID AND U.Email IS NOT NULL AND U.Email <> '''' AND NOT (@MonitoringEnabled = 1 AND @BounceLimit > 0 AND COALESCE(US.UserBounces, 0) >= @BounceLimit) ORDER BY U.UserID');
+-- E-mail subscribers of the newsletters of the where condition (e-mail, names), for the export.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.subscriber.SelectForSubExport', N'SELECT DISTINCT S.SubscriberEmail, S.SubscriberFirstName, S.SubscriberLastName FROM Newsletter_Subscriber S JOIN Newsletter_SubscriberNewsletter SN ON SN.SubscriberID = S.SubscriberID WHERE S.SubscriberType IS NULL AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.subscriber.SelectAllForSubExport', N'SELECT SubscriberEmail, SubscriberFirstName, SubscriberLastName FROM Newsletter_Subscriber WHERE SubscriberSiteID = @SiteID AND SubscriberType IS NULL AND (##WHERE##)');
+-- Board subscriptions with the name of the subscribed user.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'board.subscription.selectallwithusername', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT BS.*, U.UserName, U.FullName FROM Board_Subscription BS LEFT JOIN CMS_User U ON U.UserID = BS.SubscriptionUserID) AS L WHERE ##WHERE## ORDER BY ##ORDERBY##');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSSMTPServer', N'127.0.0.1:2525');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSEmailQueueEnabled', N'False');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSNoreplyEmailAddress', N'no-reply@localhost');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSOptInInterval', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSMonitorBouncedEmails', N'False');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSBouncedEmailsLimit', N'0');
+-- The password mail (AuthenticationHelper.SendPassword, command SendUserPassword of CMS.CMSHelper).
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'Membership.Password', N'User password', N'Your password', N'<p>Your user name is {%UserName%} and your password is {%Password%}.</p>', N'Your user name is {%UserName%} and your password is {%Password%}.');
 
 -- Context resolver and CMS macro methods (issue 5, 001): transformations of the classes
 -- (013 TransformationInfo, read by the ApplyTransformation/Transform macro methods).
