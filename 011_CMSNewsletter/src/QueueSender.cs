@@ -22,7 +22,8 @@ namespace CMS.Newsletter
         /// </summary>
         public string Execute(TaskInfo task)
         {
-            Issue issue = IssueProvider.GetIssue(ValidationHelper.GetGuid(task.TaskData, Guid.Empty), task.TaskSiteID);
+            // Read with the GUID as a parameter: the text form of IssueProvider.GetIssue(Guid, int) misses stored GUIDs of some stores
+            Issue issue = new ObjectQuery<Issue>().WhereEquals("IssueGUID", ValidationHelper.GetGuid(task.TaskData, Guid.Empty)).TopN(1);
             if (issue == null)
             {
                 return "Issue '" + task.TaskData + "' not found.";

@@ -68,7 +68,7 @@ namespace CMS.Newsletter
                 hash = SecurityHelper.GetConfirmationEmailHash(newsletter.NewsletterGUID + "|" + subscriber.SubscriberGUID, when);
             }
             SqlHelperClass.ExecuteQuery("INSERT INTO Newsletter_SubscriberNewsletter (SubscriberID, NewsletterID, SubscribedWhen, SubscriptionApproved, SubscriptionApprovalHash) VALUES (@SubscriberID, @NewsletterID, @When, @Approved, @Hash)",
-                new object[,] { { "@SubscriberID", subscriberId, null }, { "@NewsletterID", newsletterId, null }, { "@When", when, null }, { "@Approved", approved, null }, { "@Hash", hash, null } }, QueryTypeEnum.SQLQuery);
+                new object[,] { { "@SubscriberID", subscriberId, null }, { "@NewsletterID", newsletterId, null }, { "@When", when, null }, { "@Approved", approved ? 1 : 0, null }, { "@Hash", hash, null } }, QueryTypeEnum.SQLQuery);
         }
 
 
@@ -78,7 +78,7 @@ namespace CMS.Newsletter
         public static void SetSubscriberNewsletterInfo(SubscriberNewsletterInfo info)
         {
             SqlHelperClass.ExecuteQuery("UPDATE Newsletter_SubscriberNewsletter SET SubscriptionApproved = @Approved, SubscriptionApprovedWhen = @ApprovedWhen WHERE SubscriberID = @SubscriberID AND NewsletterID = @NewsletterID",
-                new object[,] { { "@Approved", info.SubscriptionApproved, null }, { "@ApprovedWhen", info.GetValue("SubscriptionApprovedWhen"), null }, { "@SubscriberID", info.SubscriberID, null }, { "@NewsletterID", info.NewsletterID, null } }, QueryTypeEnum.SQLQuery);
+                new object[,] { { "@Approved", info.SubscriptionApproved ? 1 : 0, null }, { "@ApprovedWhen", info.GetValue("SubscriptionApprovedWhen"), null }, { "@SubscriberID", info.SubscriberID, null }, { "@NewsletterID", info.NewsletterID, null } }, QueryTypeEnum.SQLQuery);
         }
 
 
