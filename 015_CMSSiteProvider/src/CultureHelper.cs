@@ -17,6 +17,18 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// Culture of the user interface when none is chosen.
+        /// </summary>
+        public static string DefaultUICultureCode
+        {
+            get
+            {
+                return DEFAULT_CULTURE;
+            }
+        }
+
+
+        /// <summary>
         /// Content culture the visitor chose, "" when none.
         /// </summary>
         public static string GetPreferredCulture()

@@ -132,6 +132,27 @@ namespace CMS.SiteProvider
         }
 
 
+        public virtual string FirstName
+        {
+            get { return GetStringValue("FirstName", ""); }
+            set { SetValue("FirstName", value); }
+        }
+
+
+        public virtual string LastName
+        {
+            get { return GetStringValue("LastName", ""); }
+            set { SetValue("LastName", value); }
+        }
+
+
+        public virtual string Email
+        {
+            get { return GetStringValue("Email", ""); }
+            set { SetValue("Email", value); }
+        }
+
+
         /// <summary>
         /// When the password was last changed, DateTime.MinValue when never.
         /// </summary>

@@ -9,6 +9,7 @@ using CMS.IO;
 using CMS.Scheduler;
 using CMS.EventLog;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Membership;
 using CMS.DataEngine;
 using CMS.LicenseProvider;

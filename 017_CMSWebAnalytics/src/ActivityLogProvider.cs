@@ -6,6 +6,7 @@ using CMS.Base;
 using CMS.IO;
 using CMS.SiteProvider;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Membership;
 using CMS.EventLog;
 using CMS.DataEngine;

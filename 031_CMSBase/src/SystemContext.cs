@@ -12,6 +12,18 @@ namespace CMS.Base
 
 
         /// <summary>
+        /// Name of the machine the application runs on.
+        /// </summary>
+        public static string MachineName
+        {
+            get
+            {
+                return Environment.MachineName;
+            }
+        }
+
+
+        /// <summary>
         /// Physical path of the web application root: the site folder when hosted, the application base folder otherwise.
         /// </summary>
         public static string WebApplicationPhysicalPath

@@ -76,6 +76,15 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Touches the cache keys (see the overload below), logging web farm tasks.
+        /// </summary>
+        public static void TouchKeys(IEnumerable<string> keys)
+        {
+            TouchKeys(keys, true, false);
+        }
+
+
+        /// <summary>
         /// Touches the cache keys: stores a dummy item under each key (lower case), so that the cache items depending on the key are dropped.
         /// </summary>
         /// <param name="keys">Keys to touch; null is ignored</param>

@@ -49,6 +49,25 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Resource string of the key, or the key itself if there is none. The application has one set of
+        /// resource strings, so the culture and the fallback to the default culture change nothing.
+        /// </summary>
+        public static string GetString(string stringName, string culture, bool useDefault)
+        {
+            return GetString(stringName);
+        }
+
+
+        /// <summary>
+        /// The text with each {$key$} replaced by its resource string.
+        /// </summary>
+        public static string LocalizeString(string inputText)
+        {
+            return LocalizeString(inputText, null, false, true);
+        }
+
+
+        /// <summary>
         /// The text with each {$key$} replaced by the resource string of the key (HTML-encoded when encode
         /// is true). The application has one set of resource strings, so the culture and the fallback to the
         /// default culture change nothing.

@@ -4,11 +4,15 @@ using System.Globalization;
 using System.Text.RegularExpressions;
 
 using CMS.Base;
+using CMS.DataEngine;
 using CMS.EventLog;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.IO;
 using CMS.Scheduler;
 using CMS.WebAnalytics;
+
+using ActivityLogger = CMS.WebAnalytics.ActivityLogProvider;
 
 namespace CMS.OnlineMarketing
 {

@@ -2,6 +2,7 @@ using System;
 using System.Web.UI;
 
 using CMS.CMSHelper;
+using CMS.ContactManagement;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
 using CMS.UIControls;

@@ -3,9 +3,12 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Security.Principal;
 
+using CMS.Activities;
 using CMS.Base;
+using CMS.ContactManagement;
 using CMS.DataEngine;
 using CMS.EventLog;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.SiteProvider;
 

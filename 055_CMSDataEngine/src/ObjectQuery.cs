@@ -48,6 +48,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Keeps the objects of the site.
+        /// </summary>
+        public ObjectQuery<TInfo> OnSite(int siteId)
+        {
+            return OnSite(siteId, false);
+        }
+
+
+        /// <summary>
         /// Keeps the objects of the site, and the global ones (no site) when includeGlobal is true.
         /// </summary>
         public ObjectQuery<TInfo> OnSite(int siteId, bool includeGlobal)

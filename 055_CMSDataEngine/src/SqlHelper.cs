@@ -14,5 +14,14 @@ namespace CMS.DataEngine
         {
             return SqlHelperClass.AddWhereCondition(original, condition);
         }
+
+
+        /// <summary>
+        /// The text safe inside a SQL string literal: quotes doubled.
+        /// </summary>
+        public static string EscapeQuotes(string text)
+        {
+            return SqlHelperClass.GetSafeQueryString(text, false);
+        }
     }
 }

@@ -69,5 +69,23 @@ namespace CMS
         {
             return value.IndexOf(text, ignoreCase ? StringComparison.InvariantCultureIgnoreCase : StringComparison.InvariantCulture);
         }
+
+
+        /// <summary>
+        /// Index of the last occurrence of the character, -1 if not found.
+        /// </summary>
+        public static int LastIndexOfCSafe(this string value, char character)
+        {
+            return value.LastIndexOf(character);
+        }
+
+
+        /// <summary>
+        /// Index of the last occurrence of the character among the count characters ending at startIndex, -1 if not found.
+        /// </summary>
+        public static int LastIndexOfCSafe(this string value, char character, int startIndex, int count)
+        {
+            return value.LastIndexOf(character, startIndex, count);
+        }
     }
 }

@@ -163,6 +163,9 @@ CREATE TABLE CMS_SiteDomainAlias (
 CREATE TABLE CMS_User (
     UserID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     UserName nvarchar(100) NOT NULL,
+    FirstName nvarchar(100) NULL,
+    LastName nvarchar(100) NULL,
+    Email nvarchar(200) NULL,
     UserPassword nvarchar(100) NULL,
     UserIsEditor bit NULL,
     UserIsGlobalAdministrator bit NULL,

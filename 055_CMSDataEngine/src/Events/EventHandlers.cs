@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 
 namespace CMS.DataEngine
 {
@@ -37,6 +38,59 @@ namespace CMS.DataEngine
         {
             After?.Invoke(sender, e);
             return e;
+        }
+
+
+        /// <summary>
+        /// Runs the Before handlers and returns the started event, whose FinishEvent runs the After
+        /// handlers.
+        /// </summary>
+        public EventScope StartEvent(TArgs e)
+        {
+            RaiseBefore(this, e);
+            return new EventScope(this, e);
+        }
+
+
+        /// <summary>
+        /// An event started by StartEvent.
+        /// </summary>
+        public class EventScope : IDisposable
+        {
+            private readonly AdvancedHandler<TArgs> mHandler;
+            private readonly TArgs mArgs;
+
+
+            internal EventScope(AdvancedHandler<TArgs> handler, TArgs e)
+            {
+                mHandler = handler;
+                mArgs = e;
+            }
+
+
+            /// <summary>
+            /// False when a Before handler cancelled the event (arguments that are CancelEventArgs
+            /// with Cancel set).
+            /// </summary>
+            public bool CanContinue()
+            {
+                var cancel = mArgs as CancelEventArgs;
+                return (cancel == null) || !cancel.Cancel;
+            }
+
+
+            /// <summary>
+            /// Runs the After handlers.
+            /// </summary>
+            public void FinishEvent()
+            {
+                mHandler.RaiseAfter(mHandler, mArgs);
+            }
+
+
+            public void Dispose()
+            {
+            }
         }
     }
 
