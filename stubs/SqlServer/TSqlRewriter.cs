@@ -9,7 +9,8 @@ namespace CMS.SqlServerStub
     /// <summary>
     /// Rewrites only these T-SQL forms: SELECT TOP n / TOP (n) -> LIMIT n, SCOPE_IDENTITY() ->
     /// last_insert_rowid(), GETDATE() -> datetime('now','localtime'), WITH (NOLOCK) -> removed,
-    /// N'...' -> '...', "int NOT NULL IDENTITY(1,1) PRIMARY KEY" -> "INTEGER PRIMARY KEY AUTOINCREMENT".
+    /// N'...' -> '...', "int NOT NULL IDENTITY(1,1) PRIMARY KEY" -> "INTEGER PRIMARY KEY AUTOINCREMENT",
+    /// DATEADD(day, n, CURRENT_TIMESTAMP) -> datetime('now','localtime','n days') (local time, as SQL Server's).
     /// String literals are left untouched.
     /// </summary>
     public static class TSqlRewriter
@@ -23,6 +24,7 @@ namespace CMS.SqlServerStub
         private static readonly Regex NPrefix = new Regex("(?<![\\w\\]])N(?=\u0001)", Opts);
         private static readonly Regex ScopeIdentity = new Regex(@"\bSCOPE_IDENTITY\s*\(\s*\)", Opts);
         private static readonly Regex GetDate = new Regex(@"\bGETDATE\s*\(\s*\)", Opts);
+        private static readonly Regex DateAddDays = new Regex(@"\bDATEADD\s*\(\s*day\s*,\s*(-?)\s*(\d+)\s*,\s*CURRENT_TIMESTAMP\s*\)", Opts);
         private static readonly Regex NoLock = new Regex(@"\s*\bWITH\s*\(\s*NOLOCK\s*\)", Opts);
         private static readonly Regex Identity = new Regex(
             @"(?:\bint\b|\[int\])\s+(?:NOT\s+NULL\s+)?IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+(?:NOT\s+NULL\s+)?PRIMARY\s+KEY(?:\s+(?:NON)?CLUSTERED)?", Opts);
@@ -55,6 +57,7 @@ namespace CMS.SqlServerStub
             text = NPrefix.Replace(text, "");
             text = ScopeIdentity.Replace(text, "last_insert_rowid()");
             text = GetDate.Replace(text, "datetime('now','localtime')");
+            text = DateAddDays.Replace(text, "datetime('now','localtime','$1$2 days')");
             text = NoLock.Replace(text, "");
             text = Identity.Replace(text, "INTEGER PRIMARY KEY AUTOINCREMENT");
             text = RewriteTop(text);

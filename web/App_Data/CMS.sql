@@ -317,3 +317,133 @@ CREATE TABLE CMS_Transformation (
     TransformationType nvarchar(50) NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.transformation', N'CMS_Transformation');
+
+-- Online marketing and web analytics (issue 8, 017 and 042): contacts (site ones, and global ones with no
+-- site into which site contacts are merged), contact groups with their dynamic conditions and members,
+-- contact and account statuses, contact roles, activities, AB tests with their variants, conversions,
+-- and statistics (site, code, object, culture) with their day hits.
+CREATE TABLE OM_Contact (
+    ContactID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ContactFirstName nvarchar(100) NULL,
+    ContactLastName nvarchar(100) NULL,
+    ContactSiteID int NULL,
+    ContactCreated datetime NULL,
+    ContactIsAnonymous bit NULL,
+    ContactLastLogon datetime NULL,
+    ContactLastModified datetime NULL,
+    ContactGlobalContactID int NULL,
+    ContactMergedWithContactID int NULL,
+    ContactMergedWhen datetime NULL,
+    ContactSalesForceLeadID nvarchar(18) NULL
+);
+CREATE TABLE OM_ContactGroup (
+    ContactGroupID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ContactGroupName nvarchar(200) NOT NULL,
+    ContactGroupSiteID int NULL,
+    ContactGroupDynamicCondition nvarchar(4000) NULL
+);
+CREATE TABLE OM_ContactGroupMember (
+    ContactGroupMemberID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ContactGroupMemberContactGroupID int NOT NULL,
+    ContactGroupMemberRelatedID int NOT NULL
+);
+CREATE TABLE OM_ContactStatus (
+    ContactStatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ContactStatusName nvarchar(200) NOT NULL,
+    ContactStatusDisplayName nvarchar(200) NOT NULL,
+    ContactStatusSiteID int NULL
+);
+CREATE TABLE OM_AccountStatus (
+    AccountStatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    AccountStatusName nvarchar(200) NOT NULL,
+    AccountStatusDisplayName nvarchar(200) NOT NULL,
+    AccountStatusSiteID int NULL
+);
+CREATE TABLE OM_ContactRole (
+    ContactRoleID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ContactRoleName nvarchar(200) NOT NULL,
+    ContactRoleDisplayName nvarchar(200) NOT NULL,
+    ContactRoleSiteID int NULL
+);
+CREATE TABLE OM_Activity (
+    ActivityID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ActivityCreated datetime NULL,
+    ActivityType nvarchar(250) NOT NULL,
+    ActivityActiveContactID int NOT NULL,
+    ActivityOriginalContactID int NOT NULL,
+    ActivitySiteID int NOT NULL,
+    ActivityTitle nvarchar(250) NULL,
+    ActivityItemID int NULL,
+    ActivityURL nvarchar(1000) NULL,
+    ActivityNodeID int NULL,
+    ActivityItemDetailID int NULL,
+    ActivityValue nvarchar(250) NULL,
+    ActivityIPAddress nvarchar(100) NULL,
+    ActivityCampaign nvarchar(200) NULL,
+    ActivityURLReferrer nvarchar(1000) NULL,
+    ActivityCulture nvarchar(10) NULL
+);
+CREATE TABLE OM_ABTest (
+    ABTestID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ABTestName nvarchar(50) NOT NULL,
+    ABTestSiteID int NOT NULL,
+    ABTestOpenFrom datetime NULL,
+    ABTestOpenTo datetime NULL
+);
+CREATE TABLE OM_ABVariant (
+    ABVariantID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ABVariantTestID int NOT NULL,
+    ABVariantName nvarchar(50) NOT NULL,
+    ABVariantPath nvarchar(450) NULL
+);
+CREATE TABLE Analytics_Conversion (
+    ConversionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ConversionName nvarchar(200) NOT NULL,
+    ConversionDisplayName nvarchar(200) NOT NULL,
+    ConversionSiteID int NOT NULL
+);
+CREATE TABLE Analytics_Statistics (
+    StatisticsID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StatisticsSiteID int NOT NULL,
+    StatisticsCode nvarchar(400) NOT NULL,
+    StatisticsObjectName nvarchar(450) NOT NULL,
+    StatisticsObjectCulture nvarchar(10) NOT NULL
+);
+CREATE TABLE Analytics_DayHits (
+    HitsID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    HitsStatisticsID int NOT NULL,
+    HitsStartTime datetime NOT NULL,
+    HitsEndTime datetime NOT NULL,
+    HitsCount int NOT NULL,
+    HitsValue float NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contact', N'OM_Contact');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactgroup', N'OM_ContactGroup');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactgroupmember', N'OM_ContactGroupMember');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactstatus', N'OM_ContactStatus');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.accountstatus', N'OM_AccountStatus');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactrole', N'OM_ContactRole');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.activity', N'OM_Activity');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.abtest', N'OM_ABTest');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.abvariant', N'OM_ABVariant');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'analytics.conversion', N'Analytics_Conversion');
+-- The activities @FromID..@ToID of contacts merged into another contact go to that contact.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.activity.updatemerged', N'UPDATE OM_Activity SET ActivityActiveContactID = (SELECT ContactMergedWithContactID FROM OM_Contact WHERE ContactID = ActivityOriginalContactID) WHERE ActivityID >= @FromID AND ActivityID <= @ToID AND ActivityOriginalContactID IN (SELECT ContactID FROM OM_Contact WHERE ContactMergedWithContactID IS NOT NULL)');
+-- Adds @Hits and @Value to the day hits starting @Start of the statistics (site, code, object, culture), creating both when missing.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'analytics.statistics.savelog', N'INSERT INTO Analytics_Statistics (StatisticsSiteID, StatisticsCode, StatisticsObjectName, StatisticsObjectCulture) SELECT @SiteID, @Code, @ObjectName, @Culture WHERE NOT EXISTS (SELECT 1 FROM Analytics_Statistics WHERE StatisticsSiteID = @SiteID AND StatisticsCode = @Code AND StatisticsObjectName = @ObjectName AND StatisticsObjectCulture = @Culture); UPDATE Analytics_DayHits SET HitsCount = HitsCount + @Hits, HitsValue = HitsValue + @Value WHERE HitsStartTime = @Start AND HitsStatisticsID IN (SELECT StatisticsID FROM Analytics_Statistics WHERE StatisticsSiteID = @SiteID AND StatisticsCode = @Code AND StatisticsObjectName = @ObjectName AND StatisticsObjectCulture = @Culture); INSERT INTO Analytics_DayHits (HitsStatisticsID, HitsStartTime, HitsEndTime, HitsCount, HitsValue) SELECT StatisticsID, @Start, @End, @Hits, @Value FROM Analytics_Statistics WHERE StatisticsSiteID = @SiteID AND StatisticsCode = @Code AND StatisticsObjectName = @ObjectName AND StatisticsObjectCulture = @Culture AND NOT EXISTS (SELECT 1 FROM Analytics_DayHits WHERE HitsStatisticsID = StatisticsID AND HitsStartTime = @Start)');
+-- Removes the day hits overlapping @From..@To of the site's statistics matching the where condition, then those statistics left without hits.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'analytics.statistics.removeanalyticsdata', N'DELETE FROM Analytics_DayHits WHERE HitsEndTime > @From AND HitsStartTime <= @To AND HitsStatisticsID IN (SELECT StatisticsID FROM Analytics_Statistics WHERE StatisticsSiteID = @SiteID AND (##WHERE##)); DELETE FROM Analytics_Statistics WHERE StatisticsSiteID = @SiteID AND (##WHERE##) AND NOT EXISTS (SELECT 1 FROM Analytics_DayHits WHERE HitsStatisticsID = StatisticsID)');
+-- Activity log processor (017), every minute while the CMS.OnlineMarketing module is loaded; the rules of the
+-- contacts to delete (042 WhereAssembler, per site), all off.
+INSERT INTO CMS_ScheduledTask (TaskName, TaskDisplayName, TaskNextRunTime, TaskEnabled, TaskSiteID, TaskAssemblyName, TaskClass, TaskInterval)
+    VALUES (N'ProcessActivityLog', N'Process the activity log files', '2024-01-01 00:00:00', 1, NULL, N'CMS.WebAnalytics', N'CMS.WebAnalytics.ActivityLogProcessor', N'minute;2024-01-01T00:00:00;1');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactCreatedBefore', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactIsAnonymous', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactLastLogon', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactLastModified', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactMergedGlobal', N'False');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactMergedSite', N'False');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactMergedWhen', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSLastActivityOlderThan', N'0');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactCustomQuery', N'');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSEnableIPLogging', N'False');
