@@ -61,7 +61,7 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create(new Dictionary<string, string>
             {
-                { "web.config", WebConfig(new Dictionary<string, string> { { "CMSLogSQLQueries", "true" } }) },
+                { "web.config", WebConfig(new Dictionary<string, string> { { "CMSLogSQLQueries", "true" }, { "CMSRunSchedulerWithinRequest", "false" } }) },
                 { "query.aspx", QueryPage }
             });
 
@@ -89,7 +89,7 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create(new Dictionary<string, string>
             {
-                { "web.config", WebConfig(new Dictionary<string, string> { { "CMSLogSQLQueries", "true" } }) },
+                { "web.config", WebConfig(new Dictionary<string, string> { { "CMSLogSQLQueries", "true" }, { "CMSRunSchedulerWithinRequest", "false" } }) },
                 { "query.aspx", QueryPage },
                 { "App_Data/logsql.log", "earlier\n" }
             });
