@@ -12,7 +12,7 @@ using System.Web;
 using CMS.Base;
 using CMS.DataEngine;
 using CMS.EventLog;
-using CMS.Helpers;
+using CMS.GlobalHelper;
 
 namespace CMS.TranslationServices
 {
@@ -70,6 +70,18 @@ namespace CMS.TranslationServices
             {
                 // The secret is likewise read per site.
                 return SettingsKeyInfoProvider.GetValue(SiteName + ".CMSMSTranslatorClientSecret");
+            }
+        }
+
+
+        /// <summary>
+        /// Address of the translator's REST service, app setting CMSMSTranslatorServiceURL.
+        /// </summary>
+        private static string ServiceUrl
+        {
+            get
+            {
+                return SettingsHelper.AppSettings["CMSMSTranslatorServiceURL"] ?? "https://api.microsofttranslator.com/V2/Http.svc/";
             }
         }
 
@@ -174,7 +186,7 @@ namespace CMS.TranslationServices
                 // Text and languages are URL-encoded into the query string. With no source
                 // language, the From parameter is left out and the service receives no source
                 // language.
-                string requestString = "https://api.microsofttranslator.com/V2/Http.svc/Translate?Text=" + HttpUtility.UrlEncode(text) +
+                string requestString = ServiceUrl + "Translate?Text=" + HttpUtility.UrlEncode(text) +
                                        (String.IsNullOrEmpty(sourceLang) ? "" : "&From=" + HttpUtility.UrlEncode(sourceLang)) + "&To=" + HttpUtility.UrlEncode(targetLang);
 
                 // Request translation
@@ -197,7 +209,7 @@ namespace CMS.TranslationServices
             try
             {
                 // Build request
-                string requestString = "https://api.microsofttranslator.com/V2/Http.svc/Detect?Text=" + HttpUtility.UrlEncode(text);
+                string requestString = ServiceUrl + "Detect?Text=" + HttpUtility.UrlEncode(text);
 
                 // Call web service
                 return ContactService(clientId, clientSecret, requestString);
@@ -216,7 +228,7 @@ namespace CMS.TranslationServices
         private static Stream Speak(string clientId, string clientSecret, string text, string lang)
         {
             // Create request
-            string requestString = "https://api.microsofttranslator.com/V2/Http.svc/Speak?" + "Text=" + HttpUtility.UrlEncode(text);
+            string requestString = ServiceUrl + "Speak?" + "Text=" + HttpUtility.UrlEncode(text);
 
             if (!String.IsNullOrEmpty(lang))
             {
@@ -308,8 +320,8 @@ namespace CMS.TranslationServices
         /// <param name="clientSecret">Client secret</param>
         private static BingTranslatorToken GetToken(string clientId, string clientSecret)
         {
-            // Token import adress 
-            string tokenAddrUrl = "https://datamarket.accesscontrol.windows.net/v2/OAuth2-13";
+            // Token import adress (app setting CMSMSTranslatorTokenURL)
+            string tokenAddrUrl = SettingsHelper.AppSettings["CMSMSTranslatorTokenURL"] ?? "https://datamarket.accesscontrol.windows.net/v2/OAuth2-13";
 
             // Set the scope to "http://api.microsofttranslator.com" 
             var oauthArgs = string.Format("grant_type=client_credentials&client_id={0}&client_secret={1}&scope=http://api.microsofttranslator.com", clientId, HttpUtility.UrlEncode(clientSecret));

@@ -106,6 +106,17 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Returns the value as a double (invariant culture), or the default value when it is null or not a number.
+        /// </summary>
+        public static double GetDouble(object value, double defaultValue)
+        {
+            double result;
+            string text = GetString(value, null);
+            return ((text != null) && double.TryParse(text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result)) ? result : defaultValue;
+        }
+
+
+        /// <summary>
         /// Guid of the value.
         /// </summary>
         public static Guid GetGuid(object value, Guid defaultValue)

@@ -1,4 +1,8 @@
 namespace CMS.TranslationServices.TranslationsComDocumentService {
+    using Document = CMS.TranslationServices.TranslationsComSubmissionService.Document;
+    using DocumentTicket = CMS.TranslationServices.TranslationsComTargetService.DocumentTicket;
+    using LanguageDirection = CMS.TranslationServices.TranslationsComProjectService.LanguageDirection;
+    using PagedListInfo = CMS.TranslationServices.TranslationsComTargetService.PagedListInfo;
 
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
@@ -497,7 +501,7 @@ namespace CMS.TranslationServices.TranslationsComDocumentService {
         
         /// <remarks/>
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://impl.services2.service.ws.projectdirector.gs4tr.org", Order=2)]
-        public base64Binary data;
+        public byte[] data;
         
         /// <remarks/>
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://impl.services2.service.ws.projectdirector.gs4tr.org", Order=3)]
@@ -506,7 +510,7 @@ namespace CMS.TranslationServices.TranslationsComDocumentService {
         public submitDocumentWithBinaryResourceRequest() {
         }
         
-        public submitDocumentWithBinaryResourceRequest(DocumentInfo documentInfo, ResourceInfo resourceInfo, base64Binary data, string userId) {
+        public submitDocumentWithBinaryResourceRequest(DocumentInfo documentInfo, ResourceInfo resourceInfo, byte[] data, string userId) {
             this.documentInfo = documentInfo;
             this.resourceInfo = resourceInfo;
             this.data = data;
@@ -657,7 +661,7 @@ namespace CMS.TranslationServices.TranslationsComDocumentService {
         }
         
         /// <remarks/>
-        public DocumentTicket submitDocumentWithBinaryResource(DocumentInfo documentInfo, ResourceInfo resourceInfo, base64Binary data, string userId) {
+        public DocumentTicket submitDocumentWithBinaryResource(DocumentInfo documentInfo, ResourceInfo resourceInfo, byte[] data, string userId) {
             submitDocumentWithBinaryResourceRequest inValue = new submitDocumentWithBinaryResourceRequest();
             inValue.documentInfo = documentInfo;
             inValue.resourceInfo = resourceInfo;

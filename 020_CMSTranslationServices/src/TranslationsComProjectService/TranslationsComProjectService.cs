@@ -5,6 +5,7 @@ namespace CMS.TranslationServices.TranslationsComProjectService
     using System;
     using System.ServiceModel;
     using System.ComponentModel;
+    using Project = CMS.TranslationServices.TranslationsComDocumentService.Project;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]

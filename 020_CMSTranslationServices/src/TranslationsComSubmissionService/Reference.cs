@@ -6,6 +6,10 @@ namespace CMS.TranslationServices.TranslationsComSubmissionService {
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
+    using DocumentInfo = CMS.TranslationServices.TranslationsComDocumentService.DocumentInfo;
+    using Language = CMS.TranslationServices.TranslationsComProjectService.Language;
+    using PagedListInfo = CMS.TranslationServices.TranslationsComTargetService.PagedListInfo;
+    using ResourceInfo = CMS.TranslationServices.TranslationsComDocumentService.ResourceInfo;
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.0.30319.233")]
     [System.SerializableAttribute()]
@@ -397,7 +401,7 @@ namespace CMS.TranslationServices.TranslationsComSubmissionService {
         public ResourceInfo resourceInfo;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://impl.services2.service.ws.projectdirector.gs4tr.org", Order=2)]
-        public base64Binary data;
+        public byte[] data;
         
         [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://impl.services2.service.ws.projectdirector.gs4tr.org", Order=3)]
         public string userId;
@@ -405,7 +409,7 @@ namespace CMS.TranslationServices.TranslationsComSubmissionService {
         public uploadReferenceRequest() {
         }
         
-        public uploadReferenceRequest(string submissionId, ResourceInfo resourceInfo, base64Binary data, string userId) {
+        public uploadReferenceRequest(string submissionId, ResourceInfo resourceInfo, byte[] data, string userId) {
             this.submissionId = submissionId;
             this.resourceInfo = resourceInfo;
             this.data = data;
@@ -582,7 +586,7 @@ namespace CMS.TranslationServices.TranslationsComSubmissionService {
             return base.Channel.uploadReference(request);
         }
         
-        public string uploadReference(string submissionId, ResourceInfo resourceInfo, base64Binary data, string userId) {
+        public string uploadReference(string submissionId, ResourceInfo resourceInfo, byte[] data, string userId) {
             uploadReferenceRequest inValue = new uploadReferenceRequest();
             inValue.submissionId = submissionId;
             inValue.resourceInfo = resourceInfo;
