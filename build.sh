@@ -13,6 +13,10 @@ install() {
     command -v fastcgi-mono-server4 >/dev/null || missing+=(mono-fastcgi-server4)
     command -v nginx >/dev/null || missing+=(nginx-light)
     command -v gcc >/dev/null || missing+=(gcc)
+    # The translation stand-ins (stubs/MicrosoftTranslator, stubs/TranslationsCom) translate, detect and speak with these
+    for package in apertium apertium-eng-spa espeak-ng libexttextcat-data; do
+        dpkg -s "$package" >/dev/null 2>&1 || missing+=("$package")
+    done
     if [ ${#missing[@]} -gt 0 ]; then
         apt-get update
         DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
