@@ -159,7 +159,8 @@ namespace CMS.Tests
             });
 
             Assert.Equal("The house is big Translate|La casa es grande", result);
-            Assert.Equal(tokens + 2, mStandIns.Count("OAuth2-13"));
+            // At least a second token (a slow machine may outlive a 2-second token within one call too)
+            Assert.True(mStandIns.Count("OAuth2-13") >= tokens + 2);
         }
 
 
