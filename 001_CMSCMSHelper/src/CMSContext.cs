@@ -9,6 +9,7 @@ using CMS.GlobalHelper;
 using CMS.PortalEngine;
 using CMS.SiteProvider;
 using CMS.WebAnalytics;
+using CMS.DocumentEngine;
 
 namespace CMS.CMSHelper
 {

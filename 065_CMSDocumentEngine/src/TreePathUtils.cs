@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace CMS.DocumentEngine
 {
     /// <summary>
@@ -34,6 +36,20 @@ namespace CMS.DocumentEngine
                 return "~/";
             }
             return "~" + (path.StartsWith("/") ? "" : "/") + path + ".aspx";
+        }
+
+
+        /// <summary>
+        /// Node alias made from a name: characters other than letters, digits, "_", "-" and "."
+        /// become "-", none at the ends ("My file (1).txt" gives "My-file-1-.txt"); the same for
+        /// every site.
+        /// </summary>
+        /// <param name="name">Document or folder name</param>
+        /// <param name="siteName">Site name</param>
+        public static string GetSafeNodeAlias(string name, string siteName)
+        {
+            string alias = Regex.Replace(name ?? "", @"[^\w\-\.]+", "-");
+            return Regex.Replace(alias, "-{2,}", "-").Trim('-');
         }
     }
 }

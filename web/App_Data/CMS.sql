@@ -291,6 +291,96 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.getcultures', N'
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectbydomain', N'SELECT * FROM CMS_Site WHERE LOWER(SiteDomainName) = @Domain OR SiteID IN (SELECT SiteID FROM CMS_SiteDomainAlias WHERE LOWER(SiteDomainAliasName) = @Domain)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resource.isonsite', N'SELECT COUNT(*) FROM CMS_ResourceSite RS JOIN CMS_Resource R ON R.ResourceID = RS.ResourceID JOIN CMS_Site S ON S.SiteID = RS.SiteID WHERE LOWER(R.ResourceName) = LOWER(@ResourceName) AND LOWER(S.SiteName) = LOWER(@SiteName)');
 
+-- Content tree (065 CMS.DocumentEngine): nodes (CMS_Tree) with their culture versions
+-- (CMS_Document), whose DocumentForeignKeyValue is the row of the document type's own table
+-- (CMS_Class.ClassTableName, empty for types without fields); attachments, relationships of
+-- nodes; the document types file, blog and blog post; the root "/" of the site Default, whose
+-- default culture is en-US.
+CREATE TABLE CMS_Tree (
+    NodeID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    NodeAliasPath nvarchar(450) NOT NULL,
+    NodeName nvarchar(100) NOT NULL,
+    NodeAlias nvarchar(50) NOT NULL,
+    NodeClassID int NOT NULL,
+    NodeParentID int NULL,
+    NodeLevel int NOT NULL,
+    NodeSiteID int NOT NULL,
+    NodeGUID uniqueidentifier NULL
+);
+
+CREATE TABLE CMS_Document (
+    DocumentID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    DocumentName nvarchar(100) NOT NULL,
+    DocumentCulture nvarchar(10) NOT NULL,
+    DocumentNodeID int NOT NULL,
+    DocumentForeignKeyValue int NULL,
+    DocumentPublishFrom datetime NULL,
+    DocumentPublishTo datetime NULL,
+    DocumentModifiedWhen datetime NULL
+);
+
+CREATE TABLE CMS_Attachment (
+    AttachmentID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    AttachmentName nvarchar(255) NOT NULL,
+    AttachmentExtension nvarchar(50) NULL,
+    AttachmentSize int NOT NULL,
+    AttachmentMimeType nvarchar(100) NULL,
+    AttachmentBinary image NULL,
+    AttachmentDocumentID int NULL,
+    AttachmentSiteID int NOT NULL,
+    AttachmentGUID uniqueidentifier NOT NULL
+);
+
+CREATE TABLE CMS_Relationship (
+    RelationshipID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    LeftNodeID int NOT NULL,
+    RightNodeID int NOT NULL,
+    RelationshipName nvarchar(200) NOT NULL
+);
+
+CREATE TABLE CONTENT_File (
+    FileID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    FileName nvarchar(500) NOT NULL,
+    FileDescription nvarchar(4000) NULL,
+    FileAttachment uniqueidentifier NULL
+);
+
+CREATE TABLE CONTENT_Blog (
+    BlogID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    BlogName nvarchar(200) NOT NULL,
+    BlogDescription nvarchar(4000) NULL
+);
+
+CREATE TABLE CONTENT_BlogPost (
+    BlogPostID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    BlogPostTitle nvarchar(200) NOT NULL,
+    BlogPostSummary nvarchar(4000) NULL,
+    BlogPostPingedUrls nvarchar(4000) NULL
+);
+
+CREATE VIEW View_CMS_Tree_Joined AS
+SELECT CMS_Tree.*, CMS_Document.*, CMS_Class.ClassName, CMS_Class.ClassTableName FROM CMS_Tree
+JOIN CMS_Document ON CMS_Document.DocumentNodeID = CMS_Tree.NodeID
+JOIN CMS_Class ON CMS_Class.ClassID = CMS_Tree.NodeClassID;
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.tree', N'CMS_Tree');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.document', N'CMS_Document');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.attachment', N'CMS_Attachment');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.relationship', N'CMS_Relationship');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.root', N'');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.folder', N'');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.file', N'CONTENT_File');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.blog', N'CONTENT_Blog');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.blogpost', N'CONTENT_BlogPost');
+
+-- Classes of the documents matching the condition (TreeProvider.SelectNodes).
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.document.selectclasses', N'SELECT DISTINCT ClassName, ClassTableName FROM View_CMS_Tree_Joined WHERE ##WHERE##');
+
+INSERT INTO CMS_Tree (NodeAliasPath, NodeName, NodeAlias, NodeClassID, NodeParentID, NodeLevel, NodeSiteID) SELECT N'/', N'Default', N'', ClassID, NULL, 0, 1 FROM CMS_Class WHERE ClassName = N'cms.root';
+INSERT INTO CMS_Document (DocumentName, DocumentCulture, DocumentNodeID) VALUES (N'Default', N'en-US', 1);
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue, SiteID) VALUES (N'CMSDefaultCultureCode', N'en-US', 1);
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue, SiteID) VALUES (N'CMSCombineWithDefaultCulture', N'False', 1);
+
 -- Context resolver and CMS macro methods (issue 5, 001): transformations of the classes
 -- (013 TransformationInfo, read by the ApplyTransformation/Transform macro methods).
 CREATE TABLE CMS_Transformation (

@@ -7,6 +7,9 @@ using CMS.FileManager;
 using CMS.LicenseProvider;
 using CMS.TreeEngine;
 using CMS.WorkflowEngine;
+using CMS.DocumentEngine;
+
+using UrlHelper = CMS.GlobalHelper.URLHelper;
 
 namespace CMS.FileManager
 {

@@ -4,7 +4,7 @@ using System.Linq;
 
 using CMS.DataEngine;
 
-namespace CMS.GlobalHelper
+namespace CMS.DocumentEngine
 {
     /// <summary>
     /// Documents over a given set of nodes, restricted to class names and top N.

@@ -1,0 +1,211 @@
+using System;
+using System.Data;
+
+using CMS.DataEngine;
+using CMS.GlobalHelper;
+using CMS.SiteProvider;
+
+namespace CMS.DocumentEngine
+{
+    /// <summary>
+    /// Saves documents (node, culture version and the fields of the document type) raising the
+    /// document events, attaches files, and reads documents outside the live site.
+    /// </summary>
+    public static class DocumentHelper
+    {
+        #region "Saving"
+
+        /// <summary>
+        /// Inserts the document under the parent node: the node's alias is made from the document
+        /// name (TreePathUtils.GetSafeNodeAlias), the culture defaults to the site's.
+        /// </summary>
+        public static void InsertDocument(TreeNode node, int parentNodeId, TreeProvider tree)
+        {
+            DataClass parent = new DataClass("cms.tree", parentNodeId, tree.Connection);
+            if (parent.IsEmpty())
+            {
+                throw new Exception("[DocumentHelper.InsertDocument]: Parent node '" + parentNodeId + "' not found.");
+            }
+            DataRow cls = GetClass(node.NodeClassName, tree.Connection);
+
+            int siteId = ValidationHelper.GetInteger(parent.GetValue("NodeSiteID"), 0);
+            string siteName = SiteInfoProvider.GetSiteName(siteId);
+            node.NodeClassName = Convert.ToString(cls["ClassName"]);
+            node.SetValue("NodeClassID", cls["ClassID"]);
+            node.SetValue("ClassTableName", cls["ClassTableName"]);
+            node.NodeSiteID = siteId;
+            node.NodeParentID = parentNodeId;
+            if (node.NodeAlias == "")
+            {
+                node.NodeAlias = TreePathUtils.GetSafeNodeAlias(node.DocumentName, siteName);
+            }
+            node.SetValue("NodeName", node.DocumentName);
+            node.NodeAliasPath = ValidationHelper.GetString(parent.GetValue("NodeAliasPath"), "").TrimEnd('/') + "/" + node.NodeAlias;
+            node.SetValue("NodeLevel", ValidationHelper.GetInteger(parent.GetValue("NodeLevel"), 0) + 1);
+            if (node.NodeGUID == Guid.Empty)
+            {
+                node.NodeGUID = Guid.NewGuid();
+            }
+            if (node.DocumentCulture == "")
+            {
+                node.DocumentCulture = CultureHelper.GetDefaultCulture(siteName);
+            }
+            node.SetValue("DocumentModifiedWhen", DateTime.Now);
+            node.TreeProvider = tree;
+
+            var e = new DocumentEventArgs { Node = node, TargetParentNodeID = parentNodeId, TreeProvider = tree };
+            DocumentEvents.Insert.RaiseBefore(null, e);
+            if (IsCoupled(node))
+            {
+                node.SetValue("DocumentForeignKeyValue", Save(node, node.NodeClassName, tree.Connection, true));
+            }
+            node.NodeID = Save(node, "cms.tree", tree.Connection, true);
+            node.SetValue("DocumentNodeID", node.NodeID);
+            node.DocumentID = Save(node, "cms.document", tree.Connection, true);
+            DocumentEvents.Insert.RaiseAfter(null, e);
+        }
+
+
+        /// <summary>
+        /// Saves the changes of the document.
+        /// </summary>
+        public static void UpdateDocument(TreeNode node, TreeProvider tree)
+        {
+            node.SetValue("DocumentModifiedWhen", DateTime.Now);
+
+            var e = new DocumentEventArgs { Node = node, TreeProvider = tree };
+            DocumentEvents.Update.RaiseBefore(null, e);
+            if (IsCoupled(node))
+            {
+                Save(node, node.NodeClassName, tree.Connection, false);
+            }
+            Save(node, "cms.tree", tree.Connection, false);
+            Save(node, "cms.document", tree.Connection, false);
+            DocumentEvents.Update.RaiseAfter(null, e);
+        }
+
+
+        /// <summary>
+        /// Deletes the culture version of the document (all versions with deleteAllCultures) with
+        /// its attachments and fields; the node goes with its last version.
+        /// </summary>
+        public static void DeleteDocument(TreeNode node, TreeProvider tree, bool deleteAllCultures, bool destroyHistory, bool deleteProduct)
+        {
+            var e = new DocumentEventArgs { Node = node, TreeProvider = tree };
+            DocumentEvents.Delete.RaiseBefore(null, e);
+
+            DataSet versions = tree.Connection.ExecuteQuery("cms.document.selectall", new object[,] { { "@NodeID", node.NodeID, null } }, "DocumentNodeID = @NodeID");
+            int left = versions.Tables[0].Rows.Count;
+            foreach (DataRow version in versions.Tables[0].Rows)
+            {
+                int documentId = ValidationHelper.GetInteger(version["DocumentID"], 0);
+                if (deleteAllCultures || (documentId == node.DocumentID))
+                {
+                    tree.Connection.ExecuteQuery("cms.attachment.deleteall", new object[,] { { "@DocumentID", documentId, null } }, "AttachmentDocumentID = @DocumentID");
+                    if (IsCoupled(node))
+                    {
+                        new DataClass(node.NodeClassName, version["DocumentForeignKeyValue"], tree.Connection).Delete();
+                    }
+                    new DataClass("cms.document", documentId, tree.Connection).Delete();
+                    left--;
+                }
+            }
+            if (left == 0)
+            {
+                new DataClass("cms.tree", node.NodeID, tree.Connection).Delete();
+            }
+
+            DocumentEvents.Delete.RaiseAfter(null, e);
+        }
+
+
+        /// <summary>
+        /// Stores the file as an attachment of the document (CMS_Attachment) and its GUID in the
+        /// document's column; the document is saved by the caller.
+        /// </summary>
+        public static void AddAttachment(TreeNode node, string guidColumnName, string filePath, TreeProvider tree)
+        {
+            node.SetValue(guidColumnName, new AttachmentManager(tree.Connection).AddAttachment(filePath, node.DocumentID, node.NodeSiteID));
+        }
+
+
+        private static bool IsCoupled(TreeNode node)
+        {
+            return ValidationHelper.GetString(node.GetValue("ClassTableName"), "") != "";
+        }
+
+
+        /// <summary>
+        /// The row of the class (any letter case).
+        /// </summary>
+        private static DataRow GetClass(string className, GeneralConnection conn)
+        {
+            DataSet ds = conn.ExecuteQuery("cms.class.selectall", new object[,] { { "@ClassName", (className ?? "").ToLowerInvariant(), null } }, "LOWER(ClassName) = @ClassName");
+            if (ds.Tables[0].Rows.Count == 0)
+            {
+                throw new Exception("[DocumentHelper.GetClass]: Document type '" + className + "' not found.");
+            }
+            return ds.Tables[0].Rows[0];
+        }
+
+
+        /// <summary>
+        /// Writes the document's values of the class's columns to its row (inserted or updated)
+        /// and returns the row's ID; an inserted row's values come back to the document.
+        /// </summary>
+        private static int Save(TreeNode node, string className, GeneralConnection conn, bool insert)
+        {
+            DataClass dc = new DataClass(className, conn);
+            foreach (string column in dc.ColumnNames)
+            {
+                if (node.ContainsColumn(column))
+                {
+                    dc.SetValue(column, node.GetValue(column));
+                }
+            }
+            if (!insert)
+            {
+                dc.Update();
+                return dc.ID;
+            }
+
+            dc.Insert();
+            foreach (string column in dc.ColumnNames)
+            {
+                node.SetValue(column, dc.GetValue(column));
+            }
+            return dc.ID;
+        }
+
+        #endregion
+
+
+        #region "Reading outside the live site"
+
+        /// <summary>
+        /// Documents as the other view modes show them: documents keep no versions here, so the
+        /// stored data is the latest.
+        /// </summary>
+        public static TreeNodeDataSet GetDocuments(string siteName, string aliasPath, string cultureCode, bool combineWithDefaultCulture, string classNames, string where, string orderBy, int maxRelativeLevel, bool selectOnlyPublished, Guid relationshipWithNodeGuid, string relationshipName, bool relatedNodeIsOnTheLeftSide, int topN, string columns, TreeProvider tree)
+        {
+            return tree.SelectNodes(siteName, aliasPath, cultureCode, combineWithDefaultCulture, classNames, where, orderBy, maxRelativeLevel, selectOnlyPublished, relationshipWithNodeGuid, relationshipName, relatedNodeIsOnTheLeftSide, topN, columns);
+        }
+
+
+        public static TreeNodeDataSet GetDocuments(string siteName, string aliasPath, string cultureCode, bool combineWithDefaultCulture, string classNames, string where, string orderBy, int maxRelativeLevel, bool selectOnlyPublished, int topN, string columns, TreeProvider tree)
+        {
+            return GetDocuments(siteName, aliasPath, cultureCode, combineWithDefaultCulture, classNames, where, orderBy, maxRelativeLevel, selectOnlyPublished, Guid.Empty, null, false, topN, columns, tree);
+        }
+
+
+        /// <summary>
+        /// The document read again as the other view modes show it (see GetDocuments).
+        /// </summary>
+        public static TreeNode GetDocument(TreeNode node, TreeProvider tree)
+        {
+            return tree.SelectSingleDocument(node.DocumentID);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,252 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Web;
+
+using CMS.DataEngine;
+using CMS.GlobalHelper;
+using CMS.SettingsProvider;
+
+namespace CMS.DocumentEngine
+{
+    /// <summary>
+    /// A document of the content tree: its node (CMS_Tree), its culture version (CMS_Document)
+    /// and the fields of its document type (the class's CONTENT_ table), all read and written by
+    /// column name.
+    /// </summary>
+    public class TreeNode : BaseInfo
+    {
+        /// <summary>
+        /// Type information.
+        /// </summary>
+        public static readonly ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(TreeProvider), "cms.document", "cms.document", "DocumentID", "DocumentModifiedWhen", "NodeGUID", "NodeAlias", "DocumentName", null, "NodeSiteID", "NodeParentID", null);
+
+
+        /// <summary>
+        /// New document.
+        /// </summary>
+        public TreeNode()
+            : base(TYPEINFO)
+        {
+        }
+
+
+        /// <summary>
+        /// New document of the given document type (class name such as "CMS.Folder").
+        /// </summary>
+        public TreeNode(string className)
+            : this()
+        {
+            NodeClassName = className;
+        }
+
+
+        /// <summary>
+        /// Document read from a row of the joined tree, document and type data.
+        /// </summary>
+        public TreeNode(DataRow dr, TreeProvider provider)
+            : this()
+        {
+            foreach (DataColumn column in dr.Table.Columns)
+            {
+                DocumentContent[column.ColumnName] = dr[column];
+            }
+            TreeProvider = provider;
+        }
+
+
+        #region "Fields"
+
+        /// <summary>
+        /// The document's field values by column name (case-insensitive); null for a column it lacks.
+        /// </summary>
+        public Hashtable DocumentContent { get; } = new Hashtable(StringComparer.OrdinalIgnoreCase);
+
+
+        public override object GetValue(string columnName)
+        {
+            object value = DocumentContent[columnName];
+            return (value == DBNull.Value) ? null : value;
+        }
+
+
+        public override bool SetValue(string columnName, object value)
+        {
+            DocumentContent[columnName] = value;
+            return true;
+        }
+
+
+        public override bool TryGetValue(string columnName, out object value)
+        {
+            value = GetValue(columnName);
+            return DocumentContent.ContainsKey(columnName);
+        }
+
+
+        public override bool ContainsColumn(string columnName)
+        {
+            return DocumentContent.ContainsKey(columnName);
+        }
+
+
+        public int NodeID
+        {
+            get { return GetIntegerValue("NodeID", 0); }
+            set { SetValue("NodeID", value); }
+        }
+
+
+        /// <summary>
+        /// ID of the site the node belongs to.
+        /// </summary>
+        public int NodeSiteID
+        {
+            get { return GetIntegerValue("NodeSiteID", 0); }
+            set { SetValue("NodeSiteID", value); }
+        }
+
+
+        public int NodeParentID
+        {
+            get { return GetIntegerValue("NodeParentID", 0); }
+            set { SetValue("NodeParentID", value); }
+        }
+
+
+        public string NodeAliasPath
+        {
+            get { return GetStringValue("NodeAliasPath", ""); }
+            set { SetValue("NodeAliasPath", value); }
+        }
+
+
+        public string NodeAlias
+        {
+            get { return GetStringValue("NodeAlias", ""); }
+            set { SetValue("NodeAlias", value); }
+        }
+
+
+        public Guid NodeGUID
+        {
+            get { return GetGuidValue("NodeGUID", Guid.Empty); }
+            set { SetValue("NodeGUID", value); }
+        }
+
+
+        /// <summary>
+        /// Code name of the document's class (page type), e.g. "cms.menuitem".
+        /// </summary>
+        public string NodeClassName
+        {
+            get { return GetStringValue("ClassName", null); }
+            set { SetValue("ClassName", value); }
+        }
+
+
+        /// <summary>
+        /// Class name of the document (the same as NodeClassName).
+        /// </summary>
+        public string ClassName
+        {
+            get
+            {
+                return NodeClassName;
+            }
+        }
+
+
+        public int DocumentID
+        {
+            get { return GetIntegerValue("DocumentID", 0); }
+            set { SetValue("DocumentID", value); }
+        }
+
+
+        public string DocumentName
+        {
+            get { return GetStringValue("DocumentName", ""); }
+            set { SetValue("DocumentName", value); }
+        }
+
+
+        public string DocumentCulture
+        {
+            get { return GetStringValue("DocumentCulture", ""); }
+            set { SetValue("DocumentCulture", value); }
+        }
+
+
+        /// <summary>
+        /// Start of publishing, DateTime.MinValue when not set.
+        /// </summary>
+        public DateTime DocumentPublishFrom
+        {
+            get { return GetDateTimeValue("DocumentPublishFrom", DateTime.MinValue); }
+            set { SetValue("DocumentPublishFrom", (value == DateTime.MinValue) ? null : (object)value); }
+        }
+
+
+        /// <summary>
+        /// End of publishing, DateTime.MaxValue when not set (published for ever).
+        /// </summary>
+        public DateTime DocumentPublishTo
+        {
+            get { return GetDateTimeValue("DocumentPublishTo", DateTime.MaxValue); }
+            set { SetValue("DocumentPublishTo", (value == DateTime.MaxValue) ? null : (object)value); }
+        }
+
+
+        /// <summary>
+        /// URL of the document that stays the same when it is moved or renamed (by its node
+        /// GUID), absolute within a request.
+        /// </summary>
+        public string PermanentURL
+        {
+            get
+            {
+                string url = URLHelper.ResolveUrl("~/permanent/" + NodeGUID + "/" + NodeAlias + ".aspx");
+                HttpContext context = HttpContext.Current;
+                return (context != null) ? context.Request.Url.GetLeftPart(UriPartial.Authority) + url : url;
+            }
+        }
+
+        #endregion
+
+
+        /// <summary>
+        /// Provider the document was read with (null for none).
+        /// </summary>
+        public TreeProvider TreeProvider { get; set; }
+
+
+        /// <summary>
+        /// Saves the document's changes with its provider (DocumentHelper.UpdateDocument).
+        /// </summary>
+        public void Update()
+        {
+            DocumentHelper.UpdateDocument(this, TreeProvider ?? new TreeProvider());
+        }
+
+
+        /// <summary>
+        /// New document of type T and of the given class, carrying the node's identity, provider and field values.
+        /// </summary>
+        public static T New<T>(TreeNode node, string className, TreeProvider provider)
+            where T : TreeNode, new()
+        {
+            T result = new T();
+            if (node != null)
+            {
+                foreach (DictionaryEntry field in node.DocumentContent)
+                {
+                    result.DocumentContent[field.Key] = field.Value;
+                }
+            }
+            result.NodeClassName = className;
+            result.TreeProvider = provider;
+            return result;
+        }
+    }
+}
