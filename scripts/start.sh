@@ -4,6 +4,7 @@
 #   CMS_PORT       nginx port (default 8080)
 #   CMS_FCGI_PORT  fastcgi port on 127.0.0.1 between nginx and Mono (default 9000)
 #   CMS_RUN_DIR    nginx pid/log/temp dir and generated config (default /tmp/cms-nginx)
+#   CMS_TRACKBACK_PORT  port of the trackback receiver stand-in (default 8120), recording to $CMS_RUN_DIR/trackbacks.log
 set -e
 cd "$(dirname "$0")/.."
 WEB="$(pwd)/web"
@@ -21,10 +22,12 @@ fastcgi-mono-server4 /applications=/:"$WEB" /socket=tcp:127.0.0.1:"$FCGI_PORT" \
 MONO_PID=$!
 nginx -c "$RUN/nginx.conf" -p "$RUN" &
 NGINX_PID=$!
+mono "$WEB/bin/Trackback.exe" "${CMS_TRACKBACK_PORT:-8120}" "$RUN/trackbacks.log" &
+TRACKBACK_PID=$!
 
 stop() {
     trap - INT TERM EXIT
-    kill "$NGINX_PID" "$MONO_PID" 2>/dev/null || true
+    kill "$NGINX_PID" "$MONO_PID" "$TRACKBACK_PID" 2>/dev/null || true
     wait 2>/dev/null || true
 }
 trap 'stop; exit 0' INT TERM

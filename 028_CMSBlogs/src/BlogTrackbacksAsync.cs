@@ -13,6 +13,7 @@ using CMS.Helpers;
 using CMS.Membership;
 using CMS.Base;
 using CMS.Scheduler;
+using CMS.GlobalHelper;
 
 namespace CMS.Blogs
 {

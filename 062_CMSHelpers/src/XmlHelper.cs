@@ -1,3 +1,5 @@
+using System.Xml;
+
 namespace CMS.Helpers
 {
     /// <summary>
@@ -28,6 +30,16 @@ namespace CMS.Helpers
                 return text;
             }
             return text.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&apos;", "'").Replace("&amp;", "&");
+        }
+
+
+        /// <summary>
+        /// Value of the node's attribute, "" when the node or the attribute is missing.
+        /// </summary>
+        public static string GetAttributeValue(XmlNode node, string attributeName)
+        {
+            XmlAttribute attribute = (node != null) && (node.Attributes != null) ? node.Attributes[attributeName] : null;
+            return (attribute != null) ? attribute.Value : "";
         }
     }
 }
