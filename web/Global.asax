@@ -2,11 +2,16 @@
 <script runat="server">
     // Application start: finds the modules of the application and initializes them, then lets the
     // document, object, security and system events reach the custom handlers (setting CMSUseCustomHandlers),
+    // the virtual path provider serves the virtual objects (setting CMSUseVirtualPathProvider),
     // and the scheduled tasks run at the end of the requests (setting CMSRunSchedulerWithinRequest).
     void Application_Start(object sender, EventArgs e)
     {
         CMS.Core.ModuleEntryManager.Init();
         CMS.CMSHelper.HandlerCompatibility.Init();
+        if (CMS.SettingsProvider.SettingsKeyProvider.UsingVirtualPathProvider)
+        {
+            CMS.VirtualPathHelper.VirtualPathHelper.RegisterVirtualPathProvider();
+        }
         if (CMS.Scheduler.SchedulingHelper.RunSchedulerWithinRequest)
         {
             CMS.CMSHelper.CMSApplicationModule.EndRequest += CMS.Scheduler.SchedulingTimer.EndRequest;

@@ -17,6 +17,12 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// The English (en-US) culture, for culture-independent formats.
+        /// </summary>
+        public static System.Globalization.CultureInfo EnglishCulture { get; } = new System.Globalization.CultureInfo("en-US");
+
+
+        /// <summary>
         /// Content culture the visitor chose, "" when none.
         /// </summary>
         public static string GetPreferredCulture()

@@ -20,6 +20,18 @@ namespace CMS.Base
 
 
         /// <summary>
+        /// Whether every debug logs to its file (app setting CMSLogEverythingToFile, default false).
+        /// </summary>
+        public static bool LogEverythingToFile
+        {
+            get
+            {
+                return string.Equals(System.Configuration.ConfigurationManager.AppSettings["CMSLogEverythingToFile"], "true", System.StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+
+        /// <summary>
         /// Creates the folders of the given file path that don't exist yet.
         /// </summary>
         /// <param name="path">File path</param>

@@ -42,6 +42,16 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// New object of the class as T (GetClass), null when the class is not found or is no T.
+        /// </summary>
+        public static T GetClass<T>(string assemblyName, string className)
+            where T : class
+        {
+            return GetClass(assemblyName, className) as T;
+        }
+
+
+        /// <summary>
         /// Empty object of the type: "" for a string, the default of a value type, a new object for a class with
         /// a parameterless constructor, else null (also for a null type).
         /// </summary>

@@ -64,7 +64,7 @@ namespace CMS.GlobalHelper
         /// <summary>
         /// Virtual path of the application ("/" or "/app"); "/" outside a request.
         /// </summary>
-        private static string ApplicationPath
+        public static string ApplicationPath
         {
             get
             {
@@ -75,6 +75,17 @@ namespace CMS.GlobalHelper
                 }
                 return string.IsNullOrEmpty(path) ? "/" : path;
             }
+        }
+
+
+        /// <summary>
+        /// The text after the first separator ("a\\b\\c" with "\\" gives "b\\c"); the text itself
+        /// when it has no separator.
+        /// </summary>
+        public static string RemoveFirstPart(string text, string separator)
+        {
+            int index = text.IndexOf(separator, StringComparison.Ordinal);
+            return (index >= 0) ? text.Substring(index + separator.Length) : text;
         }
 
 

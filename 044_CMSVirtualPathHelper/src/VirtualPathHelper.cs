@@ -9,6 +9,8 @@ using System.Collections;
 using CMS.SettingsProvider;
 using CMS.GlobalHelper;
 using CMS.IO;
+using CMS.Base;
+using CMS.SiteProvider;
 
 namespace CMS.VirtualPathHelper
 {
@@ -316,7 +318,7 @@ namespace CMS.VirtualPathHelper
 
                 // Assumes the mapped URL lies under the mapped directory; the extra character
                 // skips the separator after it, and a shorter path makes Remove throw.
-                string name = path.Remove(0, dir.Length + 1);
+                string name = path.Remove(0, dir.Length + 1).Replace('/', '\\');
 
                 // Clear the version GUID from the name
                 if (name.StartsWithCSafe(VERSION_GUID_PREFIX))

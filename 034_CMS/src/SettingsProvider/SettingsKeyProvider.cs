@@ -26,6 +26,31 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// True when the virtual objects (transformations, layouts) are served from the database by
+        /// the virtual path provider (app setting CMSUseVirtualPathProvider, default true).
+        /// </summary>
+        public static bool UsingVirtualPathProvider
+        {
+            get
+            {
+                return ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSUseVirtualPathProvider"], true);
+            }
+        }
+
+
+        /// <summary>
+        /// Physical path of the web application's folder (without the trailing separator).
+        /// </summary>
+        public static string WebApplicationPhysicalPath
+        {
+            get
+            {
+                return CMS.Base.SystemContext.WebApplicationPhysicalPath;
+            }
+        }
+
+
+        /// <summary>
         /// Value of the key, null when it has none.
         /// </summary>
         public static string GetValue(string key)
@@ -75,6 +100,15 @@ namespace CMS.SettingsProvider
         public static int GetIntValue(string key)
         {
             return ValidationHelper.GetInteger(GetValue(key), 0);
+        }
+
+
+        /// <summary>
+        /// Stores the value of the global key.
+        /// </summary>
+        public static void SetValue(string keyName, object value)
+        {
+            SetValue(new SettingsKeyInfo { KeyName = keyName, KeyValue = ValidationHelper.GetString(value, null) });
         }
 
 
