@@ -26,6 +26,15 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// "UserName (Nickname)" when the nickname is not empty or white space, else the user name.
+        /// </summary>
+        public static string GetFullUserName(string userName, string nickName)
+        {
+            return string.IsNullOrWhiteSpace(nickName) ? userName : userName + " (" + nickName + ")";
+        }
+
+
+        /// <summary>
         /// The user with the ID, or null.
         /// </summary>
         public static UserInfo GetUserInfo(int userId)
