@@ -122,5 +122,39 @@ namespace CMS.Tests
 
             Assert.Equal("licence refused||2", result);
         }
+
+
+        [Theory]
+        [InlineData(99, "/", "[FileImport.ImportFiles]: User ID '99' not found.")]
+        [InlineData(2, "/Missing", "[FileImport.ImportFiles]: Target node '/Missing' does not exist.")]
+        public void FileImportRefusesAnUnknownUserOrTarget(int userId, string target, string message)
+        {
+            var host = SiteHost.Create();
+
+            string result = host.Eval(new ImportCase { UserID = userId, Target = target }.Import);
+
+            Assert.Equal(message, result);
+        }
+
+
+        [Serializable]
+        private class ImportCase
+        {
+            public int UserID;
+            public string Target;
+
+            public string Import()
+            {
+                try
+                {
+                    FileImport.ImportFiles("Default", Target, "en-US", new[] { "/nonexistent/x.txt" }, null, UserID, false);
+                    return "imported";
+                }
+                catch (Exception ex)
+                {
+                    return ex.Message;
+                }
+            }
+        }
     }
 }

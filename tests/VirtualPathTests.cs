@@ -34,5 +34,19 @@ namespace CMS.Tests
             Assert.Equal("CMS.VirtualPathProvider.DbPathProvider", host.Eval(() => HostingEnvironment.VirtualPathProvider.GetType().FullName));
             Assert.Equal("42", response.Body);
         }
+
+
+        /// <summary>
+        /// A version GUID and prefixes in the path: the object name without them, the prefixes without
+        /// leading dots, from Mono's "/" physical paths too.
+        /// </summary>
+        [Fact]
+        public void VirtualObjectNameDropsTheVersionAndCollectsThePrefixes()
+        {
+            var host = SiteHost.Create(new Dictionary<string, string> { { "name.aspx", "<%@ Page Language=\"C#\" %><% var prefixes = new System.Collections.Generic.List<string>(); %>"
+                + "<%= CMS.VirtualPathHelper.VirtualPathHelper.GetVirtualObjectName(\"~/CMSVirtualFiles/Transformations/=vg=abc/.rss/.news.ascx\", \"~/CMSVirtualFiles/Transformations\", ref prefixes) + \"|\" + string.Join(\",\", prefixes) %>" } });
+
+            Assert.Equal("news|rss", host.Request("GET", "/name.aspx").Body);
+        }
     }
 }
