@@ -69,7 +69,7 @@ namespace CMS.Tests
         /// </summary>
         private static Process StartReceiver(string record, out int port)
         {
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(BlogTests).Assembly.Location), "Trackback.exe");
+            string exe = Path.Combine(Path.GetDirectoryName(typeof(BlogTests).Assembly.Location), "TrackbackStub.exe");
             for (port = 8120; port < 8130; port++)
             {
                 var process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " \"" + record + "\"") { UseShellExecute = false, RedirectStandardOutput = true });

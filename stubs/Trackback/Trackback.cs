@@ -14,12 +14,13 @@ namespace CMS.TrackbackStub
     public static class Program
     {
         /// <summary>
-        /// Usage: Trackback.exe [port (default 8120)] [record file (default trackbacks.log)]
+        /// Usage: TrackbackStub.exe [port] [record file]; without them the environment's TRACKBACK_PORT
+        /// (default 8120) and TRACKBACK_RECORD (default trackbacks.log in the temp folder).
         /// </summary>
         public static int Main(string[] args)
         {
-            int port = (args.Length > 0) ? int.Parse(args[0]) : 8120;
-            string record = Path.GetFullPath((args.Length > 1) ? args[1] : "trackbacks.log");
+            int port = int.Parse((args.Length > 0) ? args[0] : Environment.GetEnvironmentVariable("TRACKBACK_PORT") ?? "8120");
+            string record = Path.GetFullPath((args.Length > 1) ? args[1] : Environment.GetEnvironmentVariable("TRACKBACK_RECORD") ?? Path.Combine(Path.GetTempPath(), "trackbacks.log"));
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             try
