@@ -15,6 +15,10 @@ install() {
     command -v nginx >/dev/null || missing+=(nginx-light)
     command -v gcc >/dev/null || missing+=(gcc)
     /usr/bin/python3 -c 'import aiosmtpd' 2>/dev/null || missing+=(python3-aiosmtpd)
+    # The translation stand-ins (stubs/MicrosoftTranslator, stubs/TranslationsCom) translate, detect and speak with these
+    for package in apertium apertium-eng-spa espeak-ng libexttextcat-data; do
+        dpkg -s "$package" >/dev/null 2>&1 || missing+=("$package")
+    done
     if [ ${#missing[@]} -gt 0 ]; then
         apt-get update
         DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"

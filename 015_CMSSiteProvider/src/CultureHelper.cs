@@ -17,6 +17,24 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// The English (en-US) culture, for culture-independent formats.
+        /// </summary>
+        public static System.Globalization.CultureInfo EnglishCulture { get; } = new System.Globalization.CultureInfo("en-US");
+
+
+        /// <summary>
+        /// Culture of the user interface when none is chosen.
+        /// </summary>
+        public static string DefaultUICultureCode
+        {
+            get
+            {
+                return DEFAULT_CULTURE;
+            }
+        }
+
+
+        /// <summary>
         /// Content culture the visitor chose, "" when none.
         /// </summary>
         public static string GetPreferredCulture()

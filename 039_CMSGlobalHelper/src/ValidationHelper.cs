@@ -106,13 +106,13 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
-        /// Number of the value or of its text (invariant culture), the default when it is none.
+        /// Returns the value as a double (invariant culture), or the default value when it is null or not a number.
         /// </summary>
         public static double GetDouble(object value, double defaultValue)
         {
             double result;
             string text = GetString(value, null);
-            return ((text != null) && double.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result)) ? result : defaultValue;
+            return ((text != null) && double.TryParse(text.Trim(), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out result)) ? result : defaultValue;
         }
 
 
