@@ -122,7 +122,13 @@ namespace CMS.Tests
                 UserSettingsInfoProvider.SetUserSettingsInfo(new UserSettingsInfo { UserSettingsUserID = users[1].UserID });
                 SubscriberProvider.BlockUser(users[1].UserID);
                 var role = new Subscriber { SubscriberType = "cms.role", SubscriberRelatedID = 1, SubscriberSiteID = 1, SubscriberGUID = Guid.NewGuid(), SubscriberEmail = "" };
-                string members = string.Join(";", SubscriberProvider.GetSubscribers(role).Select(kv => kv.Key + "=" + kv.Value.SubscriberEmail));
+                foreach (string email in new[] { "c1@example.org", "c2@example.org" })
+                {
+                    SqlHelperClass.ExecuteQuery("INSERT INTO OM_Contact (ContactFirstName, ContactEmail, ContactSiteID) VALUES ('C', @Email, 1); INSERT INTO OM_ContactGroupMember (ContactGroupMemberContactGroupID, ContactGroupMemberRelatedID) SELECT 1, MAX(ContactID) FROM OM_Contact", new object[,] { { "@Email", email, null } }, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+                }
+                SubscriberProvider.BlockContact(2);
+                var group = new Subscriber { SubscriberType = "om.contactgroup", SubscriberRelatedID = 1, SubscriberSiteID = 1, SubscriberGUID = Guid.NewGuid(), SubscriberEmail = "" };
+                string members = string.Join(";", SubscriberProvider.GetSubscribers(role).Concat(SubscriberProvider.GetSubscribers(group)).Select(kv => kv.Key + "=" + kv.Value.SubscriberEmail));
                 ArrayList import = SubscriberProvider.ImportSubscribersToSite("new@example.org;New;One", new ArrayList(), 1, false, false);
                 return members + "|" + string.Join(";", import.Cast<string>());
             }
@@ -183,7 +189,8 @@ namespace CMS.Tests
                 Assert.Equal("TimeExceeded", host.Eval(new Case().Late));
 
                 Keys.Set(host, "CMSMonitorBouncedEmails", "True", "CMSBouncedEmailsLimit", "5");
-                Assert.Equal("3=editor@localhost|Subscribers could not be imported due to license limitations.", host.Eval(new Case().RolesAndImport));
+                host.Request("GET", "/");
+                Assert.Equal("3=editor@localhost;1=c1@example.org|Subscribers could not be imported due to license limitations.", host.Eval(new Case().RolesAndImport));
             }
         }
 

@@ -563,6 +563,8 @@ CREATE TABLE OM_Contact (
     ContactID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     ContactFirstName nvarchar(100) NULL,
     ContactLastName nvarchar(100) NULL,
+    ContactEmail nvarchar(254) NULL,
+    ContactBounces int NULL,
     ContactSiteID int NULL,
     ContactCreated datetime NULL,
     ContactIsAnonymous bit NULL,
@@ -684,3 +686,7 @@ INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactMergedWhen',
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSLastActivityOlderThan', N'0');
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSContactCustomQuery', N'');
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSEnableIPLogging', N'False');
+-- Newsletters (issue 11): contact group members with an e-mail above @LastMemberID, without the blocked ones while
+-- bounce monitoring is on; a contact's bounced mails.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contactgroupmember.selectmemberids', N'SELECT ##TOPN## C.ContactID FROM OM_Contact C WHERE C.ContactID IN (SELECT ContactGroupMemberRelatedID FROM OM_ContactGroupMember WHERE ContactGroupMemberContactGroupID = @ContactGroupID) AND C.ContactID > @LastMemberID AND C.ContactEmail IS NOT NULL AND C.ContactEmail <> '''' AND NOT (@MonitoringEnabled = 1 AND @BounceLimit > 0 AND COALESCE(C.ContactBounces, 0) >= @BounceLimit) ORDER BY C.ContactID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contact.setbounces', N'UPDATE OM_Contact SET ContactBounces = @Bounces WHERE ContactID = @ID');
