@@ -22,7 +22,7 @@ namespace CMS.Newsletter
         /// </summary>
         public string Execute(TaskInfo task)
         {
-            // Read with the GUID as a parameter: the text form of IssueProvider.GetIssue(Guid, int) misses stored GUIDs of some stores
+            // By the GUID alone: a task made outside a request has no site
             Issue issue = new ObjectQuery<Issue>().WhereEquals("IssueGUID", ValidationHelper.GetGuid(task.TaskData, Guid.Empty)).TopN(1);
             if (issue == null)
             {

@@ -33,6 +33,8 @@ namespace CMS.SqlServerStub
 
             string path = Resolve(Convert.ToString(source));
             builder["Data Source"] = path;
+            // GUIDs as text, so that SQL comparing a uniqueidentifier with its text ('...') finds it, as on SQL Server
+            builder["BinaryGUID"] = "False";
 
             lock (mLock)
             {
