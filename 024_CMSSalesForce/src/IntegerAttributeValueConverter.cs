@@ -4,6 +4,7 @@ using System.Globalization;
 
 using CMS.DataEngine;
 using CMS.FormEngine;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 
 namespace CMS.SalesForce

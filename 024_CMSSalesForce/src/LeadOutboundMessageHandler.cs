@@ -10,6 +10,7 @@ using CMS.ContactManagement;
 using CMS.Core;
 using CMS.DataEngine;
 using CMS.FormEngine;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.IO;
 

@@ -215,6 +215,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Names of the columns whose values differ from those loaded or last saved.
+        /// </summary>
+        public override List<string> ChangedColumns()
+        {
+            return (mDataClass == null) ? new List<string>() : new List<string>(Array.FindAll(mDataClass.ColumnNames, mDataClass.ItemChanged));
+        }
+
+
+        /// <summary>
         /// Indicates whether binary files should be deleted or not. 
         /// Code only property. All binary files (images, attachments) should be automatically deleted by default.
         /// </summary>
@@ -548,7 +557,7 @@ namespace CMS.DataEngine
         /// <summary>
         /// Updates current instance of BaseInfo
         /// </summary>
-        public virtual void Update()
+        public override void Update()
         {
             // Update the GUID
             if ((GUIDColumn != "[Unknown]") && (ObjectGUID == Guid.Empty))

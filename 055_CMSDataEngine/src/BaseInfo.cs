@@ -427,6 +427,21 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Saves the object's changed values to the database.
+        /// </summary>
+        public abstract void Update();
+
+
+        /// <summary>
+        /// Names of the columns whose values differ from those loaded or last saved.
+        /// </summary>
+        public virtual List<string> ChangedColumns()
+        {
+            return new List<string>();
+        }
+
+
+        /// <summary>
         /// Value of the column, null when the object has no such column.
         /// </summary>
         public abstract object GetValue(string columnName);

@@ -21,6 +21,8 @@ namespace CMS.DataEngine
 
         bool SetValue(string columnName, object value);
 
+        bool ItemChanged(string columnName);
+
         void Insert();
 
         void Update();

@@ -11,11 +11,11 @@ namespace CMS.DataEngine
     public static class SettingsKeyInfoProvider
     {
         /// <summary>
-        /// Value of the key, null when it has none.
+        /// Value of the key; a key without a value takes the web.config app setting of its name, null when neither has one.
         /// </summary>
         public static string GetValue(string key)
         {
-            return SettingsKeyProvider.GetValue(key);
+            return SettingsKeyProvider.GetValue(key) ?? SettingsHelper.AppSettings[key];
         }
 
 

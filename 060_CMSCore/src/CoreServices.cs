@@ -44,7 +44,7 @@ namespace CMS.Core
     /// Writes events to the event log through EventLogProvider; nothing is written inside a
     /// CMSActionContext with LogEvents off, or when the event log can't be written.
     /// </summary>
-    public class EventLogService
+    public class EventLogService : IEventLogService
     {
         /// <summary>
         /// Logs the event.
@@ -71,6 +71,15 @@ namespace CMS.Core
             {
                 Log(() => EventLogProvider.LogException(source, eventCode, ex));
             }
+        }
+
+
+        /// <summary>
+        /// Logs an error event.
+        /// </summary>
+        public void LogError(string source, string eventCode, string eventDescription)
+        {
+            LogEvent("E", source, eventCode, eventDescription);
         }
 
 

@@ -56,6 +56,18 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Form definition of the class's fields (column ClassFormDefinition), the XML that FormInfo reads.
+        /// </summary>
+        public string ClassFormDefinition
+        {
+            get
+            {
+                return GetString("ClassFormDefinition");
+            }
+        }
+
+
+        /// <summary>
         /// Column whose date is the creation date of the search documents.
         /// </summary>
         public string ClassSearchCreationDateColumn
