@@ -8,7 +8,8 @@ CREATE TABLE CMS_Class (
     ClassName nvarchar(100) NOT NULL,
     ClassTableName nvarchar(100) NOT NULL,
     ClassSearchSettings nvarchar(4000) NULL,
-    ClassSearchCreationDateColumn nvarchar(100) NULL
+    ClassSearchCreationDateColumn nvarchar(100) NULL,
+    ClassFormDefinition nvarchar(4000) NULL
 );
 
 CREATE TABLE CMS_Query (
@@ -334,7 +335,10 @@ CREATE TABLE OM_Contact (
     ContactGlobalContactID int NULL,
     ContactMergedWithContactID int NULL,
     ContactMergedWhen datetime NULL,
-    ContactSalesForceLeadID nvarchar(18) NULL
+    ContactSalesForceLeadID nvarchar(18) NULL,
+    ContactEmailOptOut bit NULL,
+    ContactLastActivity datetime NULL,
+    ContactCompanyEmployees int NULL
 );
 CREATE TABLE OM_ContactGroup (
     ContactGroupID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
@@ -418,6 +422,8 @@ CREATE TABLE Analytics_DayHits (
     HitsValue float NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contact', N'OM_Contact');
+-- The contact form (024 ContactFormInfoProvider): the fields a SalesForce lead mapping can write
+UPDATE CMS_Class SET ClassFormDefinition = N'<form><field column="ContactFirstName" columntype="text" /><field column="ContactLastName" columntype="text" /><field column="ContactEmailOptOut" columntype="boolean" /><field column="ContactLastActivity" columntype="datetime" /><field column="ContactCompanyEmployees" columntype="integer" minvalue="0" /><field column="ContactLastLogon" columntype="datetime" /></form>' WHERE ClassName = N'om.contact';
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactgroup', N'OM_ContactGroup');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactgroupmember', N'OM_ContactGroupMember');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'om.contactstatus', N'OM_ContactStatus');

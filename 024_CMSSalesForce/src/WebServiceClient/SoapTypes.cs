@@ -5,11 +5,14 @@ using System.Xml.Serialization;
 namespace CMS.SalesForce.WebServiceClient
 {
     /// <summary>
-    /// SOAP header carrying the session (access token) a call is made as.
+    /// SOAP header carrying the session (access token) a call is made as. Mono's WCF writes message headers with the
+    /// DataContractSerializer even under XmlSerializerFormat, hence the DataContract of the same namespace.
     /// </summary>
     [XmlType(Namespace = "urn:partner.soap.sforce.com")]
+    [System.Runtime.Serialization.DataContract(Namespace = "urn:partner.soap.sforce.com")]
     public partial class SessionHeader
     {
+        [System.Runtime.Serialization.DataMember]
         public string sessionId;
     }
 
