@@ -224,7 +224,7 @@ namespace CMS.DocumentEngine
         /// <summary>
         /// Saves the document's changes with its provider (DocumentHelper.UpdateDocument).
         /// </summary>
-        public void Update()
+        public override void Update()
         {
             DocumentHelper.UpdateDocument(this, TreeProvider ?? new TreeProvider());
         }
