@@ -10,6 +10,7 @@ using System.Xml.Schema;
 using CMS.CMSHelper;
 using CMS.DocumentEngine;
 using CMS.GlobalHelper;
+using CMS.Helpers;
 using CMS.IO;
 using CMS.Scheduler;
 using CMS.SettingsProvider;

@@ -126,6 +126,49 @@ namespace CMS.DataEngine
         protected abstract IEnumerable<object> LoadItems();
 
 
+        /// <summary>
+        /// Number of items.
+        /// </summary>
+        public int Count
+        {
+            get
+            {
+                EnsureItems();
+                return mItems.Count;
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the items are read by pages (they are read whole here).
+        /// </summary>
+        public bool AllowPaging { get; set; }
+
+
+        /// <summary>
+        /// Whether the binary data of the items is read.
+        /// </summary>
+        public bool LoadBinaryData { get; set; }
+
+
+        /// <summary>
+        /// Sets the items instead of reading them.
+        /// </summary>
+        public void Load(IEnumerable<object> items)
+        {
+            mItems = new List<object>(items);
+        }
+
+
+        private void EnsureItems()
+        {
+            if (mItems == null)
+            {
+                mItems = new List<object>(LoadItems());
+            }
+        }
+
+
         public IEnumerator GetEnumerator()
         {
             if (mItems == null)

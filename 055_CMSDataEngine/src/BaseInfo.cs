@@ -14,7 +14,7 @@ namespace CMS.DataEngine
     /// time stamp read through the type's columns, cache dependencies and permission checks.
     /// </summary>
     [Serializable]
-    public abstract class BaseInfo : IInfoObject, IDataContainer, ISerializable
+    public abstract class BaseInfo : IInfoObject, IDataContainer, ISerializable, ICMSObject
     {
         #region "Variables"
 
@@ -84,9 +84,21 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Object type name.
+        /// </summary>
+        public string ObjectType
+        {
+            get
+            {
+                return TypeInfo.ObjectType;
+            }
+        }
+
+
+        /// <summary>
         /// Class name of the object's data, "[Unknown]" for none.
         /// </summary>
-        public string ObjectClassName
+        public virtual string ObjectClassName
         {
             get
             {
@@ -460,6 +472,21 @@ namespace CMS.DataEngine
             {
                 SetValue(columnName, value);
             }
+        }
+
+
+        /// <summary>
+        /// Value of the column, else of the object's public property of the name; null for neither.
+        /// </summary>
+        public object GetProperty(string name)
+        {
+            object value;
+            if (TryGetValue(name, out value))
+            {
+                return value;
+            }
+            var property = GetType().GetProperty(name);
+            return ((property != null) && (property.GetIndexParameters().Length == 0)) ? property.GetValue(this, null) : null;
         }
 
 

@@ -1,4 +1,8 @@
 using System;
+using System.Web;
+
+using CMS.Base;
+using CMS.CMSHelper;
 
 namespace CMS.DataEngine
 {
@@ -13,6 +17,9 @@ namespace CMS.DataEngine
 
         private readonly CMSActionContext mParent;
         private bool? mLogEvents;
+        private bool? mAllowAsyncActions;
+        private bool? mUseCache;
+        private IUserInfo mUser;
         private bool mDisposed;
 
 
@@ -23,6 +30,101 @@ namespace CMS.DataEngine
         {
             mParent = mCurrent;
             mCurrent = this;
+        }
+
+
+        /// <summary>
+        /// Starts a block of actions done on behalf of the user.
+        /// </summary>
+        public CMSActionContext(IUserInfo user)
+            : this()
+        {
+            mUser = user;
+        }
+
+
+        /// <summary>
+        /// User the actions are done for (inherited when not set).
+        /// </summary>
+        public IUserInfo User
+        {
+            get
+            {
+                return mUser ?? ((mParent != null) ? mParent.User : null);
+            }
+            set
+            {
+                mUser = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the actions may run in the background (inherited when not set).
+        /// </summary>
+        public bool AllowAsyncActions
+        {
+            get
+            {
+                return mAllowAsyncActions ?? (mParent == null || mParent.AllowAsyncActions);
+            }
+            set
+            {
+                mAllowAsyncActions = value;
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the actions may cache their results (inherited when not set).
+        /// </summary>
+        public bool UseCache
+        {
+            get
+            {
+                return mUseCache ?? (mParent == null || mParent.UseCache);
+            }
+            set
+            {
+                mUseCache = value;
+            }
+        }
+
+
+        /// <summary>
+        /// User of the actions on the current thread: the one a block sets, else the request's user (null outside a request).
+        /// </summary>
+        public static IUserInfo CurrentUser
+        {
+            get
+            {
+                IUserInfo user = (mCurrent != null) ? mCurrent.User : null;
+                return user ?? ((HttpContext.Current != null) ? CMSContext.CurrentUser : null);
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the actions on the current thread may run in the background (true outside any block).
+        /// </summary>
+        public static bool CurrentAllowAsyncActions
+        {
+            get
+            {
+                return (mCurrent == null) || mCurrent.AllowAsyncActions;
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the actions on the current thread may cache their results (true outside any block).
+        /// </summary>
+        public static bool CurrentUseCache
+        {
+            get
+            {
+                return (mCurrent == null) || mCurrent.UseCache;
+            }
         }
 
 

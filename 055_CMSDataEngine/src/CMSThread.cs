@@ -70,12 +70,34 @@ namespace CMS.DataEngine
         }
 
 
+        /// <summary>
+        /// Stops the thread: aborts it with the state "stop", which Stopped recognizes.
+        /// </summary>
+        public void Stop()
+        {
+            InnerThread.Abort("stop");
+        }
+
+
+        /// <summary>
+        /// True if the abort was caused by Stop (its state is "stop").
+        /// </summary>
+        public static bool Stopped(ThreadAbortException ex)
+        {
+            return (ex != null) && ((ex.ExceptionState as string) == "stop");
+        }
+
+
         private void Run()
         {
             RunningThreads.Increment(1);
             try
             {
                 mStart();
+            }
+            catch (ThreadAbortException ex) when (Stopped(ex))
+            {
+                Thread.ResetAbort();
             }
             catch (Exception ex)
             {

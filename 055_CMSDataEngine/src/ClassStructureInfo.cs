@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using CMS.IDataConnectionLibrary;
+using CMS.SettingsProvider;
 
 namespace CMS.DataEngine
 {
@@ -68,6 +69,54 @@ namespace CMS.DataEngine
         public DataTable GetNewTable()
         {
             return mStructure.Clone();
+        }
+
+
+        /// <summary>
+        /// Structure of the class, loaded once per class name.
+        /// </summary>
+        public static ClassStructureInfo GetClassInfo(string className)
+        {
+            return GetClassInfo(className, ConnectionHelper.GetConnection());
+        }
+
+
+        /// <summary>
+        /// Empty table (named by the class) for the documents of the class: the columns of the node
+        /// (cms.tree) and of its culture version (cms.document) as asked and the fields of the class's own table.
+        /// </summary>
+        public static DataSet GetTreeNodeDataSet(string className, bool nodeColumns, bool documentColumns)
+        {
+            var table = new DataTable(className);
+            table.Columns.Add("ClassName", typeof(string));
+            table.Columns.Add("ClassTableName", typeof(string));
+            var parts = new List<string>();
+            if (nodeColumns)
+            {
+                parts.Add("cms.tree");
+            }
+            if (documentColumns)
+            {
+                parts.Add("cms.document");
+            }
+            DataClassInfo dci = DataClassInfoProvider.GetDataClass(className);
+            if ((dci != null) && (dci.ClassTableName != ""))
+            {
+                parts.Add(className);
+            }
+            foreach (string part in parts)
+            {
+                foreach (DataColumn column in GetClassInfo(part).mStructure.Columns)
+                {
+                    if (!table.Columns.Contains(column.ColumnName))
+                    {
+                        table.Columns.Add(column.ColumnName, column.DataType);
+                    }
+                }
+            }
+            var ds = new DataSet();
+            ds.Tables.Add(table);
+            return ds;
         }
 
 

@@ -30,6 +30,27 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Type information of the items.
+        /// </summary>
+        public TypeInfo TypeInfo
+        {
+            get { return TypeInfo.GetTypeInfo(ObjectType); }
+        }
+
+
+        /// <summary>
+        /// The items as info objects.
+        /// </summary>
+        public new IEnumerator<BaseInfo> GetEnumerator()
+        {
+            foreach (object item in (AbstractObjectCollection)this)
+            {
+                yield return (BaseInfo)item;
+            }
+        }
+
+
+        /// <summary>
         /// Whether the items have names: the type has a code name column.
         /// </summary>
         public bool ItemsHaveNames

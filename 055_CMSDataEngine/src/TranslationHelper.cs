@@ -1,15 +1,111 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Text.RegularExpressions;
 
+using CMS.GlobalHelper;
 using CMS.SettingsProvider;
+using CMS.SiteProvider;
 
 namespace CMS.DataEngine
 {
     /// <summary>
-    /// Info objects of the registered object types.
+    /// Translation records (table ObjectTranslation) naming the objects an exported object refers to by ID,
+    /// so the IDs can be found again in another database; and info objects of the registered object types.
     /// </summary>
-    public static class TranslationHelper
+    public class TranslationHelper
     {
+        /// <summary>
+        /// Empty records.
+        /// </summary>
+        public TranslationHelper()
+            : this(null)
+        {
+        }
+
+
+        /// <summary>
+        /// Records of the table (read from an export), empty for null.
+        /// </summary>
+        public TranslationHelper(DataTable table)
+        {
+            TranslationTable = table ?? GetEmptyTable();
+        }
+
+
+        /// <summary>
+        /// The records: object type, ID, code name, GUID and site name of each object.
+        /// </summary>
+        public DataTable TranslationTable { get; private set; }
+
+
+        /// <summary>
+        /// Empty table of records.
+        /// </summary>
+        public static DataTable GetEmptyTable()
+        {
+            var table = new DataTable("ObjectTranslation");
+            table.Columns.Add("ObjectType", typeof(string));
+            table.Columns.Add("ID", typeof(int));
+            table.Columns.Add("CodeName", typeof(string));
+            table.Columns.Add("GUID", typeof(Guid));
+            table.Columns.Add("SiteName", typeof(string));
+            return table;
+        }
+
+
+        /// <summary>
+        /// The class name as an XML element name: characters other than letters, digits and "_" become "_".
+        /// </summary>
+        public static string GetSafeClassName(string className)
+        {
+            return Regex.Replace(className ?? "", "[^A-Za-z0-9_]", "_");
+        }
+
+
+        /// <summary>
+        /// Adds a record of each object of the type with one of the IDs that is not recorded yet, exists and
+        /// whose code name starts with none of the excluded names; the site name is read from the site ID
+        /// column ("##AUTO##" for the type's own, null for none).
+        /// </summary>
+        public void RegisterRecords(string objectType, List<int> ids, string siteIdColumn, string[] excludedNames)
+        {
+            GeneralizedInfo readOnly = GetReadOnlyObject(objectType);
+            if (readOnly == null)
+            {
+                return;
+            }
+            if (siteIdColumn == "##AUTO##")
+            {
+                siteIdColumn = (readOnly.SiteIDColumn == TypeInfo.COLUMN_NAME_UNKNOWN) ? null : readOnly.SiteIDColumn;
+            }
+
+            foreach (int id in ids)
+            {
+                if (TranslationTable.Select("ObjectType = '" + objectType.Replace("'", "''") + "' AND ID = " + id).Length > 0)
+                {
+                    continue;
+                }
+                GeneralizedInfo obj = readOnly.GetObject(id);
+                if ((obj == null) || ((excludedNames != null) && excludedNames.Any(name => obj.ObjectCodeName.StartsWith(name, StringComparison.OrdinalIgnoreCase))))
+                {
+                    continue;
+                }
+
+                int siteId = (siteIdColumn == null) ? 0 : ValidationHelper.GetInteger(obj.GetValue(siteIdColumn), 0);
+                DataRow dr = TranslationTable.NewRow();
+                dr["ObjectType"] = objectType;
+                dr["ID"] = id;
+                dr["CodeName"] = obj.ObjectCodeName;
+                dr["GUID"] = (obj.ObjectGUID == Guid.Empty) ? (object)DBNull.Value : obj.ObjectGUID;
+                dr["SiteName"] = (siteId > 0) ? (object)SiteInfoProvider.GetSiteName(siteId) : DBNull.Value;
+                TranslationTable.Rows.Add(dr);
+            }
+        }
+
+
         private static readonly ConcurrentDictionary<string, BaseInfo> mReadOnlyObjects = new ConcurrentDictionary<string, BaseInfo>(StringComparer.OrdinalIgnoreCase);
 
 

@@ -10,7 +10,7 @@ namespace CMS
         /// <summary>
         /// Appends the strings in order.
         /// </summary>
-        public static StringBuilder Append(this StringBuilder sb, params string[] values)
+        public static StringBuilder Append(this StringBuilder sb, params object[] values)
         {
             foreach (var value in values)
             {

@@ -16,7 +16,16 @@ namespace CMS.Helpers
         /// </summary>
         public static Regex GetRegex(string pattern)
         {
-            return mRegexes.GetOrAdd(pattern, p => new Regex(p, RegexOptions.Compiled | RegexOptions.CultureInvariant));
+            return GetRegex(pattern, RegexOptions.None);
+        }
+
+
+        /// <summary>
+        /// The regular expression of the pattern with the options, made once (compiled, culture-invariant).
+        /// </summary>
+        public static Regex GetRegex(string pattern, RegexOptions options)
+        {
+            return mRegexes.GetOrAdd((int)options + "|" + pattern, key => new Regex(pattern, options | RegexOptions.Compiled | RegexOptions.CultureInvariant));
         }
     }
 }

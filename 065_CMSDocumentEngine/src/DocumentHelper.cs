@@ -1,9 +1,13 @@
 using System;
 using System.Data;
 
+using CMS.CMSHelper;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
 using CMS.SiteProvider;
+using CMS.Staging;
+using CMS.Synchronization;
+using CMS.WorkflowEngine;
 
 namespace CMS.DocumentEngine
 {
@@ -158,7 +162,7 @@ namespace CMS.DocumentEngine
             DataClass dc = new DataClass(className, conn);
             foreach (string column in dc.ColumnNames)
             {
-                if (node.ContainsColumn(column))
+                if (node.DocumentContent.ContainsKey(column))
                 {
                     dc.SetValue(column, node.GetValue(column));
                 }
@@ -175,6 +179,72 @@ namespace CMS.DocumentEngine
                 node.SetValue(column, dc.GetValue(column));
             }
             return dc.ID;
+        }
+
+        #endregion
+
+
+        #region "Staging"
+
+        /// <summary>
+        /// Logs a staging task of the type for each culture version of the documents at the alias path
+        /// (see TreeProvider.SelectNodes), for each enabled server of the site except serverId; without
+        /// keepTaskData the earlier tasks of the documents are dropped first. runAsync logs in the
+        /// background (DocumentTaskWorker).
+        /// </summary>
+        public static void LogSynchronization(string siteName, string aliasPath, TaskTypeEnum taskType, TreeProvider tree, int serverId, bool keepTaskData, bool runAsync)
+        {
+            if (runAsync)
+            {
+                new DocumentTaskWorker { SiteName = siteName, AliasPath = aliasPath, TaskType = taskType, ServerId = serverId, KeepTaskData = keepTaskData }.RunMultipleAsync();
+                return;
+            }
+
+            foreach (DataTable table in tree.SelectNodes(siteName, aliasPath, TreeProvider.ALL_CULTURES, false, null, null, "NodeLevel, NodeID", -1, false).Tables)
+            {
+                foreach (DataRow dr in table.Rows)
+                {
+                    var node = new TreeNode(dr, tree);
+                    if (!keepTaskData)
+                    {
+                        tree.Connection.ExecuteQuery("staging.task.deleteall", new object[,] { { "@DocumentID", node.DocumentID, null } }, "TaskDocumentID = @DocumentID");
+                    }
+                    LogSynchronization(node, taskType, tree, serverId, false);
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Logs a staging task of the type for the document (TaskData: its exported XML) for each enabled
+        /// server of its site except serverId; runAsync logs in the background (DocumentTaskWorker).
+        /// </summary>
+        public static void LogSynchronization(TreeNode node, TaskTypeEnum taskType, TreeProvider tree, int serverId, bool runAsync)
+        {
+            if (runAsync)
+            {
+                new DocumentTaskWorker { Node = node, TaskType = taskType, ServerId = serverId }.RunAsync();
+                return;
+            }
+
+            string data = CMSHierarchyHelper.ExportObject(new ExportObjectSettings { IncludeChildren = false }, node);
+            SynchronizationHelper.LogTasks(node.NodeSiteID, serverId, taskType, node.DocumentName, data, node.DocumentID, node.NodeAliasPath, null, 0);
+        }
+
+
+        /// <summary>
+        /// Logs the change of the order of the documents under the alias path (a ChangeOrder task of each
+        /// document there); runAsync logs in the background (DocumentTaskWorker).
+        /// </summary>
+        public static void LogChangeOrderSynchronization(string siteName, string aliasPath, TreeProvider tree, bool runAsync)
+        {
+            if (runAsync)
+            {
+                new DocumentTaskWorker { SiteName = siteName, AliasPath = aliasPath }.RunOrderChangeAsync();
+                return;
+            }
+
+            LogSynchronization(siteName, aliasPath, TaskTypeEnum.ChangeOrder, tree, 0, true, false);
         }
 
         #endregion

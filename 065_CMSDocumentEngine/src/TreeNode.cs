@@ -1,6 +1,9 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web;
 
 using CMS.DataEngine;
@@ -84,9 +87,48 @@ namespace CMS.DocumentEngine
         }
 
 
+        /// <summary>
+        /// True if the document has a value of the column or its class (ClassStructureInfo.GetTreeNodeDataSet) has the column.
+        /// </summary>
         public override bool ContainsColumn(string columnName)
         {
-            return DocumentContent.ContainsKey(columnName);
+            return DocumentContent.ContainsKey(columnName) || GetStructure(NodeClassName).Columns.Contains(columnName);
+        }
+
+
+        private static readonly ConcurrentDictionary<string, DataTable> mStructures = new ConcurrentDictionary<string, DataTable>(StringComparer.OrdinalIgnoreCase);
+
+
+        private static DataTable GetStructure(string className)
+        {
+            return mStructures.GetOrAdd(className ?? "", name => ClassStructureInfo.GetTreeNodeDataSet(name, true, true).Tables[0]);
+        }
+
+
+        protected override List<string> GetColumnNames()
+        {
+            return DocumentContent.Keys.Cast<string>().ToList();
+        }
+
+
+        /// <summary>
+        /// Class name of the document's data: the document's class.
+        /// </summary>
+        public override string ObjectClassName
+        {
+            get
+            {
+                return NodeClassName ?? base.ObjectClassName;
+            }
+        }
+
+
+        /// <summary>
+        /// Integer value of the column, 0 for none.
+        /// </summary>
+        public int GetIntegerValue(string columnName)
+        {
+            return GetIntegerValue(columnName, 0);
         }
 
 
@@ -171,6 +213,66 @@ namespace CMS.DocumentEngine
         }
 
 
+        public string NodeName
+        {
+            get { return GetStringValue("NodeName", ""); }
+        }
+
+
+        /// <summary>
+        /// Name of the document (its node name when it has none).
+        /// </summary>
+        public string GetDocumentName()
+        {
+            return (DocumentName != "") ? DocumentName : NodeName;
+        }
+
+
+        public int DocumentPageTemplateID
+        {
+            get { return GetIntegerValue("DocumentPageTemplateID"); }
+        }
+
+
+        public int NodeTemplateID
+        {
+            get { return GetIntegerValue("NodeTemplateID"); }
+        }
+
+
+        public int NodeWireframeTemplateID
+        {
+            get { return GetIntegerValue("NodeWireframeTemplateID"); }
+        }
+
+
+        public int DocumentStylesheetID
+        {
+            get { return GetIntegerValue("DocumentStylesheetID"); }
+        }
+
+
+        public int NodeSKUID
+        {
+            get { return GetIntegerValue("NodeSKUID"); }
+        }
+
+
+        public int DocumentTagGroupID
+        {
+            get { return GetIntegerValue("DocumentTagGroupID"); }
+        }
+
+
+        /// <summary>
+        /// Column of the page template the document uses: the node's when the document has none.
+        /// </summary>
+        public string GetUsedPageTemplateIdColumn()
+        {
+            return (DocumentPageTemplateID > 0) ? "DocumentPageTemplateID" : "NodeTemplateID";
+        }
+
+
         public string DocumentCulture
         {
             get { return GetStringValue("DocumentCulture", ""); }
@@ -213,6 +315,56 @@ namespace CMS.DocumentEngine
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Child documents in the document's culture, by node ID.
+        /// </summary>
+        public List<TreeNode> Children
+        {
+            get
+            {
+                TreeProvider tree = TreeProvider ?? new TreeProvider();
+                return tree.SelectNodes(null, "/%", DocumentCulture, false, null, "NodeParentID = " + NodeID, "NodeID", -1, false).Tables
+                    .Cast<DataTable>().SelectMany(t => t.Rows.Cast<DataRow>()).Select(dr => new TreeNode(dr, tree)).ToList();
+            }
+        }
+
+
+        /// <summary>
+        /// Links of the document placed elsewhere in the tree (documents keep none here).
+        /// </summary>
+        public List<TreeNode> Links
+        {
+            get { return new List<TreeNode>(); }
+        }
+
+
+        /// <summary>
+        /// Objects connected to the document by collection name (none are declared).
+        /// </summary>
+        public InfoObjectCollections ConnectedObjects
+        {
+            get { return new InfoObjectCollections(Generalized, new string[0]); }
+        }
+
+
+        /// <summary>
+        /// The document's values as an XML element (see GeneralizedInfo.ToXML).
+        /// </summary>
+        public string ToXML(string rootName, bool binary)
+        {
+            return Generalized.ToXML(rootName, binary);
+        }
+
+
+        /// <summary>
+        /// The document's values as a JSON object (see GeneralizedInfo.ToJSON).
+        /// </summary>
+        public string ToJSON(string rootName, bool binary)
+        {
+            return Generalized.ToJSON(rootName, binary);
+        }
 
 
         /// <summary>

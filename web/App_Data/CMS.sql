@@ -70,12 +70,26 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.isPermissi
 -- columns).
 CREATE TABLE Staging_Server (
     ServerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
-    ServerName nvarchar(100) NOT NULL
+    ServerName nvarchar(100) NOT NULL,
+    ServerSiteID int NULL,
+    ServerEnabled bit NOT NULL DEFAULT 1
 );
 
+-- A task to synchronize to one target server (TaskServerID): the document or object, its type
+-- (029/076 TaskTypeEnum), its exported XML and the user who made the change.
 CREATE TABLE Staging_Task (
     TaskID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
-    TaskTitle nvarchar(450) NOT NULL
+    TaskTitle nvarchar(450) NOT NULL,
+    TaskServerID int NULL,
+    TaskType nvarchar(50) NULL,
+    TaskData ntext NULL,
+    TaskSiteID int NULL,
+    TaskDocumentID int NULL,
+    TaskNodeAliasPath nvarchar(450) NULL,
+    TaskObjectType nvarchar(100) NULL,
+    TaskObjectID int NULL,
+    TaskTime datetime NULL,
+    TaskUserID int NULL
 );
 
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'Staging.Server', N'Staging_Server');
@@ -332,7 +346,9 @@ CREATE TABLE CMS_Document (
     DocumentForeignKeyValue int NULL,
     DocumentPublishFrom datetime NULL,
     DocumentPublishTo datetime NULL,
-    DocumentModifiedWhen datetime NULL
+    DocumentModifiedWhen datetime NULL,
+    DocumentWorkflowStepID int NULL,
+    DocumentWorkflowActionStatus nvarchar(450) NULL
 );
 
 CREATE TABLE CMS_Attachment (
@@ -380,6 +396,29 @@ JOIN CMS_Document ON CMS_Document.DocumentNodeID = CMS_Tree.NodeID
 JOIN CMS_Class ON CMS_Class.ClassID = CMS_Tree.NodeClassID;
 
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.tree', N'CMS_Tree');
+
+-- Workflows (029 CMS.WorkflowEngine): the steps of a workflow follow by StepOrder; an action step
+-- (StepType 1, standard 0) runs the class of its action; a document's step and the status of its
+-- running actions are DocumentWorkflowStepID and DocumentWorkflowActionStatus.
+CREATE TABLE CMS_WorkflowStep (
+    StepID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StepName nvarchar(440) NOT NULL,
+    StepDisplayName nvarchar(450) NOT NULL,
+    StepWorkflowID int NOT NULL,
+    StepOrder int NOT NULL,
+    StepType int NOT NULL,
+    StepActionID int NULL
+);
+
+CREATE TABLE CMS_WorkflowAction (
+    ActionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ActionName nvarchar(200) NOT NULL,
+    ActionAssemblyName nvarchar(200) NOT NULL,
+    ActionClass nvarchar(200) NOT NULL
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.workflowstep', N'CMS_WorkflowStep');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.workflowaction', N'CMS_WorkflowAction');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.document', N'CMS_Document');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.attachment', N'CMS_Attachment');
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.relationship', N'CMS_Relationship');

@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 
+using CMS.DataEngine;
+using CMS.DocumentEngine;
 using CMS.EventLog;
 using CMS.GlobalHelper;
 using CMS.Staging;

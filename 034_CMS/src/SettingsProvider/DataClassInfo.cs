@@ -44,6 +44,18 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Table of the class's data, empty for none (column ClassTableName).
+        /// </summary>
+        public string ClassTableName
+        {
+            get
+            {
+                return GetString("ClassTableName");
+            }
+        }
+
+
+        /// <summary>
         /// Search settings of the class's columns (column ClassSearchSettings).
         /// </summary>
         public SearchSettings ClassSearchSettingsInfos

@@ -42,5 +42,15 @@ namespace CMS.SettingsProvider
         {
             return GetDataClass(className, null);
         }
+
+
+        /// <summary>
+        /// Definition of the class with the ID, or null when there is none.
+        /// </summary>
+        public static DataClassInfo GetDataClass(int classId)
+        {
+            DataSet ds = ConnectionHelper.GetConnection().ExecuteQuery("cms.class.selectall", new object[,] { { "@ClassID", classId, null } }, "ClassID = @ClassID");
+            return (ds.Tables[0].Rows.Count == 0) ? null : new DataClassInfo(ds.Tables[0].Rows[0]);
+        }
     }
 }

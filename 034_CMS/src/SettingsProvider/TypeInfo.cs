@@ -178,6 +178,54 @@ namespace CMS.SettingsProvider
         public bool AllowRestore { get; set; }
 
         /// <summary>
+        /// Whether the objects are categories of other objects.
+        /// </summary>
+        public bool IsCategory { get; set; }
+
+        /// <summary>
+        /// Whether the objects bind other objects to sites.
+        /// </summary>
+        public bool IsSiteBinding { get; set; }
+
+        /// <summary>
+        /// Whether the objects have meta files.
+        /// </summary>
+        public bool HasMetaFiles { get; set; }
+
+        /// <summary>
+        /// Whether the objects have relationships with other objects.
+        /// </summary>
+        public bool HasObjectRelationships { get; set; }
+
+        /// <summary>
+        /// Whether the objects have scheduled tasks.
+        /// </summary>
+        public bool HasScheduledTasks { get; set; }
+
+        /// <summary>
+        /// Whether the objects have processes.
+        /// </summary>
+        public bool HasProcesses { get; set; }
+
+        /// <summary>
+        /// Order of the objects in lists, null for none.
+        /// </summary>
+        public string DefaultOrderBy { get; set; }
+
+        /// <summary>
+        /// How the objects go into their parent's data (exported and synchronized with it by default).
+        /// </summary>
+        public IncludeToParentEnum IncludeToParent { get; set; } = IncludeToParentEnum.Complete;
+
+        /// <summary>
+        /// How the objects go into their parent's data for the operation (IncludeToParent).
+        /// </summary>
+        public IncludeToParentEnum IncludeToParentDataSet(OperationTypeEnum operation)
+        {
+            return IncludeToParent;
+        }
+
+        /// <summary>
         /// Name of the module (resource) the objects belong to; permissions are checked on it.
         /// </summary>
         public string ModuleName { get; set; }
@@ -389,6 +437,18 @@ namespace CMS.SettingsProvider
             {
                 registeredTypes[objectType] = infoType;
                 typeInfos.Remove(objectType);
+            }
+        }
+
+
+        /// <summary>
+        /// Names of the registered object types.
+        /// </summary>
+        internal static string[] GetObjectTypes()
+        {
+            lock (registryLock)
+            {
+                return registeredTypes.Keys.ToArray();
             }
         }
 

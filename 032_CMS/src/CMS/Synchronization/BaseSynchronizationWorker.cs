@@ -1,4 +1,5 @@
 using CMS.Base;
+using CMS.DataEngine;
 
 namespace CMS.Synchronization
 {

@@ -1,0 +1,51 @@
+using System.Collections;
+using System.Web;
+
+namespace CMS.GlobalHelper
+{
+    /// <summary>
+    /// Items kept for the rest of the current request, in named storages; nothing is kept outside a request.
+    /// </summary>
+    public static class RequestStockHelper
+    {
+        /// <summary>
+        /// Keeps the value under the key in the storage.
+        /// </summary>
+        public static void Add(string storageKey, string key, object value)
+        {
+            Hashtable storage = GetStorage(storageKey, true);
+            if (storage != null)
+            {
+                storage[key] = value;
+            }
+        }
+
+
+        /// <summary>
+        /// The value kept under the key in the storage, null for none.
+        /// </summary>
+        public static object GetItem(string storageKey, string key)
+        {
+            Hashtable storage = GetStorage(storageKey, false);
+            return (storage != null) ? storage[key] : null;
+        }
+
+
+        private static Hashtable GetStorage(string storageKey, bool create)
+        {
+            HttpContext context = HttpContext.Current;
+            if (context == null)
+            {
+                return null;
+            }
+            string name = "RequestStock|" + storageKey;
+            var storage = context.Items[name] as Hashtable;
+            if ((storage == null) && create)
+            {
+                storage = new Hashtable();
+                context.Items[name] = storage;
+            }
+            return storage;
+        }
+    }
+}
