@@ -63,6 +63,17 @@ namespace CMS.Tests
         /// <summary>
         /// Runs the code in the site's application domain.
         /// </summary>
+        /// <summary>
+        /// A site whose application has started (one request served), so the object types are registered.
+        /// </summary>
+        public static SiteHost Start()
+        {
+            var host = Create();
+            host.Request("GET", "/");
+            return host;
+        }
+
+
         public void Run(Action action)
         {
             action();
