@@ -55,7 +55,7 @@ namespace CMS.Tests
                 {
                     string feed = CMSHierarchyHelper.ExportObject(new ExportObjectSettings { Format = format, RootName = "export", ExportItemURI = new Uri("http://localhost/resource") }, resource);
                     var item = SyndicationItem.Load(XmlReader.Create(new System.IO.StringReader(feed)));
-                    return item.Title.Text + "/" + ((item.Id == resource.Generalized.ObjectID.ToString()) ? "R" : item.Id) + "/" + ((XmlSyndicationContent)item.Content).ReadContent<XmlElement>().SelectNodes("//cms_uielement").Count;
+                    return item.Title.Text + "/" + ((item.Id == resource.Generalized.ObjectID.ToString()) ? "R" : item.Id) + "/" + System.Text.RegularExpressions.Regex.Matches(((XmlSyndicationContent)item.Content).GetReaderAtContent().ReadOuterXml(), "<cms_uielement>").Count;
                 }));
                 return System.Text.RegularExpressions.Regex.Replace(xml, ">[0-9]+<", ">#<") + " | " + string.Join(",", parsed.Keys.Cast<string>()) + " | " + feeds;
             });

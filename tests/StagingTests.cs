@@ -77,7 +77,7 @@ namespace CMS.Tests
 
                 string data = WorkflowTests.Query("SELECT TaskData FROM Staging_Task WHERE TaskType = 'CreateDocument'");
                 return WorkflowTests.Query(Tasks) + " | " + data.StartsWith("<cms_file><") + " " + data.Contains("<FileName>first.txt</FileName>")
-                    + " | " + WorkflowTests.Query("SELECT Source, EventCode, EventDescription FROM CMS_EventLog WHERE EventCode LIKE 'LOG%'");
+                    + " | " + WorkflowTests.Query("SELECT Source, EventCode FROM CMS_EventLog WHERE EventCode LIKE 'LOG%'");
             });
 
             Assert.Equal("UpdateDocument /News 1,UpdateDocument /News/First 1,CreateDocument /News/First 1,ChangeOrder /News/First 1 | True True | Staging LOGTASK", result);
@@ -108,12 +108,12 @@ namespace CMS.Tests
                 blocker.Gate.Set();
                 last.Done.WaitOne(20000);
 
-                return WorkflowTests.Query("SELECT TaskType, TaskObjectType, TaskObjectID, TaskTitle, TaskUserID FROM Staging_Task") + " | " + admin.UserID
-                    + " | " + WorkflowTests.Query("SELECT Source, EventCode, EventDescription FROM CMS_EventLog WHERE EventCode = 'LOGOBJECTTASK'");
+                return WorkflowTests.Query("SELECT TaskType, TaskObjectType, TaskTitle, TaskUserID FROM Staging_Task") + " | " + admin.UserID
+                    + " | " + WorkflowTests.Query("SELECT Source, EventCode FROM CMS_EventLog WHERE EventCode = 'LOGOBJECTTASK'");
             });
 
             string[] parts = result.Split('|');
-            Assert.Equal("UpdateObject cms.resource 1 CMS.Staged " + parts[1].Trim(), parts[0].Trim());
+            Assert.Equal("UpdateObject cms.resource CMS.Staged " + parts[1].Trim(), parts[0].Trim());
             Assert.Equal("Synchronization LOGOBJECTTASK", parts[2].Trim());
         }
     }

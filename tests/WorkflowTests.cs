@@ -100,6 +100,7 @@ namespace CMS.Tests
         {
             string result = SiteHost.Start().Eval(() =>
             {
+                lock (SiteHost.Seen) SiteHost.Seen.Clear();
                 var tree = new TreeProvider(UserInfoProvider.GetUserInfo("administrator"));
                 var nodes = CreateWorkflow(tree, "Sync", "Async", "Bad");
                 var manager = new WorkflowManager(tree);

@@ -207,7 +207,7 @@ namespace CMS.DocumentEngine
                     var node = new TreeNode(dr, tree);
                     if (!keepTaskData)
                     {
-                        tree.Connection.ExecuteQuery("staging.task.deleteall", new object[,] { { "@DocumentID", node.DocumentID, null } }, "TaskDocumentID = @DocumentID");
+                        tree.Connection.ExecuteQuery("Staging.Task.deleteall", new object[,] { { "@DocumentID", node.DocumentID, null } }, "TaskDocumentID = @DocumentID");
                     }
                     LogSynchronization(node, taskType, tree, serverId, false);
                 }

@@ -43,7 +43,7 @@ namespace CMS.Synchronization
         internal static int LogTasks(int siteId, int serverId, TaskTypeEnum taskType, string title, string data, int documentId, string aliasPath, string objectType, int objectId)
         {
             GeneralConnection conn = ConnectionHelper.GetConnection();
-            DataSet servers = conn.ExecuteQuery("staging.server.selectall", new object[,] { { "@SiteID", siteId, null }, { "@ServerID", serverId, null } },
+            DataSet servers = conn.ExecuteQuery("Staging.Server.selectall", new object[,] { { "@SiteID", siteId, null }, { "@ServerID", serverId, null } },
                 "ServerEnabled = 1 AND (ServerSiteID = @SiteID OR @SiteID = 0) AND ServerID <> @ServerID");
             var user = CMSActionContext.CurrentUser as BaseInfo;
             foreach (DataRow server in servers.Tables[0].Rows)
