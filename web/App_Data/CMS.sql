@@ -72,7 +72,7 @@ CREATE TABLE Staging_Server (
     ServerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     ServerName nvarchar(100) NOT NULL,
     ServerSiteID int NULL,
-    ServerEnabled bit NOT NULL DEFAULT 1
+    ServerEnabled bit NULL
 );
 
 -- A task to synchronize to one target server (TaskServerID): the document or object, its type

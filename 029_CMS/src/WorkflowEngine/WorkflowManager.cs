@@ -76,14 +76,23 @@ namespace CMS.WorkflowEngine
         protected override void MoveToStepInternal(TreeNode infoObj, TreeNode stateObj, WorkflowStepInfo step)
         {
             stateObj.SetValue("DocumentWorkflowStepID", step.StepID);
-            DocumentHelper.UpdateDocument(stateObj, TreeProvider);
+            Save(stateObj);
         }
 
 
         protected internal override void SetAsyncActionStatusInternal(TreeNode infoObj, TreeNode stateObj, string status)
         {
             stateObj.SetValue("DocumentWorkflowActionStatus", status);
-            DocumentHelper.UpdateDocument(stateObj, TreeProvider);
+            Save(stateObj);
+        }
+
+
+        /// <summary>
+        /// Saves the document with a provider of its own, as queued actions save from another thread.
+        /// </summary>
+        private void Save(TreeNode node)
+        {
+            DocumentHelper.UpdateDocument(node, new TreeProvider(TreeProvider.UserInfo));
         }
     }
 }
