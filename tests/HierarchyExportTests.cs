@@ -107,9 +107,10 @@ namespace CMS.Tests
         {
             string result = SiteHost.Start().Eval(() =>
                 CMSHierarchyHelper.GetNodeClassName("<cms_file><FileName>a</FileName></cms_file>", ExportFormatEnum.XML) + " "
-                + CMSHierarchyHelper.GetNodeClassName("<NewDataSet><x><NodeClassID>" + WorkflowTests.Query("SELECT ClassID FROM CMS_Class WHERE ClassName = 'cms.blog'") + "</NodeClassID></x></NewDataSet>", ExportFormatEnum.XML));
+                + CMSHierarchyHelper.GetNodeClassName("<NewDataSet><x><NodeClassID>" + WorkflowTests.Query("SELECT ClassID FROM CMS_Class WHERE ClassName = 'cms.blog'") + "</NodeClassID></x></NewDataSet>", ExportFormatEnum.XML) + " "
+                + CMSHierarchyHelper.GetNodeClassName("{\"cms_folder\":{\"NodeName\":\"a\"}}", ExportFormatEnum.JSON));
 
-            Assert.Equal("cms.file cms.blog", result);
+            Assert.Equal("cms.file cms.blog cms.folder", result);
         }
     }
 }

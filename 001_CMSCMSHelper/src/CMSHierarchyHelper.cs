@@ -1955,15 +1955,15 @@ namespace CMS.CMSHelper
                 switch (format)
                 {
                     case ExportFormatEnum.JSON:
-                        // JSON is expected to start with {"class_name":. The first quote is found
-                        // with IndexOf, so it only gives a name when there is no whitespace
+                        // JSON is expected to start with {"class_name":. The name runs from after
+                        // {" to the next quote, so it only gives a name when there is no whitespace
                         // between the brace and the quote. For example, {"cms_menuitem": gives
                         // cms.menuitem.
-                        endIndex = xml.IndexOfCSafe('\"');
-                        if (endIndex > 1)
+                        endIndex = xml.IndexOf('\"', 2);
+                        if (endIndex > 2)
                         {
                             // Replace underscores by dots
-                            className = xml.Substring(1, endIndex - 1).Replace("_", ".");
+                            className = xml.Substring(2, endIndex - 2).Replace("_", ".");
                         }
                         break;
 
