@@ -8,6 +8,7 @@ using CMS;
 using CMS.DataEngine;
 using CMS.Helpers;
 using CMS.IO;
+using CMS.GlobalHelper;
 using CMS.PortalEngine;
 
 [assembly: RegisterObjectType(typeof(InlineControlInfo), InlineControlInfo.OBJECT_TYPE)]

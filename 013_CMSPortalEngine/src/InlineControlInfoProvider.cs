@@ -6,6 +6,8 @@ using CMS.Base;
 using CMS.DataEngine;
 using CMS.Helpers;
 using CMS.IO;
+using CMS.SettingsProvider;
+using CMS.GlobalHelper;
 
 namespace CMS.PortalEngine
 {

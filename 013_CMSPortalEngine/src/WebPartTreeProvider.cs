@@ -16,6 +16,7 @@ namespace CMS.PortalEngine
 
         private bool mBindItemData;
         private SiteMapNode mRootNode = null;
+        private SiteMapNode mBuildingRoot = null;
         private Hashtable mWebParts = new Hashtable();
         private Hashtable mCategories = new Hashtable();
 
@@ -50,7 +51,8 @@ namespace CMS.PortalEngine
             {
                 if (mRootNode == null)
                 {
-                    BuildSiteMap();
+                    // AddNode reads RootNode while the tree is being built: the root being built is the root
+                    return mBuildingRoot ?? BuildSiteMap();
                 }
                 return mRootNode;
             }
@@ -77,6 +79,7 @@ namespace CMS.PortalEngine
         {
             // Clear any existing nodes.
             mRootNode = null;
+            mBuildingRoot = null;
             mWebParts.Clear();
             mCategories.Clear();
             base.Clear();
@@ -109,6 +112,7 @@ namespace CMS.PortalEngine
             WebPartCategoryInfo rootNodeData = new WebPartCategoryInfo();
             rootNodeData.CategoryDisplayName = "Categories";
             rootNode.ItemData = rootNodeData;
+            mBuildingRoot = rootNode;
 
             AddNode(rootNode);
 

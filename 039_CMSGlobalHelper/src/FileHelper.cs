@@ -1,3 +1,5 @@
+using System;
+
 namespace CMS.GlobalHelper
 {
     /// <summary>
@@ -24,6 +26,49 @@ namespace CMS.GlobalHelper
             {
                 CopyDirectory(folder, System.IO.Path.Combine(target, System.IO.Path.GetFileName(folder)));
             }
+        }
+    
+
+
+        /// <summary>
+        /// Physical path of a file URL: a URL not starting with "~/" lies in the default directory; the
+        /// path is within the web application, or within webFullPath when given (export and import roots).
+        /// </summary>
+        /// <param name="fileUrl">File URL ("~/..." or a path within the default directory)</param>
+        /// <param name="defaultDirectory">Default directory ("~/...")</param>
+        /// <param name="webFullPath">Physical root of the web application, null for the running one</param>
+        public static string GetFullPhysicalPath(string fileUrl, string defaultDirectory, string webFullPath)
+        {
+            if (!fileUrl.StartsWith("~/", StringComparison.Ordinal))
+            {
+                fileUrl = defaultDirectory.TrimEnd('/') + "/" + fileUrl.TrimStart('/');
+            }
+            if (webFullPath == null)
+            {
+                return URLHelper.GetPhysicalPath(fileUrl);
+            }
+            return System.IO.Path.Combine(webFullPath, fileUrl.Substring(2).Replace('/', System.IO.Path.DirectorySeparatorChar));
+        }
+
+
+        /// <summary>
+        /// Copies a control's source (.ascx) and its code file (.ascx.cs) when there is one, pointing the
+        /// copy's CodeFile at the new code file name.
+        /// </summary>
+        /// <param name="sourcePath">Physical path of the source control</param>
+        /// <param name="targetPath">Physical path of the copy</param>
+        /// <param name="targetFileName">File name (URL) of the copy</param>
+        public static void CloneControlSource(string sourcePath, string targetPath, string targetFileName)
+        {
+            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(targetPath));
+            string text = System.IO.File.ReadAllText(sourcePath);
+            string codeFile = sourcePath + ".cs";
+            if (System.IO.File.Exists(codeFile))
+            {
+                System.IO.File.Copy(codeFile, targetPath + ".cs", true);
+                text = text.Replace(System.IO.Path.GetFileName(codeFile), System.IO.Path.GetFileName(targetFileName) + ".cs");
+            }
+            System.IO.File.WriteAllText(targetPath, text);
         }
     }
 }

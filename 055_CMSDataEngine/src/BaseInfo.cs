@@ -587,6 +587,42 @@ namespace CMS.DataEngine
         }
 
 
+        /// <summary>
+        /// Inserts the object as a clone of the original object; by default saves it as a new object.
+        /// </summary>
+        /// <param name="settings">Cloning settings</param>
+        /// <param name="result">Cloning results</param>
+        /// <param name="originalObject">Original object from which it is cloned</param>
+        protected virtual void InsertAsCloneInternal(CloneSettings settings, CloneResult result, BaseInfo originalObject)
+        {
+            SetObject();
+        }
+
+
+        internal void CallInsertAsClone(CloneSettings settings, CloneResult result, BaseInfo originalObject)
+        {
+            InsertAsCloneInternal(settings, result, originalObject);
+        }
+
+
+        /// <summary>
+        /// Sets the column value; the default value is stored as null.
+        /// </summary>
+        public bool SetValue(string columnName, object value, object defaultValue)
+        {
+            return SetValue(columnName, Equals(value, defaultValue) ? null : value);
+        }
+
+
+        /// <summary>
+        /// Sets the column value when the condition holds, else null.
+        /// </summary>
+        public bool SetValue(string columnName, object value, bool setCondition)
+        {
+            return SetValue(columnName, setCondition ? value : null);
+        }
+
+
         internal void CallSetObject()
         {
             SetObject();

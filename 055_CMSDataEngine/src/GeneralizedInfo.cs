@@ -450,6 +450,36 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Inserts a copy of the object as a new object (no ID, a new GUID, the names of the settings when given) and returns it.
+        /// </summary>
+        /// <param name="settings">Cloning settings</param>
+        /// <param name="result">Cloning results</param>
+        public BaseInfo InsertAsClone(CloneSettings settings, CloneResult result)
+        {
+            var clone = Clone();
+            clone.SetValue(IDColumn, null);
+            if (GUIDColumn != TypeInfo.COLUMN_NAME_UNKNOWN)
+            {
+                clone.SetValue(GUIDColumn, Guid.NewGuid());
+            }
+            if (!string.IsNullOrEmpty(settings.CodeName))
+            {
+                clone.SetValue(CodeNameColumn, settings.CodeName);
+            }
+            if (!string.IsNullOrEmpty(settings.DisplayName))
+            {
+                clone.SetValue(mInfo.TypeInfo.DisplayNameColumn, settings.DisplayName);
+            }
+            clone.mInfo.CallInsertAsClone(settings, result, mInfo);
+            if (result != null)
+            {
+                result.Clone = clone.mInfo;
+            }
+            return clone.mInfo;
+        }
+
+
+        /// <summary>
         /// The object of the same type with the ID, or null.
         /// </summary>
         public BaseInfo GetObject(int id)

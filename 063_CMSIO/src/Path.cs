@@ -24,6 +24,15 @@ namespace CMS.IO
 
 
         /// <summary>
+        /// The path with / as separator (for URLs); with urlSlashes false, with \ instead.
+        /// </summary>
+        public static string EnsureSlashes(string path, bool urlSlashes)
+        {
+            return urlSlashes ? path.Replace('\\', '/') : path.Replace('/', '\\');
+        }
+
+
+        /// <summary>
         /// The path with each \ and / replaced by the separator of this system.
         /// </summary>
         internal static string GetLocalPath(string path)

@@ -735,3 +735,67 @@ INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSEnableIPLogging', N
 -- bounce monitoring is on; a contact's bounced mails.
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contactgroupmember.selectmemberids', N'SELECT ##TOPN## C.ContactID FROM OM_Contact C WHERE C.ContactID IN (SELECT ContactGroupMemberRelatedID FROM OM_ContactGroupMember WHERE ContactGroupMemberContactGroupID = @ContactGroupID) AND C.ContactID > @LastMemberID AND C.ContactEmail IS NOT NULL AND C.ContactEmail <> '''' AND NOT (@MonitoringEnabled = 1 AND @BounceLimit > 0 AND COALESCE(C.ContactBounces, 0) >= @BounceLimit) ORDER BY C.ContactID');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contact.setbounces', N'UPDATE OM_Contact SET ContactBounces = @Bounces WHERE ContactID = @ID');
+
+-- Portal engine (issue 12, 013 and 040): inline controls and the sites they are assigned to, web parts in nested
+-- categories, cultures of the sites (CMS_Culture, CMS_SiteCulture), form controls (006, 007).
+CREATE TABLE CMS_InlineControl (
+    ControlID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ControlName nvarchar(200) NOT NULL,
+    ControlDisplayName nvarchar(200) NOT NULL,
+    ControlFileName nvarchar(400) NULL,
+    ControlDescription nvarchar(4000) NULL,
+    ControlGUID uniqueidentifier NULL,
+    ControlLastModified datetime NULL,
+    ControlResourceID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'CMS.InlineControl', N'CMS_InlineControl');
+CREATE TABLE CMS_InlineControlSite (
+    ControlID int NOT NULL,
+    SiteID int NOT NULL
+);
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.InlineControl.SelectControlsForSite', N'SELECT ##TOPN## ##COLUMNS## FROM CMS_InlineControl AS Control WHERE ControlID IN (SELECT ControlID FROM CMS_InlineControlSite WHERE SiteID = @SiteID) AND ##WHERE## ORDER BY ##ORDERBY##');
+CREATE TABLE CMS_WebPartCategory (
+    CategoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CategoryName nvarchar(100) NULL,
+    CategoryDisplayName nvarchar(100) NOT NULL,
+    CategoryParentID int NULL,
+    CategoryGUID uniqueidentifier NULL,
+    CategoryLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webpartcategory', N'CMS_WebPartCategory');
+CREATE TABLE CMS_WebPart (
+    WebPartID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    WebPartName nvarchar(100) NOT NULL,
+    WebPartDisplayName nvarchar(100) NOT NULL,
+    WebPartCategoryID int NULL,
+    WebPartProperties nvarchar(4000) NULL,
+    WebPartGUID uniqueidentifier NULL,
+    WebPartLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webpart', N'CMS_WebPart');
+CREATE TABLE CMS_Culture (
+    CultureID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CultureName nvarchar(200) NOT NULL,
+    CultureCode nvarchar(50) NOT NULL,
+    CultureShortName nvarchar(200) NOT NULL,
+    CultureAlias nvarchar(100) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.culture', N'CMS_Culture');
+CREATE TABLE CMS_SiteCulture (
+    SiteID int NOT NULL,
+    CultureID int NOT NULL
+);
+INSERT INTO CMS_Culture (CultureName, CultureCode, CultureShortName) VALUES (N'English - United States', N'en-US', N'English');
+INSERT INTO CMS_SiteCulture (SiteID, CultureID) VALUES (1, 1);
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.culture.selectsitecultures', N'SELECT C.* FROM CMS_Culture C INNER JOIN CMS_SiteCulture SC ON SC.CultureID = C.CultureID INNER JOIN CMS_Site S ON S.SiteID = SC.SiteID WHERE S.SiteName = @SiteName ORDER BY C.CultureName');
+CREATE TABLE CMS_FormUserControl (
+    UserControlID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserControlCodeName nvarchar(200) NOT NULL,
+    UserControlDisplayName nvarchar(200) NOT NULL,
+    UserControlFileName nvarchar(400) NULL,
+    UserControlParameters nvarchar(4000) NULL,
+    UserControlParentID int NULL,
+    UserControlGUID uniqueidentifier NULL,
+    UserControlLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.formusercontrol', N'CMS_FormUserControl');

@@ -213,6 +213,36 @@ namespace CMS.SettingsProvider
         public string DefaultOrderBy { get; set; }
 
         /// <summary>
+        /// Column with the ID of the resource (module) the object belongs to.
+        /// </summary>
+        public string ResourceIDColumn { get; set; }
+
+        /// <summary>
+        /// True if changes of the objects are logged to the event log.
+        /// </summary>
+        public bool LogEvents { get; set; }
+
+        /// <summary>
+        /// Import and export settings.
+        /// </summary>
+        public ImportExportSettings ImportExportSettings { get; } = new ImportExportSettings();
+
+        /// <summary>
+        /// Staging settings.
+        /// </summary>
+        public SynchronizationSettings SynchronizationSettings { get; } = new SynchronizationSettings();
+
+        /// <summary>
+        /// Default data settings; null when the type ships no default data.
+        /// </summary>
+        public DefaultDataSettings DefaultData { get; set; }
+
+        /// <summary>
+        /// Continuous integration settings.
+        /// </summary>
+        public ContinuousIntegrationSettings ContinuousIntegrationSettings { get; } = new ContinuousIntegrationSettings();
+
+        /// <summary>
         /// How the objects go into their parent's data (exported and synchronized with it by default).
         /// </summary>
         public IncludeToParentEnum IncludeToParent { get; set; } = IncludeToParentEnum.Complete;

@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Web;
+
+using CMS.DataEngine;
+using CMS.PortalEngine;
+using Xunit;
+
+namespace CMS.Tests
+{
+    /// <summary>
+    /// J35-J37: inline controls, the web part tree, language and wireframe web parts (013, 040).
+    /// </summary>
+    public class PortalEngineTests
+    {
+        private static SiteHost Page(string name, string code)
+        {
+            return SiteHost.Create(new Dictionary<string, string> { { name + ".aspx", "<%@ Page Language=\"C#\" %><%= " + code + " %>" } });
+        }
+
+
+        /// <summary>
+        /// Saves two inline controls, assigns the first to the site, and clones it with its file.
+        /// </summary>
+        public static string InlineControls()
+        {
+            var control = new InlineControlInfo { ControlName = "MyControl", ControlDisplayName = "My control", ControlGUID = Guid.NewGuid() };
+            control.Insert();
+            new InlineControlInfo { ControlName = "Other", ControlDisplayName = "Other", ControlFileName = "~/Other.ascx" }.Insert();
+            CMS.SettingsProvider.SqlHelperClass.ExecuteQuery("INSERT INTO CMS_InlineControlSite (ControlID, SiteID) VALUES (" + control.ControlID + ", 1)", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            Directory.CreateDirectory(HttpContext.Current.Server.MapPath("~/CMSInlineControls"));
+            File.WriteAllText(HttpContext.Current.Server.MapPath("~/CMSInlineControls/MyControl.ascx"), "<%@ Control CodeFile=\"MyControl.ascx.cs\" %>mine");
+            control.ControlFileName = "~/CMSInlineControls/MyControl.ascx";
+            control.Update();
+
+            var settings = new CloneSettings { CodeName = "Copy", CustomParameters = new Hashtable { { "cms.inlinecontrol.filename", "~/CMSInlineControls/Copy.ascx" }, { "cms.inlinecontrol.files", true } } };
+            var copy = (InlineControlInfo)control.Generalized.InsertAsClone(settings, new CloneResult());
+
+            var forSite = InlineControlInfoProvider.GetInlineControlsForSite(1);
+            return string.Join("|", InlineControlInfoProvider.GetInlineControlInfo("MyControl").ControlID == control.ControlID,
+                InlineControlInfoProvider.GetInlineControlInfoByGUID(control.ControlGUID).ControlName,
+                string.Join(",", forSite.Select(c => c.ControlName)),
+                InlineControlInfoProvider.GetInlineControlUrl("Other"), InlineControlInfoProvider.GetInlineControlUrl("Nothing") == "",
+                copy.ControlName, InlineControlInfoProvider.GetInlineControlInfo("Copy") != null,
+                File.ReadAllText(HttpContext.Current.Server.MapPath("~/CMSInlineControls/Copy.ascx")));
+        }
+
+
+        [Fact]
+        public void J35_InlineControlsAreFoundByNameGuidAndSiteAndCloneCopiesTheFile()
+        {
+            var host = Page("inline", "CMS.Tests.PortalEngineTests.InlineControls()");
+
+            Assert.Equal("True|MyControl|MyControl|~/Other.ascx|True|Copy|True|<%@ Control CodeFile=\"MyControl.ascx.cs\" %>mine", host.Request("GET", "/inline.aspx").Body);
+            Assert.Equal("~/CMSInlineControls/MyControl.ascx", host.Eval(() => InlineControlInfoProvider.GetInlineControlUrl(new InlineControlInfo { ControlName = "MyControl" })));
+        }
+
+
+        /// <summary>
+        /// Web part tree of two nested categories, a web part in the inner one and an orphan one, as "key:title[item]" lines.
+        /// </summary>
+        public static string WebPartTree()
+        {
+            var top = new WebPartCategoryInfo { CategoryName = "top", CategoryDisplayName = "Top" };
+            top.Insert();
+            var inner = new WebPartCategoryInfo { CategoryName = "inner", CategoryDisplayName = "Inner", CategoryParentID = top.CategoryID };
+            inner.Insert();
+            new WebPartInfo { WebPartName = "menu", WebPartDisplayName = "Menu", WebPartCategoryID = inner.CategoryID }.Insert();
+            new WebPartInfo { WebPartName = "orphan", WebPartDisplayName = "Orphan", WebPartCategoryID = 99 }.Insert();
+
+            var provider = new WebPartTreeProvider { BindItemData = true };
+            var lines = new List<string>();
+            Walk(provider.RootNode, "", lines);
+            return string.Join(";", lines) + "|" + provider.GetWebPartById(1).ParentNode.Title;
+        }
+
+
+        private static void Walk(SiteMapNode node, string indent, List<string> lines)
+        {
+            var data = ((WebPartTreeNode)node).ItemData;
+            lines.Add(indent + node.Key + ":" + node.Title + "[" + ((data as WebPartInfo)?.WebPartName ?? (data as WebPartCategoryInfo)?.CategoryDisplayName) + "]");
+            foreach (SiteMapNode child in node.ChildNodes)
+            {
+                Walk(child, indent + "-", lines);
+            }
+        }
+
+
+        [Fact]
+        public void J36_CategoriesNestAndAnOrphanWebPartSitsUnderTheRoot()
+        {
+            var host = Page("tree", "CMS.Tests.PortalEngineTests.WebPartTree()");
+
+            Assert.Equal("0:Categories[Categories];-1:Top[Top];--2:Inner[Inner];---p1:Menu[menu];-p2:Orphan[orphan]|Inner", host.Request("GET", "/tree.aspx").Body);
+        }
+    }
+}
