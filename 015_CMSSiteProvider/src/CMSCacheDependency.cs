@@ -61,5 +61,14 @@ namespace CMS.SiteProvider
             CacheHelper.TouchKeys(CacheKeys, false, true);
             return new CacheDependency(FileNames, CacheKeys.ToArray());
         }
+
+
+        /// <summary>
+        /// The ASP.NET cache dependency of the files and keys (null for none).
+        /// </summary>
+        public static explicit operator CacheDependency(CMSCacheDependency dependency)
+        {
+            return dependency?.CreateCacheDependency();
+        }
     }
 }

@@ -113,6 +113,19 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Creates the cache key (lower case) expiring at the time when it is missing; an existing key is left as it is.
+        /// </summary>
+        public static void EnsureKey(string key, DateTime expiration)
+        {
+            key = key.ToLowerInvariant();
+            if (Cache.Get(key) == null)
+            {
+                Cache.Insert(key, DateTime.Now, null, expiration, Cache.NoSlidingExpiration);
+            }
+        }
+
+
+        /// <summary>
         /// Prefix of the cache keys of cached macro expressions.
         /// </summary>
         public const string BaseCacheKey = "cachedmacro";

@@ -138,6 +138,18 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Raw URL of the current request (with the application path and query), null outside a request.
+        /// </summary>
+        public static string RawUrl
+        {
+            get
+            {
+                return HttpContext.Current?.Request.RawUrl;
+            }
+        }
+
+
+        /// <summary>
         /// Application-relative URL ("~/a.aspx?x=1") of the current request, null outside a request.
         /// </summary>
         public static string CurrentURL
