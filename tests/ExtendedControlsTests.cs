@@ -24,11 +24,11 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create(new Dictionary<string, string> { { "controls.aspx", Page } });
 
-            string body = host.Request("GET", "/controls.aspx").Body;
+            string body = System.Text.RegularExpressions.Regex.Replace(host.Request("GET", "/controls.aspx").Body, @"\s*(<|>)\s*", "$1");
 
             Assert.Contains("<div id=\"acc\"><div class=\"h\">First</div><div class=\"c\" style=\"display:none;\">One</div><div class=\"h\">Second</div><div class=\"c\" style=\"display:block;\">Two</div></div>", body);
             Assert.Contains(">If nothing happens, click the button below.!</a>", body);
-            Assert.Contains("templated", body);
+            Assert.Contains("</a>templated</form>", body);
         }
     }
 }
