@@ -26,22 +26,5 @@ namespace CMS.ExtendedControls
                 mIsLiveSite = value;
             }
         }
-
-
-        /// <summary>
-        /// Web control rendered as the tag.
-        /// </summary>
-        public CMSWebControl(System.Web.UI.HtmlTextWriterTag tag)
-            : base(tag)
-        {
-        }
-
-
-        /// <summary>
-        /// Web control rendered as a span.
-        /// </summary>
-        public CMSWebControl()
-        {
-        }
     }
 }

@@ -12,5 +12,14 @@ namespace CMS.GlobalHelper
         {
             return strA.EqualsCSafe(strB, ignoreCase);
         }
+
+
+        /// <summary>
+        /// True if the objects are equal as the strings the conversion makes of them (ordinal).
+        /// </summary>
+        public static bool Equals(object objA, object objB, System.Func<object, string> toString)
+        {
+            return string.Equals(toString(objA), toString(objB), System.StringComparison.Ordinal);
+        }
     }
 }

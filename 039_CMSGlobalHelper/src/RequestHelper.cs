@@ -50,6 +50,27 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// True if one of the controls caused the postback (it is the form's __EVENTTARGET or posted its name).
+        /// </summary>
+        public static bool CausedPostback(params System.Web.UI.Control[] controls)
+        {
+            var form = HttpContext.Current?.Request.Form;
+            if (form == null)
+            {
+                return false;
+            }
+            foreach (var control in controls)
+            {
+                if ((control != null) && ((form["__EVENTTARGET"] == control.UniqueID) || (form[control.UniqueID] != null)))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+
+        /// <summary>
         /// True for a client callback of a page.
         /// </summary>
         public static bool IsCallback()

@@ -799,3 +799,13 @@ CREATE TABLE CMS_FormUserControl (
     UserControlLastModified datetime NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.formusercontrol', N'CMS_FormUserControl');
+CREATE TABLE CMS_AlternativeForm (
+    FormID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    FormName nvarchar(100) NOT NULL,
+    FormDisplayName nvarchar(100) NOT NULL,
+    FormClassID int NULL,
+    FormDefinition nvarchar(4000) NULL,
+    FormGUID uniqueidentifier NULL,
+    FormLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.alternativeform', N'CMS_AlternativeForm');

@@ -22,5 +22,52 @@ namespace CMS.FormEngine
             }
             return value;
         }
+
+
+        /// <summary>
+        /// Form definition of the alternative form's fields that differ from the original's (by their XML),
+        /// or, with onlyDifferences false, of all of them; empty when none differ.
+        /// </summary>
+        /// <param name="originalDefinition">Definition of the original form</param>
+        /// <param name="alternativeDefinition">Definition of the alternative form</param>
+        /// <param name="onlyDifferences">Leave out the fields the original has as they are</param>
+        public static string GetFormDefinitionDifference(string originalDefinition, string alternativeDefinition, bool onlyDifferences)
+        {
+            var original = new FormInfo(originalDefinition);
+            var alternative = new FormInfo(alternativeDefinition);
+            var doc = new System.Xml.XmlDocument();
+            var difference = new FormInfo(null);
+            foreach (FormFieldInfo field in alternative.ItemsList)
+            {
+                var originalField = original.GetFormField(field.Name);
+                if (!onlyDifferences || (originalField == null) || (originalField.GetXmlNode(doc).OuterXml != field.GetXmlNode(doc).OuterXml))
+                {
+                    difference.ItemsList.Add(field);
+                }
+            }
+            return (difference.ItemsList.Count == 0) ? "" : difference.GetXmlDefinition();
+        }
+
+
+        /// <summary>
+        /// Definition of the original form with the fields of the difference put in place of (or after) the original's.
+        /// </summary>
+        public static string MergeFormDefinitions(string originalDefinition, string differenceDefinition)
+        {
+            var merged = new FormInfo(originalDefinition);
+            foreach (FormFieldInfo field in new FormInfo(differenceDefinition).ItemsList)
+            {
+                int index = merged.ItemsList.IndexOf(merged.GetFormField(field.Name));
+                if (index >= 0)
+                {
+                    merged.ItemsList[index] = field;
+                }
+                else
+                {
+                    merged.ItemsList.Add(field);
+                }
+            }
+            return merged.GetXmlDefinition();
+        }
     }
 }

@@ -40,6 +40,21 @@ namespace CMS.FormEngine
         /// The field of the name (ignoring case), or null.
         /// </summary>
         /// <param name="fieldName">Field (column) name</param>
+        /// <summary>
+        /// Form definition of the items: &lt;form&gt; with the XML of each item.
+        /// </summary>
+        public string GetXmlDefinition()
+        {
+            var doc = new XmlDocument();
+            var form = doc.AppendChild(doc.CreateElement("form"));
+            foreach (var item in ItemsList)
+            {
+                form.AppendChild(item.GetXmlNode(doc));
+            }
+            return form.OuterXml;
+        }
+
+
         public FormFieldInfo GetFormField(string fieldName)
         {
             return ItemsList.OfType<FormFieldInfo>().FirstOrDefault(f => string.Equals(f.Name, fieldName, System.StringComparison.OrdinalIgnoreCase));
