@@ -223,6 +223,25 @@ namespace CMS.CMSHelper
             {
                 return PortalContext.ViewMode;
             }
+            set
+            {
+                PortalContext.SetViewMode(value);
+            }
+        }
+
+
+        /// <summary>
+        /// Alias path the request asked for (OriginalAliasPath).
+        /// </summary>
+        public static string CurrentAliasPath => OriginalAliasPath;
+
+
+        /// <summary>
+        /// Resolved URL of a dialog page.
+        /// </summary>
+        public static string ResolveDialogUrl(string url)
+        {
+            return URLHelper.ResolveUrl(url);
         }
 
 

@@ -26,6 +26,24 @@ namespace CMS.PortalEngine
 
 
         /// <summary>
+        /// True when the editable controls of the page are hidden (their content is then kept when saving).
+        /// </summary>
+        public static bool EditableControlsHidden { get; set; }
+
+
+        /// <summary>
+        /// True when multivariate testing variants are shown (content of the variants is then kept when saving).
+        /// </summary>
+        public static bool MVTVariantsEnabled { get; set; }
+
+
+        /// <summary>
+        /// True when content personalization variants are shown (content of the variants is then kept when saving).
+        /// </summary>
+        public static bool ContentPersonalizationVariantsEnabled { get; set; }
+
+
+        /// <summary>
         /// Sets the visitor's view mode.
         /// </summary>
         public static void SetViewMode(ViewModeEnum mode)

@@ -68,6 +68,16 @@ namespace CMS.PortalEngine
 
 
         /// <summary>
+        /// File of the web part's control within ~/CMSWebParts/.
+        /// </summary>
+        public virtual string WebPartFileName
+        {
+            get { return GetStringValue("WebPartFileName", ""); }
+            set { SetValue("WebPartFileName", value); }
+        }
+
+
+        /// <summary>
         /// Form definition of the web part's properties.
         /// </summary>
         public virtual string WebPartProperties

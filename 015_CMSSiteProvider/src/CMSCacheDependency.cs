@@ -66,7 +66,7 @@ namespace CMS.SiteProvider
         /// <summary>
         /// The ASP.NET cache dependency of the files and keys (null for none).
         /// </summary>
-        public static explicit operator CacheDependency(CMSCacheDependency dependency)
+        public static implicit operator CacheDependency(CMSCacheDependency dependency)
         {
             return dependency?.CreateCacheDependency();
         }

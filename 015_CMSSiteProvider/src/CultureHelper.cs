@@ -78,5 +78,30 @@ namespace CMS.SiteProvider
             string culture = SettingsKeyProvider.GetStringValue(siteName + ".CMSDefaultCultureCode");
             return (culture != "") ? culture : DEFAULT_CULTURE;
         }
+
+
+        /// <summary>
+        /// True for a culture written right to left.
+        /// </summary>
+        public static bool IsCultureRTL(string cultureCode)
+        {
+            try
+            {
+                return !string.IsNullOrEmpty(cultureCode) && new System.Globalization.CultureInfo(cultureCode).TextInfo.IsRightToLeft;
+            }
+            catch (System.Globalization.CultureNotFoundException)
+            {
+                return false;
+            }
+        }
+
+
+        /// <summary>
+        /// True if the preferred UI culture is written right to left.
+        /// </summary>
+        public static bool IsUICultureRTL()
+        {
+            return IsCultureRTL(GetPreferredUICulture());
+        }
     }
 }

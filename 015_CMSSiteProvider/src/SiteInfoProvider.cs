@@ -153,5 +153,16 @@ namespace CMS.SiteProvider
         {
             return SettingsKeyProvider.GetBoolValue(siteName + ".CMSCombineImagesWithDefaultCulture");
         }
+
+
+        /// <summary>
+        /// Domain alias of the site whose visitors get the culture by default; empty for none.
+        /// </summary>
+        public static string GetDomainForCulture(string siteName, string cultureCode)
+        {
+            DataSet ds = SqlHelperClass.ExecuteQuery("SELECT SiteDomainAliasName FROM CMS_SiteDomainAlias WHERE SiteID = @SiteID AND SiteDefaultVisitorCulture = @Culture",
+                new object[,] { { "@SiteID", GetSiteID(siteName), null }, { "@Culture", cultureCode, null } }, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            return DataHelper.DataSourceIsEmpty(ds) ? "" : Convert.ToString(ds.Tables[0].Rows[0][0]);
+        }
     }
 }

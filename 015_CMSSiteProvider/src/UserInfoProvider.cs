@@ -123,5 +123,14 @@ namespace CMS.SiteProvider
         {
             return ConnectionHelper.ExecuteQuery("cms.user.selectall", null, where, orderBy, topN, columns);
         }
+
+
+        /// <summary>
+        /// User name of the user ID, null for none.
+        /// </summary>
+        public static string GetUserNameById(int userId)
+        {
+            return GetUserInfo(userId)?.UserName;
+        }
     }
 }

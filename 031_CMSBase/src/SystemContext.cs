@@ -37,5 +37,11 @@ namespace CMS.Base
                 mWebApplicationPhysicalPath = value;
             }
         }
+
+
+        /// <summary>
+        /// Virtual path of the application ("/" at the root).
+        /// </summary>
+        public static string ApplicationPath => CMS.GlobalHelper.URLHelper.ApplicationPath;
     }
 }

@@ -21,5 +21,14 @@ namespace CMS.GlobalHelper
         {
             return string.Equals(toString(objA), toString(objB), System.StringComparison.Ordinal);
         }
+
+
+        /// <summary>
+        /// Compares the strings by the invariant culture (less than 0, 0, greater than 0).
+        /// </summary>
+        public static int Compare(string strA, string strB, bool ignoreCase)
+        {
+            return string.Compare(strA, strB, System.Globalization.CultureInfo.InvariantCulture, ignoreCase ? System.Globalization.CompareOptions.IgnoreCase : System.Globalization.CompareOptions.None);
+        }
     }
 }

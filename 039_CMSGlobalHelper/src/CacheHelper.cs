@@ -214,5 +214,59 @@ namespace CMS.GlobalHelper
         public static CMSPerformanceCounter Underused { get; } = new CMSPerformanceCounter();
 
         #endregion
+
+
+        /// <summary>
+        /// Removes the cached item of the name (lower case); with startsWith, every item whose key starts with it.
+        /// </summary>
+        /// <param name="cacheItemName">Name (key) of the cached item</param>
+        /// <param name="logTasks">Log web farm tasks so that the other servers clear it too (there are no web farm tasks yet)</param>
+        /// <param name="startsWith">Remove all the items whose key starts with the name</param>
+        public static void ClearCache(string cacheItemName, bool logTasks, bool startsWith)
+        {
+            string key = (cacheItemName ?? "").ToLowerInvariant();
+            if (key == "")
+            {
+                return;
+            }
+            var keys = new List<string>();
+            foreach (System.Collections.DictionaryEntry item in Cache)
+            {
+                string itemKey = Convert.ToString(item.Key).ToLowerInvariant();
+                if ((itemKey == key) || (startsWith && itemKey.StartsWith(key, StringComparison.Ordinal)))
+                {
+                    keys.Add(Convert.ToString(item.Key));
+                }
+            }
+            keys.ForEach(k => Cache.Remove(k));
+        }
+
+
+        /// <summary>
+        /// Base of the cache keys of content that varies by the view mode, the user (when asked) and the culture (when asked).
+        /// </summary>
+        public static string GetBaseCacheKey(bool includeUser, bool includeCulture)
+        {
+            var context = HttpContext.Current;
+            string key = Convert.ToString(context?.Session?["CMSViewMode"] ?? "LiveSite");
+            if (includeUser)
+            {
+                key += "|" + ((context?.User?.Identity?.IsAuthenticated == true) ? context.User.Identity.Name : "public");
+            }
+            if (includeCulture)
+            {
+                key += "|" + System.Threading.Thread.CurrentThread.CurrentCulture.Name;
+            }
+            return key.ToLowerInvariant();
+        }
+
+
+        /// <summary>
+        /// Cache keys of the dependencies (one a line; lower case, empty lines left out).
+        /// </summary>
+        public static string[] GetDependencyCacheKeys(string dependencies)
+        {
+            return (dependencies ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim().ToLowerInvariant()).Where(k => k != "").ToArray();
+        }
     }
 }

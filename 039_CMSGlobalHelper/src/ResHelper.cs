@@ -109,5 +109,14 @@ namespace CMS.GlobalHelper
         {
             return GetAPIString(stringName, null, defaultValue);
         }
+
+
+        /// <summary>
+        /// The resource string in the culture, falling back to the default culture.
+        /// </summary>
+        public static string GetString(string stringName, string culture)
+        {
+            return GetString(stringName, culture, true);
+        }
     }
 }

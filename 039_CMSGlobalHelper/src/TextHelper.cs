@@ -16,5 +16,14 @@ namespace CMS.GlobalHelper
             }
             return text.Substring(0, maxLength - 3) + "...";
         }
+
+
+        /// <summary>
+        /// The text with its line ends as HTML line breaks.
+        /// </summary>
+        public static string EnsureHTMLLineEndings(string text)
+        {
+            return (text ?? "").Replace("\r\n", "<br />").Replace("\n", "<br />");
+        }
     }
 }

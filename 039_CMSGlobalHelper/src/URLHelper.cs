@@ -1,3 +1,5 @@
+using CMS.SettingsProvider;
+using System.Linq;
 using System;
 using System.Web;
 using System.Web.Hosting;
@@ -212,6 +214,88 @@ namespace CMS.GlobalHelper
         {
             string domain = GetCurrentDomain();
             return (domain == "") ? "" : HttpContext.Current.Request.Url.Scheme + "://" + domain + HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
+        }
+
+
+        /// <summary>
+        /// The URL with the query parameter set to the value (replacing its earlier value).
+        /// </summary>
+        public static string AddParameterToUrl(string url, string name, string value)
+        {
+            url = RemoveParameterFromUrl(url, name);
+            return url + (url.Contains("?") ? "&" : "?") + HttpUtility.UrlEncode(name) + "=" + HttpUtility.UrlEncode(value);
+        }
+
+
+        /// <summary>
+        /// The URL without the query parameter (ignoring case).
+        /// </summary>
+        public static string RemoveParameterFromUrl(string url, string name)
+        {
+            int q = url.IndexOf('?');
+            if (q < 0)
+            {
+                return url;
+            }
+            var parts = url.Substring(q + 1).Split('&').Where(p => (p != "") && !string.Equals(HttpUtility.UrlDecode(p.Split('=')[0]), name, StringComparison.OrdinalIgnoreCase)).ToArray();
+            return url.Substring(0, q) + ((parts.Length > 0) ? "?" + string.Join("&", parts) : "");
+        }
+
+
+        /// <summary>
+        /// The query of the URL with its "?", empty for none.
+        /// </summary>
+        public static string GetQuery(string url)
+        {
+            int q = (url ?? "").IndexOf('?');
+            return (q < 0) ? "" : url.Substring(q);
+        }
+
+
+        /// <summary>
+        /// The URL relative to the application ("~/..."): an absolute path within the application path loses it.
+        /// </summary>
+        public static string UnResolveUrl(string url, string applicationPath)
+        {
+            string app = applicationPath.TrimEnd('/');
+            if (url.StartsWith("/", StringComparison.Ordinal) && ((app == "") || url.StartsWith(app + "/", StringComparison.OrdinalIgnoreCase) || string.Equals(url, app, StringComparison.OrdinalIgnoreCase)))
+            {
+                return "~" + EnsureSlash(url.Substring(app.Length));
+            }
+            return url;
+        }
+
+
+        /// <summary>
+        /// Absolute URL of the URL ("~/..." or a path) on the domain, with the request's scheme.
+        /// </summary>
+        public static string GetAbsoluteUrl(string url, string domain)
+        {
+            if (url.Contains("://"))
+            {
+                return url;
+            }
+            string scheme = (HttpContext.Current != null) ? HttpContext.Current.Request.Url.Scheme : "http";
+            return scheme + "://" + domain.TrimEnd('/') + ResolveUrl(url);
+        }
+
+
+        /// <summary>
+        /// Resolved URL; with absolute, with the request's scheme and domain.
+        /// </summary>
+        public static string ResolveUrl(string url, bool absolute)
+        {
+            return absolute ? GetAbsoluteUrl(url, GetCurrentDomain()) : ResolveUrl(url);
+        }
+
+
+        /// <summary>
+        /// True if the site's URLs begin with the culture (settings key CMSUseLangPrefixForUrls of the site).
+        /// </summary>
+        [Obsolete("Culture-specific URLs replace the language prefix.")]
+        public static bool UseLangPrefixForUrls(string siteName)
+        {
+            return SettingsKeyProvider.GetBoolValue(siteName + ".CMSUseLangPrefixForUrls");
         }
     }
 }

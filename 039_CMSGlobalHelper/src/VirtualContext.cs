@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.Web;
 
@@ -44,6 +45,18 @@ namespace CMS.GlobalHelper
                 string[] segments = part.Split('?')[0].Split('/');
                 int index = Array.FindIndex(segments, s => s.Equals("user", StringComparison.OrdinalIgnoreCase));
                 return (index >= 0) && (index + 1 < segments.Length) && (segments[index + 1] != "");
+            }
+        }
+
+
+        /// <summary>
+        /// True if the request is made through a preview link: its virtual context holds the segment "pv".
+        /// </summary>
+        public static bool IsPreviewLinkInitialized
+        {
+            get
+            {
+                return IsInitialized && HttpContext.Current.Request.RawUrl.Split('?')[0].Split('/').Contains("pv", StringComparer.OrdinalIgnoreCase);
             }
         }
     }

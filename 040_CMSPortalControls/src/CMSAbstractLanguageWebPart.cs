@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
+using CMS.GlobalHelper;
 using CMS.Base;
+using CMS.DataEngine;
 using CMS.DocumentEngine;
 using CMS.Helpers;
 using CMS.Membership;

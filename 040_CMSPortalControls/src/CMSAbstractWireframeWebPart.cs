@@ -1,5 +1,6 @@
 using System.Data;
 
+using CMS.GlobalHelper;
 using CMS.FormEngine;
 using CMS.Helpers;
 using CMS.PortalControls;

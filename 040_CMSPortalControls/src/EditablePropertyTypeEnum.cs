@@ -1,3 +1,4 @@
+using CMS.GlobalHelper;
 using CMS.Helpers;
 
 namespace CMS.PortalControls

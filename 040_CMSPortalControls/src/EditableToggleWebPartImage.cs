@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Web.UI.WebControls;
 
+using CMS.GlobalHelper;
 using CMS.ExtendedControls;
 using CMS.Helpers;
 using CMS.PortalEngine;

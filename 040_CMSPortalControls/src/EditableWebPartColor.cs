@@ -4,6 +4,7 @@ using System.Text;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.PortalEngine;
 using CMS.Controls;

@@ -1,7 +1,9 @@
 using System;
 using System.Web.UI.WebControls;
+using CMS.GlobalHelper;
 using CMS.ExtendedControls;
 using CMS.Helpers;
+using CMS.SiteProvider;
 using CMS.PortalEngine;
 
 namespace CMS.PortalControls

@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
+using CMS.GlobalHelper;
 using CMS.ExtendedControls;
 using CMS.Controls;
 using CMS.Helpers;

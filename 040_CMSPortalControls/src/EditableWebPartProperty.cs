@@ -3,8 +3,10 @@ using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 
+using CMS.GlobalHelper;
 using CMS.ExtendedControls;
 using CMS.Helpers;
+using CMS.SiteProvider;
 using CMS.PortalEngine;
 
 using AjaxControlToolkit;

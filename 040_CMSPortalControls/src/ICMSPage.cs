@@ -35,6 +35,16 @@ namespace CMS.PortalControls
         /// If it already has one, the function will return a reference to the current ScriptManager instance.
         /// </summary>
         System.Web.UI.ScriptManager EnsureScriptManager();
+
+        /// <summary>
+        /// Manager of the page's document.
+        /// </summary>
+        CMS.Controls.ICMSDocumentManager DocumentManager { get; }
+
+        /// <summary>
+        /// Container at the end of the page (editor footers).
+        /// </summary>
+        System.Web.UI.Control FooterContainer { get; }
         
     }
 }

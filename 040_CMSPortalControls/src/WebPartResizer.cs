@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Web.UI.WebControls;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.ExtendedControls;
 using CMS.PortalEngine;

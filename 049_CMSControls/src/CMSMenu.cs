@@ -10,6 +10,7 @@ using System.Web.UI;
 using System.Web.UI.Design;
 using System.Web.UI.WebControls;
 
+using CMS.GlobalHelper;
 using CMS.ExtendedControls;
 using CMS.Helpers;
 using CMS.Base;
@@ -20,6 +21,7 @@ using CMS.FormControls;
 using CMS.MacroEngine;
 using CMS.Membership;
 using CMS.Localization;
+using CMS.SettingsProvider;
 
 namespace CMS.Controls
 {

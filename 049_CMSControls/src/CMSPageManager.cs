@@ -22,6 +22,7 @@ using CMS.CMSHelper;
 using CMS.ExtendedControls;
 using CMS.EventLog;
 using CMS.WorkflowEngine;
+using CMS.PortalControls;
 using CMS.VirtualPathHelper;
 
 using TreeNode = CMS.DocumentEngine.TreeNode;

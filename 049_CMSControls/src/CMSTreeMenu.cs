@@ -5,7 +5,9 @@ using System.Text;
 using System.Web;
 using System.Web.UI;
 
+using CMS.GlobalHelper;
 using CMS.Base;
+using CMS.ExtendedControls;
 using CMS.DataEngine;
 using CMS.FormControls;
 using CMS.Core;

@@ -15,5 +15,15 @@ namespace CMS.DataEngine
             var context = HttpContext.Current;
             return ((context != null) ? context.Request.UserAgent : null) ?? "";
         }
+
+
+        /// <summary>
+        /// True for Internet Explorer (its user agent names MSIE or Trident).
+        /// </summary>
+        public static bool IsIE()
+        {
+            string agent = GetUserAgent() ?? "";
+            return agent.Contains("MSIE") || agent.Contains("Trident/");
+        }
     }
 }

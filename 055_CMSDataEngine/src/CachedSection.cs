@@ -48,6 +48,12 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Whether the loaded data will be cached (caching is on).
+        /// </summary>
+        public bool Cached => mUseCache;
+
+
+        /// <summary>
         /// Whether the caller must load the data (it was not in the cache).
         /// </summary>
         public bool LoadData { get; private set; }

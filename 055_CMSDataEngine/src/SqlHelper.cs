@@ -23,5 +23,11 @@ namespace CMS.DataEngine
         {
             return SqlHelperClass.GetSafeQueryString(text, false);
         }
+
+
+        /// <summary>
+        /// True when the connection string of the database is set.
+        /// </summary>
+        public static bool IsDatabaseAvailable => ConnectionHelper.IsConnectionStringInitialized;
     }
 }

@@ -87,5 +87,14 @@ namespace CMS
         {
             return value.LastIndexOf(character, startIndex, count);
         }
+
+
+        /// <summary>
+        /// Index of the text in the string (ordinal), or -1.
+        /// </summary>
+        public static int IndexOfCSafe(this string value, string text)
+        {
+            return value.IndexOf(text, StringComparison.Ordinal);
+        }
     }
 }

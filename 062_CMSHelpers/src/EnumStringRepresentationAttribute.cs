@@ -26,4 +26,13 @@ namespace CMS.Helpers
             StringRepresentation = stringRepresentation;
         }
     }
+
+
+    /// <summary>
+    /// Marks the enum member used when a string matches no member.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class EnumDefaultValueAttribute : Attribute
+    {
+    }
 }

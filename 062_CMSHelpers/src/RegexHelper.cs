@@ -27,5 +27,11 @@ namespace CMS.Helpers
         {
             return mRegexes.GetOrAdd((int)options + "|" + pattern, key => new Regex(pattern, options | RegexOptions.Compiled | RegexOptions.CultureInvariant));
         }
+
+
+        /// <summary>
+        /// Options of the regular expressions of the application: compiled, culture invariant.
+        /// </summary>
+        public const RegexOptions DefaultOptions = RegexOptions.Compiled | RegexOptions.CultureInvariant;
     }
 }

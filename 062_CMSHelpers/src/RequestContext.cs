@@ -32,5 +32,23 @@ namespace CMS.Helpers
                 return (context != null) ? context.Request.UserHostAddress : null;
             }
         }
+
+
+        /// <summary>
+        /// Raw URL of the request (with the application path and query), null outside a request.
+        /// </summary>
+        public static string RawURL => CMS.GlobalHelper.URLHelper.RawUrl;
+
+
+        /// <summary>
+        /// Application-relative URL of the request ("~/a.aspx?x=1"), null outside a request.
+        /// </summary>
+        public static string CurrentURL => CMS.GlobalHelper.URLHelper.CurrentURL;
+
+
+        /// <summary>
+        /// True for a request over HTTPS.
+        /// </summary>
+        public static bool IsSSL => (System.Web.HttpContext.Current != null) && System.Web.HttpContext.Current.Request.IsSecureConnection;
     }
 }

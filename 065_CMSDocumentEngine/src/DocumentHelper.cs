@@ -276,6 +276,15 @@ namespace CMS.DocumentEngine
             return tree.SelectSingleDocument(node.DocumentID);
         }
 
+
+        /// <summary>
+        /// The culture version of the document ID, or null.
+        /// </summary>
+        public static TreeNode GetDocument(int documentId, TreeProvider tree)
+        {
+            return tree.SelectSingleDocument(documentId);
+        }
+
         #endregion
     }
 }

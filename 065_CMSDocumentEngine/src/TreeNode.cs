@@ -220,6 +220,18 @@ namespace CMS.DocumentEngine
 
 
         /// <summary>
+        /// ID of the user who checked the document out, 0 for none.
+        /// </summary>
+        public int DocumentCheckedOutByUserID => GetIntegerValue("DocumentCheckedOutByUserID", 0);
+
+
+        /// <summary>
+        /// True while the document is checked out.
+        /// </summary>
+        public bool IsCheckedOut => DocumentCheckedOutByUserID > 0;
+
+
+        /// <summary>
         /// Name of the document (its node name when it has none).
         /// </summary>
         public string GetDocumentName()

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace CMS.DocumentEngine
@@ -50,6 +52,47 @@ namespace CMS.DocumentEngine
         {
             string alias = Regex.Replace(name ?? "", @"[^\w\-\.]+", "-");
             return Regex.Replace(alias, "-{2,}", "-").Trim('-');
+        }
+
+
+        /// <summary>
+        /// Caption of a menu item: the menu caption, else the document name.
+        /// </summary>
+        public static string GetMenuCaption(string menuCaption, string documentName)
+        {
+            return string.IsNullOrEmpty(menuCaption) ? documentName : menuCaption;
+        }
+
+
+        /// <summary>
+        /// URL a menu item redirects to: the redirection URL with its macros resolved, else (redirecting to the first child)
+        /// the URL of the document's first child; null for neither.
+        /// </summary>
+        /// <param name="documentGuid">GUID of the culture version</param>
+        /// <param name="siteId">Site of the document</param>
+        /// <param name="redirectUrl">Redirection URL of the menu item</param>
+        /// <param name="redirectToFirstChild">Redirect to the first child</param>
+        /// <param name="resolver">Resolver of the URL's macros</param>
+        public static string GetRedirectionUrl(Guid documentGuid, int siteId, string redirectUrl, bool redirectToFirstChild, CMS.DataEngine.MacroResolver resolver)
+        {
+            if (!string.IsNullOrEmpty(redirectUrl))
+            {
+                return (resolver != null) ? resolver.ResolveMacros(redirectUrl) : redirectUrl;
+            }
+            if (!redirectToFirstChild || (documentGuid == Guid.Empty))
+            {
+                return null;
+            }
+            var tree = new TreeProvider();
+            string siteName = CMS.SiteProvider.SiteInfoProvider.GetSiteName(siteId);
+            var parent = tree.SelectNodes(siteName, "/%", TreeProvider.ALL_CULTURES, false, null, "DocumentGUID = '" + documentGuid + "'", null, -1, false).Tables.Cast<System.Data.DataTable>().SelectMany(t => t.Rows.Cast<System.Data.DataRow>()).FirstOrDefault();
+            if (parent == null)
+            {
+                return null;
+            }
+            var child = tree.SelectNodes(siteName, parent["NodeAliasPath"].ToString().TrimEnd('/') + "/%", parent["DocumentCulture"].ToString(), true, null, "NodeParentID = " + parent["NodeID"], "NodeName", 1, true)
+                .Tables.Cast<System.Data.DataTable>().SelectMany(t => t.Rows.Cast<System.Data.DataRow>()).OrderBy(r => r["NodeName"].ToString()).FirstOrDefault();
+            return (child != null) ? GetUrl(child["NodeAliasPath"].ToString()) : null;
         }
     }
 }

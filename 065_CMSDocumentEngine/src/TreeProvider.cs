@@ -22,6 +22,18 @@ namespace CMS.DocumentEngine
         /// </summary>
         public const string ALL_CULTURES = "##ALL##";
 
+
+        /// <summary>
+        /// True to leave out the duplicates of linked documents (documents are not linked here, so there are none).
+        /// </summary>
+        public bool FilterOutDuplicates { get; set; } = true;
+
+
+        /// <summary>
+        /// True to use the default culture's version of documents not translated (the default of the selections).
+        /// </summary>
+        public bool CombineWithDefaultCulture { get; set; }
+
         private GeneralConnection mConnection;
 
 

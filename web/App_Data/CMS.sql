@@ -809,3 +809,32 @@ CREATE TABLE CMS_AlternativeForm (
     FormLastModified datetime NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.alternativeform', N'CMS_AlternativeForm');
+-- Menus (049 CMSMenu, CMSTreeMenu): the menu settings of the documents, their URL paths, GUIDs and editable content (013 PageInfo),
+-- a linked node's original.
+ALTER TABLE CMS_Tree ADD COLUMN NodeLinkedNodeID int NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentGUID uniqueidentifier NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentUrlPath nvarchar(450) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentContent nvarchar(4000) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuCaption nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemHideInNavigation bit NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemInactive bit NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuRedirectUrl nvarchar(450) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuRedirectToFirstChild bit NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuJavascript nvarchar(450) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuClass nvarchar(100) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuClassOver nvarchar(100) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuClassHighlighted nvarchar(100) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuStyle nvarchar(100) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuStyleOver nvarchar(100) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuStyleHighlighted nvarchar(100) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemImage nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemImageOver nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemImageHighlighted nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemLeftImage nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemLeftImageOver nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemLeftImageHighlighted nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemRightImage nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemRightImageOver nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemRightImageHighlighted nvarchar(200) NULL;
+ALTER TABLE CMS_WebPart ADD COLUMN WebPartFileName nvarchar(200) NULL;
+ALTER TABLE CMS_Document ADD COLUMN DocumentCheckedOutByUserID int NULL;

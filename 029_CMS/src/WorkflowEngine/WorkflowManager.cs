@@ -22,6 +22,34 @@ namespace CMS.WorkflowEngine
         public TreeProvider TreeProvider { get; private set; }
 
 
+        /// <summary>
+        /// Workflow manager of the tree provider's documents.
+        /// </summary>
+        public static WorkflowManager GetInstance(TreeProvider tree)
+        {
+            return new WorkflowManager(tree);
+        }
+
+
+        /// <summary>
+        /// Workflow the document is in (that of its step), null for none.
+        /// </summary>
+        public WorkflowInfo GetNodeWorkflow(TreeNode node)
+        {
+            var step = GetStepInfo(node);
+            return (step != null) ? new WorkflowInfo { WorkflowID = step.StepWorkflowID } : null;
+        }
+
+
+        /// <summary>
+        /// True if the user may do the action in the document's step: one who may modify the document.
+        /// </summary>
+        public bool CheckStepPermissions(TreeNode node, CMS.SiteProvider.UserInfo user, WorkflowActionEnum action)
+        {
+            return DocumentSecurityHelper.IsAuthorizedPerDocument(node, NodePermissionsEnum.Modify, false, node.DocumentCulture, user) == AuthorizationResultEnum.Allowed;
+        }
+
+
         public override string EventLogSource
         {
             get

@@ -23,6 +23,28 @@ namespace CMS.WorkflowEngine
 
 
         /// <summary>
+        /// Display name.
+        /// </summary>
+        public virtual string StepDisplayName
+        {
+            get { return GetStringValue("StepDisplayName", ""); }
+            set { SetValue("StepDisplayName", value); }
+        }
+
+
+        /// <summary>
+        /// True for the first step of the workflow (editing).
+        /// </summary>
+        public virtual bool StepIsDefault => StepOrder <= 1;
+
+
+        /// <summary>
+        /// True for the last step of the workflow (published).
+        /// </summary>
+        public virtual bool StepIsPublished => WorkflowStepInfoProvider.GetNextStep(this) == null;
+
+
+        /// <summary>
         /// Type information.
         /// </summary>
         public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WorkflowStepInfoProvider), OBJECT_TYPE, "cms.workflowstep", "StepID", null, null, "StepName", "StepDisplayName", null, null, "StepWorkflowID", null);

@@ -677,5 +677,29 @@ namespace CMS.DataEngine
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Sets the objects whose values the macros read (by name) without naming them.
+        /// </summary>
+        public void SetAnonymousSourceData(params object[] data)
+        {
+            mSourceData = data;
+        }
+
+
+        /// <summary>
+        /// The path with its path macros resolved against the current document's path by the request's resolver
+        /// ("./" and "../" parts, {0}... segments); a path the resolver does not handle stays as it is.
+        /// </summary>
+        /// <param name="path">Path</param>
+        /// <param name="escapeSpecChars">Not used: paths are resolved as they are</param>
+        public static string ResolveCurrentPath(string path, bool escapeSpecChars = false)
+        {
+            object result = null;
+            bool match;
+            GetInstance().ResolvePathMacro(path, ref result, out match);
+            return match ? Convert.ToString(result) : path;
+        }
     }
 }

@@ -41,6 +41,35 @@ namespace CMS.FormEngine
         /// </summary>
         /// <param name="fieldName">Field (column) name</param>
         /// <summary>
+        /// New data row of a table with a (string) column for each field.
+        /// </summary>
+        /// <param name="convertColumnNames">Not used: the column names are the field names</param>
+        public System.Data.DataRow GetDataRow(bool convertColumnNames)
+        {
+            var table = new System.Data.DataTable();
+            foreach (var field in ItemsList.OfType<FormFieldInfo>())
+            {
+                table.Columns.Add(field.Name, typeof(string));
+            }
+            return table.NewRow();
+        }
+
+
+        /// <summary>
+        /// Puts the default values of the fields into the row.
+        /// </summary>
+        /// <param name="dr">Row of GetDataRow</param>
+        /// <param name="enableMacros">Not used: the default values are taken as they are</param>
+        public void LoadDefaultValues(System.Data.DataRow dr, bool enableMacros)
+        {
+            foreach (var field in ItemsList.OfType<FormFieldInfo>().Where(f => dr.Table.Columns.Contains(f.Name)))
+            {
+                dr[field.Name] = (object)field.DefaultValue ?? System.DBNull.Value;
+            }
+        }
+
+
+        /// <summary>
         /// Form definition of the items: &lt;form&gt; with the XML of each item.
         /// </summary>
         public string GetXmlDefinition()
@@ -97,6 +126,11 @@ namespace CMS.FormEngine
         /// </summary>
         public bool DisplayInSimpleMode { get; set; }
 
+        /// <summary>
+        /// Default value of the field, null for none.
+        /// </summary>
+        public string DefaultValue { get; set; }
+
 
         /// <summary>
         /// Empty field.
@@ -117,6 +151,7 @@ namespace CMS.FormEngine
             MaxValue = field.GetAttribute("maxvalue");
             Visible = field.GetAttribute("visible") != "false";
             DisplayInSimpleMode = field.GetAttribute("displayinsimplemode") != "false";
+            DefaultValue = field.HasAttribute("defaultvalue") ? field.GetAttribute("defaultvalue") : null;
         }
 
 
@@ -142,6 +177,10 @@ namespace CMS.FormEngine
             field.SetAttribute("maxvalue", MaxValue);
             field.SetAttribute("visible", Visible ? "true" : "false");
             field.SetAttribute("displayinsimplemode", DisplayInSimpleMode ? "true" : "false");
+            if (DefaultValue != null)
+            {
+                field.SetAttribute("defaultvalue", DefaultValue);
+            }
             return field;
         }
     }

@@ -1,0 +1,31 @@
+using CMS.GlobalHelper;
+using CMS.SettingsProvider;
+
+namespace CMS.URLRewritingEngine
+{
+    /// <summary>
+    /// URLs of the current request as the URL rewriting sees them, and the site's URL settings.
+    /// </summary>
+    public static class URLRewriter
+    {
+        /// <summary>
+        /// Raw URL of the request (with the application path and query), null outside a request.
+        /// </summary>
+        public static string RawUrl => URLHelper.RawUrl;
+
+
+        /// <summary>
+        /// Application-relative URL of the request ("~/a.aspx?x=1"), null outside a request.
+        /// </summary>
+        public static string CurrentURL => URLHelper.CurrentURL;
+
+
+        /// <summary>
+        /// True if the site's cultures have their own domains (settings key CMSUseDomainForCulture of the site).
+        /// </summary>
+        public static bool UseDomainForCulture(string siteName)
+        {
+            return SettingsKeyProvider.GetBoolValue(siteName + ".CMSUseDomainForCulture");
+        }
+    }
+}
