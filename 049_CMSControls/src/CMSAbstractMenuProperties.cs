@@ -217,7 +217,7 @@ namespace CMS.Controls
         /// </summary>
         public virtual string GetItemUrl(string aliasPath, string urlPath, bool isLink)
         {
-            return TreePathUtils.GetUrl(string.IsNullOrEmpty(urlPath) || isLink ? aliasPath : urlPath);
+            return URLHelper.ResolveUrl(TreePathUtils.GetUrl(string.IsNullOrEmpty(urlPath) || isLink ? aliasPath : urlPath));
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using System.Linq;
 // Stands in for SQL Server: one connection to a SQLite database (Mono.Data.Sqlite) with at most one
 // open transaction, behaving like the SqlClient DataConnection of 057_CMSCustomDataProvider; the
 // query text goes through TSqlRewriter first.
@@ -114,6 +115,7 @@ namespace CMS.SqlServerStub
                     {
                         ad.Fill(ds);
                     }
+                    NarrowIntegers(ds);
                 }
             }
             catch (SqliteException ex)
@@ -269,6 +271,35 @@ namespace CMS.SqlServerStub
                 mNativeConnection = null;
             }
             GC.SuppressFinalize(this);
+        }
+
+
+        /// <summary>
+        /// SQL Server reads int columns (IDENTITY keys too) as Int32, SQLite its INTEGER keys as Int64: the Int64 columns
+        /// whose values all fit are given as Int32, as callers cast them to int.
+        /// </summary>
+        private static void NarrowIntegers(DataSet ds)
+        {
+            foreach (DataTable table in ds.Tables)
+            {
+                var wide = table.Columns.Cast<DataColumn>().Where(c => (c.DataType == typeof(long)) && table.Rows.Cast<DataRow>().All(r => (r[c] == DBNull.Value) || (((long)r[c] >= int.MinValue) && ((long)r[c] <= int.MaxValue)))).ToList();
+                foreach (DataColumn column in wide)
+                {
+                    var values = table.Rows.Cast<DataRow>().Select(r => r[column]).ToList();
+                    var narrow = new DataColumn(column.ColumnName + "\u0001", typeof(int));
+                    table.Columns.Add(narrow);
+                    for (int r = 0; r < values.Count; r++)
+                    {
+                        table.Rows[r][narrow] = (values[r] == DBNull.Value) ? (object)DBNull.Value : Convert.ToInt32(values[r]);
+                    }
+                    int ordinal = column.Ordinal;
+                    string name = column.ColumnName;
+                    table.Columns.Remove(column);
+                    narrow.ColumnName = name;
+                    narrow.SetOrdinal(ordinal);
+                }
+                table.AcceptChanges();
+            }
         }
     }
 }
