@@ -67,6 +67,26 @@ namespace CMS.Tests
         }
 
 
+        /// <summary>
+        /// LoadFromXML takes the root element as the level (its value attribute read as 0), so GetXML output, whose root
+        /// holds the levels, loads no transformations.
+        /// </summary>
+        [Fact]
+        public void RichTransformationsLoadTheRootAsLevelZero()
+        {
+            var saved = new TransformationCollection();
+            saved.SetTransformation(new RichTransformation { ID = "news", ClassName = "cms.news", Templates = { { UniViewItemType.Item, "news.default" } } }, 2);
+            var loaded = new TransformationCollection();
+            loaded.LoadFromXML("<level value=\"1\"><class value=\"cms.news\" Item=\"news.default\" /></level>");
+            var reloaded = new TransformationCollection();
+            reloaded.LoadFromXML(saved.GetXML());
+
+            Assert.Equal("<Transformations><level value=\"2\"><class value=\"cms.news\" Item=\"news.default\" /></level></Transformations>", saved.GetXML());
+            Assert.Equal("cms.news news.default", loaded.GetTransformations(0)[""].ClassName + " " + loaded.GetTransformations(0)[""].GetTransformation(UniViewItemType.Item));
+            Assert.Throws<KeyNotFoundException>(() => reloaded.GetTransformations(0));
+        }
+
+
         private const string EditPage = "<%@ Page Language=\"C#\" Inherits=\"CMS.Tests.EditablePage\" EnableEventValidation=\"false\" %>"
             + "<%@ Register Assembly=\"CMS\" Namespace=\"CMS.Controls\" TagPrefix=\"cms\" %><%@ Register Assembly=\"CMS.Tests\" Namespace=\"CMS.Tests\" TagPrefix=\"t\" %>"
             + "<form runat=\"server\"><cms:CMSPageManager ID=\"manager\" runat=\"server\" PageAliasPath=\"/News\" /><t:EditableRegion ID=\"text\" runat=\"server\" /></form>";

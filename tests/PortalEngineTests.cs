@@ -95,6 +95,57 @@ namespace CMS.Tests
             var host = Page("tree", "CMS.Tests.PortalEngineTests.WebPartTree()");
 
             Assert.Equal("0:Categories[Categories];-1:Top[Top];--2:Inner[Inner];---p1:Menu[menu];-p2:Orphan[orphan]|Inner", host.Request("GET", "/tree.aspx").Body);
+
+            var doc = new System.Xml.XmlDocument();
+            var binding = new WebPartBindingInfo(new WebPartBindingInfo { SourceWebPart = "menu", SourceProperty = "Path", TargetProperty = "Path" }.GetXmlNode(doc));
+            Assert.Equal("menu.Path>Path", binding.SourceWebPart + "." + binding.SourceProperty + ">" + binding.TargetProperty);
         }
+
+
+
+        /// <summary>
+        /// Cultures of the root page (en-US, with cs-CZ added to the site) as "url culture" lines, all and without the
+        /// current one; the design mode code of an editable property; the default control type of a wireframe.
+        /// </summary>
+        public static string LanguagesAndWireframes()
+        {
+            CMS.SettingsProvider.SqlHelperClass.ExecuteQuery("INSERT INTO CMS_Culture (CultureName, CultureCode, CultureShortName) VALUES ('Czech', 'cs-CZ', 'Czech'); INSERT INTO CMS_SiteCulture (SiteID, CultureID) VALUES (1, 2)", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            CMS.CMSHelper.CMSContext.CurrentPageInfo = PageInfoProvider.GetPageInfo("Default", "/", "en-US", null, false);
+            var language = new CMS.PortalControls.CMSAbstractLanguageWebPart();
+            Func<string> cultures = () => string.Join(",", language.GetCultures().Select(c => c[0] + " " + c[1]));
+            string all = cultures();
+            language.HideCurrentCulture = true;
+
+            PortalContext.SetViewMode(ViewModeEnum.Design);
+            var page = (System.Web.UI.Page)HttpContext.Current.Handler;
+            var part = new Wireframe { ID = "wp", PartInfo = new WebPartInfo { WebPartProperties = "<form><field column=\"ControlType\" defaultvalue=\"button\" /></form>" } };
+            page.Controls.Add(part);
+            string code = CMS.PortalControls.EditableWebPartProperty.GetHTMLCode("el", part, "Text", 0, CMS.PortalControls.EditablePropertyTypeEnum.TextBox, "[x] done", null, null, null, true);
+            return all + "|" + cultures() + "|" + code + "|" + part.Type;
+        }
+
+
+        [Fact]
+        public void J37_CulturesGiveLanguageUrlsDesignModeEditsPropertiesAndWireframeTypeDefaultsFromItsForm()
+        {
+            var host = Page("lang", "CMS.Tests.PortalEngineTests.LanguagesAndWireframes()");
+
+            string[] result = host.Request("GET", "/lang.aspx").Body.Split('|');
+
+            Assert.Equal("~/lang.aspx?lang=cs-CZ cs-CZ,~/lang.aspx?lang=en-US en-US", result[0]);
+            Assert.Equal("~/lang.aspx?lang=cs-CZ cs-CZ", result[1]);
+            Assert.Equal("<span id=\"el\" ondblclick=\"EditTextProperty(event, this, 'wp', 'Text', 'TextBox', 0, false, '[x] done'); return false;\" title=\"EditableWebPartProperty.Hint\">"
+                + "<span class=\"WireframeCheckBoxChecked\">&nbsp;</span> done</span>", result[2]);
+            Assert.Equal("button", result[3]);
+        }
+    }
+
+
+    /// <summary>
+    /// Wireframe web part showing its control type.
+    /// </summary>
+    public class Wireframe : CMS.PortalControls.CMSAbstractWireframeWebPart
+    {
+        public string Type => ControlType;
     }
 }
