@@ -56,6 +56,8 @@ case "$1" in
         log=$(mktemp)
         mono "$runner" tests/bin/CMS.Tests.dll -noappdomain -parallel none | tee "$log"
         status=${PIPESTATUS[0]}
+        # Stand-ins the tests started and that outlived the runner
+        pkill -f "$ROOT/tests/bin/[A-Za-z]*Stub.exe" || true
         set -e
         summary=$(grep -E "Total: [0-9]+" "$log" | tail -1)
         total=$(echo "$summary" | sed -E 's/.*Total: ([0-9]+).*/\1/')
