@@ -46,5 +46,18 @@ namespace CMS.SiteProvider
                 }
             }
         }
+
+
+        /// <summary>
+        /// Deletes the meta files of the object (of the group; all groups for null).
+        /// </summary>
+        /// <param name="objectId">Object ID</param>
+        /// <param name="objectType">Object type</param>
+        /// <param name="category">Meta file group name, null for all</param>
+        public static void DeleteFiles(int objectId, string objectType, string category)
+        {
+            SqlHelperClass.ExecuteQuery("DELETE FROM CMS_MetaFile WHERE MetaFileObjectID = @ObjectID AND MetaFileObjectType = @ObjectType AND (@Group IS NULL OR MetaFileGroupName = @Group)",
+                new object[,] { { "@ObjectID", objectId, null }, { "@ObjectType", objectType, null }, { "@Group", (object)category ?? System.DBNull.Value, null } }, QueryTypeEnum.SQLQuery);
+        }
     }
 }

@@ -50,6 +50,16 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// Total price of an order in the main currency from which shipping is free, 0 for none.
+        /// </summary>
+        public virtual double SiteStoreShippingFreeLimit
+        {
+            get { return GetDoubleValue("SiteStoreShippingFreeLimit", 0); }
+            set { SetValue("SiteStoreShippingFreeLimit", value); }
+        }
+
+
+        /// <summary>
         /// Creates the site from the source site's data: the same data when keepSourceData, else a copy.
         /// </summary>
         public SiteInfo(SiteInfo sourceInfo, bool keepSourceData)

@@ -153,5 +153,15 @@ namespace CMS.SiteProvider
         {
             return SettingsKeyProvider.GetBoolValue(siteName + ".CMSCombineImagesWithDefaultCulture");
         }
+
+
+        /// <summary>
+        /// Empties the provider's hashtables of sites.
+        /// </summary>
+        /// <param name="logTasks">Not used: the hashtables of the other servers are not cleared</param>
+        public static void Clear(bool logTasks)
+        {
+            ProviderObject.ClearHashtables(logTasks);
+        }
     }
 }

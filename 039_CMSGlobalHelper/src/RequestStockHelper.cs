@@ -31,6 +31,42 @@ namespace CMS.GlobalHelper
         }
 
 
+        /// <summary>
+        /// Keeps the value under the key for the rest of the request.
+        /// </summary>
+        public static void Add(string key, object value)
+        {
+            HttpContext context = HttpContext.Current;
+            if (context != null)
+            {
+                context.Items[key] = value;
+            }
+        }
+
+
+        /// <summary>
+        /// The value kept under the key (Add(key, value)), null for none.
+        /// </summary>
+        public static object GetItem(string key)
+        {
+            HttpContext context = HttpContext.Current;
+            return (context != null) ? context.Items[key] : null;
+        }
+
+
+        /// <summary>
+        /// Drops the value kept under the key (Add(key, value)).
+        /// </summary>
+        public static void Remove(string key)
+        {
+            HttpContext context = HttpContext.Current;
+            if (context != null)
+            {
+                context.Items.Remove(key);
+            }
+        }
+
+
         private static Hashtable GetStorage(string storageKey, bool create)
         {
             HttpContext context = HttpContext.Current;

@@ -48,5 +48,39 @@ namespace CMS.GlobalHelper
             }
             return false;
         }
+    
+
+        /// <summary>
+        /// What the provider of the object type loads into its hashtables up front: the app setting
+        /// CMSLoadHashtables (None or All) when set, else the default value.
+        /// </summary>
+        /// <param name="objectType">Object type of the provider</param>
+        /// <param name="defaultValue">Value without the setting</param>
+        public static LoadHashtableEnum LoadHashTables(string objectType, LoadHashtableEnum defaultValue = LoadHashtableEnum.All)
+        {
+            LoadHashtableEnum value;
+            return System.Enum.TryParse(AppSettings["CMSLoadHashtables"], true, out value) ? value : defaultValue;
+        }
+
+
+        /// <summary>
+        /// Empties the provider hashtables under the lock, so that they are loaded again.
+        /// </summary>
+        /// <param name="tableLock">Lock of the provider's loading</param>
+        /// <param name="logTasks">Not used: there are no web farm tasks for the hashtables of other servers</param>
+        /// <param name="tables">Hashtables, null ones are skipped</param>
+        public static void ClearTables(object tableLock, bool logTasks, params ProviderHashtable[] tables)
+        {
+            lock (tableLock)
+            {
+                foreach (ProviderHashtable table in tables)
+                {
+                    if (table != null)
+                    {
+                        table.Clear();
+                    }
+                }
+            }
+        }
     }
 }

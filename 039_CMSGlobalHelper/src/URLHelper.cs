@@ -201,5 +201,27 @@ namespace CMS.GlobalHelper
             string domain = GetCurrentDomain();
             return (domain == "") ? "" : HttpContext.Current.Request.Url.Scheme + "://" + domain + HttpRuntime.AppDomainAppVirtualPath.TrimEnd('/');
         }
+
+
+        /// <summary>
+        /// The text made safe for a part of a URL: each run of characters other than letters, digits, '-', '_'
+        /// and '.' becomes one '-'.
+        /// </summary>
+        /// <param name="text">Text</param>
+        /// <param name="siteName">Site name</param>
+        public static string GetSafeUrlPart(string text, string siteName)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(text ?? "", @"[^\w\-\.]+", "-").Trim('-');
+        }
+
+
+        /// <summary>
+        /// Extension of the site's friendly URLs (settings key CMSFriendlyURLExtension), empty for none.
+        /// </summary>
+        /// <param name="siteName">Site name</param>
+        public static string GetFriendlyExtension(string siteName)
+        {
+            return CMS.SettingsProvider.SettingsKeyProvider.GetStringValue(siteName + ".CMSFriendlyURLExtension");
+        }
     }
 }

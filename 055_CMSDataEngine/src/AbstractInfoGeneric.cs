@@ -54,6 +54,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Deserialization constructor of an object of the type.
+        /// </summary>
+        protected AbstractInfo(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context, TypeInfo typeInfo)
+            : base(info, context)
+        {
+        }
+
+
+        /// <summary>
         /// Union of the column name lists in their order, each name once whatever its case; null lists are skipped.
         /// </summary>
         protected List<string> CombineColumnNames(params IEnumerable<string>[] lists)

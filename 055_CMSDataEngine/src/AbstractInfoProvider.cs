@@ -2,6 +2,7 @@ using System;
 using System.Data;
 
 using CMS.SettingsProvider;
+using CMS.SiteProvider;
 
 namespace CMS.DataEngine
 {
@@ -102,12 +103,93 @@ namespace CMS.DataEngine
         #region "Reading"
 
         /// <summary>
-        /// Query for the objects of the type.
+        /// Query for the objects of the type. Under a request domain, a type that needs a licence feature
+        /// (TypeInfo.Feature) is refused with a LicenseException unless the domain's licence grants it.
         /// </summary>
-        /// <param name="checkLicense">Not used yet: no licence limits the object types of this issue</param>
+        /// <param name="checkLicense">Check the licence of the request domain</param>
         public virtual ObjectQuery<TInfo> GetObjectQuery(bool checkLicense = true)
         {
+            if (checkLicense && (mTypeInfo.Feature != null))
+            {
+                string domain = CMS.GlobalHelper.URLHelper.GetCurrentDomain();
+                if (!string.IsNullOrEmpty(domain))
+                {
+                    CMS.LicenseProvider.LicenseHelper.RequestFeature(domain, mTypeInfo.Feature.Value);
+                }
+            }
             return new ObjectQuery<TInfo>();
+        }
+
+
+        /// <summary>
+        /// New empty object of the type.
+        /// </summary>
+        protected static TInfo NewInfo()
+        {
+            return new TInfo();
+        }
+
+
+        /// <summary>
+        /// Query for the first object of the type (the object itself when converted to TInfo).
+        /// </summary>
+        protected static ObjectQuery<TInfo> GetSingleObject()
+        {
+            return ProviderObject.GetObjectQuery().TopN(1);
+        }
+
+
+        /// <summary>
+        /// The first object of the type that matches the where condition, or null.
+        /// </summary>
+        protected static TInfo GetInfo(string where)
+        {
+            return GetSingleObject().Where(where);
+        }
+
+
+        /// <summary>
+        /// The object of the site with the code name, else (when searchGlobal) the global one of that name, or null.
+        /// </summary>
+        public virtual TInfo GetInfoByCodeName(string codeName, int siteId, bool useHashtable, bool searchGlobal)
+        {
+            TInfo info = (siteId > 0) ? GetInfoByCodeName(codeName, siteId, useHashtable) : null;
+            if ((info == null) && searchGlobal && !string.IsNullOrEmpty(codeName) && (mTypeInfo.CodeNameColumn != TypeInfo.COLUMN_NAME_UNKNOWN))
+            {
+                info = GetObjectQuery().WhereEquals(mTypeInfo.CodeNameColumn, codeName).Where("[" + mTypeInfo.SiteIDColumn + "] IS NULL").TopN(1);
+            }
+            return info;
+        }
+
+
+        /// <summary>
+        /// True when something uses the object: the class's query checkdependencies (@ID) returns rows.
+        /// </summary>
+        public virtual bool CheckObjectDependencies(int id)
+        {
+            DataSet ds = ConnectionHelper.GetConnection().ExecuteQuery(mTypeInfo.ObjectClassName + ".checkdependencies", new object[,] { { "@ID", id, null } });
+            return (ds.Tables.Count > 0) && (ds.Tables[0].Rows.Count > 0);
+        }
+
+
+        /// <summary>
+        /// The where condition limited to the objects of the site, and to the global ones too when the site's
+        /// setting keyName is on (with includeGlobal); for no site (0), to the global ones.
+        /// </summary>
+        protected static string AddSiteWhereCondition(string where, int siteId, string keyName, bool includeGlobal)
+        {
+            string column = "[" + ProviderObject.TypeInfo.SiteIDColumn + "]";
+            string site = column + " IS NULL";
+            if (siteId > 0)
+            {
+                SiteInfo siteInfo = SiteInfoProvider.GetSiteInfo(siteId);
+                site = column + " = " + siteId;
+                if (includeGlobal && (siteInfo != null) && SettingsKeyProvider.GetBoolValue(siteInfo.SiteName + "." + keyName))
+                {
+                    site += " OR " + column + " IS NULL";
+                }
+            }
+            return string.IsNullOrEmpty(where) ? "(" + site + ")" : "(" + where + ") AND (" + site + ")";
         }
 
 

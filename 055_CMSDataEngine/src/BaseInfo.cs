@@ -239,6 +239,18 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// True for a global object: one without a site.
+        /// </summary>
+        public virtual bool IsGlobal
+        {
+            get
+            {
+                return (ObjectSiteID == 0);
+            }
+        }
+
+
+        /// <summary>
         /// Code name of the object, empty when the type has no code name column.
         /// </summary>
         public virtual string ObjectCodeName
@@ -506,6 +518,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Sets the value of the column; the default value is stored as null.
+        /// </summary>
+        public bool SetValue(string columnName, object value, object defaultValue)
+        {
+            return SetValue(columnName, Equals(value, defaultValue) ? null : value);
+        }
+
+
+        /// <summary>
         /// Integer value of the column, or the default value.
         /// </summary>
         public int GetIntegerValue(string columnName, int defaultValue)
@@ -542,6 +563,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Double value of the column, or the default value.
+        /// </summary>
+        public double GetDoubleValue(string columnName, double defaultValue)
+        {
+            return ValidationHelper.GetDouble(GetValue(columnName), defaultValue);
+        }
+
+
+        /// <summary>
         /// Boolean value of the column, or the default value.
         /// </summary>
         public bool GetBooleanValue(string columnName, bool defaultValue)
@@ -553,6 +583,15 @@ namespace CMS.DataEngine
 
 
         #region "Object operations"
+
+        /// <summary>
+        /// Inserts the object as a clone of the original object.
+        /// </summary>
+        protected virtual void InsertAsCloneInternal(CloneSettings settings, CloneResult result, BaseInfo originalObject)
+        {
+            SetObject();
+        }
+
 
         /// <summary>
         /// Inserts or updates the object (public through Generalized).

@@ -58,6 +58,25 @@ namespace CMS.DataEngine
         /// <summary>
         /// Runs the named query with the where condition, order, top N rows (when above 0) and columns given.
         /// </summary>
+        public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN)
+        {
+            return ExecuteQuery(queryName, parameters, where, orderBy, topN, null);
+        }
+
+
+        /// <summary>
+        /// Runs the query text (not a named query) of the type.
+        /// </summary>
+        /// <param name="queryText">Query text</param>
+        /// <param name="parameters">Parameters</param>
+        /// <param name="queryType">Query type</param>
+        /// <param name="transaction">Not used: the query runs in the connection's current transaction, if any</param>
+        public DataSet ExecuteQuery(string queryText, object[,] parameters, QueryTypeEnum queryType, bool transaction)
+        {
+            return mDataConnection.ExecuteQuery(queryText, parameters, queryType);
+        }
+
+
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns)
         {
             return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns), parameters, QueryTypeEnum.SQLQuery);

@@ -13,6 +13,41 @@ namespace CMS.DataEngine
         /// <summary>
         /// All objects of the type at the first read.
         /// </summary>
-        All
+        All,
+
+        /// <summary>
+        /// Nothing (the name some providers use).
+        /// </summary>
+        Nothing = None,
+
+        /// <summary>
+        /// Nothing (the name some providers use).
+        /// </summary>
+        nothing = None,
+
+        /// <summary>
+        /// All objects (the name some providers use).
+        /// </summary>
+        HashAll = All,
+
+        /// <summary>
+        /// All objects (the name some providers use).
+        /// </summary>
+        Both = All,
+
+        /// <summary>
+        /// All objects (the name some providers use).
+        /// </summary>
+        dependencies = All,
+
+        /// <summary>
+        /// All objects (the name some providers use).
+        /// </summary>
+        BySiteName = All,
+
+        /// <summary>
+        /// All objects (the name some providers use).
+        /// </summary>
+        GetAndSet = All
     }
 }

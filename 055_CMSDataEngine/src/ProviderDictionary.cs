@@ -43,6 +43,16 @@ namespace CMS.DataEngine
             value = stored as IInfoObject;
             return found;
         }
+
+
+        /// <summary>
+        /// Empties the dictionary.
+        /// </summary>
+        /// <param name="logTasks">Not used: there are no web farm tasks yet</param>
+        public void Clear(bool logTasks)
+        {
+            Clear();
+        }
     }
 
 
@@ -106,6 +116,39 @@ namespace CMS.DataEngine
         /// Drops the key's entry.
         /// </summary>
         public void Delete(string key)
+        {
+            Remove(key);
+        }
+    }
+
+
+    /// <summary>
+    /// Provider dictionary keyed by a GUID column.
+    /// </summary>
+    public class ProviderGuidDictionary : ProviderDictionary
+    {
+        /// <summary>
+        /// Dictionary of the object type keyed by the GUID column.
+        /// </summary>
+        public ProviderGuidDictionary(string objectType, string columnName)
+            : base(objectType, columnName)
+        {
+        }
+
+
+        /// <summary>
+        /// Stores the object under the key.
+        /// </summary>
+        public void Update(System.Guid key, IInfoObject value)
+        {
+            this[key] = value;
+        }
+
+
+        /// <summary>
+        /// Drops the key's entry.
+        /// </summary>
+        public void Delete(System.Guid key)
         {
             Remove(key);
         }

@@ -58,6 +58,37 @@ namespace CMS.DocumentEngine
         }
 
 
+        /// <summary>
+        /// Document read from a row of the joined data (the class name is read from the row).
+        /// </summary>
+        public TreeNode(DataRow dr, string className)
+            : this(dr, (TreeProvider)null)
+        {
+        }
+
+
+        /// <summary>
+        /// True when the document is published now: within DocumentPublishFrom and DocumentPublishTo.
+        /// </summary>
+        public bool PublishedVersionExists
+        {
+            get
+            {
+                DateTime now = DateTime.Now;
+                return (DocumentPublishFrom <= now) && (now <= DocumentPublishTo);
+            }
+        }
+
+
+        /// <summary>
+        /// ID of the document in the search index (its DocumentID).
+        /// </summary>
+        public string GetSearchID()
+        {
+            return DocumentID.ToString();
+        }
+
+
         #region "Fields"
 
         /// <summary>

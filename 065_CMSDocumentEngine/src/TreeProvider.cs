@@ -22,6 +22,11 @@ namespace CMS.DocumentEngine
         /// </summary>
         public const string ALL_CULTURES = "##ALL##";
 
+        /// <summary>
+        /// Site name selecting the documents of every site.
+        /// </summary>
+        public const string ALL_SITES = null;
+
         private GeneralConnection mConnection;
 
 
@@ -39,6 +44,16 @@ namespace CMS.DocumentEngine
         public TreeProvider(UserInfo userInfo)
         {
             UserInfo = userInfo;
+        }
+
+
+        /// <summary>
+        /// Provider acting for the given user with the given connection (null for the default one).
+        /// </summary>
+        public TreeProvider(UserInfo userInfo, GeneralConnection connection)
+            : this(userInfo)
+        {
+            mConnection = connection;
         }
 
 
@@ -115,6 +130,12 @@ namespace CMS.DocumentEngine
 
 
         #region "Document sets"
+
+        public TreeNodeDataSet SelectNodes(string siteName, string aliasPath, string cultureCode, bool combineWithDefaultCulture, string classNames, string where)
+        {
+            return SelectNodes(siteName, aliasPath, cultureCode, combineWithDefaultCulture, classNames, where, null, -1, false);
+        }
+
 
         public TreeNodeDataSet SelectNodes(string siteName, string aliasPath, string cultureCode, bool combineWithDefaultCulture, string classNames, string where, string orderBy, int maxRelativeLevel, bool selectOnlyPublished)
         {

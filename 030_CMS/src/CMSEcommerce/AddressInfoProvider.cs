@@ -243,7 +243,7 @@ namespace CMS.CMSEcommerce
         {
             // An ID of zero or less gives null from GetAddressInfo, and DeleteAddressInfo then
             // does nothing.
-            AddressInfo addressObj = CMS.Ecommerce.AddressInfoProvider.GetAddressInfo(addressId);
+            AddressInfo addressObj = CMS.CMSEcommerce.AddressInfoProvider.GetAddressInfo(addressId);
             DeleteAddressInfo(addressObj);
         }
 

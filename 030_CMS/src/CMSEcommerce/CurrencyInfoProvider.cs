@@ -293,7 +293,7 @@ namespace CMS.CMSEcommerce
                 return;
             }
 
-            CurrencyInfo currencyObj = CMS.Ecommerce.CurrencyInfoProvider.GetCurrencyInfo(currencyId);
+            CurrencyInfo currencyObj = CMS.CMSEcommerce.CurrencyInfoProvider.GetCurrencyInfo(currencyId);
             DeleteCurrencyInfo(currencyObj);
         }
 
@@ -432,7 +432,7 @@ namespace CMS.CMSEcommerce
             double result = price;
 
             // Get desired currency info
-            CurrencyInfo ciObj = CMS.Ecommerce.CurrencyInfoProvider.GetCurrencyInfo(currencyId);
+            CurrencyInfo ciObj = CMS.CMSEcommerce.CurrencyInfoProvider.GetCurrencyInfo(currencyId);
 
             // Test if set successfully
             if (ciObj != null)
@@ -582,7 +582,7 @@ namespace CMS.CMSEcommerce
         /// <param name="currencyId">Currency id</param>
         public static double GetCurrentValidExchangeRate(int currencyId)
         {
-            return CMS.Ecommerce.CurrencyInfoProvider.GetExchangeRate(currencyId, DateTime.Now);
+            return CMS.CMSEcommerce.CurrencyInfoProvider.GetExchangeRate(currencyId, DateTime.Now);
         }
         
 

@@ -460,5 +460,15 @@ namespace CMS.CMSEcommerce
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Departments of the discount level.
+        /// </summary>
+        /// <param name="discountLevelId">Discount level ID</param>
+        public static DataSet GetDiscountLevelDepartments(int discountLevelId)
+        {
+            return DiscountLevelInfoProvider.GetDepartments(discountLevelId);
+        }
     }
 }

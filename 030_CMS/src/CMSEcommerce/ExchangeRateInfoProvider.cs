@@ -226,7 +226,7 @@ namespace CMS.CMSEcommerce
         {
             // An ID of zero or below gives null, which the overload then ignores, so nothing is
             // deleted.
-            ExchangeRateInfo er = CMS.Ecommerce.ExchangeRateInfoProvider.GetExchangeRateInfo(exchangeRateId);
+            ExchangeRateInfo er = CMS.CMSEcommerce.ExchangeRateInfoProvider.GetExchangeRateInfo(exchangeRateId);
             DeleteExchangeRateInfo(er);
         }
 

@@ -278,7 +278,7 @@ namespace CMS.CMSEcommerce
 
             // Resolved through the CMS.Ecommerce provider. A missing table gives null, which the
             // overload above ignores.
-            ExchangeTableInfo infoObj = CMS.Ecommerce.ExchangeTableInfoProvider.GetExchangeTableInfo(exchangeTableId);
+            ExchangeTableInfo infoObj = CMS.CMSEcommerce.ExchangeTableInfoProvider.GetExchangeTableInfo(exchangeTableId);
             DeleteExchangeTableInfo(infoObj);
         }
 
@@ -426,7 +426,7 @@ namespace CMS.CMSEcommerce
         /// </summary>
         public static DataSet GetExchangeTables()
         {
-            return CMS.Ecommerce.ExchangeTableInfoProvider.GetExchangeTables(null, null);
+            return CMS.CMSEcommerce.ExchangeTableInfoProvider.GetExchangeTables(null, null);
         }
 
 

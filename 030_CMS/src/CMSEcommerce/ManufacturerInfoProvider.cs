@@ -290,7 +290,7 @@ namespace CMS.CMSEcommerce
             }
             // The info is looked up through the CMS.Ecommerce provider, not the cache in this
             // class.
-            ManufacturerInfo infoObj = CMS.Ecommerce.ManufacturerInfoProvider.GetManufacturerInfo(manufacturerId);
+            ManufacturerInfo infoObj = CMS.CMSEcommerce.ManufacturerInfoProvider.GetManufacturerInfo(manufacturerId);
             // A null result, for an ID with no record, is passed on and ignored by the overload
             // above.
             DeleteManufacturerInfo(infoObj);

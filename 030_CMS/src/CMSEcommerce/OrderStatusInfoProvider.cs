@@ -309,10 +309,10 @@ namespace CMS.CMSEcommerce
         {
             if (orderStatusId > 0)
             {
-                // Lookup goes through CMS.Ecommerce.OrderStatusInfoProvider, not this class's
+                // Lookup goes through CMS.CMSEcommerce.OrderStatusInfoProvider, not this class's
                 // GetOrderStatusInfo, so a different cache may serve it; a null result is passed
                 // on and ignored by the delete overload.
-                OrderStatusInfo orderStatusObj = CMS.Ecommerce.OrderStatusInfoProvider.GetOrderStatusInfo(orderStatusId);
+                OrderStatusInfo orderStatusObj = CMS.CMSEcommerce.OrderStatusInfoProvider.GetOrderStatusInfo(orderStatusId);
                 DeleteOrderStatusInfo(orderStatusObj);
             }
         }

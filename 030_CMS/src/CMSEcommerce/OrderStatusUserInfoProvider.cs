@@ -89,7 +89,7 @@ namespace CMS.CMSEcommerce
         {
             // The lookup goes through the library provider, not this class, so a missing ID yields
             // null and the delete call below does nothing.
-            OrderStatusUserInfo orderStatusUserObj = CMS.Ecommerce.OrderStatusUserInfoProvider.GetOrderStatusUserInfo(orderStatusUserId);
+            OrderStatusUserInfo orderStatusUserObj = CMS.CMSEcommerce.OrderStatusUserInfoProvider.GetOrderStatusUserInfo(orderStatusUserId);
             DeleteOrderStatusUserInfo(orderStatusUserObj);
         }
 

@@ -282,7 +282,7 @@ namespace CMS.CMSEcommerce
         {
             // Resolves the ID through the CMS.Ecommerce provider rather than this class. A null
             // result means the delete overload below does nothing.
-            PublicStatusInfo publicStatusObj = CMS.Ecommerce.PublicStatusInfoProvider.GetPublicStatusInfo(publicStatusId);
+            PublicStatusInfo publicStatusObj = CMS.CMSEcommerce.PublicStatusInfoProvider.GetPublicStatusInfo(publicStatusId);
             DeletePublicStatusInfo(publicStatusObj);
         }
 

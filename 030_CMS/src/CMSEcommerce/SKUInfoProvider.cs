@@ -11,6 +11,9 @@ using CMS.SiteProvider;
 using CMS.TreeEngine;
 using CMS.CMSHelper;
 using CMS.Ecommerce;
+using CMS.DocumentEngine;
+
+using UrlHelper = CMS.GlobalHelper.URLHelper;
 
 namespace CMS.CMSEcommerce
 {
@@ -554,7 +557,7 @@ namespace CMS.CMSEcommerce
         public static void AddSKUToWishlist(int userId, int skuId, int siteId)
         {
             // Check if sku is already in the wishlist
-            if (!CMS.Ecommerce.SKUInfoProvider.IsSKUInWishlist(userId, skuId, siteId))
+            if (!CMS.CMSEcommerce.SKUInfoProvider.IsSKUInWishlist(userId, skuId, siteId))
             {
                 GeneralConnection cn = ConnectionHelper.GetConnection();
                 // Prepare the parameters

@@ -308,7 +308,7 @@ namespace CMS.CMSEcommerce
         public static void DeleteShippingOptionInfo(int shippingOptionId)
         {
             // A missing ID yields null, and the delete call below then does nothing.
-            ShippingOptionInfo shippingOptionObj = CMS.Ecommerce.ShippingOptionInfoProvider.GetShippingOptionInfo(shippingOptionId);
+            ShippingOptionInfo shippingOptionObj = CMS.CMSEcommerce.ShippingOptionInfoProvider.GetShippingOptionInfo(shippingOptionId);
             DeleteShippingOptionInfo(shippingOptionObj);
         }
 
@@ -348,7 +348,7 @@ namespace CMS.CMSEcommerce
         /// </summary>
         public static DataSet GetShippingOptions()
         {
-            return CMS.Ecommerce.ShippingOptionInfoProvider.GetShippingOptions(null, null);
+            return CMS.CMSEcommerce.ShippingOptionInfoProvider.GetShippingOptions(null, null);
         }
 
 
@@ -402,7 +402,7 @@ namespace CMS.CMSEcommerce
                     break;
             }
 
-            return CMS.Ecommerce.ShippingOptionInfoProvider.GetShippingOptions(shippingWhere, "ShippingOptionDisplayName");
+            return CMS.CMSEcommerce.ShippingOptionInfoProvider.GetShippingOptions(shippingWhere, "ShippingOptionDisplayName");
         }
 
 
@@ -414,7 +414,7 @@ namespace CMS.CMSEcommerce
         public static DataSet GetShippingOptions(ShoppingCartInfo cart, StatusEnum status)
         {
             // A null cart throws NullReferenceException.
-            return CMS.Ecommerce.ShippingOptionInfoProvider.GetAllShippingsForSite(cart.ShoppingCartSiteID, status);
+            return CMS.CMSEcommerce.ShippingOptionInfoProvider.GetAllShippingsForSite(cart.ShoppingCartSiteID, status);
         }
 
         /// <summary>
@@ -455,12 +455,12 @@ namespace CMS.CMSEcommerce
             }
 
             // Shipping object
-            ShippingOptionInfo shippingObj = CMS.Ecommerce.ShippingOptionInfoProvider.GetShippingOptionInfo(cartObj.ShoppingCartShippingOptionID);
+            ShippingOptionInfo shippingObj = CMS.CMSEcommerce.ShippingOptionInfoProvider.GetShippingOptionInfo(cartObj.ShoppingCartShippingOptionID);
 
             if (shippingObj != null)
             {
                 // Shipping charge
-                return CMS.Ecommerce.ShippingOptionInfoProvider.ApplyShippingFreeLimit(shippingObj.ShippingOptionCharge, cartObj.TotalItemsPriceDefaultCurrency, siteObj.SiteStoreShippingFreeLimit);
+                return CMS.CMSEcommerce.ShippingOptionInfoProvider.ApplyShippingFreeLimit(shippingObj.ShippingOptionCharge, cartObj.TotalItemsPriceDefaultCurrency, siteObj.SiteStoreShippingFreeLimit);
             }
 
             // A cart without a valid shipping option is charged nothing.

@@ -285,7 +285,7 @@ namespace CMS.CMSEcommerce
             {
                 // This goes through the Ecommerce-namespace provider's lookup, not the cached
                 // lookup in this class.
-                SupplierInfo supplierInfo = CMS.Ecommerce.SupplierInfoProvider.GetSupplierInfo(supplierId);
+                SupplierInfo supplierInfo = CMS.CMSEcommerce.SupplierInfoProvider.GetSupplierInfo(supplierId);
                 DeleteSupplierInfo(supplierInfo);
             }
         }

@@ -288,9 +288,9 @@ namespace CMS.CMSEcommerce
         {
             if (taxClassId > 0)
             {
-                // This goes through CMS.Ecommerce.TaxClassInfoProvider rather than this class. A
+                // This goes through CMS.CMSEcommerce.TaxClassInfoProvider rather than this class. A
                 // result of null is passed on and ignored by the overload it calls.
-                TaxClassInfo tc = CMS.Ecommerce.TaxClassInfoProvider.GetTaxClassInfo(taxClassId);
+                TaxClassInfo tc = CMS.CMSEcommerce.TaxClassInfoProvider.GetTaxClassInfo(taxClassId);
                 DeleteTaxClassInfo(tc);
             }
         }
@@ -535,7 +535,7 @@ namespace CMS.CMSEcommerce
         public static DataSet GetTaxClasses()
         {
             // This calls the CMS.Ecommerce provider rather than the local overloads.
-            return CMS.Ecommerce.TaxClassInfoProvider.GetTaxClasses(null, null);
+            return CMS.CMSEcommerce.TaxClassInfoProvider.GetTaxClasses(null, null);
         }
 
 

@@ -199,7 +199,7 @@ namespace CMS.CMSEcommerce
             if (volumeDiscountId > 0)
             {
                 // Get the volume discount volumeDiscountObj
-                VolumeDiscountInfo volumeDiscountObj = CMS.Ecommerce.VolumeDiscountInfoProvider.GetVolumeDiscountInfo(volumeDiscountId);
+                VolumeDiscountInfo volumeDiscountObj = CMS.CMSEcommerce.VolumeDiscountInfoProvider.GetVolumeDiscountInfo(volumeDiscountId);
 
                 DeleteVolumeDiscountInfo(volumeDiscountObj);
             }

@@ -267,7 +267,7 @@ namespace CMS.CMSEcommerce
                 return;
             }
 
-            CustomerInfo customerObj = CMS.Ecommerce.CustomerInfoProvider.GetCustomerInfo(customerId);
+            CustomerInfo customerObj = CMS.CMSEcommerce.CustomerInfoProvider.GetCustomerInfo(customerId);
             CustomerInfoProvider.DeleteCustomerInfo(customerObj);
         }
         /// <summary>
@@ -289,7 +289,7 @@ namespace CMS.CMSEcommerce
         }
         public static DataSet GetCustomers()
         {
-            return CMS.Ecommerce.CustomerInfoProvider.GetCustomers(null, null);
+            return CMS.CMSEcommerce.CustomerInfoProvider.GetCustomers(null, null);
         }
         public static DataSet GetCustomers(string where, string orderBy)
         {
@@ -309,7 +309,7 @@ namespace CMS.CMSEcommerce
         }
         public static DataSet GetCustomersList()
         {
-            return CMS.Ecommerce.CustomerInfoProvider.GetCustomersList(null, null);
+            return CMS.CMSEcommerce.CustomerInfoProvider.GetCustomersList(null, null);
         }
         public static DataSet GetCustomersList(string where, string orderBy)
         {
@@ -363,6 +363,16 @@ namespace CMS.CMSEcommerce
         public static void Clear(bool logTasks)
         {
             SettingsHelper.ClearTables(tableLock, logTasks, customersByID, customersByUserID, customersByGUID);
+        }
+
+
+        /// <summary>
+        /// The page of maxRecords customers (all for 0) from the offset of the list (query selectlist);
+        /// totalRecords gets the number of all of them.
+        /// </summary>
+        public static DataSet GetCustomersList(QueryDataParameters parameters, string where, string orderBy, int topN, string columns, bool binaryData, int offset, int maxRecords, ref int totalRecords)
+        {
+            return SqlHelperClass.ExecuteQuery("Ecommerce.Customer.selectlist", parameters, columns, where, orderBy, topN, offset, maxRecords, ref totalRecords);
         }
     }
 }

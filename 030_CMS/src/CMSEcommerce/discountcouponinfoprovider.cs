@@ -263,7 +263,7 @@ namespace CMS.CMSEcommerce
         }
         public static DataSet GetCouponProducts(int couponId)
         {
-            return CMS.Ecommerce.DiscountCouponInfoProvider.GetCouponProducts(couponId, null, null);
+            return CMS.CMSEcommerce.DiscountCouponInfoProvider.GetCouponProducts(couponId, null, null);
         }
         public static DataSet GetCouponProducts(int couponId, string where, string orderBy)
         {
@@ -277,7 +277,7 @@ namespace CMS.CMSEcommerce
         }
         public static void AddSKUToDiscountCoupon(int skuId, int discountId)
         {
-            SKUDiscountCouponInfoProvider.AddOptionCategoryToSKU(skuId, discountId);
+            SKUDiscountCouponInfoProvider.AddDiscountCouponToSKU(skuId, discountId);
         }
         public static void RemoveSKUToDiscountCoupon(int skuId, int discountId)
         {
@@ -310,18 +310,18 @@ namespace CMS.CMSEcommerce
             {
                 if (!tdd.DiscountCouponIsExcluded)
                 {
-                    return CMS.Ecommerce.DiscountCouponInfoProvider.IsSKURelatedToDiscountCoupon(skuId, discountId);
+                    return CMS.CMSEcommerce.DiscountCouponInfoProvider.IsSKURelatedToDiscountCoupon(skuId, discountId);
                 }
                 else
                 {
-                    return !CMS.Ecommerce.DiscountCouponInfoProvider.IsSKURelatedToDiscountCoupon(skuId, discountId);
+                    return !CMS.CMSEcommerce.DiscountCouponInfoProvider.IsSKURelatedToDiscountCoupon(skuId, discountId);
                 }
             }
             return false;
         }
         public static DataSet GetDiscountCoupons()
         {
-            return CMS.Ecommerce.DiscountCouponInfoProvider.GetDiscountCoupons(null, null);
+            return CMS.CMSEcommerce.DiscountCouponInfoProvider.GetDiscountCoupons(null, null);
         }
         public static int GetDiscountCouponCount()
         {

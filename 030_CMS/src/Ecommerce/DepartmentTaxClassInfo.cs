@@ -6,6 +6,8 @@ using CMS;
 using CMS.Base;
 using CMS.Core;
 using CMS.DataEngine;
+using CMS.LicenseProvider;
+using CMS.Ecommerce;
 using CMS.EventLog;
 using CMS.Helpers;
 using CMS.Localization;

@@ -7,9 +7,12 @@ using CMS;
 using CMS.Base;
 using CMS.Core;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.EventLog;
 using CMS.SiteProvider;
 using CMS.DataEngine;
+using CMS.LicenseProvider;
+using CMS.Ecommerce;
 using CMS.Localization;
 using CMS.Synchronization;
 

@@ -4,6 +4,8 @@ using CMS.Ecommerce;
 using CMS.SettingsProvider;
 using CMS.GlobalHelper;
 using CMS.SiteProvider;
+using CMS.Base;
+using CMS.DataEngine;
 
 namespace CMS.Ecommerce
 {

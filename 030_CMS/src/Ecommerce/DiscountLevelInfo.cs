@@ -4,10 +4,13 @@ using System.Data;
 using System.Runtime.Serialization;
 using System.Security;
 
+using CMS.CMSEcommerce;
 using CMS.Ecommerce;
 using CMS.GlobalHelper;
 using CMS.SettingsProvider;
 using CMS.SiteProvider;
+using CMS.Base;
+using CMS.DataEngine;
 
 namespace CMS.Ecommerce
 {

@@ -3,6 +3,7 @@ using System.Data;
 
 using CMS.Base;
 using CMS.DataEngine;
+using CMS.LicenseProvider;
 using CMS.MacroEngine;
 using CMS.Helpers;
 using CMS.SiteProvider;

@@ -52,5 +52,14 @@ namespace CMS.SettingsProvider
             DataSet ds = ConnectionHelper.GetConnection().ExecuteQuery("cms.class.selectall", new object[,] { { "@ClassID", classId, null } }, "ClassID = @ClassID");
             return (ds.Tables[0].Rows.Count == 0) ? null : new DataClassInfo(ds.Tables[0].Rows[0]);
         }
+
+
+        /// <summary>
+        /// Definitions of all classes.
+        /// </summary>
+        public static DataSet GetAllDataClass()
+        {
+            return ConnectionHelper.GetConnection().ExecuteQuery("cms.class.selectall", null);
+        }
     }
 }

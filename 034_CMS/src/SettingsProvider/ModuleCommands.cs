@@ -72,6 +72,16 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Clears what the e-commerce module keeps after recalculating values (command "RecalculateValuesCleanup"),
+        /// the flags as "T"/"F" strings of the web farm task; nothing without the e-commerce module.
+        /// </summary>
+        public static void ECommerceRecalculateValuesCleanup(object[] parameters)
+        {
+            ModuleEntry.ProcessModuleCommand(ECOMMERCE, "RecalculateValuesCleanup", parameters);
+        }
+
+
+        /// <summary>
         /// ID of the current visitor's contact (command "GetCurrentContactID"), 0 without the online marketing module.
         /// </summary>
         /// <summary>

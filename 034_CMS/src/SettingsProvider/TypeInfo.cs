@@ -226,6 +226,93 @@ namespace CMS.SettingsProvider
         }
 
         /// <summary>
+        /// Licence feature the objects need (GetObjectQuery with the licence check refuses them without it), null for none.
+        /// </summary>
+        public CMS.LicenseProvider.FeatureEnum? Feature { get; set; }
+
+        /// <summary>
+        /// Whether changes of the objects are logged to the event log.
+        /// </summary>
+        public bool LogEvents { get; set; }
+
+        /// <summary>
+        /// Whether deleting an object first checks that nothing depends on it.
+        /// </summary>
+        public bool CheckDependenciesOnDelete { get; set; }
+
+        /// <summary>
+        /// Whether the code name is unique among all sites.
+        /// </summary>
+        public bool NameGloballyUnique { get; set; }
+
+        /// <summary>
+        /// Whether the objects can be invalidated (ObjectInvalidated).
+        /// </summary>
+        public bool SupportsInvalidation { get; set; }
+
+        /// <summary>
+        /// Whether there are global objects (without a site) of the type.
+        /// </summary>
+        public bool SupportsGlobalObjects { get; set; }
+
+        /// <summary>
+        /// Whether an object can be cloned to another site.
+        /// </summary>
+        public bool SupportsCloneToOtherSite { get; set; }
+
+        /// <summary>
+        /// Object types binding the objects to others, separated by ';'.
+        /// </summary>
+        public string BindingObjectTypes { get; set; }
+
+        /// <summary>
+        /// Dependencies of the objects (the older form): rows of column, object type and whether it is required.
+        /// </summary>
+        public object[,] ObjectDependencies { get; set; }
+
+        /// <summary>
+        /// Export and import settings of the objects.
+        /// </summary>
+        public ObjectTypeImportExportSettings ImportExportSettings { get; } = new ObjectTypeImportExportSettings();
+
+        /// <summary>
+        /// Staging settings of the objects.
+        /// </summary>
+        public ObjectTypeSynchronizationSettings SynchronizationSettings { get; } = new ObjectTypeSynchronizationSettings();
+
+        /// <summary>
+        /// Continuous integration settings of the objects.
+        /// </summary>
+        public ObjectTypeContinuousIntegrationSettings ContinuousIntegrationSettings { get; } = new ObjectTypeContinuousIntegrationSettings();
+
+        /// <summary>
+        /// Whether changes of the objects are logged for export (ImportExportSettings.LogExport).
+        /// </summary>
+        public bool LogExport
+        {
+            get { return ImportExportSettings.LogExport; }
+            set { ImportExportSettings.LogExport = value; }
+        }
+
+        /// <summary>
+        /// Whether the objects are exported (ImportExportSettings.IsExportable).
+        /// </summary>
+        public bool IsExportable
+        {
+            get { return ImportExportSettings.IsExportable; }
+            set { ImportExportSettings.IsExportable = value; }
+        }
+
+        /// <summary>
+        /// How changes of the objects are logged for staging (SynchronizationSettings.LogSynchronization).
+        /// </summary>
+        public SynchronizationTypeEnum LogSynchronization
+        {
+            get { return SynchronizationSettings.LogSynchronization; }
+            set { SynchronizationSettings.LogSynchronization = value; }
+        }
+
+        /// <summary>
         /// Name of the module (resource) the objects belong to; permissions are checked on it.
         /// </summary>
         public string ModuleName { get; set; }

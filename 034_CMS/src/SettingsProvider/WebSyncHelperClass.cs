@@ -24,6 +24,11 @@ namespace CMS.SettingsProvider
         /// All objects of a type were changed (target: object type).
         /// </summary>
         AllObjectsInvalidated,
+
+        /// <summary>
+        /// Reload what a class keeps in memory (target: the class or command, data: its parameters).
+        /// </summary>
+        Reload,
     }
 
 

@@ -47,7 +47,7 @@ namespace CMS.CustomEcommerceProvider
 
         public DataSet GetOptionCategories(string where, string orderBy, int topN, string columns)
         {
-            return CMS.Ecommerce.OptionCategoryInfoProvider.GetOptionCategories(where, orderBy, topN, columns);
+            return CMS.CMSEcommerce.OptionCategoryInfoProvider.GetOptionCategories(where, orderBy, topN, columns);
         }
 
         /// <summary>

@@ -52,7 +52,7 @@ namespace CMS.SampleECommerceProvider
         /// <param name="volumeDiscount">Volume discount object</param>
         public void DeleteVolumeDiscountInfo(object volumeDiscount)
         {
-            CMS.Ecommerce.VolumeDiscountInfoProvider.DeleteVolumeDiscountInfo((VolumeDiscountInfo)volumeDiscount);
+            CMS.CMSEcommerce.VolumeDiscountInfoProvider.DeleteVolumeDiscountInfo((VolumeDiscountInfo)volumeDiscount);
         }
 
 
@@ -84,7 +84,7 @@ namespace CMS.SampleECommerceProvider
         /// </summary>
         public object GetVolumeDiscounts(string where, string orderBy)
         {
-            return CMS.Ecommerce.VolumeDiscountInfoProvider.GetVolumeDiscounts(where, orderBy);
+            return CMS.CMSEcommerce.VolumeDiscountInfoProvider.GetVolumeDiscounts(where, orderBy);
         }
 
 
@@ -93,7 +93,7 @@ namespace CMS.SampleECommerceProvider
         /// </summary>
         public DataSet GetVolumeDiscounts(string where, string orderBy, int topN, string columns)
         {
-            return CMS.Ecommerce.VolumeDiscountInfoProvider.GetVolumeDiscounts(where, orderBy, topN, columns);
+            return CMS.CMSEcommerce.VolumeDiscountInfoProvider.GetVolumeDiscounts(where, orderBy, topN, columns);
         }
 
 

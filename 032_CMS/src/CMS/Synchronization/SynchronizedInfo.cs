@@ -37,6 +37,15 @@ namespace CMS.Synchronization
 
 
         /// <summary>
+        /// Deserialization constructor of an object of the (first) type.
+        /// </summary>
+        protected SynchronizedInfo(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context, params TypeInfo[] typeInfos)
+            : base(info, context, typeInfos[0])
+        {
+        }
+
+
+        /// <summary>
         /// The page of maxRecords rows (all for 0) from the offset of the type's data; totalRecords gets the number of all rows.
         /// </summary>
         protected virtual DataSet GetData(QueryDataParameters parameters, string where, string orderBy, int topN, string columns, bool binaryData, int offset, int maxRecords, ref int totalRecords)

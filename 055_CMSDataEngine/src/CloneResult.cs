@@ -1,0 +1,9 @@
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// Result of cloning an object.
+    /// </summary>
+    public class CloneResult
+    {
+    }
+}
