@@ -5,7 +5,7 @@
 
 CREATE TABLE CMS_Class (
     ClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
-    ClassName nvarchar(100) NOT NULL,
+    ClassName nvarchar(100) NOT NULL COLLATE NOCASE,
     ClassTableName nvarchar(100) NOT NULL,
     ClassSearchSettings nvarchar(4000) NULL,
     ClassSearchCreationDateColumn nvarchar(100) NULL,
@@ -14,7 +14,7 @@ CREATE TABLE CMS_Class (
 
 CREATE TABLE CMS_Query (
     QueryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
-    QueryName nvarchar(200) NOT NULL,
+    QueryName nvarchar(200) NOT NULL COLLATE NOCASE,
     QueryText nvarchar(4000) NOT NULL
 );
 
@@ -735,3 +735,429 @@ INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSEnableIPLogging', N
 -- bounce monitoring is on; a contact's bounced mails.
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contactgroupmember.selectmemberids', N'SELECT ##TOPN## C.ContactID FROM OM_Contact C WHERE C.ContactID IN (SELECT ContactGroupMemberRelatedID FROM OM_ContactGroupMember WHERE ContactGroupMemberContactGroupID = @ContactGroupID) AND C.ContactID > @LastMemberID AND C.ContactEmail IS NOT NULL AND C.ContactEmail <> '''' AND NOT (@MonitoringEnabled = 1 AND @BounceLimit > 0 AND COALESCE(C.ContactBounces, 0) >= @BounceLimit) ORDER BY C.ContactID');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contact.setbounces', N'UPDATE OM_Contact SET ContactBounces = @Bounces WHERE ContactID = @ID');
+
+-- E-commerce catalogue, customers and store configuration (issue 15: 030 CMS.CMSEcommerce, CMS.Ecommerce;
+-- 084 CMS.Globalization). Class and query names are matched whatever their case (ecommerce.SKU, ecommerce.sku).
+CREATE TABLE COM_SKU (
+    SKUID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SKUNumber nvarchar(400) NULL,
+    SKUName nvarchar(400) NULL,
+    SKUDescription nvarchar(400) NULL,
+    SKUPrice float NULL,
+    SKUEnabled bit NULL,
+    SKUDepartmentID int NULL,
+    SKUManufacturerID int NULL,
+    SKUInternalStatusID int NULL,
+    SKUPublicStatusID int NULL,
+    SKUSupplierID int NULL,
+    SKUAvailableInDays int NULL,
+    SKUGUID uniqueidentifier NULL,
+    SKUImagePath nvarchar(400) NULL,
+    SKUWeight float NULL,
+    SKUWidth float NULL,
+    SKUDepth float NULL,
+    SKUHeight float NULL,
+    SKUAvailableItems int NULL,
+    SKUSellOnlyAvailable bit NULL,
+    SKUCustomData nvarchar(4000) NULL,
+    SKUOptionCategoryID int NULL,
+    SKUOrder int NULL,
+    SKULastModified datetime NULL,
+    SKUCreated datetime NULL,
+    SKUSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.sku', N'COM_SKU');
+CREATE TABLE COM_Department (
+    DepartmentID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    DepartmentName nvarchar(400) NULL,
+    DepartmentDisplayName nvarchar(400) NULL,
+    DepartmentGUID uniqueidentifier NULL,
+    DepartmentLastModified datetime NULL,
+    DepartmentSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.department', N'COM_Department');
+CREATE TABLE COM_Manufacturer (
+    ManufacturerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ManufacturerName nvarchar(400) NULL,
+    ManufacturerDisplayName nvarchar(400) NULL,
+    ManufacturerEnabled bit NULL,
+    ManufacturerGUID uniqueidentifier NULL,
+    ManufacturerLastModified datetime NULL,
+    ManufacturerSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.manufacturer', N'COM_Manufacturer');
+CREATE TABLE COM_Supplier (
+    SupplierID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SupplierName nvarchar(400) NULL,
+    SupplierDisplayName nvarchar(400) NULL,
+    SupplierEnabled bit NULL,
+    SupplierGUID uniqueidentifier NULL,
+    SupplierLastModified datetime NULL,
+    SupplierSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.supplier', N'COM_Supplier');
+CREATE TABLE COM_InternalStatus (
+    InternalStatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    InternalStatusName nvarchar(400) NULL,
+    InternalStatusDisplayName nvarchar(400) NULL,
+    InternalStatusEnabled bit NULL,
+    InternalStatusGUID uniqueidentifier NULL,
+    InternalStatusLastModified datetime NULL,
+    InternalStatusSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.internalstatus', N'COM_InternalStatus');
+CREATE TABLE COM_PublicStatus (
+    PublicStatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    PublicStatusName nvarchar(400) NULL,
+    PublicStatusDisplayName nvarchar(400) NULL,
+    PublicStatusEnabled bit NULL,
+    PublicStatusGUID uniqueidentifier NULL,
+    PublicStatusLastModified datetime NULL,
+    PublicStatusSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.publicstatus', N'COM_PublicStatus');
+CREATE TABLE COM_OptionCategory (
+    CategoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CategoryName nvarchar(400) NULL,
+    CategoryDisplayName nvarchar(400) NULL,
+    CategoryEnabled bit NULL,
+    CategorySelectionType nvarchar(400) NULL,
+    CategoryDefaultOptions nvarchar(400) NULL,
+    CategoryDescription nvarchar(400) NULL,
+    CategoryGUID uniqueidentifier NULL,
+    CategoryLastModified datetime NULL,
+    CategorySiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.optioncategory', N'COM_OptionCategory');
+CREATE TABLE COM_Currency (
+    CurrencyID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CurrencyName nvarchar(400) NULL,
+    CurrencyDisplayName nvarchar(400) NULL,
+    CurrencyCode nvarchar(400) NULL,
+    CurrencyRoundTo int NULL,
+    CurrencyEnabled bit NULL,
+    CurrencyFormatString nvarchar(400) NULL,
+    CurrencyIsMain bit NULL,
+    CurrencyGUID uniqueidentifier NULL,
+    CurrencyLastModified datetime NULL,
+    CurrencySiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.currency', N'COM_Currency');
+CREATE TABLE COM_ExchangeTable (
+    ExchangeTableID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ExchangeTableDisplayName nvarchar(400) NULL,
+    ExchangeTableValidFrom datetime NULL,
+    ExchangeTableValidTo datetime NULL,
+    ExchangeTableGUID uniqueidentifier NULL,
+    ExchangeTableLastModified datetime NULL,
+    ExchangeTableSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.exchangetable', N'COM_ExchangeTable');
+CREATE TABLE COM_CurrencyExchangeRate (
+    ExchagneRateID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ExchangeTableID int NULL,
+    ExchangeRateToCurrencyID int NULL,
+    ExchangeRateValue float NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.exchangerate', N'COM_CurrencyExchangeRate');
+CREATE TABLE COM_TaxClass (
+    TaxClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaxClassName nvarchar(400) NULL,
+    TaxClassDisplayName nvarchar(400) NULL,
+    TaxClassZeroIfIDSupplied bit NULL,
+    TaxClassGUID uniqueidentifier NULL,
+    TaxClassLastModified datetime NULL,
+    TaxClassSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.taxclass', N'COM_TaxClass');
+CREATE TABLE COM_TaxClassCountry (
+    TaxClassCountryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaxClassID int NULL,
+    CountryID int NULL,
+    TaxValue float NULL,
+    IsFlatValue bit NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.taxclasscountry', N'COM_TaxClassCountry');
+CREATE TABLE COM_TaxClassState (
+    TaxClassStateID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaxClassID int NULL,
+    StateID int NULL,
+    TaxValue float NULL,
+    IsFlatValue bit NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.taxclassstate', N'COM_TaxClassState');
+CREATE TABLE COM_ShippingOption (
+    ShippingOptionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ShippingOptionName nvarchar(400) NULL,
+    ShippingOptionDisplayName nvarchar(400) NULL,
+    ShippingOptionCharge float NULL,
+    ShippingOptionEnabled bit NULL,
+    ShippingOptionGUID uniqueidentifier NULL,
+    ShippingOptionLastModified datetime NULL,
+    ShippingOptionSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.shippingoption', N'COM_ShippingOption');
+CREATE TABLE COM_Customer (
+    CustomerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CustomerFirstName nvarchar(400) NULL,
+    CustomerLastName nvarchar(400) NULL,
+    CustomerEmail nvarchar(400) NULL,
+    CustomerPhone nvarchar(400) NULL,
+    CustomerFax nvarchar(400) NULL,
+    CustomerCompany nvarchar(400) NULL,
+    CustomerUserID int NULL,
+    CustomerPreferredCurrencyID int NULL,
+    CustomerPreferredShippingOptionID int NULL,
+    CustomerCountryID int NULL,
+    CustomerEnabled bit NULL,
+    CustomerPrefferedPaymentOptionID int NULL,
+    CustomerStateID int NULL,
+    CustomerGUID uniqueidentifier NULL,
+    CustomerTaxRegistrationID nvarchar(400) NULL,
+    CustomerOrganizationID nvarchar(400) NULL,
+    CustomerLastModified datetime NULL,
+    CustomerSiteID int NULL,
+    CustomerCreated datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.customer', N'COM_Customer');
+CREATE TABLE COM_Address (
+    AddressID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    AddressName nvarchar(400) NULL,
+    AddressLine1 nvarchar(400) NULL,
+    AddressLine2 nvarchar(400) NULL,
+    AddressCity nvarchar(400) NULL,
+    AddressZip nvarchar(400) NULL,
+    AddressPhone nvarchar(400) NULL,
+    AddressCustomerID int NULL,
+    AddressCountryID int NULL,
+    AddressStateID int NULL,
+    AddressIsBilling bit NULL,
+    AddressEnabled bit NULL,
+    AddressPersonalName nvarchar(400) NULL,
+    AddressIsShipping bit NULL,
+    AddressIsCompany bit NULL,
+    AddressGUID uniqueidentifier NULL,
+    AddressLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.address', N'COM_Address');
+CREATE TABLE COM_VolumeDiscount (
+    VolumeDiscountID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    VolumeDiscountSKUID int NULL,
+    VolumeDiscountMinCount int NULL,
+    VolumeDiscountValue float NULL,
+    VolumeDiscountIsFlatValue bit NULL,
+    VolumeDiscountGUID uniqueidentifier NULL,
+    VolumeDiscountLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.volumediscount', N'COM_VolumeDiscount');
+CREATE TABLE CMS_Country (
+    CountryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CountryDisplayName nvarchar(400) NULL,
+    CountryName nvarchar(400) NULL,
+    CountryTwoLetterCode nvarchar(400) NULL,
+    CountryThreeLetterCode nvarchar(400) NULL,
+    CountryGUID uniqueidentifier NULL,
+    CountryLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.country', N'CMS_Country');
+CREATE TABLE CMS_State (
+    StateID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StateDisplayName nvarchar(400) NULL,
+    StateName nvarchar(400) NULL,
+    StateCode nvarchar(400) NULL,
+    CountryID int NULL,
+    StateGUID uniqueidentifier NULL,
+    StateLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.state', N'CMS_State');
+CREATE TABLE COM_ShoppingCart (
+    ShoppingCartID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ShoppingCartGUID uniqueidentifier NULL,
+    ShoppingCartUserID int NULL,
+    ShoppingCartSiteID int NULL,
+    ShoppingCartLastUpdate datetime NULL,
+    ShoppingCartCurrencyID int NULL,
+    ShoppingCartPaymentOptionID int NULL,
+    ShoppingCartShippingOptionID int NULL,
+    ShoppingCartDiscountCouponID int NULL,
+    ShoppingCartBillingAddressID int NULL,
+    ShoppingCartShippingAddressID int NULL,
+    ShoppingCartCustomerID int NULL,
+    ShoppingCartNote nvarchar(400) NULL,
+    ShoppingCartCompanyAddressID int NULL,
+    ShoppingCartCustomData nvarchar(4000) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.shoppingcart', N'COM_ShoppingCart');
+CREATE TABLE COM_ShoppingCartSKU (
+    CartItemID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ShoppingCartID int NULL,
+    SKUID int NULL,
+    CartItemUnits int NULL,
+    CartItemCustomData nvarchar(4000) NULL,
+    CartItemGUID uniqueidentifier NULL,
+    CartItemParentGUID uniqueidentifier NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.shoppingcartitem', N'COM_ShoppingCartSKU');
+CREATE TABLE COM_SKUTaxClasses (
+    SKUTaxClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SKUID int NOT NULL,
+    TaxClassID int NOT NULL
+);
+CREATE TABLE COM_SKUOptionCategory (
+    SKUOptionCategoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SKUID int NOT NULL,
+    CategoryID int NOT NULL
+);
+CREATE TABLE COM_SKUDiscountCoupon (
+    SKUDiscountCouponID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SKUID int NOT NULL,
+    DiscountCouponID int NOT NULL
+);
+CREATE TABLE COM_UserDepartment (
+    UserDepartmentID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    DepartmentID int NOT NULL
+);
+CREATE TABLE COM_DepartmentTaxClass (
+    DepartmentTaxClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    DepartmentID int NOT NULL,
+    TaxClassID int NOT NULL
+);
+CREATE TABLE COM_ShippingOptionTaxClass (
+    ShippingOptionTaxClassID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ShippingOptionID int NOT NULL,
+    TaxClassID int NOT NULL
+);
+CREATE TABLE COM_DiscountLevelDepartment (
+    DiscountLevelDepartmentID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    DiscountLevelID int NOT NULL,
+    DepartmentID int NOT NULL
+);
+CREATE TABLE COM_Wishlist (
+    WishlistID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UserID int NOT NULL,
+    SKUID int NOT NULL,
+    SiteID int NULL
+);
+CREATE TABLE COM_DiscountCoupon (
+    DiscountCouponID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    DiscountCouponDisplayName nvarchar(200) NULL,
+    DiscountCouponIsExcluded bit NULL,
+    DiscountCouponValidFrom datetime NULL,
+    DiscountCouponValidTo datetime NULL,
+    DiscountCouponValue float NULL,
+    DiscountCouponIsFlatValue bit NULL,
+    DiscountCouponCode nvarchar(200) NULL,
+    DiscountCouponGUID uniqueidentifier NULL,
+    DiscountCouponLastModified datetime NULL,
+    DiscountCouponSiteID int NULL
+);
+CREATE TABLE COM_DiscountLevel (
+    DiscountLevelID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    DiscountLevelDisplayName nvarchar(200) NULL,
+    DiscountLevelName nvarchar(200) NULL,
+    DiscountLevelValue float NULL,
+    DiscountLevelEnabled bit NULL,
+    DiscountLevelValidFrom datetime NULL,
+    DiscountLevelValidTo datetime NULL,
+    DiscountLevelGUID uniqueidentifier NULL,
+    DiscountLevelLastModified datetime NULL,
+    DiscountLevelSiteID int NULL
+);
+CREATE TABLE CMS_SearchTask (
+    SearchTaskID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SearchTaskType nvarchar(100) NOT NULL,
+    SearchTaskObjectType nvarchar(100) NULL,
+    SearchTaskField nvarchar(200) NULL,
+    SearchTaskValue nvarchar(600) NULL,
+    SearchTaskCreated datetime NOT NULL
+);
+ALTER TABLE CMS_Class ADD ClassSKUMappings nvarchar(400) NULL;
+ALTER TABLE CMS_Site ADD SiteStoreShippingFreeLimit float NULL;
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.skutaxclass', N'COM_SKUTaxClasses');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.departmenttaxclass', N'COM_DepartmentTaxClass');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.shippingoptiontaxclass', N'COM_ShippingOptionTaxClass');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.discountleveldepartment', N'COM_DiscountLevelDepartment');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.discountcoupon', N'COM_DiscountCoupon');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.discountlevel', N'COM_DiscountLevel');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.address.selectByName', N'SELECT * FROM COM_Address WHERE AddressName = @AddressName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.address.checkdependencies', N'SELECT TOP 1 ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartBillingAddressID = @ID OR ShoppingCartShippingAddressID = @ID OR ShoppingCartCompanyAddressID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.SelectByTaxClassName', N'SELECT * FROM COM_TaxClass WHERE TaxClassName = @TaxClassName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.removedependences', N'DELETE FROM COM_SKUTaxClasses WHERE TaxClassID = @TaxClassID; DELETE FROM COM_TaxClassCountry WHERE TaxClassID = @TaxClassID; DELETE FROM COM_TaxClassState WHERE TaxClassID = @TaxClassID; DELETE FROM COM_DepartmentTaxClass WHERE TaxClassID = @TaxClassID; DELETE FROM COM_ShippingOptionTaxClass WHERE TaxClassID = @TaxClassID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.SelectTaxClassProductRelation', N'SELECT * FROM COM_SKUTaxClasses WHERE SKUID = @SKUID AND TaxClassID = @TaxClassID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.CheckDependencies', N'SELECT TOP 1 SKUID FROM COM_SKUTaxClasses WHERE TaxClassID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selecttaxclasses', N'SELECT COM_SKUTaxClasses.SKUID, COM_TaxClass.TaxClassID, COM_TaxClass.TaxClassDisplayName, COM_TaxClass.TaxClassZeroIfIDSupplied, COM_TaxClassCountry.TaxValue, COM_TaxClassCountry.IsFlatValue FROM COM_SKUTaxClasses JOIN COM_TaxClass ON COM_TaxClass.TaxClassID = COM_SKUTaxClasses.TaxClassID JOIN COM_TaxClassCountry ON COM_TaxClassCountry.TaxClassID = COM_TaxClass.TaxClassID AND COM_TaxClassCountry.CountryID = @CountryID WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectstatetaxclasses', N'SELECT COM_SKUTaxClasses.SKUID, COM_TaxClassState.StateID, COM_TaxClass.TaxClassID, COM_TaxClass.TaxClassDisplayName, COM_TaxClass.TaxClassZeroIfIDSupplied, COM_TaxClassState.TaxValue, COM_TaxClassState.IsFlatValue FROM COM_SKUTaxClasses JOIN COM_TaxClass ON COM_TaxClass.TaxClassID = COM_SKUTaxClasses.TaxClassID JOIN COM_TaxClassState ON COM_TaxClassState.TaxClassID = COM_TaxClass.TaxClassID JOIN CMS_State ON CMS_State.StateID = COM_TaxClassState.StateID AND CMS_State.CountryID = @CountryID WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectSKUTaxClasses', N'SELECT COM_TaxClass.* FROM COM_TaxClass JOIN COM_SKUTaxClasses ON COM_SKUTaxClasses.TaxClassID = COM_TaxClass.TaxClassID WHERE COM_SKUTaxClasses.SKUID = @SKUID ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectDepartmentTaxClass', N'SELECT COM_TaxClass.* FROM COM_TaxClass JOIN COM_DepartmentTaxClass ON COM_DepartmentTaxClass.TaxClassID = COM_TaxClass.TaxClassID WHERE COM_DepartmentTaxClass.DepartmentID = @DepartmentID ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selecttaxes', N'SELECT T.TaxClassID, T.TaxClassDisplayName, T.TaxClassZeroIfIDSupplied, COALESCE(S.TaxValue, C.TaxValue) AS TaxValue, COALESCE(S.IsFlatValue, C.IsFlatValue) AS IsFlatValue FROM COM_SKUTaxClasses ST JOIN COM_TaxClass T ON T.TaxClassID = ST.TaxClassID LEFT JOIN COM_TaxClassState S ON S.TaxClassID = T.TaxClassID AND S.StateID = @StateID LEFT JOIN COM_TaxClassCountry C ON C.TaxClassID = T.TaxClassID AND C.CountryID = @CountryID WHERE ST.SKUID = @SKUID AND (S.TaxClassID IS NOT NULL OR C.TaxClassID IS NOT NULL)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectTaxClassCountries', N'SELECT CMS_Country.CountryID, CMS_Country.CountryDisplayName, C.TaxValue, C.IsFlatValue FROM CMS_Country LEFT JOIN COM_TaxClassCountry C ON C.CountryID = CMS_Country.CountryID AND C.TaxClassID = @TaxClassID ORDER BY CMS_Country.CountryDisplayName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclasscountry.select', N'SELECT * FROM COM_TaxClassCountry WHERE CountryID = @CountryID AND TaxClassID = @TaxClassID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclasscountry.delete', N'DELETE FROM COM_TaxClassCountry WHERE CountryID = @CountryID AND TaxClassID = @TaxClassID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.country.selectcountrieswithstates', N'SELECT * FROM CMS_Country WHERE CountryID IN (SELECT CountryID FROM CMS_State) ORDER BY CountryDisplayName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclassstate.selectTaxClassStates', N'SELECT CMS_State.StateID, CMS_State.StateDisplayName, S.TaxValue, S.IsFlatValue FROM CMS_State LEFT JOIN COM_TaxClassState S ON S.StateID = CMS_State.StateID AND S.TaxClassID = @TaxClassID WHERE CMS_State.CountryID = @CountryID ORDER BY CMS_State.StateDisplayName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclassstate.delete', N'DELETE FROM COM_TaxClassState WHERE StateID = @StateID AND TaxClassID = @TaxClassID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclassstate.select', N'SELECT * FROM COM_TaxClassState WHERE StateID = @StateID AND TaxClassID = @TaxClassID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.customer.DeleteDependencies', N'DELETE FROM COM_Address WHERE AddressCustomerID = @Id; DELETE FROM COM_ShoppingCartSKU WHERE ShoppingCartID IN (SELECT ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartCustomerID = @Id); DELETE FROM COM_ShoppingCart WHERE ShoppingCartCustomerID = @Id');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.customer.CheckDependencies', N'SELECT TOP 1 AddressID FROM COM_Address WHERE AddressCustomerID = @Id');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'Ecommerce.Customer.selectlist', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT COM_Customer.*, CMS_Country.CountryDisplayName, CMS_State.StateDisplayName, CMS_User.UserName FROM COM_Customer LEFT JOIN CMS_Country ON CMS_Country.CountryID = COM_Customer.CustomerCountryID LEFT JOIN CMS_State ON CMS_State.StateID = COM_Customer.CustomerStateID LEFT JOIN CMS_User ON CMS_User.UserID = COM_Customer.CustomerUserID) AS CustomerList WHERE ##WHERE## ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountlevel.selectbycodename', N'SELECT * FROM COM_DiscountLevel WHERE DiscountLevelName = @discountLevelCodeName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountlevel.RemoveDependences', N'DELETE FROM COM_DiscountLevelDepartment WHERE DiscountLevelID = @DiscountLevelID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountlevel.selectdepartments', N'SELECT COM_Department.* FROM COM_Department JOIN COM_DiscountLevelDepartment ON COM_DiscountLevelDepartment.DepartmentID = COM_Department.DepartmentID WHERE COM_DiscountLevelDepartment.DiscountLevelID = @DiscountLevelID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountlevel.checkdependencies', N'SELECT TOP 1 DepartmentID FROM COM_DiscountLevelDepartment WHERE DiscountLevelID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.SelectByDepartmentName', N'SELECT * FROM COM_Department WHERE DepartmentName = @DepartmentName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.RemoveDependencies', N'DELETE FROM COM_UserDepartment WHERE DepartmentID = @Id; DELETE FROM COM_DepartmentTaxClass WHERE DepartmentID = @Id; DELETE FROM COM_DiscountLevelDepartment WHERE DepartmentID = @Id');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.selectuserdepartment', N'SELECT * FROM COM_UserDepartment WHERE DepartmentID = @DepartmentID AND UserID = @UserID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.selectuserdepartments', N'SELECT COM_Department.* FROM COM_Department JOIN COM_UserDepartment ON COM_UserDepartment.DepartmentID = COM_Department.DepartmentID WHERE COM_UserDepartment.UserID = @Id ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.CheckDependencies', N'SELECT TOP 1 SKUID FROM COM_SKU WHERE SKUDepartmentID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'Ecommerce.ShippingOption.SelectByShippingOptionName', N'SELECT * FROM COM_ShippingOption WHERE ShippingOptionName = @ShippingOptionName AND COALESCE(ShippingOptionSiteID, 0) = COALESCE(@SiteID, 0)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shippingoption.removedependencies', N'DELETE FROM COM_ShippingOptionTaxClass WHERE ShippingOptionID = @ShippingOptionId');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.ShippingOption.CheckDependencies', N'SELECT TOP 1 ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartShippingOptionID = @ID UNION SELECT TOP 1 CustomerID FROM COM_Customer WHERE CustomerPreferredShippingOptionID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.internalstatus.SelectByInternalStatusName', N'SELECT * FROM COM_InternalStatus WHERE InternalStatusName = @InternalStatusName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.internalstatus.CheckDependencies', N'SELECT TOP 1 SKUID FROM COM_SKU WHERE SKUInternalStatusID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.manufacturer.SelectByManufacturerName', N'SELECT * FROM COM_Manufacturer WHERE ManufacturerName = @ManufacturerName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.manufacturer.checkDependencies', N'SELECT TOP 1 SKUID FROM COM_SKU WHERE SKUManufacturerID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.SKU.SelectBySKUGuid', N'SELECT * FROM COM_SKU WHERE SKUGUID = @SKUGuid');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.SKU.removedependences', N'DELETE FROM COM_SKUTaxClasses WHERE SKUID = @ID; DELETE FROM COM_SKUOptionCategory WHERE SKUID = @ID; DELETE FROM COM_SKUDiscountCoupon WHERE SKUID = @ID; DELETE FROM COM_VolumeDiscount WHERE VolumeDiscountSKUID = @ID; DELETE FROM COM_Wishlist WHERE SKUID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.SKU.CheckDependencies', N'SELECT TOP 1 CartItemID FROM COM_ShoppingCartSKU WHERE SKUID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.SKU.selectlist', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT COM_SKU.*, COM_Department.DepartmentDisplayName, COM_Manufacturer.ManufacturerDisplayName, COM_Supplier.SupplierDisplayName, COM_InternalStatus.InternalStatusDisplayName, COM_PublicStatus.PublicStatusDisplayName FROM COM_SKU LEFT JOIN COM_Department ON COM_Department.DepartmentID = COM_SKU.SKUDepartmentID LEFT JOIN COM_Manufacturer ON COM_Manufacturer.ManufacturerID = COM_SKU.SKUManufacturerID LEFT JOIN COM_Supplier ON COM_Supplier.SupplierID = COM_SKU.SKUSupplierID LEFT JOIN COM_InternalStatus ON COM_InternalStatus.InternalStatusID = COM_SKU.SKUInternalStatusID LEFT JOIN COM_PublicStatus ON COM_PublicStatus.PublicStatusID = COM_SKU.SKUPublicStatusID) AS SKUList WHERE ##WHERE## ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.addskutowishlist', N'INSERT INTO COM_Wishlist (UserID, SKUID, SiteID) VALUES (@UserID, @SKUID, @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.removeskufromwishlist', N'DELETE FROM COM_Wishlist WHERE UserID = @UserID AND SKUID = @SKUID AND COALESCE(SiteID, 0) = COALESCE(@SiteID, 0)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.IsInUserWishlist', N'SELECT * FROM COM_Wishlist WHERE UserID = @UserID AND SKUID = @SKUID AND COALESCE(SiteID, 0) = COALESCE(@SiteID, 0)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selectwishlistforuser', N'SELECT COM_SKU.* FROM COM_SKU JOIN COM_Wishlist ON COM_Wishlist.SKUID = COM_SKU.SKUID WHERE COM_Wishlist.UserID = @UserID AND COALESCE(COM_Wishlist.SiteID, 0) = COALESCE(@SiteID, 0)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selectbyoptioncategoryid', N'SELECT ##TOPN## ##COLUMNS## FROM COM_SKU WHERE SKUOptionCategoryID = @OptionCategoryID AND (##WHERE##) ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.InitProductOptionOrders', N'UPDATE COM_SKU SET SKUOrder = (SELECT COUNT(*) FROM COM_SKU S2 WHERE S2.SKUOptionCategoryID = @OptionCategoryID AND (COALESCE(S2.SKUOrder, 0) < COALESCE(COM_SKU.SKUOrder, 0) OR (COALESCE(S2.SKUOrder, 0) = COALESCE(COM_SKU.SKUOrder, 0) AND S2.SKUID <= COM_SKU.SKUID))) WHERE SKUOptionCategoryID = @OptionCategoryID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.MoveProductOptionUp', N'UPDATE COM_SKU SET SKUOrder = -SKUOrder WHERE SKUOptionCategoryID = @OptionCategoryID AND SKUOrder = (SELECT SKUOrder - 1 FROM COM_SKU WHERE SKUID = @SkuID); UPDATE COM_SKU SET SKUOrder = SKUOrder - 1 WHERE SKUID = @SkuID AND EXISTS (SELECT 1 FROM COM_SKU WHERE SKUOptionCategoryID = @OptionCategoryID AND SKUOrder < 0); UPDATE COM_SKU SET SKUOrder = 1 - SKUOrder WHERE SKUOptionCategoryID = @OptionCategoryID AND SKUOrder < 0');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.MoveProductOptionDown', N'UPDATE COM_SKU SET SKUOrder = -SKUOrder WHERE SKUOptionCategoryID = @OptionCategoryID AND SKUOrder = (SELECT SKUOrder + 1 FROM COM_SKU WHERE SKUID = @SkuID); UPDATE COM_SKU SET SKUOrder = SKUOrder + 1 WHERE SKUID = @SkuID AND EXISTS (SELECT 1 FROM COM_SKU WHERE SKUOptionCategoryID = @OptionCategoryID AND SKUOrder < 0); UPDATE COM_SKU SET SKUOrder = -SKUOrder - 1 WHERE SKUOptionCategoryID = @OptionCategoryID AND SKUOrder < 0');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.optioncategory.selectforsku', N'SELECT COM_OptionCategory.* FROM COM_OptionCategory JOIN COM_SKUOptionCategory ON COM_SKUOptionCategory.CategoryID = COM_OptionCategory.CategoryID WHERE COM_SKUOptionCategory.SKUID = @SKUID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.optioncategory.selectskuoptionscount', N'SELECT COUNT(*) FROM COM_SKU WHERE SKUOptionCategoryID IN (SELECT CategoryID FROM COM_SKUOptionCategory WHERE SKUID = @SKUID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.optioncategory.removedependencies', N'DELETE FROM COM_SKUOptionCategory WHERE CategoryID = @CategoryID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.optioncategory.CheckDependencies', N'SELECT TOP 1 SKUID FROM COM_SKU WHERE SKUOptionCategoryID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.optioncategory.sortalphabetically', N'UPDATE COM_SKU SET SKUOrder = (SELECT COUNT(*) FROM COM_SKU S2 WHERE S2.SKUOptionCategoryID = @CategoryID AND (S2.SKUName < COM_SKU.SKUName OR (S2.SKUName = COM_SKU.SKUName AND S2.SKUID <= COM_SKU.SKUID))) WHERE SKUOptionCategoryID = @CategoryID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.optioncategory.selectbyname', N'SELECT * FROM COM_OptionCategory WHERE CategoryName = @CategoryName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.volumediscount.selectforsku', N'SELECT * FROM COM_VolumeDiscount WHERE VolumeDiscountSKUID = @SKUId ORDER BY VolumeDiscountMinCount');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.volumediscount.SelectForSKUUnits', N'SELECT TOP 1 * FROM COM_VolumeDiscount WHERE VolumeDiscountSKUID = @VolumeDiscountSKUID AND VolumeDiscountMinCount <= @Units ORDER BY VolumeDiscountMinCount DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.supplier.selectBySupplierName', N'SELECT * FROM COM_Supplier WHERE SupplierName = @SupplierName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.supplier.CheckDependencies', N'SELECT TOP 1 SKUID FROM COM_SKU WHERE SKUSupplierID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.SelectByDiscountCouponCode', N'SELECT * FROM COM_DiscountCoupon WHERE DiscountCouponCode = @DiscountCouponCode');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.removedependences', N'DELETE FROM COM_SKUDiscountCoupon WHERE DiscountCouponID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.CheckDependencies', N'SELECT TOP 1 ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartDiscountCouponID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.GetAllProducts', N'SELECT COM_SKU.* FROM COM_SKU JOIN COM_SKUDiscountCoupon ON COM_SKUDiscountCoupon.SKUID = COM_SKU.SKUID WHERE COM_SKUDiscountCoupon.DiscountCouponID = @ID AND (##WHERE##) ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.SelectCouponProductRelation', N'SELECT * FROM COM_SKUDiscountCoupon WHERE SKUID = @SKUID AND DiscountCouponID = @CouponID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.getcouponcount', N'SELECT COUNT(*) AS CouponCount FROM COM_DiscountCoupon');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.selectByName', N'SELECT * FROM COM_ExchangeTable WHERE ExchangeTableDisplayName = @TableName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.DeleteDependencies', N'DELETE FROM COM_CurrencyExchangeRate WHERE ExchangeTableID = @Id');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.selectRates', N'SELECT * FROM COM_CurrencyExchangeRate WHERE ExchangeTableID = @Id');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.DeleteRates', N'DELETE FROM COM_CurrencyExchangeRate WHERE ExchangeRateToCurrencyID = @CurrId AND ExchangeTableID = @TableId');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.SelectLastValid', N'SELECT TOP 1 * FROM COM_ExchangeTable WHERE ExchangeTableValidFrom <= @CurrentDate AND (ExchangeTableValidTo IS NULL OR ExchangeTableValidTo >= @CurrentDate) ORDER BY ExchangeTableValidFrom DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.SelectLastInvalid', N'SELECT TOP 1 * FROM COM_ExchangeTable ORDER BY ExchangeTableValidTo DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.SelectByCurrencyName', N'SELECT * FROM COM_Currency WHERE CurrencyName = @CurrencyName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.RemoveDependencies', N'DELETE FROM COM_CurrencyExchangeRate WHERE ExchangeRateToCurrencyID = @Id');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectallWithExchangeRate', N'SELECT COM_Currency.*, R.ExchagneRateID, R.ExchangeRateValue FROM COM_Currency LEFT JOIN COM_CurrencyExchangeRate R ON R.ExchangeRateToCurrencyID = COM_Currency.CurrencyID AND R.ExchangeTableID = @tableId WHERE COALESCE(COM_Currency.CurrencyIsMain, 0) = 0');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.CheckDependencies', N'SELECT TOP 1 ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartCurrencyID = @ID UNION SELECT TOP 1 CustomerID FROM COM_Customer WHERE CustomerPreferredCurrencyID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.SelectMainCurrency', N'SELECT * FROM COM_Currency WHERE CurrencyIsMain = 1');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectlastvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @CurrencyID AND T.ExchangeTableValidFrom <= @CurrentDate ORDER BY T.ExchangeTableValidFrom DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectlastinvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @CurrencyID ORDER BY T.ExchangeTableValidTo DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectactualvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @ID AND T.ExchangeTableValidFrom <= @Date AND (T.ExchangeTableValidTo IS NULL OR T.ExchangeTableValidTo >= @Date) ORDER BY T.ExchangeTableValidFrom DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.removemaincurrency', N'UPDATE COM_Currency SET CurrencyIsMain = 0');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.recalculatevalues', N'UPDATE COM_CurrencyExchangeRate SET ExchangeRateValue = ExchangeRateValue / @rate WHERE @updateCurrencyExchangeRate = 1; UPDATE COM_SKU SET SKUPrice = ROUND(SKUPrice * @rate, @round) WHERE @updateSKU = 1; UPDATE COM_TaxClassCountry SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_TaxClassState SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_DiscountCoupon SET DiscountCouponValue = ROUND(DiscountCouponValue * @rate, @round) WHERE DiscountCouponIsFlatValue = 1 AND @updateDiscountCoupon = 1; UPDATE COM_VolumeDiscount SET VolumeDiscountValue = ROUND(VolumeDiscountValue * @rate, @round) WHERE VolumeDiscountIsFlatValue = 1 AND @updateVolumeDiscount = 1; UPDATE COM_ShippingOption SET ShippingOptionCharge = ROUND(ShippingOptionCharge * @rate, @round) WHERE @updateShippingOption = 1; UPDATE CMS_Site SET SiteStoreShippingFreeLimit = ROUND(SiteStoreShippingFreeLimit * @rate, @round) WHERE @updateFreeShipping = 1');

@@ -549,6 +549,42 @@ namespace CMS.CMSEcommerce
 
 
         /// <summary>
+        /// Adds sku to the user's wishlist of no site (site stored as NULL).
+        /// </summary>
+        public static void AddSKUToWishlist(int userId, int skuId)
+        {
+            AddSKUToWishlist(userId, skuId, 0);
+        }
+
+
+        /// <summary>
+        /// Removes sku from the user's wishlist of no site.
+        /// </summary>
+        public static void RemoveSKUFromWishlist(int userId, int skuId)
+        {
+            RemoveSKUFromWishlist(userId, skuId, 0);
+        }
+
+
+        /// <summary>
+        /// Indicates if sku is in the user's wishlist of no site.
+        /// </summary>
+        public static bool IsSKUInWishlist(int userId, int skuId)
+        {
+            return IsSKUInWishlist(userId, skuId, 0);
+        }
+
+
+        /// <summary>
+        /// Returns products in the user's wishlist of no site.
+        /// </summary>
+        public static DataSet GetWishlist(int userId)
+        {
+            return GetWishlist(userId, 0);
+        }
+
+
+        /// <summary>
         /// Adds sku to specified wishlist
         /// </summary>
         /// <param name="userId">Id of user the product is added for</param>

@@ -20,7 +20,22 @@ namespace CMS.Ecommerce
         /// <summary>
         /// Both - can be used for filtering.
         /// </summary>
-        Both = 3
+        Both = 3,
+
+        /// <summary>
+        /// All objects (same as Both).
+        /// </summary>
+        All = Both,
+
+        /// <summary>
+        /// Only the enabled objects (same as Enabled).
+        /// </summary>
+        OnlyEnabled = Enabled,
+
+        /// <summary>
+        /// Only the disabled objects (same as Disabled).
+        /// </summary>
+        OnlyDisabled = Disabled
     }
 
     #endregion
