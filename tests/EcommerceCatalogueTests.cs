@@ -195,19 +195,18 @@ namespace CMS.Tests
 
 
         [Fact]
-        public void SiteDefaultCurrencyComesFromTheMainCurrencyThroughTheModule()
+        public void SiteDefaultCurrencyOfARequestComesFromTheMainCurrencyThroughTheModule()
         {
-            var host = SiteHost.Create();
+            var host = SiteHost.Create(new System.Collections.Generic.Dictionary<string, string> { { "currency.aspx", "<%@ Page Language=\"C#\" %><%= CMS.CMSHelper.CMSContext.CurrentSite.SiteDefaultCurrencyID %>" } });
 
             string result = host.Eval(() =>
             {
-                int before = new CMS.CMSHelper.CurrentSiteInfo(SiteInfoProvider.GetSiteInfo("Default"), false).SiteDefaultCurrencyID;
                 var dollar = new CurrencyInfo { CurrencyName = "USD", CurrencyDisplayName = "Dollar", CurrencyCode = "USD", CurrencyIsMain = true, CurrencyEnabled = true };
                 CurrencyInfoProvider.SetCurrencyInfo(dollar);
-                return before + " " + (new CMS.CMSHelper.CurrentSiteInfo(SiteInfoProvider.GetSiteInfo("Default"), false).SiteDefaultCurrencyID == dollar.CurrencyID);
+                return dollar.CurrencyID.ToString();
             });
 
-            Assert.Equal("0 True", result);
+            Assert.Equal(result, host.Request("GET", "/currency.aspx").Body);
         }
     }
 }

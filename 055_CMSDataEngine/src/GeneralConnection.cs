@@ -79,7 +79,7 @@ namespace CMS.DataEngine
 
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns)
         {
-            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns), parameters, QueryTypeEnum.SQLQuery);
+            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns, HasIdParameter(parameters)), parameters, QueryTypeEnum.SQLQuery);
         }
 
 
@@ -124,7 +124,30 @@ namespace CMS.DataEngine
         }
 
 
-        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns)
+        /// <summary>
+        /// True when the parameters include @ID, which the generated select and delete queries take.
+        /// </summary>
+        private static bool HasIdParameter(object[,] parameters)
+        {
+            if (parameters != null)
+            {
+                for (int i = 0; i < parameters.GetLength(0); i++)
+                {
+                    if (string.Equals(parameters[i, 0] as string, "@ID", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+
+        /// <summary>
+        /// Text of the named query: the generated standard query of the class, except a select or delete
+        /// called without @ID, which is a query of its own (CMS_Query) like the other names.
+        /// </summary>
+        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns, bool idParameter)
         {
             int dot = queryName.LastIndexOf('.');
             if (dot <= 0)
@@ -136,7 +159,13 @@ namespace CMS.DataEngine
             string top = (topN > 0) ? "TOP " + topN + " " : "";
             string cols = string.IsNullOrEmpty(columns) ? "*" : columns;
 
-            switch (queryName.Substring(dot + 1).ToLowerInvariant())
+            string standardName = queryName.Substring(dot + 1).ToLowerInvariant();
+            if (!idParameter && ((standardName == "select") || (standardName == "delete")))
+            {
+                standardName = "";
+            }
+
+            switch (standardName)
             {
                 case "select":
                     {
