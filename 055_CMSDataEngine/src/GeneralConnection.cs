@@ -125,6 +125,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// The row of the query table (CMS_Query) with the query's text, if any.
+        /// </summary>
+        private DataSet GetWrittenQuery(string queryName)
+        {
+            return mDataConnection.ExecuteQuery("SELECT QueryText FROM CMS_Query WHERE QueryName = @QueryName", new object[,] { { "@QueryName", queryName, null } }, QueryTypeEnum.SQLQuery);
+        }
+
+
+        /// <summary>
         /// True when the parameters include @ID, which the generated select and delete queries take.
         /// </summary>
         private static bool HasIdParameter(object[,] parameters)
@@ -145,7 +154,7 @@ namespace CMS.DataEngine
 
         /// <summary>
         /// Text of the named query: the generated standard query of the class, except a select or delete
-        /// called without @ID, which is a query of its own (CMS_Query) like the other names.
+        /// called without @ID that has a query of its own (CMS_Query), like the other names.
         /// </summary>
         private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns, bool idParameter)
         {
@@ -160,9 +169,14 @@ namespace CMS.DataEngine
             string cols = string.IsNullOrEmpty(columns) ? "*" : columns;
 
             string standardName = queryName.Substring(dot + 1).ToLowerInvariant();
+            DataSet ds = null;
             if (!idParameter && ((standardName == "select") || (standardName == "delete")))
             {
-                standardName = "";
+                ds = GetWrittenQuery(queryName);
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    standardName = "";
+                }
             }
 
             switch (standardName)
@@ -225,7 +239,7 @@ namespace CMS.DataEngine
                     }
             }
 
-            DataSet ds = mDataConnection.ExecuteQuery("SELECT QueryText FROM CMS_Query WHERE QueryName = @QueryName", new object[,] { { "@QueryName", queryName, null } }, QueryTypeEnum.SQLQuery);
+            ds = ds ?? GetWrittenQuery(queryName);
             if ((ds.Tables.Count == 0) || (ds.Tables[0].Rows.Count == 0))
             {
                 throw new Exception("[GeneralConnection.ExecuteQuery]: Query '" + queryName + "' not found.");
