@@ -416,6 +416,7 @@ namespace CMS.CMSEcommerce
 		public static void Clear(bool logTasks)
 		{
 			SettingsHelper.ClearTables(tableLock, logTasks, discLevelsById, discLevelsByName);
+			CMS.Ecommerce.DiscountLevelInfoProvider.ClearCachedLevels(logTasks);
 		}
 
 		#endregion

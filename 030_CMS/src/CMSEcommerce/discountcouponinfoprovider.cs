@@ -378,6 +378,7 @@ namespace CMS.CMSEcommerce
         public static void Clear(bool logTasks)
         {
             SettingsHelper.ClearTables(tableLock, logTasks, discountsById, discountsByName);
+            CMS.Ecommerce.DiscountCouponInfoProvider.ClearCachedCoupons(logTasks);
         }
     }
 }

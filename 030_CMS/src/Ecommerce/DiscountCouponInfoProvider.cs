@@ -299,5 +299,30 @@ namespace CMS.Ecommerce
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Clears the hashtables, and those of the DiscountCoupon provider of CMS.CMSEcommerce, which keeps the same coupons.
+        /// </summary>
+        public override void ClearHashtables(bool logTasks)
+        {
+            ClearOwnHashtables(logTasks);
+            CMS.CMSEcommerce.DiscountCouponInfoProvider.Clear(logTasks);
+        }
+
+
+        /// <summary>
+        /// Clears only this provider's hashtables (CMS.CMSEcommerce's DiscountCouponInfoProvider.Clear calls it).
+        /// </summary>
+        internal static void ClearCachedCoupons(bool logTasks)
+        {
+            ProviderObject.ClearOwnHashtables(logTasks);
+        }
+
+
+        private void ClearOwnHashtables(bool logTasks)
+        {
+            base.ClearHashtables(logTasks);
+        }
     }
 }

@@ -360,5 +360,30 @@ namespace CMS.Ecommerce
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Clears the hashtables, and those of the DiscountLevel provider of CMS.CMSEcommerce, which keeps the same discount levels.
+        /// </summary>
+        public override void ClearHashtables(bool logTasks)
+        {
+            ClearOwnHashtables(logTasks);
+            CMS.CMSEcommerce.DiscountLevelInfoProvider.Clear(logTasks);
+        }
+
+
+        /// <summary>
+        /// Clears only this provider's hashtables (CMS.CMSEcommerce's DiscountLevelInfoProvider.Clear calls it).
+        /// </summary>
+        internal static void ClearCachedLevels(bool logTasks)
+        {
+            ProviderObject.ClearOwnHashtables(logTasks);
+        }
+
+
+        private void ClearOwnHashtables(bool logTasks)
+        {
+            base.ClearHashtables(logTasks);
+        }
     }
 }
