@@ -164,5 +164,15 @@ namespace CMS.SiteProvider
                 new object[,] { { "@SiteID", GetSiteID(siteName), null }, { "@Culture", cultureCode, null } }, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
             return DataHelper.DataSourceIsEmpty(ds) ? "" : Convert.ToString(ds.Tables[0].Rows[0][0]);
         }
+
+
+        /// <summary>
+        /// Empties the provider's hashtables of sites.
+        /// </summary>
+        /// <param name="logTasks">Not used: the hashtables of the other servers are not cleared</param>
+        public static void Clear(bool logTasks)
+        {
+            ProviderObject.ClearHashtables(logTasks);
+        }
     }
 }

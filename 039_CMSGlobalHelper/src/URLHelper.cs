@@ -228,6 +228,18 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// The text made safe for a part of a URL: each run of characters other than letters, digits, '-', '_'
+        /// and '.' becomes one '-'.
+        /// </summary>
+        /// <param name="text">Text</param>
+        /// <param name="siteName">Site name</param>
+        public static string GetSafeUrlPart(string text, string siteName)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(text ?? "", @"[^\w\-\.]+", "-").Trim('-');
+        }
+
+
+        /// <summary>
         /// The URL without the query parameter (ignoring case).
         /// </summary>
         public static string RemoveParameterFromUrl(string url, string name)
@@ -296,6 +308,16 @@ namespace CMS.GlobalHelper
         public static bool UseLangPrefixForUrls(string siteName)
         {
             return SettingsKeyProvider.GetBoolValue(siteName + ".CMSUseLangPrefixForUrls");
+        }
+
+
+        /// <summary>
+        /// Extension of the site's friendly URLs (settings key CMSFriendlyURLExtension), empty for none.
+        /// </summary>
+        /// <param name="siteName">Site name</param>
+        public static string GetFriendlyExtension(string siteName)
+        {
+            return CMS.SettingsProvider.SettingsKeyProvider.GetStringValue(siteName + ".CMSFriendlyURLExtension");
         }
     }
 }

@@ -239,6 +239,18 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// True for a global object: one without a site.
+        /// </summary>
+        public virtual bool IsGlobal
+        {
+            get
+            {
+                return (ObjectSiteID == 0);
+            }
+        }
+
+
+        /// <summary>
         /// Code name of the object, empty when the type has no code name column.
         /// </summary>
         public virtual string ObjectCodeName
@@ -538,6 +550,15 @@ namespace CMS.DataEngine
         public Guid GetGuidValue(string columnName, Guid defaultValue)
         {
             return ValidationHelper.GetGuid(GetValue(columnName), defaultValue);
+        }
+
+
+        /// <summary>
+        /// Double value of the column, or the default value.
+        /// </summary>
+        public double GetDoubleValue(string columnName, double defaultValue)
+        {
+            return ValidationHelper.GetDouble(GetValue(columnName), defaultValue);
         }
 
 

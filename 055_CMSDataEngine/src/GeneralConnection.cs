@@ -58,9 +58,28 @@ namespace CMS.DataEngine
         /// <summary>
         /// Runs the named query with the where condition, order, top N rows (when above 0) and columns given.
         /// </summary>
+        public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN)
+        {
+            return ExecuteQuery(queryName, parameters, where, orderBy, topN, null);
+        }
+
+
+        /// <summary>
+        /// Runs the query text (not a named query) of the type.
+        /// </summary>
+        /// <param name="queryText">Query text</param>
+        /// <param name="parameters">Parameters</param>
+        /// <param name="queryType">Query type</param>
+        /// <param name="transaction">Not used: the query runs in the connection's current transaction, if any</param>
+        public DataSet ExecuteQuery(string queryText, object[,] parameters, QueryTypeEnum queryType, bool transaction)
+        {
+            return mDataConnection.ExecuteQuery(queryText, parameters, queryType);
+        }
+
+
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns)
         {
-            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns), parameters, QueryTypeEnum.SQLQuery);
+            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns, HasIdParameter(parameters)), parameters, QueryTypeEnum.SQLQuery);
         }
 
 
@@ -105,7 +124,39 @@ namespace CMS.DataEngine
         }
 
 
-        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns)
+        /// <summary>
+        /// The row of the query table (CMS_Query) with the query's text, if any.
+        /// </summary>
+        private DataSet GetWrittenQuery(string queryName)
+        {
+            return mDataConnection.ExecuteQuery("SELECT QueryText FROM CMS_Query WHERE QueryName = @QueryName", new object[,] { { "@QueryName", queryName, null } }, QueryTypeEnum.SQLQuery);
+        }
+
+
+        /// <summary>
+        /// True when the parameters include @ID, which the generated select and delete queries take.
+        /// </summary>
+        private static bool HasIdParameter(object[,] parameters)
+        {
+            if (parameters != null)
+            {
+                for (int i = 0; i < parameters.GetLength(0); i++)
+                {
+                    if (string.Equals(parameters[i, 0] as string, "@ID", StringComparison.OrdinalIgnoreCase))
+                    {
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+
+        /// <summary>
+        /// Text of the named query: the generated standard query of the class, except a select or delete
+        /// called without @ID that has a query of its own (CMS_Query), like the other names.
+        /// </summary>
+        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns, bool idParameter)
         {
             int dot = queryName.LastIndexOf('.');
             if (dot <= 0)
@@ -117,7 +168,18 @@ namespace CMS.DataEngine
             string top = (topN > 0) ? "TOP " + topN + " " : "";
             string cols = string.IsNullOrEmpty(columns) ? "*" : columns;
 
-            switch (queryName.Substring(dot + 1).ToLowerInvariant())
+            string standardName = queryName.Substring(dot + 1).ToLowerInvariant();
+            DataSet ds = null;
+            if (!idParameter && ((standardName == "select") || (standardName == "delete")))
+            {
+                ds = GetWrittenQuery(queryName);
+                if (ds.Tables[0].Rows.Count > 0)
+                {
+                    standardName = "";
+                }
+            }
+
+            switch (standardName)
             {
                 case "select":
                     {
@@ -177,7 +239,7 @@ namespace CMS.DataEngine
                     }
             }
 
-            DataSet ds = mDataConnection.ExecuteQuery("SELECT QueryText FROM CMS_Query WHERE QueryName = @QueryName", new object[,] { { "@QueryName", queryName, null } }, QueryTypeEnum.SQLQuery);
+            ds = ds ?? GetWrittenQuery(queryName);
             if ((ds.Tables.Count == 0) || (ds.Tables[0].Rows.Count == 0))
             {
                 throw new Exception("[GeneralConnection.ExecuteQuery]: Query '" + queryName + "' not found.");

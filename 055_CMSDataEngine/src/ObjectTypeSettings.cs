@@ -40,6 +40,9 @@ namespace CMS.DataEngine
         /// <summary>Logged as a change of the object itself.</summary>
         LogObject = 1,
 
+        /// <summary>Logged as staging tasks of the object (the name the newer callers use for LogObject).</summary>
+        LogSynchronization = LogObject,
+
         /// <summary>Logged as a change of its parent object.</summary>
         TouchParent = 2
     }
