@@ -9,6 +9,59 @@ namespace CMS.Base
     public static class SystemContext
     {
         private static string mWebApplicationPhysicalPath;
+        private static string mServerName;
+
+
+        /// <summary>
+        /// Name of this web farm server: the app setting CMSWebFarmServerName unless set.
+        /// </summary>
+        public static string ServerName
+        {
+            get
+            {
+                return mServerName ?? (mServerName = System.Configuration.ConfigurationManager.AppSettings["CMSWebFarmServerName"] ?? "");
+            }
+            set
+            {
+                mServerName = value;
+            }
+        }
+
+
+        /// <summary>
+        /// True when the application runs in an Azure role (AzureHelper.IsRunningOnAzure).
+        /// </summary>
+        public static bool IsRunningOnAzure
+        {
+            get
+            {
+                return CMS.DataEngine.AzureHelper.IsRunningOnAzure;
+            }
+        }
+
+
+        /// <summary>
+        /// True when the application runs as a web site.
+        /// </summary>
+        public static bool IsWebSite
+        {
+            get
+            {
+                return HttpRuntime.AppDomainAppId != null;
+            }
+        }
+
+
+        /// <summary>
+        /// Virtual path of the application ("/" at the site root), empty outside a web site.
+        /// </summary>
+        public static string ApplicationPath
+        {
+            get
+            {
+                return HttpRuntime.AppDomainAppVirtualPath ?? "";
+            }
+        }
 
 
         /// <summary>

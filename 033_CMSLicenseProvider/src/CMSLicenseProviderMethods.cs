@@ -31,8 +31,47 @@ namespace CMS.LicenseProvider
 		/// <summary>
 		/// Check that the objects are no more than the limit (after a decrement of the limit).
 		/// </summary>
-		Decrement
+		Decrement,
+
+		/// <summary>
+		/// Check that the objects in use are within the limit.
+		/// </summary>
+		View
 	}
+
+
+    /// <summary>
+    /// Actions on objects that licence limits are checked for.
+    /// </summary>
+    public enum ObjectActionEnum
+    {
+        /// <summary>
+        /// An object is inserted.
+        /// </summary>
+        Insert
+    }
+
+
+    /// <summary>
+    /// Product editions a licence key grants.
+    /// </summary>
+    public enum ProductEditionEnum
+    {
+        /// <summary>
+        /// Not known (the key is not verified).
+        /// </summary>
+        Unknown,
+
+        /// <summary>
+        /// Free edition.
+        /// </summary>
+        Free,
+
+        /// <summary>
+        /// Enterprise Marketing Solution edition.
+        /// </summary>
+        EnterpriseMarketingSolution
+    }
     #endregion
 
     #region "Enumeration functions

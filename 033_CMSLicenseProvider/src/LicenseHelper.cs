@@ -59,5 +59,14 @@ namespace CMS.LicenseProvider
                 new object[,] { { "@Domain", LicenseKeyInfoProvider.ParseDomainName(domain), null } }, QueryTypeEnum.SQLQuery);
             return DataHelper.DataSourceIsEmpty(ds) ? 0 : ValidationHelper.GetInteger(ds.Tables[0].Rows[0][0], 0);
         }
+
+
+        /// <summary>
+        /// Display name of the edition.
+        /// </summary>
+        public static string GetEditionName(ProductEditionEnum edition)
+        {
+            return edition.ToString();
+        }
     }
 }

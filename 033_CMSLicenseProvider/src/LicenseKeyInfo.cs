@@ -81,5 +81,35 @@ namespace CMS.LicenseProvider
             : base(TYPEINFO, dr)
         {
         }
+
+
+        /// <summary>
+        /// Edition the key grants; it is part of the signed key, so unknown while the key is not verified.
+        /// </summary>
+        public virtual ProductEditionEnum Edition
+        {
+            get
+            {
+                return ProductEditionEnum.Unknown;
+            }
+        }
+
+
+        /// <summary>
+        /// True when the key allows the number of web farm servers after the action (only a verified key does).
+        /// </summary>
+        public bool CheckServerCount(int serverCount, VersionActionEnum action)
+        {
+            return LicenseKeyInfoProvider.CheckServerCount(this, serverCount);
+        }
+
+
+        /// <summary>
+        /// True when the key allows the number of web farm servers after the action (only a verified key does).
+        /// </summary>
+        public bool CheckServerCount(int serverCount, ObjectActionEnum action)
+        {
+            return LicenseKeyInfoProvider.CheckServerCount(this, serverCount);
+        }
     }
 }

@@ -74,6 +74,40 @@ namespace CMS.LicenseProvider
 
 
         /// <summary>
+        /// The verified key granting the feature with the most, or null (no key can be verified here).
+        /// </summary>
+        public static LicenseKeyInfo GetBestLicense(FeatureEnum feature)
+        {
+            return LicenseHelper.GetAllAvailableKeys(feature).Find(key => true);
+        }
+
+
+        /// <summary>
+        /// True when a verified key of the edition is stored.
+        /// </summary>
+        public static bool LicenseEditionExists(ProductEditionEnum edition)
+        {
+            foreach (LicenseKeyInfo key in ProviderObject.GetObjectQuery())
+            {
+                if (IsVerified(key) && (key.Edition == edition))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+
+        /// <summary>
+        /// True when the key is verified and allows the number of web farm servers after the action.
+        /// </summary>
+        internal static bool CheckServerCount(LicenseKeyInfo lki, int serverCount)
+        {
+            return IsVerified(lki);
+        }
+
+
+        /// <summary>
         /// Whether the key's signature is verified against the issuer's. The issuer's verification
         /// data is not part of this installation, so no key can be verified.
         /// </summary>

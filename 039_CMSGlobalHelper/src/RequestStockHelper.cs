@@ -31,6 +31,34 @@ namespace CMS.GlobalHelper
         }
 
 
+        /// <summary>
+        /// Keeps the value under the key.
+        /// </summary>
+        public static void Add(string key, object value)
+        {
+            Add("", key, value);
+        }
+
+
+        /// <summary>
+        /// The value kept under the key, null for none.
+        /// </summary>
+        public static object GetItem(string key)
+        {
+            return GetItem("", key);
+        }
+
+
+        /// <summary>
+        /// True if a value is kept under the key.
+        /// </summary>
+        public static bool Contains(string key)
+        {
+            Hashtable storage = GetStorage("", false);
+            return (storage != null) && storage.ContainsKey(key);
+        }
+
+
         private static Hashtable GetStorage(string storageKey, bool create)
         {
             HttpContext context = HttpContext.Current;

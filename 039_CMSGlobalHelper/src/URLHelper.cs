@@ -62,6 +62,20 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// The IPv4 form of the address (an IPv4 address mapped to IPv6 is unmapped); other addresses as given.
+        /// </summary>
+        public static string GetIPv4Address(string address)
+        {
+            System.Net.IPAddress ip;
+            if (System.Net.IPAddress.TryParse(address, out ip) && ip.IsIPv4MappedToIPv6)
+            {
+                return ip.MapToIPv4().ToString();
+            }
+            return address;
+        }
+
+
+        /// <summary>
         /// Virtual path of the application ("/" or "/app"); "/" outside a request.
         /// </summary>
         public static string ApplicationPath

@@ -6,6 +6,7 @@ using System.Collections;
 using System.Security.Principal;
 
 using CMS.SettingsProvider;
+using CMS.DataEngine;
 
 namespace CMS.GlobalHelper
 {

@@ -6,6 +6,7 @@ using System.Threading;
 
 using CMS.Base;
 using CMS.Core;
+using CMS.DataEngine;
 
 namespace CMS.WebFarmSync
 {

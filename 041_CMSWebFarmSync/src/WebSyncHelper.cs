@@ -13,7 +13,10 @@ using CMS.DataEngine;
 using CMS.IO;
 using CMS.Helpers;
 using CMS.LicenseProvider;
-using CMSUrlHelper = CMS.Helpers.URLHelper;
+using CMS.GlobalHelper;
+using CMS.SettingsProvider;
+using CMS.IDataConnectionLibrary;
+using CMSUrlHelper = CMS.GlobalHelper.URLHelper;
 
 namespace CMS.WebFarmSync
 {

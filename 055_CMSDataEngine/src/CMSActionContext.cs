@@ -157,6 +157,24 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Whether the actions log web farm tasks for the other servers (inherited when not set).
+        /// </summary>
+        public bool LogWebFarmTasks
+        {
+            get
+            {
+                return mLogWebFarmTasks ?? (mParent == null || mParent.LogWebFarmTasks);
+            }
+            set
+            {
+                mLogWebFarmTasks = value;
+            }
+        }
+
+        private bool? mLogWebFarmTasks;
+
+
+        /// <summary>
         /// Ends the block, restoring the outer settings.
         /// </summary>
         public void Dispose()

@@ -13,6 +13,21 @@ namespace CMS.DataEngine
     {
         private readonly ThreadStart mStart;
 
+        [ThreadStatic]
+        private static bool mEmptyContextAllowed;
+
+
+        /// <summary>
+        /// True if the code of the current thread may run without the context of a request.
+        /// </summary>
+        public static bool EmptyContextAllowed
+        {
+            get
+            {
+                return mEmptyContextAllowed;
+            }
+        }
+
 
         /// <summary>
         /// Threads running now (health monitoring counter).
@@ -45,6 +60,19 @@ namespace CMS.DataEngine
         {
             mStart = start;
             InnerThread = new Thread(Run) { IsBackground = true };
+            mAllowEmptyContext = allowEmptyContext;
+        }
+
+        private readonly bool mAllowEmptyContext;
+
+
+        /// <summary>
+        /// Lets the code of the current thread run without the context of a request (a thread the
+        /// system started, such as a file watcher's).
+        /// </summary>
+        public static void AllowEmptyContext()
+        {
+            mEmptyContextAllowed = true;
         }
 
 
@@ -91,6 +119,7 @@ namespace CMS.DataEngine
         private void Run()
         {
             RunningThreads.Increment(1);
+            mEmptyContextAllowed = mAllowEmptyContext;
             try
             {
                 mStart();

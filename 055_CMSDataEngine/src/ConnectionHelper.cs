@@ -87,5 +87,22 @@ namespace CMS.DataEngine
         {
             return GetConnection().ExecuteQuery(queryName, parameters, where, orderBy, topN, columns);
         }
+
+
+        /// <summary>
+        /// Runs the stored procedure of the name (QueryTypeEnum.StoredProcedure), else the named query.
+        /// </summary>
+        /// <param name="queryName">Procedure or query name</param>
+        /// <param name="parameters">Parameters</param>
+        /// <param name="queryType">Query type</param>
+        /// <param name="requiresTransaction">Not used: a procedure runs as one statement batch</param>
+        public static DataSet ExecuteQuery(string queryName, object[,] parameters, QueryTypeEnum queryType, bool requiresTransaction)
+        {
+            if (queryType == QueryTypeEnum.StoredProcedure)
+            {
+                return GetConnection().DataConnection.ExecuteQuery(queryName, parameters, queryType);
+            }
+            return ExecuteQuery(queryName, parameters);
+        }
     }
 }

@@ -86,6 +86,69 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Adds the condition that the column compares with the value by the operator.
+        /// </summary>
+        public TSelf Where(string columnName, QueryOperator op, object value)
+        {
+            return WhereEquals(columnName, value);
+        }
+
+
+        /// <summary>
+        /// Adds the condition of the unary operator on the column.
+        /// </summary>
+        public TSelf Where(string columnName, QueryUnaryOperator op)
+        {
+            return (op == QueryUnaryOperator.IsNull) ? WhereNull(columnName) : WhereNotNull(columnName);
+        }
+
+
+        /// <summary>
+        /// Adds the condition that the column is null.
+        /// </summary>
+        public TSelf WhereNull(string columnName)
+        {
+            return Where("[" + columnName + "] IS NULL");
+        }
+
+
+        /// <summary>
+        /// Adds the condition that the column is not null.
+        /// </summary>
+        public TSelf WhereNotNull(string columnName)
+        {
+            return Where("[" + columnName + "] IS NOT NULL");
+        }
+
+
+        /// <summary>
+        /// Reads the given column only.
+        /// </summary>
+        public TSelf Column(string column)
+        {
+            return Columns(column);
+        }
+
+
+        /// <summary>
+        /// Reads the rows from the source the action builds from the type's table (joins).
+        /// </summary>
+        public TSelf Source(Action<QuerySource> source)
+        {
+            var querySource = new QuerySource();
+            source(querySource);
+            SourceJoins = querySource.Joins;
+            return GetTypedQuery();
+        }
+
+
+        /// <summary>
+        /// Joins added to the type's table, null for none.
+        /// </summary>
+        public string SourceJoins { get; private set; }
+
+
+        /// <summary>
         /// Reads the given columns only.
         /// </summary>
         public TSelf Columns(params string[] columns)
@@ -141,7 +204,7 @@ namespace CMS.DataEngine
                     parameters[i, 1] = mParameters[i][1];
                 }
             }
-            return ConnectionHelper.GetConnection().ExecuteQuery(queryName, parameters, WhereCondition, OrderByColumns, TopNRecords, SelectColumns);
+            return ConnectionHelper.GetConnection().ExecuteQuery(queryName, parameters, WhereCondition, OrderByColumns, TopNRecords, SelectColumns, SourceJoins);
         }
 
 
@@ -155,8 +218,62 @@ namespace CMS.DataEngine
             target.OrderByColumns = OrderByColumns;
             target.TopNRecords = TopNRecords;
             target.SelectColumns = SelectColumns;
+            target.SourceJoins = SourceJoins;
             target.mParameters.Clear();
             target.mParameters.AddRange(mParameters);
+        }
+    }
+
+
+    /// <summary>
+    /// Comparison operators of a where condition.
+    /// </summary>
+    public enum QueryOperator
+    {
+        /// <summary>
+        /// Column = value.
+        /// </summary>
+        Equals
+    }
+
+
+    /// <summary>
+    /// Unary operators of a where condition.
+    /// </summary>
+    public enum QueryUnaryOperator
+    {
+        /// <summary>
+        /// Column IS NULL.
+        /// </summary>
+        IsNull,
+
+        /// <summary>
+        /// Column IS NOT NULL.
+        /// </summary>
+        IsNotNull
+    }
+
+
+    /// <summary>
+    /// The source of a query: the type's table with the joins added.
+    /// </summary>
+    public class QuerySource
+    {
+        /// <summary>
+        /// The joins added, null for none.
+        /// </summary>
+        public string Joins { get; private set; }
+
+
+        /// <summary>
+        /// Joins the table of the info type TInfo on its column rightColumn equal to the column leftColumn of the source.
+        /// </summary>
+        public QuerySource InnerJoin<TInfo>(string leftColumn, string rightColumn)
+            where TInfo : AbstractInfo<TInfo>, new()
+        {
+            string table = ClassStructureInfo.GetClassInfo(new TInfo().TypeInfo.ObjectClassName, ConnectionHelper.GetConnection()).TableName;
+            Joins += " INNER JOIN [" + table + "] ON ##SOURCE##.[" + leftColumn + "] = [" + table + "].[" + rightColumn + "]";
+            return this;
         }
     }
 

@@ -9,7 +9,8 @@ namespace CMS.DataEngine
 {
     /// <summary>
     /// Runs named queries ("classname.queryname") over a connection of the data provider. The
-    /// standard queries select, selectall, insert, update, delete and deleteall (rows matching the
+    /// standard queries select, selectall, insert, update, delete, updateall (the columns given are the
+    /// SET part) and deleteall (rows matching the
     /// where condition, all rows without one) are generated from the class
     /// structure; any other query is read from the query table CMS_Query, where ##WHERE##,
     /// ##ORDERBY##, ##TOPN## and ##COLUMNS## stand for the caller's parts.
@@ -60,7 +61,16 @@ namespace CMS.DataEngine
         /// </summary>
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns)
         {
-            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns), parameters, QueryTypeEnum.SQLQuery);
+            return ExecuteQuery(queryName, parameters, where, orderBy, topN, columns, null);
+        }
+
+
+        /// <summary>
+        /// Runs the named query; the joins (##SOURCE## for the class's table) extend the table a selectall reads.
+        /// </summary>
+        public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns, string sourceJoins)
+        {
+            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns, sourceJoins), parameters, QueryTypeEnum.SQLQuery);
         }
 
 
@@ -105,7 +115,7 @@ namespace CMS.DataEngine
         }
 
 
-        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns)
+        private string GetQueryText(string queryName, string where, string orderBy, int topN, string columns, string sourceJoins)
         {
             int dot = queryName.LastIndexOf('.');
             if (dot <= 0)
@@ -128,7 +138,7 @@ namespace CMS.DataEngine
                 case "selectall":
                     {
                         ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
-                        string text = "SELECT " + top + cols + " FROM [" + info.TableName + "]";
+                        string text = "SELECT " + top + cols + " FROM [" + info.TableName + "]" + (sourceJoins ?? "").Replace("##SOURCE##", "[" + info.TableName + "]");
                         if (!string.IsNullOrEmpty(where))
                         {
                             text += " WHERE " + where;
@@ -162,6 +172,12 @@ namespace CMS.DataEngine
                             set.Append((i > 1) ? ", " : "").Append("[").Append(info.ColumnNames[i]).Append("] = @").Append(info.ColumnNames[i]);
                         }
                         return "UPDATE [" + info.TableName + "] SET " + set + " WHERE [" + info.IDColumn + "] = @" + info.IDColumn;
+                    }
+
+                case "updateall":
+                    {
+                        ClassStructureInfo info = ClassStructureInfo.GetClassInfo(className, this);
+                        return "UPDATE [" + info.TableName + "] SET " + columns + (string.IsNullOrEmpty(where) ? "" : " WHERE " + where);
                     }
 
                 case "delete":

@@ -76,6 +76,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Deletes the row of the object from its table, without the actions of its provider.
+        /// </summary>
+        public void DeleteData()
+        {
+            ConnectionHelper.GetConnection().ExecuteQuery(mInfo.TypeInfo.ObjectClassName + ".delete", new object[,] { { "@ID", ObjectID, null } });
+        }
+
+
+        /// <summary>
         /// ID of the object.
         /// </summary>
         public int ObjectID

@@ -77,6 +77,24 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// True if the query returns rows.
+        /// </summary>
+        public bool HasResults()
+        {
+            return !CMS.GlobalHelper.DataHelper.DataSourceIsEmpty(Result);
+        }
+
+
+        /// <summary>
+        /// The rows of the query.
+        /// </summary>
+        public static implicit operator DataSet(ObjectQuery<TInfo> query)
+        {
+            return (query != null) ? query.Result : null;
+        }
+
+
+        /// <summary>
         /// The first object of the result, or null.
         /// </summary>
         public static implicit operator TInfo(ObjectQuery<TInfo> query)

@@ -75,6 +75,15 @@ namespace CMS.Core
 
 
         /// <summary>
+        /// Logs the exception as an error event; logInDebug is not used (no event log debug here).
+        /// </summary>
+        public void LogException(string source, string eventCode, Exception ex, bool logInDebug)
+        {
+            LogException(source, eventCode, ex);
+        }
+
+
+        /// <summary>
         /// Logs an error event.
         /// </summary>
         public void LogError(string source, string eventCode, string eventDescription)

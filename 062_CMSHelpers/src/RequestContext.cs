@@ -22,6 +22,32 @@ namespace CMS.Helpers
 
 
         /// <summary>
+        /// URL of the current request, null outside a request.
+        /// </summary>
+        public static System.Uri URL
+        {
+            get
+            {
+                var context = HttpContext.Current;
+                return (context != null) ? context.Request.Url : null;
+            }
+        }
+
+
+        /// <summary>
+        /// IP address of the server the current request came to, null outside a request.
+        /// </summary>
+        public static string ServerHostAddress
+        {
+            get
+            {
+                var context = HttpContext.Current;
+                return (context != null) ? context.Request.ServerVariables["LOCAL_ADDR"] : null;
+            }
+        }
+
+
+        /// <summary>
         /// IP address of the client of the current request, null outside a request.
         /// </summary>
         public static string UserHostAddress

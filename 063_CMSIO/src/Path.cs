@@ -6,6 +6,15 @@ namespace CMS.IO
     public static class Path
     {
         /// <summary>
+        /// The path ending with a separator (\ added when it ends with none).
+        /// </summary>
+        public static string EnsureEndBackslash(string path)
+        {
+            return (path.EndsWith("\\") || path.EndsWith("/")) ? path : path + "\\";
+        }
+
+
+        /// <summary>
         /// Joins the two paths; the second one is returned as it is when it is rooted.
         /// </summary>
         public static string Combine(string path1, string path2)

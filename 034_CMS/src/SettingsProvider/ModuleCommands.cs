@@ -107,5 +107,17 @@ namespace CMS.SettingsProvider
             object result = ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetCurrentContactID", new object[0]);
             return (result is int) ? (int)result : 0;
         }
+
+
+        /// <summary>
+        /// Logs the exception into the event log (command "LogException" of the event log module).
+        /// </summary>
+        /// <param name="source">Event source</param>
+        /// <param name="eventCode">Event code</param>
+        /// <param name="ex">Exception</param>
+        public static void EventLogLogException(string source, string eventCode, System.Exception ex)
+        {
+            CMS.EventLog.EventLogProvider.LogException(source, eventCode, ex);
+        }
     }
 }

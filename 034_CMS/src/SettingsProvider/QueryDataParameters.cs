@@ -22,6 +22,15 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Adds the parameter of the type (the type tells the database the type of a null value).
+        /// </summary>
+        public void Add(string name, object value, System.Type type)
+        {
+            Add(name, value);
+        }
+
+
+        /// <summary>
         /// The parameters as the array of the connection (name, value, type); null for null.
         /// </summary>
         public static implicit operator object[,](QueryDataParameters parameters)

@@ -102,12 +102,12 @@ namespace CMS.SettingsProvider
 						wic = mWindowsIdentity.Impersonate();
 					}
 			
-					foreach (string server in WebSyncHelperClass.Servers.Values)
+					foreach (string[] server in WebSyncHelperClass.Servers.Values)
 					{
 						try
 						{
                             WebClient wc = new WebClient();
-							wc.DownloadDataAsync(new Uri(Convert.ToString(server)));
+							wc.DownloadDataAsync(new Uri(server[0]));
 							wc.Dispose();
 						}
 						catch (Exception ex)

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Data;
 
 using CMS.DataEngine;
 using CMS.IDataConnectionLibrary;
@@ -41,6 +43,56 @@ namespace CMS.SettingsProvider
             {
                 return SettingsKeyProvider.GetBoolValue("CMSWebFarmEnabled");
             }
+        }
+
+
+        /// <summary>
+        /// Name of this web farm server (app setting CMSWebFarmServerName).
+        /// </summary>
+        public static string ServerName
+        {
+            get
+            {
+                return CMS.Base.SystemContext.ServerName;
+            }
+        }
+
+
+        /// <summary>
+        /// True when the servers learn of new tasks through the database (CMS.WebFarmSync.WebSyncHelper.UseDbWebFarmUpdater).
+        /// </summary>
+        public static bool UseDbWebFarmUpdater
+        {
+            get
+            {
+                return CMS.WebFarmSync.WebSyncHelper.UseDbWebFarmUpdater;
+            }
+        }
+
+
+        /// <summary>
+        /// The other enabled servers of the farm: server name to { URL of its web farm updater page }.
+        /// </summary>
+        public static Hashtable Servers
+        {
+            get
+            {
+                var servers = new Hashtable();
+                foreach (var server in CMS.WebFarmSync.WebSyncHelper.ServersToUpdate)
+                {
+                    servers[server.ServerName] = new[] { server.ServerURL.TrimEnd('/') + CMS.WebFarmSync.WebSyncHelper.WebFarmUpdaterPage };
+                }
+                return servers;
+            }
+        }
+
+
+        /// <summary>
+        /// Logs the web farm operation into the web farm debug; returns its row, or null when not debugged.
+        /// </summary>
+        public static DataRow LogWebFarmOperation(string operation, string textData, byte[] binaryData, string target)
+        {
+            return CMS.WebFarmSync.WebFarmDebug.LogWebFarmOperation(operation, textData, (binaryData != null) ? new CMS.Core.BinaryData(() => binaryData) : null, target);
         }
 
 
