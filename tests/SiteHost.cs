@@ -156,6 +156,13 @@ namespace CMS.Tests
 
         public override string GetHttpVerbName() => mMethod;
 
+        // A page in a folder is the file path as a whole (Mono's SimpleWorkerRequest takes the part after the first folder as path info)
+        public override string GetFilePath() => GetUriPath();
+
+        public override string GetPathInfo() => "";
+
+        public override string GetFilePathTranslated() => Path.Combine(HttpRuntime.AppDomainAppPath, GetUriPath().TrimStart('/'));
+
         public override string GetKnownRequestHeader(int index)
         {
             string name = GetKnownRequestHeaderName(index);

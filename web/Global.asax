@@ -12,6 +12,14 @@
         {
             CMS.VirtualPathHelper.VirtualPathHelper.RegisterVirtualPathProvider();
         }
+        // Web farm (settings key CMSWebFarmEnabled): this server's record and task clean-up, the notification
+        // file watcher, and the other servers notified at the end of a request that made tasks for them
+        if (CMS.WebFarmSync.WebSyncHelper.WebFarmInstanceEnabled)
+        {
+            CMS.WebFarmSync.WebSyncHelper.InitWebFarm();
+            CMS.WebFarmSync.WebSyncHelper.RegisterWatchers();
+        }
+        CMS.CMSHelper.CMSApplicationModule.EndRequest += (s, args) => CMS.WebFarmSync.WebSyncHelper.NotifyServers(false);
         if (CMS.Scheduler.SchedulingHelper.RunSchedulerWithinRequest)
         {
             CMS.CMSHelper.CMSApplicationModule.EndRequest += CMS.Scheduler.SchedulingTimer.EndRequest;

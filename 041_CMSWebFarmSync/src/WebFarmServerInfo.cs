@@ -14,7 +14,7 @@ namespace CMS.WebFarmSync
         /// <summary>
         /// Type information.
         /// </summary>
-        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WebFarmServerInfoProvider), WebFarmObjectType.WEBFARMSERVER, "CMS.WebFarmServer", "ServerID", null, null, "ServerName", "ServerDisplayName", null, null, null, null);
+        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WebFarmServerInfoProvider), WebFarmObjectType.WEBFARMSERVER, "cms.webfarmserver", "ServerID", null, null, "ServerName", "ServerDisplayName", null, null, null, null);
 
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace CMS.WebFarmSync
         /// <summary>
         /// Type information.
         /// </summary>
-        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WebFarmTaskInfoProvider), WebFarmObjectType.WEBFARMTASK, "CMS.WebFarmTask", "TaskID", null, "TaskGUID", null, null, "TaskBinaryData", null, null, null);
+        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WebFarmTaskInfoProvider), WebFarmObjectType.WEBFARMTASK, "cms.webfarmtask", "TaskID", null, "TaskGUID", null, null, "TaskBinaryData", null, null, null);
 
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace CMS.WebFarmSync
         /// <summary>
         /// Type information.
         /// </summary>
-        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WebFarmServerTaskInfoProvider), WebFarmObjectType.WEBFARMTASKLIST, "CMS.WebFarmServerTask", "ServerID", null, null, null, null, null, null, "ServerID", WebFarmObjectType.WEBFARMSERVER);
+        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(typeof(WebFarmServerTaskInfoProvider), WebFarmObjectType.WEBFARMTASKLIST, "cms.webfarmservertask", "ServerID", null, null, null, null, null, null, "ServerID", WebFarmObjectType.WEBFARMSERVER);
 
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace CMS.WebFarmSync
         /// <summary>
         /// Type information.
         /// </summary>
-        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(null, WebFarmObjectType.WEBFARMANONYMOUSTASKLIST, "CMS.WebFarmTask", "TaskID", null, "TaskGUID", null, null, null, null, null, null);
+        public static ObjectTypeInfo TYPEINFO = new ObjectTypeInfo(null, WebFarmObjectType.WEBFARMANONYMOUSTASKLIST, "cms.webfarmtask", "TaskID", null, "TaskGUID", null, null, null, null, null, null);
 
 
         /// <summary>

@@ -1271,8 +1271,8 @@ namespace CMS.WebFarmSync
             }
 
             // Trailing backslashes are trimmed so the separator is not doubled. For example,
-            // C:\site\ gives C:\site\App_Data\CMSModules\WebFarm.
-            return serverPhysicalPath.TrimEnd(new [] { '\\' }) + "\\App_Data\\CMSModules\\WebFarm";
+            // C:\site\ gives C:\site\App_Data\CMSModules\WebFarm (with the local separator).
+            return System.IO.Path.Combine(serverPhysicalPath.TrimEnd(new [] { '\\' }), "App_Data", "CMSModules", "WebFarm");
         }
 
 

@@ -6,11 +6,11 @@ namespace CMS.IO
     public static class Path
     {
         /// <summary>
-        /// The path ending with a separator (\ added when it ends with none).
+        /// The path ending with a separator (the local one, \ on Windows, added when it ends with none).
         /// </summary>
         public static string EnsureEndBackslash(string path)
         {
-            return (path.EndsWith("\\") || path.EndsWith("/")) ? path : path + "\\";
+            return (path.EndsWith("\\") || path.EndsWith("/")) ? path : path + System.IO.Path.DirectorySeparatorChar;
         }
 
 

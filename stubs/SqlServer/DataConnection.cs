@@ -80,7 +80,7 @@ namespace CMS.SqlServerStub
         {
             if (queryType == QueryTypeEnum.StoredProcedure)
             {
-                throw new NotSupportedException("[DataConnection.ExecuteQuery]: SQLite has no stored procedures: " + queryText);
+                return ExecuteProcedure(queryText, queryParams);
             }
 
             CMS.CustomDataProvider.SqlHelper.LogQuery(queryText);
@@ -129,6 +129,74 @@ namespace CMS.SqlServerStub
             }
 
             return ds;
+        }
+
+
+        /// <summary>
+        /// Runs the body of the stored procedure shipped in CMS.sql, statement by statement in one
+        /// transaction: DECLARE is skipped, SET @variable = expression adds the value as a parameter.
+        /// </summary>
+        private DataSet ExecuteProcedure(string name, object[,] queryParams)
+        {
+            string body = Database.GetProcedureBody(ConnectionString, name);
+            if (body == null)
+            {
+                throw new NotSupportedException("[DataConnection.ExecuteQuery]: No stored procedure " + name + " in CMS.sql.");
+            }
+
+            var parameters = new System.Collections.Generic.Dictionary<string, object>();
+            for (int i = 0; (queryParams != null) && (i <= queryParams.GetUpperBound(0)); i++)
+            {
+                parameters[Convert.ToString(queryParams[i, 0])] = queryParams[i, 1] ?? DBNull.Value;
+            }
+
+            bool ownTransaction = !IsTransaction();
+            BeginTransaction(IsolationLevel.Serializable);
+            try
+            {
+                foreach (string part in body.Split(';'))
+                {
+                    string statement = part.Trim();
+                    var set = System.Text.RegularExpressions.Regex.Match(statement, @"^SET\s+(@\w+)\s*=\s*(.*)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Singleline);
+                    if ((statement.Length == 0) || statement.StartsWith("DECLARE", StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
+                    using (var command = new SqliteCommand(TSqlRewriter.Rewrite(set.Success ? "SELECT " + set.Groups[2].Value : statement), mNativeConnection, mTransaction))
+                    {
+                        foreach (var parameter in parameters)
+                        {
+                            command.Parameters.Add(new SqliteParameter(parameter.Key, parameter.Value));
+                        }
+                        if (set.Success)
+                        {
+                            parameters[set.Groups[1].Value] = command.ExecuteScalar();
+                        }
+                        else
+                        {
+                            command.ExecuteNonQuery();
+                        }
+                    }
+                }
+                if (ownTransaction)
+                {
+                    CommitTransaction();
+                }
+            }
+            catch
+            {
+                if (ownTransaction)
+                {
+                    RollbackTransaction();
+                    Close();
+                }
+                throw;
+            }
+            if (ownTransaction)
+            {
+                Close();
+            }
+            return new DataSet();
         }
 
 

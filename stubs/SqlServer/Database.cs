@@ -1,8 +1,11 @@
 // Stands in for SQL Server's database: a SQLite file, created on first use from the plain SQL file
-// CMS.sql next to it (web/App_Data/CMS.sql) when the file does not exist yet.
+// CMS.sql next to it (web/App_Data/CMS.sql) when the file does not exist yet; SQLite has no stored
+// procedures, so the procedures of CMS.sql (CREATE PROCEDURE name ... AS / BEGIN / ... / END) are kept
+// out of the database and their bodies read from CMS.sql when called.
 using System;
 using System.Data.Common;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Web;
 using Mono.Data.Sqlite;
 
@@ -14,6 +17,26 @@ namespace CMS.SqlServerStub
     public static class Database
     {
         private static readonly object mLock = new object();
+        private static readonly Regex Procedure = new Regex(@"^CREATE\s+PROCEDURE\s+(\w+)\b.*?^AS\s*^BEGIN\s*$(.*?)^END\s*$", RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Singleline);
+
+
+        /// <summary>
+        /// The body of the stored procedure of CMS.sql next to the database of the connection string, null for none.
+        /// </summary>
+        public static string GetProcedureBody(string connectionString, string name)
+        {
+            var builder = new DbConnectionStringBuilder();
+            builder.ConnectionString = Prepare(connectionString);
+            string script = Path.Combine(Path.GetDirectoryName(Convert.ToString(builder["Data Source"])), "CMS.sql");
+            foreach (Match match in Procedure.Matches(File.ReadAllText(script)))
+            {
+                if (string.Equals(match.Groups[1].Value, name, StringComparison.OrdinalIgnoreCase))
+                {
+                    return match.Groups[2].Value;
+                }
+            }
+            return null;
+        }
 
 
         /// <summary>
@@ -35,6 +58,8 @@ namespace CMS.SqlServerStub
             builder["Data Source"] = path;
             // GUIDs as text, so that SQL comparing a uniqueidentifier with its text ('...') finds it, as on SQL Server
             builder["BinaryGUID"] = "False";
+            // Servers sharing the file wait up to 30 seconds for its lock
+            builder["Default Timeout"] = "30";
 
             lock (mLock)
             {
@@ -72,7 +97,7 @@ namespace CMS.SqlServerStub
                 using (var connection = new SqliteConnection(connectionString))
                 {
                     connection.Open();
-                    using (var command = new SqliteCommand(TSqlRewriter.Rewrite(script), connection))
+                    using (var command = new SqliteCommand(TSqlRewriter.Rewrite(Procedure.Replace(script, "")), connection))
                     {
                         command.ExecuteNonQuery();
                     }

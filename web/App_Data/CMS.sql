@@ -170,8 +170,35 @@ CREATE TABLE CMS_WebFarmTask (
     TaskTextData nvarchar(4000) NULL,
     TaskBinaryData varbinary(8000) NULL,
     TaskCreated datetime NOT NULL,
-    TaskMachineName nvarchar(100) NULL
+    TaskMachineName nvarchar(100) NULL,
+    TaskGUID uniqueidentifier NULL,
+    TaskEnabled bit NOT NULL DEFAULT 1,
+    TaskIsAnonymous bit NOT NULL DEFAULT 0,
+    TaskErrorMessage nvarchar(4000) NULL
 );
+
+-- Web farm (041): the servers, and a row per task and server that has still to run it
+CREATE TABLE CMS_WebFarmServer (
+    ServerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ServerDisplayName nvarchar(440) NOT NULL,
+    ServerName nvarchar(100) NOT NULL,
+    ServerURL nvarchar(2000) NOT NULL,
+    ServerEnabled bit NOT NULL,
+    ServerLastUpdated datetime NULL
+);
+
+CREATE TABLE CMS_WebFarmServerTask (
+    ServerID int NOT NULL,
+    TaskID int NOT NULL,
+    ErrorMessage nvarchar(4000) NULL,
+    PRIMARY KEY (ServerID, TaskID)
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webfarmserver', N'CMS_WebFarmServer');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webfarmtask', N'CMS_WebFarmTask');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webfarmservertask', N'CMS_WebFarmServerTask');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.WebFarmServer.DeleteTask', N'DELETE FROM CMS_WebFarmServerTask WHERE ServerID = @ServerId AND TaskID = @TaskId; DELETE FROM CMS_WebFarmTask WHERE TaskID = @TaskId AND NOT EXISTS (SELECT 1 FROM CMS_WebFarmServerTask WHERE TaskID = @TaskId)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.WebFarmServer.SetErrorInTask', N'UPDATE CMS_WebFarmServerTask SET ErrorMessage = @Message WHERE ServerID = @ServerID AND TaskID = @TaskID');
 
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.scheduledtask', N'CMS_ScheduledTask');
 
@@ -735,3 +762,16 @@ INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSEnableIPLogging', N
 -- bounce monitoring is on; a contact's bounced mails.
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contactgroupmember.selectmemberids', N'SELECT ##TOPN## C.ContactID FROM OM_Contact C WHERE C.ContactID IN (SELECT ContactGroupMemberRelatedID FROM OM_ContactGroupMember WHERE ContactGroupMemberContactGroupID = @ContactGroupID) AND C.ContactID > @LastMemberID AND C.ContactEmail IS NOT NULL AND C.ContactEmail <> '''' AND NOT (@MonitoringEnabled = 1 AND @BounceLimit > 0 AND COALESCE(C.ContactBounces, 0) >= @BounceLimit) ORDER BY C.ContactID');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'om.contact.setbounces', N'UPDATE OM_Contact SET ContactBounces = @Bounces WHERE ContactID = @ID');
+
+-- Stored procedure of the web farm (041 WebSyncHelper.CreateTask): the task, and a row for each enabled
+-- server but the current one, or for the target server only
+CREATE PROCEDURE Proc_CMS_WebfarmTask_Insert
+    @TaskType nvarchar(50), @TaskTextData nvarchar(max), @TaskCreated datetime, @TaskTarget nvarchar(450), @TaskMachineName nvarchar(100),
+    @TaskBinary varbinary(max), @TaskIsAnonymous bit, @TargetServerId int, @CurrentServerId int
+AS
+BEGIN
+    DECLARE @TaskID int;
+    INSERT INTO CMS_WebFarmTask (TaskType, TaskTextData, TaskCreated, TaskTarget, TaskMachineName, TaskBinaryData, TaskEnabled, TaskIsAnonymous) VALUES (@TaskType, @TaskTextData, @TaskCreated, @TaskTarget, @TaskMachineName, @TaskBinary, 1, @TaskIsAnonymous);
+    SET @TaskID = SCOPE_IDENTITY();
+    INSERT INTO CMS_WebFarmServerTask (ServerID, TaskID) SELECT ServerID, @TaskID FROM CMS_WebFarmServer WHERE @TaskIsAnonymous = 0 AND ((@TargetServerId = 0 AND ServerEnabled = 1 AND ServerID <> @CurrentServerId) OR ServerID = @TargetServerId);
+END
