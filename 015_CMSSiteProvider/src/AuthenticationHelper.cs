@@ -9,6 +9,33 @@ namespace CMS.SiteProvider
     /// </summary>
     public static class AuthenticationHelper
     {
+        private static readonly System.Collections.Generic.HashSet<int> mKickedUsers = new System.Collections.Generic.HashSet<int>();
+
+
+        /// <summary>
+        /// Marks the user as kicked out.
+        /// </summary>
+        public static void AddUserToKicked(int userId)
+        {
+            lock (mKickedUsers)
+            {
+                mKickedUsers.Add(userId);
+            }
+        }
+
+
+        /// <summary>
+        /// Removes the kicked-out mark of the user.
+        /// </summary>
+        public static void RemoveUserFromKicked(int userId)
+        {
+            lock (mKickedUsers)
+            {
+                mKickedUsers.Remove(userId);
+            }
+        }
+
+
         /// <summary>
         /// Whether passwords expire on the site (setting CMSPolicyEnablePasswordExpiration) and
         /// after how many days (CMSPolicyPasswordExpirationPeriod, above 0); days is 0 when they don't.

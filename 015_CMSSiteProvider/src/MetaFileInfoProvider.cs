@@ -17,6 +17,32 @@ namespace CMS.SiteProvider
     public static class MetaFileInfoProvider
     {
         /// <summary>
+        /// Saves the meta file to the site's meta file folder (FileHelper.GetFilesFolderPath) as GUID and extension.
+        /// </summary>
+        /// <param name="siteName">Site name</param>
+        /// <param name="metaFileGuid">Meta file GUID</param>
+        /// <param name="fileName">File name (the file is stored by its GUID)</param>
+        /// <param name="extension">File extension with the dot</param>
+        /// <param name="data">File data</param>
+        /// <param name="finalFile">Not used: files are stored the same way</param>
+        /// <param name="synchronization">Not used: called by the web farm, which logs no new tasks</param>
+        public static void SaveFileToDisk(string siteName, string metaFileGuid, string fileName, string extension, byte[] data, bool finalFile, bool synchronization)
+        {
+            FileHelper.SaveFileToDisk(FileHelper.GetFilesFolderPath(siteName, "metafiles"), metaFileGuid + extension, data);
+        }
+
+
+        /// <summary>
+        /// Deletes the meta file of the site's meta file folder.
+        /// </summary>
+        public static void DeleteFile(string siteName, string fileName, bool finalFile, bool synchronization)
+        {
+            FileHelper.DeleteFiles(FileHelper.GetFilesFolderPath(siteName, "metafiles"), fileName);
+        }
+
+
+
+        /// <summary>
         /// Attaches the meta files of the object (of the group) that the message body links
         /// (~/CMSPages/GetMetaFile.aspx?fileguid=GUID) as inline attachments and points those links at them (cid:GUID).
         /// </summary>

@@ -21,6 +21,7 @@ using CMS.WebFarmSync;
 
 using File = CMS.IO.File;
 using Directory = CMS.IO.Directory;
+using WebFarmUpdaterAsync = CMS.GlobalHelper.WebFarmUpdaterAsync;
 
 namespace CMS.WebFarmSyncHelper
 {
@@ -104,7 +105,7 @@ namespace CMS.WebFarmSyncHelper
                 // forces a reload from web.config.
                 if (mScriptTimeout < 0)
                 {
-                    mScriptTimeout = ValidationHelper.GetInteger(CMS.SettingsProvider.SettingsHelper.AppSettings["CMSSchedulerScriptTimeout"], 7200);
+                    mScriptTimeout = ValidationHelper.GetInteger(SettingsHelper.AppSettings["CMSSchedulerScriptTimeout"], 7200);
                 }
 
                 return mScriptTimeout;
@@ -494,7 +495,7 @@ namespace CMS.WebFarmSyncHelper
             if (task != null)
             {
                 // Do the real work
-                ProcessTask(task.TaskType, task.TaskTarget, task.TaskTextData, task.TaskID);
+                ProcessTask(WebSyncHelperClass.GetWebFarmTaskTypeEnum(task.TaskType), task.TaskTarget, task.TaskTextData, task.TaskID);
                 // Delete the processed task
                 task.Generalized.DeleteData();
             }
@@ -529,7 +530,7 @@ namespace CMS.WebFarmSyncHelper
         /// <param name="target">Target</param>
         /// <param name="data">Text data</param>
         /// <param name="taskId">Task id</param>
-        private static void ProcessTask(CMS.SettingsProvider.WebFarmTaskTypeEnum taskType, string target, string data, int taskId)
+        internal static void ProcessTask(CMS.SettingsProvider.WebFarmTaskTypeEnum taskType, string target, string data, int taskId)
         {
             // Logging of web farm tasks is off while replaying. Otherwise applying a task here
             // could log new tasks for the other servers, and they would bounce between servers.

@@ -76,6 +76,60 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Removes the item from the cache (the keys have no prefix here, so addPrefix changes nothing).
+        /// </summary>
+        public static void Remove(string key, bool addPrefix, bool keyIsLowerCase, bool logTask)
+        {
+            Remove(key);
+        }
+
+
+        /// <summary>
+        /// Removes the cache items whose keys begin with the prefix (case ignored; the keys have no prefix here, so addPrefix changes nothing).
+        /// </summary>
+        public static void ClearCache(string prefix, bool addPrefix, bool logTask)
+        {
+            var keys = new List<string>();
+            foreach (System.Collections.DictionaryEntry item in Cache)
+            {
+                string key = (string)item.Key;
+                if (key.StartsWith(prefix ?? "", StringComparison.OrdinalIgnoreCase))
+                {
+                    keys.Add(key);
+                }
+            }
+            keys.ForEach(Remove);
+        }
+
+
+        /// <summary>
+        /// Touches the cache key (see TouchKeys), logging web farm tasks.
+        /// </summary>
+        public static void TouchKey(string key)
+        {
+            TouchKeys(new[] { key });
+        }
+
+
+        /// <summary>
+        /// Touches the cache key (see TouchKeys).
+        /// </summary>
+        public static void TouchKey(string key, bool logTasks, bool ensureKey)
+        {
+            TouchKeys(new[] { key }, logTasks, ensureKey);
+        }
+
+
+        /// <summary>
+        /// Touches the cache keys given one a line (see TouchKeys).
+        /// </summary>
+        public static void TouchKeys(string keys, bool logTasks, bool ensureKeys)
+        {
+            TouchKeys((keys ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries), logTasks, ensureKeys);
+        }
+
+
+        /// <summary>
         /// Touches the cache keys (see the overload below), logging web farm tasks.
         /// </summary>
         public static void TouchKeys(IEnumerable<string> keys)

@@ -6,6 +6,62 @@ namespace CMS.GlobalHelper
     public static class FileHelper
     {
         /// <summary>
+        /// Physical path of the file: a virtual path ("~/...") within the web application (or under webFullPath when given), other paths as given.
+        /// </summary>
+        public static string GetFullFilePhysicalPath(string path, string webFullPath)
+        {
+            if (!path.StartsWith("~/"))
+            {
+                return path;
+            }
+            return (webFullPath == null) ? URLHelper.GetPhysicalPath(path) : System.IO.Path.Combine(webFullPath, path.Substring(2));
+        }
+
+
+        /// <summary>
+        /// Physical folder of the uploaded files of the kind (attachments, metafiles, avatars) of the site: ~/App_Data/Files/site/kind/.
+        /// </summary>
+        public static string GetFilesFolderPath(string siteName, string kind)
+        {
+            return URLHelper.GetPhysicalPath("~/App_Data/Files/" + siteName + "/" + kind + "/");
+        }
+
+
+        /// <summary>
+        /// Writes the data to the file of the folder (made when missing).
+        /// </summary>
+        public static void SaveFileToDisk(string folderPath, string fileName, byte[] data)
+        {
+            System.IO.Directory.CreateDirectory(folderPath);
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(folderPath, fileName), data);
+        }
+
+
+        /// <summary>
+        /// Deletes the files of the folder (and its subfolders) whose names match the pattern; a missing folder has none.
+        /// </summary>
+        public static void DeleteFiles(string folderPath, string pattern)
+        {
+            if (System.IO.Directory.Exists(folderPath))
+            {
+                foreach (string file in System.IO.Directory.GetFiles(folderPath, pattern, System.IO.SearchOption.AllDirectories))
+                {
+                    System.IO.File.Delete(file);
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Physical path of the folder (see GetFullFilePhysicalPath).
+        /// </summary>
+        public static string GetFullFolderPhysicalPath(string path, string webFullPath)
+        {
+            return GetFullFilePhysicalPath(path, webFullPath);
+        }
+
+
+        /// <summary>
         /// Copies the folder with its files and subfolders into the target folder (made when missing),
         /// overwriting files of the same name; paths may take \ or / as separators.
         /// </summary>

@@ -90,6 +90,36 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Drops the sessions of the user kept in memory (logTask: not used, each server drops its own).
+        /// </summary>
+        public static void RemoveUser(int userId, bool logTask)
+        {
+            lock (mLock)
+            {
+                foreach (var session in mSessions.Values.Where(s => s.UserID == userId).ToList())
+                {
+                    mSessions.Remove(session.SessionID);
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Drops the sessions of the authenticated user on the site kept in memory.
+        /// </summary>
+        public static void RemoveAuthenticatedUser(string siteName, int userId, bool logTask)
+        {
+            lock (mLock)
+            {
+                foreach (var session in mSessions.Values.Where(s => (s.UserID == userId) && string.Equals(s.SiteName, siteName, StringComparison.OrdinalIgnoreCase)).ToList())
+                {
+                    mSessions.Remove(session.SessionID);
+                }
+            }
+        }
+
+
+        /// <summary>
         /// Writes the sessions seen by this server to CMS_Session: a new session is inserted, a known one
         /// gets its user, site and times updated; sessions past their expiration are marked expired and
         /// dropped from memory.

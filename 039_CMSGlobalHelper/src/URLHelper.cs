@@ -36,6 +36,18 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Physical path of the web application root.
+        /// </summary>
+        public static string WebApplicationPhysicalPath
+        {
+            get
+            {
+                return SystemContext.WebApplicationPhysicalPath;
+            }
+        }
+
+
+        /// <summary>
         /// Physical path of the virtual path ("~/...") within the web application.
         /// </summary>
         public static string GetPhysicalPath(string virtualPath)

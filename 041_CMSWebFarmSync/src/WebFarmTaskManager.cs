@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.Web;
 
 using CMS.Core;
+using CMS.SettingsProvider;
 
 namespace CMS.WebFarmSync
 {
     /// <summary>
-    /// The web farm task types this code runs: the system tasks of the web farm (WebFarmTask).
+    /// The web farm task types this code runs: the system tasks of the web farm (WebFarmTask), and the
+    /// types of WebFarmTaskTypeEnum, which the web farm helper of CMS.WebFarmSyncHelper runs.
     /// </summary>
     public static class WebFarmTaskManager
     {
@@ -35,7 +37,8 @@ namespace CMS.WebFarmSync
         /// <param name="target">Task target</param>
         /// <param name="data">Task text data</param>
         /// <param name="binaryData">Task binary data</param>
-        public static bool ExecuteTask(string taskType, string target, string data, BinaryData binaryData)
+        /// <param name="taskId">ID of the task (the binary data of WebFarmTaskTypeEnum tasks is read by it)</param>
+        public static bool ExecuteTask(string taskType, string target, string data, BinaryData binaryData, int taskId = 0)
         {
             WebFarmTask task;
             if (mTasks.TryGetValue(taskType ?? "", out task))
@@ -44,6 +47,12 @@ namespace CMS.WebFarmSync
                 return true;
             }
 
+            WebFarmTaskTypeEnum enumType;
+            if (Enum.TryParse(taskType, true, out enumType) && Enum.IsDefined(typeof(WebFarmTaskTypeEnum), enumType))
+            {
+                CMS.WebFarmSyncHelper.WebSyncHelper.ProcessTask(enumType, target, data, taskId);
+                return true;
+            }
             return false;
         }
     }

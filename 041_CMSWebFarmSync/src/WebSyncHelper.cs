@@ -924,7 +924,7 @@ namespace CMS.WebFarmSync
                 BinaryData binaryData = new BinaryData(obtainer);
 
                 // Process task fires either implicitly handled internally created (webfarm tasks enabled) or task is explicitly processed (tasks are not created for given synchronization)
-                bool handled = WebFarmTaskManager.ExecuteTask(taskType, target, data, binaryData);
+                bool handled = WebFarmTaskManager.ExecuteTask(taskType, target, data, binaryData, taskId);
                 // Tasks handled by registered handlers end here, and their binary size is not
                 // logged.
                 if (handled)

@@ -11,6 +11,23 @@ namespace CMS.DataEngine
     public static class CMSObjectHelper
     {
         /// <summary>
+        /// Drops the cached read-only object of the type: none are cached here (GetObject makes a new one each time).
+        /// </summary>
+        public static void RemoveReadOnlyObjects(string objectType, bool logTasks)
+        {
+        }
+
+
+        /// <summary>
+        /// Drops all cached read-only objects: none are cached here.
+        /// </summary>
+        public static void ClearReadOnlyObjects(bool logTasks)
+        {
+        }
+
+
+
+        /// <summary>
         /// Clears the hashtables of all loaded modules.
         /// </summary>
         /// <param name="logTasks">Log web farm tasks so that the other servers clear theirs</param>

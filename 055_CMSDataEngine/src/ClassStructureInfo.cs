@@ -64,6 +64,30 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Drops the cached structure of the class (logTask: not used, each server drops its own).
+        /// </summary>
+        public static void Remove(string className, bool logTask)
+        {
+            lock (mClasses)
+            {
+                mClasses.Remove(className);
+            }
+        }
+
+
+        /// <summary>
+        /// Drops the cached structures of all classes.
+        /// </summary>
+        public static void Clear(bool logTask)
+        {
+            lock (mClasses)
+            {
+                mClasses.Clear();
+            }
+        }
+
+
+        /// <summary>
         /// New empty table with the class's columns.
         /// </summary>
         public DataTable GetNewTable()

@@ -17,6 +17,34 @@ namespace CMS.DataEngine
         {
             ObjectType = objectType;
             ColumnNames = columnNames;
+            lock (mDictionaries)
+            {
+                mDictionaries.Add(new System.WeakReference(this));
+            }
+        }
+
+
+        private static readonly System.Collections.Generic.List<System.WeakReference> mDictionaries = new System.Collections.Generic.List<System.WeakReference>();
+
+
+        /// <summary>
+        /// The dictionaries made so far (and still used) of the object type.
+        /// </summary>
+        internal static System.Collections.Generic.List<ProviderDictionary> GetDictionaries(string objectType)
+        {
+            var result = new System.Collections.Generic.List<ProviderDictionary>();
+            lock (mDictionaries)
+            {
+                foreach (System.WeakReference reference in mDictionaries)
+                {
+                    var dictionary = reference.Target as ProviderDictionary;
+                    if ((dictionary != null) && string.Equals(dictionary.ObjectType, objectType, System.StringComparison.OrdinalIgnoreCase))
+                    {
+                        result.Add(dictionary);
+                    }
+                }
+            }
+            return result;
         }
 
 
@@ -108,6 +136,27 @@ namespace CMS.DataEngine
         public void Delete(string key)
         {
             Remove(key);
+        }
+    }
+
+
+    /// <summary>
+    /// Web farm tasks of the provider dictionaries keyed by TKey.
+    /// </summary>
+    public static class ProviderDictionary<TKey, TValue>
+    {
+        /// <summary>
+        /// Drops the key (the data) from this server's dictionaries of the object type (the target, before an optional "|columns").
+        /// </summary>
+        public static void ProcessWebFarmTask(string target, string data, byte[] binaryData)
+        {
+            string objectType = (target ?? "").Split('|')[0];
+            object key = (typeof(TKey) == typeof(int)) ? (object)CMS.GlobalHelper.ValidationHelper.GetInteger(data, 0)
+                : (typeof(TKey) == typeof(System.Guid)) ? (object)CMS.GlobalHelper.ValidationHelper.GetGuid(data, System.Guid.Empty) : data;
+            foreach (ProviderDictionary dictionary in ProviderDictionary.GetDictionaries(objectType))
+            {
+                dictionary.Remove(key);
+            }
         }
     }
 }

@@ -21,6 +21,15 @@ namespace CMS.IO
         {
             return DirectoryInfo.New(System.IO.Directory.CreateDirectory(Path.GetLocalPath(path)).FullName);
         }
+
+
+        /// <summary>
+        /// Deletes the folder; with recursive, its files and folders too.
+        /// </summary>
+        public static void Delete(string path, bool recursive)
+        {
+            System.IO.Directory.Delete(Path.GetLocalPath(path), recursive);
+        }
     }
 
 

@@ -22,6 +22,15 @@ namespace CMS.IO
 
 
         /// <summary>
+        /// The path ending with a separator (see <see cref="Path.EnsureEndBackslash"/>).
+        /// </summary>
+        public static string EnsurePathBackSlash(string path)
+        {
+            return Path.EnsureEndBackslash(path);
+        }
+
+
+        /// <summary>
         /// Joins the parts into one path (see <see cref="Path.Combine"/>).
         /// </summary>
         public static string CombinePath(params string[] paths)

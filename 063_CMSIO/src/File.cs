@@ -17,6 +17,24 @@ namespace CMS.IO
 
 
         /// <summary>
+        /// Writes the text to the file, replacing it.
+        /// </summary>
+        public static void WriteAllText(string path, string contents)
+        {
+            System.IO.File.WriteAllText(Path.GetLocalPath(path), contents);
+        }
+
+
+        /// <summary>
+        /// Writes the bytes to the file, replacing it.
+        /// </summary>
+        public static void WriteAllBytes(string path, byte[] bytes)
+        {
+            System.IO.File.WriteAllBytes(Path.GetLocalPath(path), bytes);
+        }
+
+
+        /// <summary>
         /// Deletes the file.
         /// </summary>
         public static void Delete(string path)

@@ -10,6 +10,15 @@ namespace CMS.SettingsProvider
     public static class DataClassInfoProvider
     {
         /// <summary>
+        /// Drops the cached class names: the classes are read from the database each time, so nothing is cached here.
+        /// </summary>
+        public static void ClearClassNames(bool logTasks)
+        {
+        }
+
+
+
+        /// <summary>
         /// New data set with one empty table of the class's columns.
         /// </summary>
         public static DataSet GetDataSet(string className)

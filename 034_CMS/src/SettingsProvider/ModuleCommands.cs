@@ -21,6 +21,16 @@ namespace CMS.SettingsProvider
         public const string ECOMMERCE = "CMS.Ecommerce";
 
         /// <summary>
+        /// Module name of the media library module.
+        /// </summary>
+        public const string MEDIALIBRARY = "CMS.MediaLibrary";
+
+        /// <summary>
+        /// Module name of the forums module.
+        /// </summary>
+        public const string FORUMS = "CMS.Forums";
+
+        /// <summary>
         /// Module name of the online marketing module.
         /// </summary>
         public const string ONLINEMARKETING = "CMS.OnlineMarketing";
@@ -118,6 +128,118 @@ namespace CMS.SettingsProvider
         public static void EventLogLogException(string source, string eventCode, System.Exception ex)
         {
             CMS.EventLog.EventLogProvider.LogException(source, eventCode, ex);
+        }
+
+        /// <summary>
+        /// Saves the media file to the library's folder (command "SaveFileToDisk"); nothing without the module.
+        /// </summary>
+        public static void MediaLibrarySaveFileToDisk(string siteName, string libraryName, string folderPath, string fileName, string fileExtension, System.Guid fileGuid, byte[] fileData, bool synchronization, bool finalFile)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "SaveFileToDisk", new object[] { siteName, libraryName, folderPath, fileName, fileExtension, fileGuid, fileData, synchronization, finalFile });
+        }
+
+        /// <summary>
+        /// Deletes the media file (command "DeleteMediaFile"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryDeleteMediaFile(int siteId, int fileId, string fileName, bool onlyFile, bool synchronization)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "DeleteMediaFile", new object[] { siteId, fileId, fileName, onlyFile, synchronization });
+        }
+
+        /// <summary>
+        /// Copies the media file within the library (command "CopyMediaFile"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryCopyMediaFile(string libraryName, int siteId, string sourcePath, string targetPath, bool synchronization)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "CopyMediaFile", new object[] { libraryName, siteId, sourcePath, targetPath, synchronization });
+        }
+
+        /// <summary>
+        /// Moves the media file within the library (command "MoveMediaFile"); nothing without the module.
+        /// </summary>
+        public static void MoveMediaFile(string libraryName, int siteId, int fileId, string fileName, string targetPath, bool synchronization)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "MoveMediaFile", new object[] { libraryName, siteId, fileId, fileName, targetPath, synchronization });
+        }
+
+        /// <summary>
+        /// Deletes the preview of the media file (command "DeleteMediaFilePreview"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryDeleteMediaFilePreview(string siteName, int fileId, string fileName, bool synchronization)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "DeleteMediaFilePreview", new object[] { siteName, fileId, fileName, synchronization });
+        }
+
+        /// <summary>
+        /// Creates the folder in the library (command "CreateFolder"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryCreateFolder(string libraryName, int siteId, string folderPath, bool synchronization, bool checkPermissions)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "CreateFolder", new object[] { libraryName, siteId, folderPath, synchronization, checkPermissions });
+        }
+
+        /// <summary>
+        /// Renames the folder of the library (command "RenameFolder"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryRenameFolder(string libraryName, int siteId, string folderPath, string newName, bool synchronization, bool checkPermissions)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "RenameFolder", new object[] { libraryName, siteId, folderPath, newName, synchronization, checkPermissions });
+        }
+
+        /// <summary>
+        /// Copies the folder within the library (command "CopyFolder"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryCopyFolder(string libraryName, int siteId, string sourcePath, string targetPath, bool synchronization, bool checkPermissions)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "CopyFolder", new object[] { libraryName, siteId, sourcePath, targetPath, synchronization, checkPermissions });
+        }
+
+        /// <summary>
+        /// Moves the folder within the library (command "MoveFolder"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryMoveFolder(string libraryName, int siteId, string sourcePath, string targetPath, bool synchronization, bool checkPermissions)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "MoveFolder", new object[] { libraryName, siteId, sourcePath, targetPath, synchronization, checkPermissions });
+        }
+
+        /// <summary>
+        /// Deletes the folder of the library (command "DeleteFolder"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryDeleteFolder(string libraryName, int siteId, string folderPath, bool synchronization, bool checkPermissions)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "DeleteFolder", new object[] { libraryName, siteId, folderPath, synchronization, checkPermissions });
+        }
+
+        /// <summary>
+        /// Deletes the library's root folder of the site (command "DeleteLibraryFolder"); nothing without the module.
+        /// </summary>
+        public static void MediaLibraryDeleteFolder(string siteName, string folderPath, bool synchronization, bool checkPermissions)
+        {
+            ModuleEntry.ProcessModuleCommand(MEDIALIBRARY, "DeleteLibraryFolder", new object[] { siteName, folderPath, synchronization, checkPermissions });
+        }
+
+        /// <summary>
+        /// Saves the forum attachment file (command "SaveFileToDisk"); nothing without the module.
+        /// </summary>
+        public static void ForumsSaveFileToDisk(string siteName, string attachmentGuid, string fileName, string fileExtension, byte[] fileData, bool synchronization)
+        {
+            ModuleEntry.ProcessModuleCommand(FORUMS, "SaveFileToDisk", new object[] { siteName, attachmentGuid, fileName, fileExtension, fileData, synchronization });
+        }
+
+        /// <summary>
+        /// Deletes the forum attachment file (command "DeleteAttachmentFile"); nothing without the module.
+        /// </summary>
+        public static void ForumsDeleteAttachmentFile(string siteName, string fileName, bool deleteDirectory, bool synchronization)
+        {
+            ModuleEntry.ProcessModuleCommand(FORUMS, "DeleteAttachmentFile", new object[] { siteName, fileName, deleteDirectory, synchronization });
+        }
+
+        /// <summary>
+        /// Cleans up after the recalculation of the e-commerce values (command "RecalculateValuesCleanup"); nothing without the module.
+        /// </summary>
+        public static void ECommerceRecalculateValuesCleanup(string[] parameters)
+        {
+            ModuleEntry.ProcessModuleCommand(ECOMMERCE, "RecalculateValuesCleanup", new object[] { parameters });
         }
     }
 }

@@ -14,6 +14,15 @@ namespace CMS.SettingsProvider
     public static class SettingsKeyProvider
     {
         /// <summary>
+        /// Drops the cached settings: the values are read from the database each time, so nothing is cached here.
+        /// </summary>
+        public static void Clear(bool logTasks)
+        {
+        }
+
+
+
+        /// <summary>
         /// True when the custom event handlers are called (key CMSUseCustomHandlers).
         /// </summary>
         public static bool UseCustomHandlers
