@@ -7,6 +7,7 @@ using CMS.Base;
 using CMS.DataEngine;
 using CMS.SettingsProvider;
 using CMS.WebFarmSync;
+using WebFarmUpdaterAsync = CMS.WebFarmSync.WebFarmUpdaterAsync;
 using Xunit;
 
 namespace CMS.Tests
@@ -68,7 +69,91 @@ namespace CMS.Tests
 
             var response = b.Request("GET", "/CMSPages/webfarmupdater.aspx");
             Assert.True(response.Status == 200, response.Body);
-            Assert.Equal("B TouchCacheMethod The WebFarm feature for domain 127.0.0.1 is not supported in this edition (Unknown - License not available).", a.Eval(ServerTasks));
+            string left = "B TouchCacheMethod The WebFarm feature for domain 127.0.0.1 is not supported in this edition (Unknown - License not available).";
+            Assert.Equal(left, a.Eval(ServerTasks));
+
+            // With the database updater, B finds and runs its new task by itself
+            a.Run(() => SettingsKeyProvider.SetValue(new SettingsKeyInfo { KeyName = "CMSWebFarmUseDBUpdater", KeyValue = "True" }));
+            b.Request("GET", "/");
+            a.Run(() => WebSyncHelper.CreateTask("CLEARWEBFARMSERVERS", "cms.webfarmserver", null, null));
+            for (int i = 0; (i < 50) && (a.Eval(ServerTasks) != left); i++)
+            {
+                System.Threading.Thread.Sleep(100);
+            }
+            Assert.Equal(left, a.Eval(ServerTasks));
+        }
+
+
+        /// <summary>
+        /// Counts the notifications in the site.
+        /// </summary>
+        [Serializable]
+        public class CountingUpdater : IWebFarmUpdater
+        {
+            public static readonly System.Collections.Generic.List<string> Urls = new System.Collections.Generic.List<string>();
+
+            public void Notify(string url)
+            {
+                lock (Urls)
+                {
+                    Urls.Add(url);
+                }
+            }
+        }
+
+
+        private static string Updaters()
+        {
+            // The URL updater calls a server's updater page, and logs a URL nobody answers
+            new UrlWebFarmUpdater().Notify("http://127.0.0.1:8167/CMSPages/webfarmupdater.aspx");
+            new UrlWebFarmUpdater().Notify("http://127.0.0.1:8168/CMSPages/webfarmupdater.aspx");
+            string logged = string.Join(",", new CMS.EventLog.EventLogProvider().GetObjectQuery().WhereEquals("Source", "WebFarm").Select(e => e.EventCode));
+
+            // A URL waiting in the queue of the async updater is not queued again
+            WebFarmUpdaterAsync.EnsureUpdater(new CountingUpdater());
+            var updater = new WebFarmUpdaterAsync();
+            updater.Urls.Add("http://127.0.0.1:8166/");
+            updater.Urls.Add("http://127.0.0.1:8166");
+            updater.Run();
+
+            // Nor an action of a key waiting in the queue processor
+            var running = new System.Threading.ManualResetEvent(false);
+            var release = new System.Threading.ManualResetEvent(false);
+            int runs = 0;
+            ThreadQueueProcessor.Enqueue("first", () => { running.Set(); release.WaitOne(); });
+            running.WaitOne(5000);
+            ThreadQueueProcessor.Enqueue("key", () => runs++);
+            ThreadQueueProcessor.Enqueue("key", () => runs++);
+            release.Set();
+            System.Threading.Thread.Sleep(1000);
+            return logged + " " + string.Join(",", CountingUpdater.Urls) + " " + runs;
+        }
+
+
+        [Fact]
+        public void UpdatersNotifyEachUrlOnce()
+        {
+            var listener = new System.Net.HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:8167/");
+            listener.Start();
+            string heard = null;
+            var serve = System.Threading.Tasks.Task.Run(() =>
+            {
+                var context = listener.GetContext();
+                heard = context.Request.Url.AbsolutePath;
+                context.Response.Close();
+            });
+            try
+            {
+                var a = SiteHost.Create();
+                Assert.Equal("NOTIFY http://127.0.0.1:8166/CMSPages/webfarmupdater.aspx 1", a.Eval(Updaters));
+                serve.Wait(5000);
+                Assert.Equal("/CMSPages/webfarmupdater.aspx", heard);
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
     }
 }
