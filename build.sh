@@ -23,6 +23,17 @@ install() {
         apt-get update
         DEBIAN_FRONTEND=noninteractive apt-get install -y "${missing[@]}"
     fi
+    # The Azure storage emulator (npm azurite), into .azurite/
+    [ -x .azurite/node_modules/.bin/azurite ] || npm install --no-audit --no-fund --prefix .azurite azurite@3.37.0
+}
+
+# The Azure storage emulator on 127.0.0.1: blob ${CMS_AZURITE_BLOB_PORT:-8160}, queue ${CMS_AZURITE_QUEUE_PORT:-8161},
+# table ${CMS_AZURITE_TABLE_PORT:-8162}, data in memory
+azurite() {
+    .azurite/node_modules/.bin/azurite --silent --inMemoryPersistence --skipApiVersionCheck --loose \
+        --blobHost 127.0.0.1 --blobPort "${CMS_AZURITE_BLOB_PORT:-8160}" --queueHost 127.0.0.1 --queuePort "${CMS_AZURITE_QUEUE_PORT:-8161}" \
+        --tableHost 127.0.0.1 --tablePort "${CMS_AZURITE_TABLE_PORT:-8162}" &
+    AZURITE_PID=$!
 }
 
 build() {
@@ -70,6 +81,8 @@ case "$1" in
         install
         build
         smtp
+        azurite
+        trap 'kill $SMTP_PID $AZURITE_PID 2>/dev/null || true' EXIT
         bash scripts/start.sh
         ;;
     *)

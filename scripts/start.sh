@@ -4,9 +4,11 @@
 #   CMS_PORT       nginx port (default 8080)
 #   CMS_FCGI_PORT  fastcgi port on 127.0.0.1 between nginx and Mono (default 9000)
 #   CMS_RUN_DIR    nginx pid/log/temp dir and generated config (default /tmp/cms-nginx)
+#   CMS_WEB        site folder (default web/): a second web farm server serves a copy of web/ with its own
+#                  CMSWebFarmServerName and ports, whose connection string names the first one's database file
 set -e
 cd "$(dirname "$0")/.."
-WEB="$(pwd)/web"
+WEB="${CMS_WEB:-$(pwd)/web}"
 PORT="${CMS_PORT:-8080}"
 FCGI_PORT="${CMS_FCGI_PORT:-9000}"
 RUN="${CMS_RUN_DIR:-/tmp/cms-nginx}"
