@@ -44,5 +44,14 @@ namespace CMS.SiteProvider
                     new object[,] { { "@Type", taskType.ToString(), null }, { "@ObjectType", objectType, null }, { "@Field", field, null }, { "@Value", value, null }, { "@Created", DateTime.Now, null } }, QueryTypeEnum.SQLQuery);
             }
         }
+
+
+        /// <summary>
+        /// Processes the waiting search index tasks: no search index is kept here to update (the search documents are made as
+        /// objects are saved), so the stored tasks are left as they are.
+        /// </summary>
+        public static void ProcessTasks()
+        {
+        }
     }
 }

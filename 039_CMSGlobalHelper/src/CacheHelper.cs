@@ -76,6 +76,60 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Removes the item from the cache (the keys have no prefix here, so addPrefix changes nothing).
+        /// </summary>
+        public static void Remove(string key, bool addPrefix, bool keyIsLowerCase, bool logTask)
+        {
+            Remove(key);
+        }
+
+
+        /// <summary>
+        /// Removes the cache items whose keys begin with the prefix (case ignored; the keys have no prefix here, so addPrefix changes nothing).
+        /// </summary>
+        public static void ClearCache(string prefix, bool addPrefix, bool logTask)
+        {
+            var keys = new List<string>();
+            foreach (System.Collections.DictionaryEntry item in Cache)
+            {
+                string key = (string)item.Key;
+                if (key.StartsWith(prefix ?? "", StringComparison.OrdinalIgnoreCase))
+                {
+                    keys.Add(key);
+                }
+            }
+            keys.ForEach(Remove);
+        }
+
+
+        /// <summary>
+        /// Touches the cache key (see TouchKeys), logging web farm tasks.
+        /// </summary>
+        public static void TouchKey(string key)
+        {
+            TouchKeys(new[] { key });
+        }
+
+
+        /// <summary>
+        /// Touches the cache key (see TouchKeys).
+        /// </summary>
+        public static void TouchKey(string key, bool logTasks, bool ensureKey)
+        {
+            TouchKeys(new[] { key }, logTasks, ensureKey);
+        }
+
+
+        /// <summary>
+        /// Touches the cache keys given one a line (see TouchKeys).
+        /// </summary>
+        public static void TouchKeys(string keys, bool logTasks, bool ensureKeys)
+        {
+            TouchKeys((keys ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries), logTasks, ensureKeys);
+        }
+
+
+        /// <summary>
         /// Touches the cache keys (see the overload below), logging web farm tasks.
         /// </summary>
         public static void TouchKeys(IEnumerable<string> keys)
@@ -214,32 +268,6 @@ namespace CMS.GlobalHelper
         public static CMSPerformanceCounter Underused { get; } = new CMSPerformanceCounter();
 
         #endregion
-
-
-        /// <summary>
-        /// Removes the cached item of the name (lower case); with startsWith, every item whose key starts with it.
-        /// </summary>
-        /// <param name="cacheItemName">Name (key) of the cached item</param>
-        /// <param name="logTasks">Log web farm tasks so that the other servers clear it too (there are no web farm tasks yet)</param>
-        /// <param name="startsWith">Remove all the items whose key starts with the name</param>
-        public static void ClearCache(string cacheItemName, bool logTasks, bool startsWith)
-        {
-            string key = (cacheItemName ?? "").ToLowerInvariant();
-            if (key == "")
-            {
-                return;
-            }
-            var keys = new List<string>();
-            foreach (System.Collections.DictionaryEntry item in Cache)
-            {
-                string itemKey = Convert.ToString(item.Key).ToLowerInvariant();
-                if ((itemKey == key) || (startsWith && itemKey.StartsWith(key, StringComparison.Ordinal)))
-                {
-                    keys.Add(Convert.ToString(item.Key));
-                }
-            }
-            keys.ForEach(k => Cache.Remove(k));
-        }
 
 
         /// <summary>

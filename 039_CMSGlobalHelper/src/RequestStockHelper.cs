@@ -32,25 +32,20 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
-        /// Keeps the value under the key for the rest of the request.
+        /// Keeps the value under the key.
         /// </summary>
         public static void Add(string key, object value)
         {
-            HttpContext context = HttpContext.Current;
-            if (context != null)
-            {
-                context.Items[key] = value;
-            }
+            Add("", key, value);
         }
 
 
         /// <summary>
-        /// The value kept under the key (Add(key, value)), null for none.
+        /// The value kept under the key, null for none.
         /// </summary>
         public static object GetItem(string key)
         {
-            HttpContext context = HttpContext.Current;
-            return (context != null) ? context.Items[key] : null;
+            return GetItem("", key);
         }
 
 
@@ -59,11 +54,21 @@ namespace CMS.GlobalHelper
         /// </summary>
         public static void Remove(string key)
         {
-            HttpContext context = HttpContext.Current;
-            if (context != null)
+            Hashtable storage = GetStorage("", false);
+            if (storage != null)
             {
-                context.Items.Remove(key);
+                storage.Remove(key);
             }
+        }
+
+
+        /// <summary>
+        /// True if a value is kept under the key.
+        /// </summary>
+        public static bool Contains(string key)
+        {
+            Hashtable storage = GetStorage("", false);
+            return (storage != null) && storage.ContainsKey(key);
         }
 
 

@@ -38,6 +38,18 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Physical path of the web application root.
+        /// </summary>
+        public static string WebApplicationPhysicalPath
+        {
+            get
+            {
+                return SystemContext.WebApplicationPhysicalPath;
+            }
+        }
+
+
+        /// <summary>
         /// Physical path of the virtual path ("~/...") within the web application.
         /// </summary>
         public static string GetPhysicalPath(string virtualPath)
@@ -61,6 +73,20 @@ namespace CMS.GlobalHelper
         /// Query parameter of the culture.
         /// </summary>
         public const string LanguageParameterName = "lang";
+
+
+        /// <summary>
+        /// The IPv4 form of the address (an IPv4 address mapped to IPv6 is unmapped); other addresses as given.
+        /// </summary>
+        public static string GetIPv4Address(string address)
+        {
+            System.Net.IPAddress ip;
+            if (System.Net.IPAddress.TryParse(address, out ip) && ip.IsIPv4MappedToIPv6)
+            {
+                return ip.MapToIPv4().ToString();
+            }
+            return address;
+        }
 
 
         /// <summary>

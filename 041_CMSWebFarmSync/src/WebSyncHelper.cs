@@ -13,7 +13,10 @@ using CMS.DataEngine;
 using CMS.IO;
 using CMS.Helpers;
 using CMS.LicenseProvider;
-using CMSUrlHelper = CMS.Helpers.URLHelper;
+using CMS.GlobalHelper;
+using CMS.SettingsProvider;
+using CMS.IDataConnectionLibrary;
+using CMSUrlHelper = CMS.GlobalHelper.URLHelper;
 
 namespace CMS.WebFarmSync
 {
@@ -921,7 +924,7 @@ namespace CMS.WebFarmSync
                 BinaryData binaryData = new BinaryData(obtainer);
 
                 // Process task fires either implicitly handled internally created (webfarm tasks enabled) or task is explicitly processed (tasks are not created for given synchronization)
-                bool handled = WebFarmTaskManager.ExecuteTask(taskType, target, data, binaryData);
+                bool handled = WebFarmTaskManager.ExecuteTask(taskType, target, data, binaryData, taskId);
                 // Tasks handled by registered handlers end here, and their binary size is not
                 // logged.
                 if (handled)
@@ -1268,8 +1271,8 @@ namespace CMS.WebFarmSync
             }
 
             // Trailing backslashes are trimmed so the separator is not doubled. For example,
-            // C:\site\ gives C:\site\App_Data\CMSModules\WebFarm.
-            return serverPhysicalPath.TrimEnd(new [] { '\\' }) + "\\App_Data\\CMSModules\\WebFarm";
+            // C:\site\ gives C:\site\App_Data\CMSModules\WebFarm (with the local separator).
+            return System.IO.Path.Combine(serverPhysicalPath.TrimEnd(new [] { '\\' }), "App_Data", "CMSModules", "WebFarm");
         }
 
 

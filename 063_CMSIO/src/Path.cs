@@ -6,6 +6,15 @@ namespace CMS.IO
     public static class Path
     {
         /// <summary>
+        /// The path ending with a separator (the local one, \ on Windows, added when it ends with none).
+        /// </summary>
+        public static string EnsureEndBackslash(string path)
+        {
+            return (path.EndsWith("\\") || path.EndsWith("/")) ? path : path + System.IO.Path.DirectorySeparatorChar;
+        }
+
+
+        /// <summary>
         /// Joins the two paths; the second one is returned as it is when it is rooted.
         /// </summary>
         public static string Combine(string path1, string path2)

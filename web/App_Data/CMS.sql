@@ -170,8 +170,35 @@ CREATE TABLE CMS_WebFarmTask (
     TaskTextData nvarchar(4000) NULL,
     TaskBinaryData varbinary(8000) NULL,
     TaskCreated datetime NOT NULL,
-    TaskMachineName nvarchar(100) NULL
+    TaskMachineName nvarchar(100) NULL,
+    TaskGUID uniqueidentifier NULL,
+    TaskEnabled bit NOT NULL DEFAULT 1,
+    TaskIsAnonymous bit NOT NULL DEFAULT 0,
+    TaskErrorMessage nvarchar(4000) NULL
 );
+
+-- Web farm (041): the servers, and a row per task and server that has still to run it
+CREATE TABLE CMS_WebFarmServer (
+    ServerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ServerDisplayName nvarchar(440) NOT NULL,
+    ServerName nvarchar(100) NOT NULL,
+    ServerURL nvarchar(2000) NOT NULL,
+    ServerEnabled bit NOT NULL,
+    ServerLastUpdated datetime NULL
+);
+
+CREATE TABLE CMS_WebFarmServerTask (
+    ServerID int NOT NULL,
+    TaskID int NOT NULL,
+    ErrorMessage nvarchar(4000) NULL,
+    PRIMARY KEY (ServerID, TaskID)
+);
+
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webfarmserver', N'CMS_WebFarmServer');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webfarmtask', N'CMS_WebFarmTask');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webfarmservertask', N'CMS_WebFarmServerTask');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.WebFarmServer.DeleteTask', N'DELETE FROM CMS_WebFarmServerTask WHERE ServerID = @ServerId AND TaskID = @TaskId; DELETE FROM CMS_WebFarmTask WHERE TaskID = @TaskId AND NOT EXISTS (SELECT 1 FROM CMS_WebFarmServerTask WHERE TaskID = @TaskId)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.WebFarmServer.SetErrorInTask', N'UPDATE CMS_WebFarmServerTask SET ErrorMessage = @Message WHERE ServerID = @ServerID AND TaskID = @TaskID');
 
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.scheduledtask', N'CMS_ScheduledTask');
 
@@ -1264,3 +1291,16 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.select
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectactualvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @ID AND T.ExchangeTableValidFrom <= @Date AND (T.ExchangeTableValidTo IS NULL OR T.ExchangeTableValidTo >= @Date) ORDER BY T.ExchangeTableValidFrom DESC');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.removemaincurrency', N'UPDATE COM_Currency SET CurrencyIsMain = 0');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.recalculatevalues', N'UPDATE COM_CurrencyExchangeRate SET ExchangeRateValue = ExchangeRateValue / @rate WHERE @updateCurrencyExchangeRate = 1; UPDATE COM_SKU SET SKUPrice = ROUND(SKUPrice * @rate, @round) WHERE @updateSKU = 1; UPDATE COM_TaxClassCountry SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_TaxClassState SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_DiscountCoupon SET DiscountCouponValue = ROUND(DiscountCouponValue * @rate, @round) WHERE DiscountCouponIsFlatValue = 1 AND @updateDiscountCoupon = 1; UPDATE COM_VolumeDiscount SET VolumeDiscountValue = ROUND(VolumeDiscountValue * @rate, @round) WHERE VolumeDiscountIsFlatValue = 1 AND @updateVolumeDiscount = 1; UPDATE COM_ShippingOption SET ShippingOptionCharge = ROUND(ShippingOptionCharge * @rate, @round) WHERE @updateShippingOption = 1; UPDATE CMS_Site SET SiteStoreShippingFreeLimit = ROUND(SiteStoreShippingFreeLimit * @rate, @round) WHERE @updateFreeShipping = 1');
+
+-- Stored procedure of the web farm (041 WebSyncHelper.CreateTask): the task, and a row for each enabled
+-- server but the current one, or for the target server only
+CREATE PROCEDURE Proc_CMS_WebfarmTask_Insert
+    @TaskType nvarchar(50), @TaskTextData nvarchar(max), @TaskCreated datetime, @TaskTarget nvarchar(450), @TaskMachineName nvarchar(100),
+    @TaskBinary varbinary(max), @TaskIsAnonymous bit, @TargetServerId int, @CurrentServerId int
+AS
+BEGIN
+    DECLARE @TaskID int;
+    INSERT INTO CMS_WebFarmTask (TaskType, TaskTextData, TaskCreated, TaskTarget, TaskMachineName, TaskBinaryData, TaskEnabled, TaskIsAnonymous) VALUES (@TaskType, @TaskTextData, @TaskCreated, @TaskTarget, @TaskMachineName, @TaskBinary, 1, @TaskIsAnonymous);
+    SET @TaskID = SCOPE_IDENTITY();
+    INSERT INTO CMS_WebFarmServerTask (ServerID, TaskID) SELECT ServerID, @TaskID FROM CMS_WebFarmServer WHERE @TaskIsAnonymous = 0 AND ((@TargetServerId = 0 AND ServerEnabled = 1 AND ServerID <> @CurrentServerId) OR ServerID = @TargetServerId);
+END
