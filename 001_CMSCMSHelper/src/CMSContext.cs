@@ -168,6 +168,22 @@ namespace CMS.CMSHelper
 
 
         /// <summary>
+        /// The context values that queries take as parameters (report queries): the current user's and site's IDs and names and the preferred culture.
+        /// </summary>
+        public static System.Data.DataRow GetContextParametersDataRow()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("CMSContextCurrentUserID", typeof(int));
+            table.Columns.Add("CMSContextCurrentUserName", typeof(string));
+            table.Columns.Add("CMSContextCurrentSiteID", typeof(int));
+            table.Columns.Add("CMSContextCurrentSiteName", typeof(string));
+            table.Columns.Add("CMSContextCurrentCulture", typeof(string));
+            var user = CurrentUser;
+            return table.Rows.Add((user != null) ? user.UserID : 0, (user != null) ? user.UserName : "", CurrentSiteID, CurrentSiteName ?? "", PreferredCultureCode);
+        }
+
+
+        /// <summary>
         /// Code name of the current site, null when there is none.
         /// </summary>
         public static string CurrentSiteName

@@ -36,6 +36,15 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// Integer value of the query parameter, or the default value (missing or not a number).
+        /// </summary>
+        public static int GetInteger(string name, int defaultValue)
+        {
+            return CMS.GlobalHelper.ValidationHelper.GetInteger(GetString(name, null), defaultValue);
+        }
+
+
+        /// <summary>
         /// Text value of the query parameter, or the default value.
         /// </summary>
         public static string GetText(string name, string defaultValue)

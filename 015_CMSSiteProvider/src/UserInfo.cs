@@ -184,6 +184,16 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// Whether the Site Manager is disabled for the user (a global administrator then cannot open it without a site).
+        /// </summary>
+        public virtual bool UserSiteManagerDisabled
+        {
+            get { return GetBooleanValue("UserSiteManagerDisabled", false); }
+            set { SetValue("UserSiteManagerDisabled", value); }
+        }
+
+
+        /// <summary>
         /// Whether the user is a global administrator, who holds every permission.
         /// </summary>
         public virtual bool IsGlobalAdministrator

@@ -3,6 +3,7 @@ using System;
 using CMS.SettingsProvider;
 using CMS.SiteProvider;
 using CMS.CMSHelper;
+using CMS.LicenseProvider;
 
 namespace CMS.UIControls
 {

@@ -208,7 +208,7 @@ namespace CMS.Reporting
                     // The resolver is built once as a child of the current resolver. It takes
                     // AllParameters as they are at that moment, so later parameter changes reach
                     // macros only after ClearResolver.
-                    this.mContextResolver = CMSContext.CurrentResolver.CreateChild();
+                    this.mContextResolver = CMSContext.CurrentResolver.CreateContextChild();
                     this.mContextResolver.SourceParameters = this.AllParameters;
                 }
                 return this.mContextResolver;

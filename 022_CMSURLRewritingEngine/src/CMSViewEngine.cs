@@ -10,6 +10,7 @@ using CMS.IO;
 using CMS.GlobalHelper;
 using CMS.PortalEngine;
 using CMS.CMSHelper;
+using CMS.DataEngine;
 
 namespace CMS.URLRewritingEngine
 {

@@ -1,4 +1,5 @@
 using CMS.MacroEngine;
+using CMS.DataEngine;
 
 using System.Web;
 using System.Web.Routing;

@@ -34,6 +34,27 @@ namespace CMS.LicenseProvider
 
 
         /// <summary>
+        /// Redirects to the licence page and ends the response when the licence of the domain does not grant the feature.
+        /// </summary>
+        public static void CheckFeatureAndRedirect(string domain, FeatureEnum feature)
+        {
+            if (!CheckFeature(domain, feature))
+            {
+                URLHelper.Redirect("~/CMSMessages/LicenseLimit.aspx?feature=" + feature + "&domain=" + System.Web.HttpUtility.UrlEncode(domain));
+            }
+        }
+
+
+        /// <summary>
+        /// Whether the UI of the feature (and of its module) may be shown: the licence of the current domain must grant it.
+        /// </summary>
+        public static bool IsFeatureAvailableInUI(FeatureEnum feature, string moduleName = null)
+        {
+            return CheckFeature(URLHelper.GetCurrentDomain(), feature);
+        }
+
+
+        /// <summary>
         /// The stored licence keys that grant the feature (only verified keys do); none are made.
         /// </summary>
         public static List<LicenseKeyInfo> GetAllAvailableKeys(FeatureEnum feature)

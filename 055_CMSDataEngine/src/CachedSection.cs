@@ -12,7 +12,7 @@ namespace CMS.DataEngine
     /// </summary>
     public class CachedSection<T> : IDisposable
     {
-        private readonly int mCacheMinutes;
+        private int mCacheMinutes;
         private readonly bool mUseCache;
         private bool mDataSet;
         private T mData;
@@ -63,6 +63,16 @@ namespace CMS.DataEngine
         /// What the stored data depends on (null for nothing but the time).
         /// </summary>
         public CMSCacheDependency CacheDependency { get; set; }
+
+
+        /// <summary>
+        /// Minutes the data stays in the cache (0: not cached).
+        /// </summary>
+        public int CacheMinutes
+        {
+            get { return mCacheMinutes; }
+            set { mCacheMinutes = value; }
+        }
 
 
         /// <summary>

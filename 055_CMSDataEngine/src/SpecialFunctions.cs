@@ -28,5 +28,35 @@ namespace CMS.DataEngine
             }
             return parameters;
         }
+    
+
+        /// <summary>
+        /// Parameters of the rows one after another (ConvertDataRowToParams of each); null rows give none.
+        /// </summary>
+        public static object[,] ConvertDataRowsToParams(DataRow[] rows, IDataConnection conn)
+        {
+            var list = new System.Collections.Generic.List<object[,]>();
+            int count = 0;
+            foreach (DataRow row in rows)
+            {
+                if (row != null)
+                {
+                    list.Add(ConvertDataRowToParams(row, conn));
+                    count += list[list.Count - 1].GetLength(0);
+                }
+            }
+            object[,] parameters = new object[count, 3];
+            int index = 0;
+            foreach (object[,] part in list)
+            {
+                for (int i = 0; i < part.GetLength(0); i++, index++)
+                {
+                    parameters[index, 0] = part[i, 0];
+                    parameters[index, 1] = part[i, 1];
+                    parameters[index, 2] = part[i, 2];
+                }
+            }
+            return parameters;
+        }
     }
 }

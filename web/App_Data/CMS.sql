@@ -838,3 +838,19 @@ ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemRightImageOver nvarchar(200)
 ALTER TABLE CMS_Document ADD COLUMN DocumentMenuItemRightImageHighlighted nvarchar(200) NULL;
 ALTER TABLE CMS_WebPart ADD COLUMN WebPartFileName nvarchar(200) NULL;
 ALTER TABLE CMS_Document ADD COLUMN DocumentCheckedOutByUserID int NULL;
+
+-- Administration UI (issue 13: 016). The categories pages need CMS.Categories on the site, its
+-- permission Read and the UI elements Administration.Configuration and Categories of
+-- CMS.Administration: editor holds them through the site role CategoryEditors, reader does not.
+-- My Desk (CMS.MyDesk) is on the site too.
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.Categories');
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.Administration');
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.MyDesk');
+INSERT INTO CMS_ResourceSite (ResourceID, SiteID) SELECT ResourceID, 1 FROM CMS_Resource WHERE ResourceName IN (N'CMS.Categories', N'CMS.MyDesk');
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Read', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.Categories';
+INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT N'Administration.Configuration', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.Administration';
+INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT N'Categories', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.Administration';
+INSERT INTO CMS_Role (RoleName, SiteID) VALUES (N'CategoryEditors', 1);
+INSERT INTO CMS_UserRole (UserID, RoleID) SELECT 3, RoleID FROM CMS_Role WHERE RoleName = N'CategoryEditors';
+INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT R.RoleID, P.PermissionID FROM CMS_Role R, CMS_Permission P JOIN CMS_Resource RS ON RS.ResourceID = P.ResourceID WHERE R.RoleName = N'CategoryEditors' AND RS.ResourceName = N'CMS.Categories';
+INSERT INTO CMS_RoleUIElement (RoleID, ElementID) SELECT R.RoleID, E.ElementID FROM CMS_Role R, CMS_UIElement E JOIN CMS_Resource RS ON RS.ResourceID = E.ElementResourceID WHERE R.RoleName = N'CategoryEditors' AND RS.ResourceName = N'CMS.Administration';

@@ -1,0 +1,9 @@
+namespace CMS.UIControls
+{
+    /// <summary>
+    /// Base page of the tools section of CMS Desk.
+    /// </summary>
+    public abstract class CMSToolsPage : CMSDeskPage
+    {
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+using System.Web;
+using System.Web.Hosting;
+
+using CMS;
+using CMS.CMSHelper;
+using CMS.DataEngine;
+using CMS.URLRewritingEngine;
+
+[assembly: RegisterModule(typeof(URLRewritingModule))]
+
+namespace CMS.URLRewritingEngine
+{
+    /// <summary>
+    /// The URL rewriting module: registers the route data macros and the view engine, and raises the rewriting events of each page request.
+    /// </summary>
+    internal class URLRewritingModule : Module
+    {
+        /// <summary>
+        /// Constructor.
+        /// </summary>
+        public URLRewritingModule()
+            : base(new URLRewritingModuleMetadata(), false)
+        {
+        }
+
+
+        /// <summary>
+        /// Registers the macros and the view engine and hooks the request start.
+        /// </summary>
+        protected override void OnInit()
+        {
+            URLRewritingMacros.Init();
+            CMSViewEngine.RegisterViewEngine();
+            CMSApplicationModule.BeginRequest += BeginRequest;
+        }
+
+
+        /// <summary>
+        /// Raises URLRewritingEvents.RewriteRequest around the page request's check; a missing page raises URLRewritingEvents.PageNotFound and, unless a handler handled it, ends with 404.
+        /// </summary>
+        private static void BeginRequest(object sender, EventArgs e)
+        {
+            HttpContext context = HttpContext.Current;
+            string path = context.Request.AppRelativeCurrentExecutionFilePath;
+            if (!path.EndsWith(".aspx", StringComparison.OrdinalIgnoreCase))
+            {
+                return;
+            }
+
+            var parameters = new URLRewritingParams { RelativePath = path, SiteName = CMSContext.CurrentSiteName };
+            using (URLRewritingHandler handler = URLRewritingEvents.RewriteRequest.StartEvent(parameters))
+            {
+                if (!HostingEnvironment.VirtualPathProvider.FileExists(parameters.RelativePath))
+                {
+                    var args = new URLRewriterPageNotFoundEventArgs { RelativePath = parameters.RelativePath, SiteName = new CMS.Base.SiteNameOnDemand(() => parameters.SiteName) };
+                    URLRewritingEvents.PageNotFound.StartEvent(args);
+                    handler.FinishEvent();
+                    if (!args.PageNotFoundHandled)
+                    {
+                        context.Response.StatusCode = 404;
+                    }
+                    context.ApplicationInstance.CompleteRequest();
+                }
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Events of the URL rewriting.
+    /// </summary>
+    public static class URLRewritingEvents
+    {
+        /// <summary>
+        /// Raised for every page request: Before with the request's parameters, After when it was checked.
+        /// </summary>
+        public static readonly URLRewritingHandler RewriteRequest = new URLRewritingHandler();
+
+        /// <summary>
+        /// Raised for a page request whose page does not exist; a handler sets PageNotFoundHandled to answer it.
+        /// </summary>
+        public static readonly URLRewriterPageNotFoundHandler PageNotFound = new URLRewriterPageNotFoundHandler();
+    }
+}

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+
+using Xunit;
+
+namespace CMS.Tests
+{
+    /// <summary>
+    /// J41: the page bases' gates (security attributes, global administrators, licence).
+    /// </summary>
+    public class UIControlsTests
+    {
+        // A page of the given base; the user named by the query parameter "as" is the signed-in user.
+        private static string GatedPage(string baseClass)
+        {
+            return "<%@ Page Language=\"C#\" Inherits=\"CMS.UIControls." + baseClass + "\" %>"
+                + "<script runat=\"server\">protected override void OnPreInit(EventArgs e) { Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(Request.QueryString[\"as\"]), null); base.OnPreInit(e); }</script>"
+                + "<html><body>gated content</body></html>";
+        }
+
+
+        [Fact]
+        public void J41_GatesRefuseOrAllow()
+        {
+            var host = SiteHost.Create(new Dictionary<string, string>
+            {
+                { "categories.aspx", GatedPage("CMSCategoriesPage") },
+                { "siteman.aspx", GatedPage("GlobalAdminPage") },
+                { "blogs.aspx", GatedPage("CMSMyBlogsPage") },
+            });
+
+            // reader lacks CMS.Categories Read: access denied
+            var refused = host.Request("GET", "/categories.aspx", "as=reader");
+            Assert.Equal(302, refused.Status);
+            Assert.Contains("/CMSMessages/AccessDenied.aspx?resource=CMS.Categories&permission=Read", refused.Headers["Location"]);
+
+            // editor holds the permission and the UI elements through the role CategoryEditors
+            var allowed = host.Request("GET", "/categories.aspx", "as=editor");
+            Assert.Equal(200, allowed.Status);
+            Assert.Contains("gated content", allowed.Body);
+
+            Assert.Contains("/CMSMessages/AccessDenied.aspx", host.Request("GET", "/siteman.aspx", "as=editor").Headers["Location"]);
+            Assert.Equal(200, host.Request("GET", "/siteman.aspx", "as=administrator").Status);
+
+            // No licence key is made: the blogs feature is refused under the request's domain
+            var licence = host.Request("GET", "/blogs.aspx", "as=administrator");
+            Assert.Equal(302, licence.Status);
+            Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=Blogs", licence.Headers["Location"]);
+        }
+
+
+        [Fact]
+        public void UIElementMissingAfterPermissionRedirectsToUIElementDenied()
+        {
+            var host = SiteHost.Create(new Dictionary<string, string> { { "categories.aspx", GatedPage("CMSCategoriesPage") } });
+            host.Run(() => CMS.SettingsProvider.SqlHelperClass.ExecuteQuery("DELETE FROM CMS_RoleUIElement WHERE ElementID IN (SELECT ElementID FROM CMS_UIElement WHERE ElementName = 'Categories')", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery));
+
+            var response = host.Request("GET", "/categories.aspx", "as=editor");
+
+            Assert.Contains("/CMSMessages/AccessDenied.aspx?resource=CMS.Administration&uielement=Categories", response.Headers["Location"]);
+        }
+    }
+}
