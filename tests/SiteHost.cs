@@ -136,6 +136,7 @@ namespace CMS.Tests
         private readonly string mMethod;
         private readonly byte[] mBody;
         private readonly Dictionary<string, string> mHeaders;
+        private readonly string mPage;
 
         public int Status = 200;
         public readonly Dictionary<string, string> ResponseHeaders = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -145,6 +146,7 @@ namespace CMS.Tests
         public Request(string page, string query, TextWriter output, string method, string body, Dictionary<string, string> headers)
             : base(page, query, output)
         {
+            mPage = page;
             mMethod = method;
             mBody = (body != null) ? Encoding.UTF8.GetBytes(body) : null;
             mHeaders = headers;
@@ -155,6 +157,12 @@ namespace CMS.Tests
         }
 
         public override string GetHttpVerbName() => mMethod;
+
+        // SimpleWorkerRequest takes what follows the first '/' of the page as path info: pages in folders are served whole
+        public override string GetFilePath() => "/" + mPage;
+        public override string GetUriPath() => "/" + mPage;
+        public override string GetPathInfo() => "";
+        public override string GetFilePathTranslated() => Path.Combine(GetAppPathTranslated(), mPage.Replace('/', Path.DirectorySeparatorChar));
 
         public override string GetKnownRequestHeader(int index)
         {

@@ -109,5 +109,14 @@ namespace CMS.ExtendedControls
             }
             return (page != null) ? page.ResolveUrl(imageUrl) : VirtualPathUtility.ToAbsolute(imageUrl);
         }
-    }
+    
+
+        /// <summary>
+        /// URL of the image (~/ resolved).
+        /// </summary>
+        public static string ResolveImageUrl(string url)
+        {
+            return CMS.GlobalHelper.URLHelper.ResolveUrl(url);
+        }
+}
 }

@@ -17,6 +17,35 @@ namespace CMS.FileManager
         /// side so the aspect ratio is kept.
         /// </summary>
         public const int AUTOSIZE = -1;
+
+
+        /// <summary>
+        /// Position of a watermark on the image.
+        /// </summary>
+        public enum ImagePositionEnum
+        {
+            TopLeft, TopCenter, TopRight, MiddleLeft, Center, MiddleRight, BottomLeft, BottomCenter, BottomRight
+        }
+
+
+        /// <summary>
+        /// Position by its name (in any case); BottomRight for an unknown name.
+        /// </summary>
+        public static ImagePositionEnum GetPositionEnum(string position)
+        {
+            ImagePositionEnum result;
+            return Enum.TryParse(position, true, out result) ? result : ImagePositionEnum.BottomRight;
+        }
+
+
+        /// <summary>
+        /// Resize mode by its name (in any case); auto for an unknown name.
+        /// </summary>
+        public static ImageResizeEnum GetResizeEnum(string resizeMode)
+        {
+            ImageResizeEnum result;
+            return Enum.TryParse(resizeMode, true, out result) ? result : ImageResizeEnum.auto;
+        }
         #endregion
 
         #region "Properties"

@@ -50,5 +50,14 @@ namespace CMS.PortalEngine
         {
             SessionHelper.SetValue(VIEW_MODE_KEY, mode);
         }
-    }
+    
+
+        /// <summary>
+        /// Whether the view mode is the live site.
+        /// </summary>
+        public static bool IsLiveSite(this ViewModeEnum viewMode)
+        {
+            return viewMode == ViewModeEnum.LiveSite;
+        }
+}
 }

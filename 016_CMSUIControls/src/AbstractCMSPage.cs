@@ -7,5 +7,9 @@ namespace CMS.UIControls
     /// </summary>
     public abstract class AbstractCMSPage : Page
     {
+        /// <summary>
+        /// Whether the page is a standard page with HTML output (false for pages that send files).
+        /// </summary>
+        public bool IsStandardPage { get; set; } = true;
     }
 }

@@ -24,6 +24,10 @@ using CMS.PortalEngine;
 using CMS.SiteProvider;
 using CMS.URLRewritingEngine;
 using CMS.WebAnalytics;
+using CMS.CMSHelper;
+using CMS.FileManager;
+using CMS.GlobalHelper;
+using CMS.ExtendedControls;
 
 namespace CMS.UIControls
 {

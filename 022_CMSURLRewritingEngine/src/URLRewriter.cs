@@ -27,5 +27,24 @@ namespace CMS.URLRewritingEngine
         {
             return SettingsKeyProvider.GetBoolValue(siteName + ".CMSUseDomainForCulture");
         }
-    }
+    
+
+        /// <summary>
+        /// Takes the culture asked for by the query parameter "lang" as the preferred culture when the site has it.
+        /// </summary>
+        public static void ValidateCulture(CMS.Base.SiteNameOnDemand siteName, CMS.PortalEngine.ViewModeOnDemand viewMode, CMS.Base.PreferredCultureOnDemand preferredCulture, URLRewritingParams parameters)
+        {
+            string culture = System.Web.HttpContext.Current?.Request.QueryString["lang"];
+            if (string.IsNullOrEmpty(culture))
+            {
+                return;
+            }
+            var cultures = CMS.SiteProvider.CultureSiteInfoProvider.GetSiteCultures(siteName.Value);
+            if (!DataHelper.DataSourceIsEmpty(cultures) && (cultures.Tables[0].Select("CultureCode = '" + culture.Replace("'", "''") + "'").Length > 0))
+            {
+                CMS.CMSHelper.CMSContext.PreferredCultureCode = culture;
+                preferredCulture.Value = culture;
+            }
+        }
+}
 }

@@ -44,5 +44,23 @@ namespace CMS.Base
                 Directory.CreateDirectory(folder);
             }
         }
-    }
+    
+
+        /// <summary>
+        /// Whether the debugs are off for the current request (DisableDebug).
+        /// </summary>
+        public static bool DebugDisabled => (System.Web.HttpContext.Current != null) && (System.Web.HttpContext.Current.Items["CMSDebugDisabled"] != null);
+
+
+        /// <summary>
+        /// Turns the debugs off for the current request.
+        /// </summary>
+        public static void DisableDebug()
+        {
+            if (System.Web.HttpContext.Current != null)
+            {
+                System.Web.HttpContext.Current.Items["CMSDebugDisabled"] = true;
+            }
+        }
+}
 }

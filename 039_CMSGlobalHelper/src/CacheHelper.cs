@@ -43,7 +43,7 @@ namespace CMS.GlobalHelper
         /// <summary>
         /// Adds the item to the cache.
         /// </summary>
-        public static void Add(string key, object value, CacheDependency dependencies, DateTime absoluteExpiration, TimeSpan slidingExpiration, CacheItemPriority priority, CacheItemRemovedCallback onRemoveCallback)
+        public static void Add(string key, object value, CacheDependency dependencies, DateTime absoluteExpiration, TimeSpan slidingExpiration, CacheItemPriority priority, CacheItemRemovedCallback onRemoveCallback = null)
         {
             Cache.Insert(key, value, dependencies, absoluteExpiration, slidingExpiration, priority, onRemoveCallback);
         }
@@ -268,5 +268,56 @@ namespace CMS.GlobalHelper
         {
             return (dependencies ?? "").Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(k => k.Trim().ToLowerInvariant()).Where(k => k != "").ToArray();
         }
-    }
+    
+        /// <summary>
+        /// Minutes files (images) of the site are kept in the cache (site setting CMSCacheImages, 0: not cached).
+        /// </summary>
+        public static int CacheImageMinutes(string siteName)
+        {
+            return SettingsKeyProvider.GetIntValue(siteName + ".CMSCacheImages");
+        }
+
+
+        /// <summary>
+        /// Whether files of the site are kept in the cache.
+        /// </summary>
+        public static bool CacheImageEnabled(string siteName)
+        {
+            return CacheImageMinutes(siteName) > 0;
+        }
+
+
+        /// <summary>
+        /// Whether a file of the size may be cached (site setting CMSMaxCacheFileSize in kB, 0: any size).
+        /// </summary>
+        public static bool CacheImageAllowed(string siteName, int size)
+        {
+            int maxKB = SettingsKeyProvider.GetIntValue(siteName + ".CMSMaxCacheFileSize");
+            return (maxKB <= 0) || (size <= maxKB * 1024);
+        }
+
+
+        /// <summary>
+        /// Minutes browsers may keep files of the site (site setting CMSClientCacheMinutes).
+        /// </summary>
+        public static int ClientCacheMinutes(string siteName)
+        {
+            return SettingsKeyProvider.GetIntValue(siteName + ".CMSClientCacheMinutes");
+        }
+
+
+        /// <summary>
+        /// Whether browsers and proxies must revalidate cached files of the site (site setting CMSRevalidateClientCache).
+        /// </summary>
+        public static bool RevalidateClientCache(string siteName)
+        {
+            return SettingsKeyProvider.GetBoolValue(siteName + ".CMSRevalidateClientCache");
+        }
+
+
+        /// <summary>
+        /// Priority of the cached items.
+        /// </summary>
+        public static CacheItemPriority CacheItemPriority => CacheItemPriority.Normal;
+}
 }

@@ -152,5 +152,29 @@ namespace CMS.GlobalHelper
         public static CMSPerformanceCounter TotalPageRobotsTxtRequests { get; } = new CMSPerformanceCounter();
 
         #endregion
-    }
+    
+
+        /// <summary>
+        /// Whether the file pages end their requests by CompleteRequest (app setting CMSGetFileEndRequest, default true) rather than by ending the response.
+        /// </summary>
+        public static bool GetFileEndRequest => ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSGetFileEndRequest"], true);
+
+
+        /// <summary>
+        /// Skips the rest of the request's pipeline to its end.
+        /// </summary>
+        public static void CompleteRequest()
+        {
+            HttpContext.Current.ApplicationInstance.CompleteRequest();
+        }
+
+
+        /// <summary>
+        /// Value of the request header, or the default value.
+        /// </summary>
+        public static string GetHeader(string name, string defaultValue)
+        {
+            return HttpContext.Current?.Request.Headers[name] ?? defaultValue;
+        }
+}
 }

@@ -17,6 +17,24 @@ namespace CMS.IO
 
 
         /// <summary>
+        /// The bytes of the file.
+        /// </summary>
+        public static byte[] ReadAllBytes(string path)
+        {
+            return System.IO.File.ReadAllBytes(Path.GetLocalPath(path));
+        }
+
+
+        /// <summary>
+        /// The text of the file.
+        /// </summary>
+        public static string ReadAllText(string path)
+        {
+            return System.IO.File.ReadAllText(Path.GetLocalPath(path));
+        }
+
+
+        /// <summary>
         /// Deletes the file.
         /// </summary>
         public static void Delete(string path)

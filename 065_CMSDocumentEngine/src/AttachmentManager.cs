@@ -46,6 +46,7 @@ namespace CMS.DocumentEngine
             attachment.SetValue("AttachmentDocumentID", documentId);
             attachment.SetValue("AttachmentSiteID", siteId);
             attachment.SetValue("AttachmentGUID", guid);
+            attachment.SetValue("AttachmentLastModified", DateTime.Now);
             attachment.Insert();
 
             return guid;

@@ -508,7 +508,8 @@ CREATE TABLE CMS_Attachment (
     AttachmentBinary image NULL,
     AttachmentDocumentID int NULL,
     AttachmentSiteID int NOT NULL,
-    AttachmentGUID uniqueidentifier NOT NULL
+    AttachmentGUID uniqueidentifier NOT NULL,
+    AttachmentLastModified datetime NULL
 );
 
 CREATE TABLE CMS_Relationship (
@@ -854,3 +855,13 @@ INSERT INTO CMS_Role (RoleName, SiteID) VALUES (N'CategoryEditors', 1);
 INSERT INTO CMS_UserRole (UserID, RoleID) SELECT 3, RoleID FROM CMS_Role WHERE RoleName = N'CategoryEditors';
 INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT R.RoleID, P.PermissionID FROM CMS_Role R, CMS_Permission P JOIN CMS_Resource RS ON RS.ResourceID = P.ResourceID WHERE R.RoleName = N'CategoryEditors' AND RS.ResourceName = N'CMS.Categories';
 INSERT INTO CMS_RoleUIElement (RoleID, ElementID) SELECT R.RoleID, E.ElementID FROM CMS_Role R, CMS_UIElement E JOIN CMS_Resource RS ON RS.ResourceID = E.ElementResourceID WHERE R.RoleName = N'CategoryEditors' AND RS.ResourceName = N'CMS.Administration';
+
+-- Device profiles (013 DeviceContext): the size of the screen images are resized to, by the cookie
+-- CMSDeviceProfile naming the profile. None ships.
+CREATE TABLE CMS_DeviceProfile (
+    ProfileID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ProfileName nvarchar(100) NOT NULL,
+    ProfilePreviewWidth int NULL,
+    ProfilePreviewHeight int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.deviceprofile', N'CMS_DeviceProfile');

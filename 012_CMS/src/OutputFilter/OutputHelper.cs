@@ -15,13 +15,18 @@ namespace CMS.OutputFilter
 
 
         /// <summary>
-        /// True if the output of the current request is logged to ~/App_Data/logs/output.log, by the setting CMSLogOutputToFile.
+        /// True if the output of the current request is logged to ~/App_Data/logs/output.log, by the setting CMSLogOutputToFile unless set for the request.
         /// </summary>
         public static bool LogCurrentOutputToFile
         {
             get
             {
-                return ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSLogOutputToFile"], false);
+                object value = System.Web.HttpContext.Current?.Items["CMSLogOutputToFile"];
+                return (value != null) ? (bool)value : ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSLogOutputToFile"], false);
+            }
+            set
+            {
+                System.Web.HttpContext.Current.Items["CMSLogOutputToFile"] = value;
             }
         }
 

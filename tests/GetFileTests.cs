@@ -1,0 +1,68 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+
+using CMS.DataEngine;
+using CMS.DocumentEngine;
+
+using Xunit;
+
+namespace CMS.Tests
+{
+    /// <summary>
+    /// J42: the file page (web/CMSPages/GetFile.aspx, a GetFilePage) serves stored attachments.
+    /// </summary>
+    public class GetFileTests
+    {
+        [Fact]
+        public void J42_AttachmentWithETagNotModifiedRangeAndNotFound()
+        {
+            var host = SiteHost.Create();
+            string guid = host.Eval(() =>
+            {
+                string path = Path.Combine(Path.GetTempPath(), "hello.txt");
+                File.WriteAllText(path, "Hello attachment");
+                return new AttachmentManager(ConnectionHelper.GetConnection()).AddAttachment(path, 0, 1).ToString();
+            });
+
+            var full = host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid);
+            Assert.Equal(200, full.Status);
+            Assert.Equal("Hello attachment", full.Body);
+            string etag = full.Headers["ETag"];
+            Assert.Equal("\"" + guid + "\"", etag);
+
+            var notModified = host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid, null, new Dictionary<string, string> { { "If-None-Match", etag }, { "If-Modified-Since", full.Headers["Last-Modified"] } });
+            Assert.Equal(304, notModified.Status);
+
+            var range = host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid, null, new Dictionary<string, string> { { "Range", "bytes=5-" } });
+            Assert.Equal(206, range.Status);
+            Assert.Equal(" attachment", range.Body);
+            Assert.Equal("bytes 5-15/16", range.Headers["Content-Range"]);
+
+            Assert.Equal(404, host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + System.Guid.NewGuid()).Status);
+        }
+
+
+        [Fact]
+        public void RangesOutsideTheDataGive416AndSeveralRangesAMultipartAnswer()
+        {
+            var host = SiteHost.Create();
+            string guid = host.Eval(() =>
+            {
+                string path = Path.Combine(Path.GetTempPath(), "digits.txt");
+                File.WriteAllText(path, "0123456789");
+                return new AttachmentManager(ConnectionHelper.GetConnection()).AddAttachment(path, 0, 1).ToString();
+            });
+
+            var outside = host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid, null, new Dictionary<string, string> { { "Range", "bytes=20-" } });
+            Assert.Equal(416, outside.Status);
+            Assert.Equal("bytes */10", outside.Headers["Content-Range"]);
+
+            var multi = host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid, null, new Dictionary<string, string> { { "Range", "bytes=0-1,-2" } });
+            Assert.Equal(206, multi.Status);
+            Assert.StartsWith("multipart/byteranges", multi.Headers["Content-Type"]);
+            Assert.Contains("Content-Range: bytes 0-1/10\r\n\r\n01", multi.Body);
+            Assert.Contains("Content-Range: bytes 8-9/10\r\n\r\n89", multi.Body);
+        }
+    }
+}
