@@ -1,8 +1,13 @@
 using System;
 using System.Data;
 
+using CMS;
 using CMS.DataEngine;
+using CMS.Reporting;
 using CMS.Synchronization;
+
+[assembly: RegisterObjectType(typeof(SavedReportInfo), "reporting.savedreport")]
+[assembly: RegisterObjectType(typeof(SavedReportListInfo), "reporting.savedreportlist")]
 
 namespace CMS.Reporting
 {

@@ -865,3 +865,18 @@ CREATE TABLE CMS_DeviceProfile (
     ProfilePreviewHeight int NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.deviceprofile', N'CMS_DeviceProfile');
+
+-- Saved reports (issue 13: 021): the HTML of a report saved by a user; the list joins their users.
+CREATE TABLE Reporting_SavedReport (
+    SavedReportID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SavedReportReportID int NOT NULL,
+    SavedReportGUID uniqueidentifier NOT NULL,
+    SavedReportTitle nvarchar(200) NULL,
+    SavedReportDate datetime NOT NULL,
+    SavedReportHTML ntext NOT NULL,
+    SavedReportParameters ntext NULL,
+    SavedReportCreatedByUserID int NULL,
+    SavedReportLastModified datetime NOT NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'reporting.savedreport', N'Reporting_SavedReport');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'Reporting.SavedReport.selectalljoinuser', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT SR.*, U.UserName, U.FullName FROM Reporting_SavedReport SR LEFT JOIN CMS_User U ON U.UserID = SR.SavedReportCreatedByUserID) AS L WHERE ##WHERE## ORDER BY ##ORDERBY##');
