@@ -63,6 +63,54 @@ namespace CMS.ExtendedControls
     public static class ControlsHelper
     {
         /// <summary>
+        /// The first control of the type below the parent (depth first; the parent's own children first unless recursive only), or null.
+        /// </summary>
+        public static Control GetChildControl(Control parent, Type type, bool recursive)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (type.IsInstanceOfType(child))
+                {
+                    return child;
+                }
+            }
+            if (recursive)
+            {
+                foreach (Control child in parent.Controls)
+                {
+                    Control found = GetChildControl(child, type, true);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                }
+            }
+            return null;
+        }
+
+
+        /// <summary>
+        /// The control of the type with the ID below the parent (at any depth), or null.
+        /// </summary>
+        public static Control GetChildControl(Control parent, Type type, string id)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                if (type.IsInstanceOfType(child) && (child.ID == id))
+                {
+                    return child;
+                }
+                Control found = GetChildControl(child, type, id);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+
+        /// <summary>
         /// The closest parent of the type, or null.
         /// </summary>
         public static T GetParentControl<T>(Control control) where T : Control

@@ -82,6 +82,33 @@ namespace CMS.ExtendedControls
         {
             RegisterScriptFile(page, "savechanges.js");
         }
+
+
+        /// <summary>
+        /// Includes the modal dialog script.
+        /// </summary>
+        public static void RegisterDialogScript(Page page)
+        {
+            RegisterScriptFile(page, "Dialogs/modaldialog.js");
+        }
+
+
+        /// <summary>
+        /// Includes the Silverlight plug-in support script.
+        /// </summary>
+        public static void RegisterSilverlight(Page page)
+        {
+            RegisterScriptFile(page, "silverlight.js");
+        }
+
+
+        /// <summary>
+        /// Registers the script block once per control's page under the key.
+        /// </summary>
+        public static void RegisterClientScriptBlock(Control control, Type type, string key, string script, bool addScriptTags)
+        {
+            control.Page.ClientScript.RegisterClientScriptBlock(type, key, script, addScriptTags);
+        }
     }
 
 

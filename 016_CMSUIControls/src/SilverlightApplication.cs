@@ -9,6 +9,8 @@ using System.ComponentModel.Design;
 using CMS;
 using CMS.Helpers;
 using CMS.Base;
+using CMS.GlobalHelper;
+using CMS.ExtendedControls;
 
 
 namespace CMS.UIControls

@@ -2,6 +2,7 @@ using System.Web;
 
 using CMS.IO;
 using CMS.GlobalHelper;
+using CMS.DataEngine;
 
 
 namespace CMS.UIControls

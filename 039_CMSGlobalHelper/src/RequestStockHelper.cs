@@ -31,6 +31,24 @@ namespace CMS.GlobalHelper
         }
 
 
+        /// <summary>
+        /// Keeps the value under the key (in any case unless caseSensitive) for the rest of the request.
+        /// </summary>
+        public static void Add(string key, object value, bool caseSensitive)
+        {
+            Add("Default", caseSensitive ? key : key.ToLowerInvariant(), value);
+        }
+
+
+        /// <summary>
+        /// The value kept under the key (in any case unless caseSensitive), null for none.
+        /// </summary>
+        public static object GetItem(string key, bool caseSensitive)
+        {
+            return GetItem("Default", caseSensitive ? key : key.ToLowerInvariant());
+        }
+
+
         private static Hashtable GetStorage(string storageKey, bool create)
         {
             HttpContext context = HttpContext.Current;

@@ -290,6 +290,15 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// The URL with "~/" resolved (when resolveTilde), with the request's scheme and domain when absolute.
+        /// </summary>
+        public static string ResolveUrl(string url, bool resolveTilde, bool absolute)
+        {
+            return absolute ? GetAbsoluteUrl(url, GetCurrentDomain()) : (resolveTilde ? ResolveUrl(url) : url);
+        }
+
+
+        /// <summary>
         /// True if the site's URLs begin with the culture (settings key CMSUseLangPrefixForUrls of the site).
         /// </summary>
         [Obsolete("Culture-specific URLs replace the language prefix.")]

@@ -35,5 +35,14 @@ namespace CMS.DataEngine
             text = HttpUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", tagReplacement ?? ""));
             return keepNewLines ? text : Regex.Replace(text, @"\r?\n", " ");
         }
-    }
+    
+
+        /// <summary>
+        /// The text with every line ending (CRLF, CR, LF) replaced by the given one.
+        /// </summary>
+        public static string EnsureLineEnding(string text, string lineEnding)
+        {
+            return System.Text.RegularExpressions.Regex.Replace(text ?? "", "\r\n|\r|\n", lineEnding);
+        }
+}
 }

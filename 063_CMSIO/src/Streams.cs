@@ -49,4 +49,25 @@ namespace CMS.IO
         {
         }
     }
+
+
+    /// <summary>
+    /// Writer of a text file.
+    /// </summary>
+    public class StreamWriter : System.IO.StreamWriter
+    {
+        private StreamWriter(string path, bool append, System.Text.Encoding encoding)
+            : base(Path.GetLocalPath(path), append, encoding)
+        {
+        }
+
+
+        /// <summary>
+        /// Writer of the file (appending or overwriting) in the encoding.
+        /// </summary>
+        public static StreamWriter New(string path, bool append, System.Text.Encoding encoding)
+        {
+            return new StreamWriter(path, append, encoding);
+        }
+    }
 }

@@ -107,5 +107,23 @@ namespace CMS.SettingsProvider
             object result = ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetCurrentContactID", new object[0]);
             return (result is int) ? (int)result : 0;
         }
-    }
+    
+
+        /// <summary>
+        /// SiteID of the A/B test (command "GetABTestSiteID"), null without the online marketing module.
+        /// </summary>
+        public static object OnlineMarketingGetABTestSiteID(int abTestId)
+        {
+            return ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetABTestSiteID", new object[] { abTestId });
+        }
+
+
+        /// <summary>
+        /// SiteID of the A/B test of the variant (command "GetABTestVariantSiteID"), null without the online marketing module.
+        /// </summary>
+        public static object OnlineMarketingGetABTestVariantSiteID(int variantId)
+        {
+            return ModuleEntry.ProcessModuleCommand(ONLINEMARKETING, "GetABTestVariantSiteID", new object[] { variantId });
+        }
+}
 }
