@@ -1,4 +1,9 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Web.UI.WebControls;
+
+using CMS.ExtendedControls;
+using CMS.UIControls;
 
 using Xunit;
 
@@ -57,6 +62,56 @@ namespace CMS.Tests
             var response = host.Request("GET", "/categories.aspx", "as=editor");
 
             Assert.Contains("/CMSMessages/AccessDenied.aspx?resource=CMS.Administration&uielement=Categories", response.Headers["Location"]);
+        }
+
+
+        private class ExamplePage : CMSAPIExamplePage
+        {
+        }
+
+
+        private class Actions : HeaderActions
+        {
+            public void Perform(string command)
+            {
+                RaiseActionPerformed(this, new CommandEventArgs(command, null));
+            }
+        }
+
+
+        [Fact]
+        public void J41_TabCookieReadCodeHeaderActionsAndSilverlight()
+        {
+            var host = SiteHost.Create(new Dictionary<string, string>
+            {
+                { "settab.aspx", "<%@ Page Language=\"C#\" %><% CMS.UIControls.UIContext.PropertyTab = CMS.UIControls.PropertyTabEnum.Metadata; %>" },
+                { "gettab.aspx", "<%@ Page Language=\"C#\" %><%= CMS.UIControls.UIContext.PropertyTab %>" },
+                { "silverlight.aspx", "<%@ Page Language=\"C#\" %><%@ Register Assembly=\"CMS\" Namespace=\"CMS.UIControls\" TagPrefix=\"cms\" %><form runat=\"server\"><cms:SilverlightApplication ID=\"app\" runat=\"server\" ApplicationPath=\"~/ClientBin/App.xap\" /></form>" },
+            });
+
+            string cookie = host.Request("GET", "/settab.aspx").Headers["Set-Cookie"];
+            Assert.Contains("CMSPropertyTab=3", cookie);
+            Assert.Equal("Metadata", host.Request("GET", "/gettab.aspx", "", null, new Dictionary<string, string> { { "Cookie", "CMSPropertyTab=3" } }).Body);
+
+            string code = Path.Combine(Path.GetTempPath(), "example.cs.txt");
+            File.WriteAllText(code, "class X\n{\n    private void Before() { }\n\n    public void Create()\n    {\n        string s = \"}\"; // }\n        /* } */ char c = 'a';\n        if (s != null) { c = 'x'; }\n    }\n\n    private void After() { }\n}\n");
+            var page = new ExamplePage();
+            var box = new ExtendedTextArea();
+            page.Controls.Add(box);
+            page.ReadCode(code, "Create");
+            Assert.StartsWith("public void Create()", box.Text);
+            Assert.Contains("if (s != null) { c = 'x'; }", box.Text);
+            Assert.DoesNotContain("After", box.Text);
+
+            var actions = new Actions();
+            string performed = null;
+            actions.ActionPerformed += (sender, e) => performed = e.CommandName;
+            actions.Perform("save");
+            Assert.Equal("save", performed);
+
+            string silverlight = host.Request("GET", "/silverlight.aspx").Body;
+            Assert.Contains("<object", silverlight);
+            Assert.Contains("/ClientBin/App.xap?guid=", silverlight);
         }
     }
 }
