@@ -291,6 +291,15 @@ namespace CMS.CMSHelper
 
 
         /// <summary>
+        /// Culture of the current document, null without one.
+        /// </summary>
+        public static CMS.Localization.CultureInfo CurrentDocumentCulture
+        {
+            get { return (CurrentDocument != null) ? CMS.Localization.CultureInfoProvider.GetCultureInfo(CurrentDocument.DocumentCulture) : null; }
+        }
+
+
+        /// <summary>
         /// Alias path the request asked for: the one set by the URL rewriting, else the request's path within
         /// the application without its extension ("/a/b.aspx" gives "/a/b"); null outside a request.
         /// </summary>

@@ -5,6 +5,7 @@ using CMS.CMSHelper;
 using CMS.GlobalHelper;
 using CMS.LicenseProvider;
 using CMS.SettingsProvider;
+using UrlHelper = CMS.GlobalHelper.URLHelper;
 
 
 namespace CMS.Community

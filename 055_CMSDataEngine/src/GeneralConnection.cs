@@ -65,6 +65,30 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Runs the query text (or stored procedure) with the parameters; in a transaction of its own when requiresTransaction.
+        /// </summary>
+        public DataSet ExecuteQuery(string queryText, object[,] parameters, QueryTypeEnum queryType, bool requiresTransaction)
+        {
+            if (!requiresTransaction)
+            {
+                return mDataConnection.ExecuteQuery(queryText, parameters, queryType);
+            }
+            mDataConnection.BeginTransaction();
+            try
+            {
+                DataSet result = mDataConnection.ExecuteQuery(queryText, parameters, queryType);
+                mDataConnection.CommitTransaction();
+                return result;
+            }
+            catch
+            {
+                mDataConnection.RollbackTransaction();
+                throw;
+            }
+        }
+
+
+        /// <summary>
         /// Runs the named query and returns the first value of its first result with rows, or null.
         /// </summary>
         public object ExecuteScalar(string queryName, object[,] parameters)

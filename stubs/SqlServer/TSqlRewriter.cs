@@ -10,7 +10,9 @@ namespace CMS.SqlServerStub
     /// Rewrites only these T-SQL forms: SELECT TOP n / TOP (n) -> LIMIT n, SCOPE_IDENTITY() ->
     /// last_insert_rowid(), GETDATE() -> datetime('now','localtime'), WITH (NOLOCK) -> removed,
     /// N'...' -> '...', "int NOT NULL IDENTITY(1,1) PRIMARY KEY" -> "INTEGER PRIMARY KEY AUTOINCREMENT",
-    /// DATEADD(day, n, CURRENT_TIMESTAMP) -> datetime('now','localtime','n days') (local time, as SQL Server's).
+    /// DATEADD(day, n, CURRENT_TIMESTAMP) -> datetime('now','localtime','n days') (local time, as SQL Server's),
+    /// INFORMATION_SCHEMA.TABLES -> the tables of sqlite_master, OBJECTPROPERTY(object_id(t), N'IsUserTable') -> 1
+    /// (sqlite_master's tables are the user's), db_name() -> the file of the main database.
     /// String literals are left untouched.
     /// </summary>
     public static class TSqlRewriter
@@ -25,6 +27,9 @@ namespace CMS.SqlServerStub
         private static readonly Regex ScopeIdentity = new Regex(@"\bSCOPE_IDENTITY\s*\(\s*\)", Opts);
         private static readonly Regex GetDate = new Regex(@"\bGETDATE\s*\(\s*\)", Opts);
         private static readonly Regex DateAddDays = new Regex(@"\bDATEADD\s*\(\s*day\s*,\s*(-?)\s*(\d+)\s*,\s*CURRENT_TIMESTAMP\s*\)", Opts);
+        private static readonly Regex InformationSchemaTables = new Regex(@"\bINFORMATION_SCHEMA\.TABLES\b", Opts);
+        private static readonly Regex IsUserTable = new Regex(@"\bOBJECTPROPERTY\s*\(\s*object_id\s*\(\s*\w+\s*\)\s*,\s*\u0001(\d+)\u0002\s*\)", Opts);
+        private static readonly Regex DbName = new Regex(@"\bdb_name\s*\(\s*\)", Opts);
         private static readonly Regex NoLock = new Regex(@"\s*\bWITH\s*\(\s*NOLOCK\s*\)", Opts);
         private static readonly Regex Identity = new Regex(
             @"(?:\bint\b|\[int\])\s+(?:NOT\s+NULL\s+)?IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+(?:NOT\s+NULL\s+)?PRIMARY\s+KEY(?:\s+(?:NON)?CLUSTERED)?", Opts);
@@ -59,6 +64,9 @@ namespace CMS.SqlServerStub
             text = GetDate.Replace(text, "datetime('now','localtime')");
             text = DateAddDays.Replace(text, "datetime('now','localtime','$1$2 days')");
             text = NoLock.Replace(text, "");
+            text = InformationSchemaTables.Replace(text, "(SELECT name AS TABLE_NAME, 'BASE TABLE' AS TABLE_TYPE FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%')");
+            text = IsUserTable.Replace(text, m => string.Equals(literals[int.Parse(m.Groups[1].Value)], "'IsUserTable'", StringComparison.OrdinalIgnoreCase) ? "1" : m.Value);
+            text = DbName.Replace(text, "(SELECT file FROM pragma_database_list WHERE name = 'main')");
             text = Identity.Replace(text, "INTEGER PRIMARY KEY AUTOINCREMENT");
             text = RewriteTop(text);
 

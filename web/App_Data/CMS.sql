@@ -880,3 +880,23 @@ CREATE TABLE Reporting_SavedReport (
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'reporting.savedreport', N'Reporting_SavedReport');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'Reporting.SavedReport.selectalljoinuser', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT SR.*, U.UserName, U.FullName FROM Reporting_SavedReport SR LEFT JOIN CMS_User U ON U.UserID = SR.SavedReportCreatedByUserID) AS L WHERE ##WHERE## ORDER BY ##ORDERBY##');
+
+-- Resource strings (issue 13: 067, 036): keys, their texts per UI culture.
+CREATE TABLE CMS_UICulture (
+    UICultureID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UICultureName nvarchar(200) NOT NULL,
+    UICultureCode nvarchar(50) NOT NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.uiculture', N'CMS_UICulture');
+INSERT INTO CMS_UICulture (UICultureName, UICultureCode) VALUES (N'English', N'en-US');
+CREATE TABLE CMS_ResourceString (
+    StringID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StringKey nvarchar(200) NOT NULL,
+    StringIsCustom bit NOT NULL
+);
+CREATE TABLE CMS_ResourceTranslation (
+    TranslationID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TranslationStringID int NOT NULL,
+    TranslationText ntext NULL,
+    TranslationUICultureID int NOT NULL
+);
