@@ -42,9 +42,11 @@ namespace CMS.GlobalHelper
         /// </summary>
         public static string GetPhysicalPath(string virtualPath)
         {
-            if (HostingEnvironment.IsHosted)
+            // Outside a request Mono's MapPath gives null: the path is then made from the application's folder
+            string mapped = HostingEnvironment.IsHosted ? HostingEnvironment.MapPath(virtualPath) : null;
+            if (mapped != null)
             {
-                return HostingEnvironment.MapPath(virtualPath);
+                return mapped;
             }
 
             string relative = virtualPath.TrimStart('~').TrimStart('/').Replace('/', System.IO.Path.DirectorySeparatorChar);
