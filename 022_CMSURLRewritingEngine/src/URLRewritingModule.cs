@@ -48,7 +48,7 @@ namespace CMS.URLRewritingEngine
                 return;
             }
 
-            var parameters = new URLRewritingParams { RelativePath = path, SiteName = CMSContext.CurrentSiteName };
+            var parameters = new URLRewritingParams { RelativePath = path };
             using (URLRewritingHandler handler = URLRewritingEvents.RewriteRequest.StartEvent(parameters))
             {
                 if (!HostingEnvironment.VirtualPathProvider.FileExists(parameters.RelativePath))

@@ -10,9 +10,15 @@ namespace CMS.URLRewritingEngine
         /// </summary>
         public string RelativePath { get; set; }
 
+        private string mSiteName;
+
         /// <summary>
-        /// Code name of the site of the request.
+        /// Code name of the site of the request (the request's site, looked up when first read).
         /// </summary>
-        public string SiteName { get; set; }
+        public string SiteName
+        {
+            get { return mSiteName ?? (mSiteName = CMS.CMSHelper.CMSContext.CurrentSiteName); }
+            set { mSiteName = value; }
+        }
     }
 }
