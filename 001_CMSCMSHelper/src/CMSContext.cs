@@ -168,6 +168,22 @@ namespace CMS.CMSHelper
 
 
         /// <summary>
+        /// The context values that queries take as parameters (report queries): the current user's and site's IDs and names and the preferred culture.
+        /// </summary>
+        public static System.Data.DataRow GetContextParametersDataRow()
+        {
+            var table = new System.Data.DataTable();
+            table.Columns.Add("CMSContextCurrentUserID", typeof(int));
+            table.Columns.Add("CMSContextCurrentUserName", typeof(string));
+            table.Columns.Add("CMSContextCurrentSiteID", typeof(int));
+            table.Columns.Add("CMSContextCurrentSiteName", typeof(string));
+            table.Columns.Add("CMSContextCurrentCulture", typeof(string));
+            var user = CurrentUser;
+            return table.Rows.Add((user != null) ? user.UserID : 0, (user != null) ? user.UserName : "", CurrentSiteID, CurrentSiteName ?? "", PreferredCultureCode);
+        }
+
+
+        /// <summary>
         /// Code name of the current site, null when there is none.
         /// </summary>
         public static string CurrentSiteName
@@ -271,6 +287,15 @@ namespace CMS.CMSHelper
         {
             get { return GetItem("CMSContext.CurrentDocument") as TreeNode; }
             set { SetItem("CMSContext.CurrentDocument", value); }
+        }
+
+
+        /// <summary>
+        /// Culture of the current document, null without one.
+        /// </summary>
+        public static CMS.Localization.CultureInfo CurrentDocumentCulture
+        {
+            get { return (CurrentDocument != null) ? CMS.Localization.CultureInfoProvider.GetCultureInfo(CurrentDocument.DocumentCulture) : null; }
         }
 
 

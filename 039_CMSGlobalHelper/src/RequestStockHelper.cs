@@ -41,6 +41,15 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Keeps the value under the key (in any case unless caseSensitive) for the rest of the request.
+        /// </summary>
+        public static void Add(string key, object value, bool caseSensitive)
+        {
+            Add(caseSensitive ? key : key.ToLowerInvariant(), value);
+        }
+
+
+        /// <summary>
         /// The value kept under the key, null for none.
         /// </summary>
         public static object GetItem(string key)
@@ -69,6 +78,15 @@ namespace CMS.GlobalHelper
         {
             Hashtable storage = GetStorage("", false);
             return (storage != null) && storage.ContainsKey(key);
+        }
+
+
+        /// <summary>
+        /// The value kept under the key (in any case unless caseSensitive), null for none.
+        /// </summary>
+        public static object GetItem(string key, bool caseSensitive)
+        {
+            return GetItem(caseSensitive ? key : key.ToLowerInvariant());
         }
 
 

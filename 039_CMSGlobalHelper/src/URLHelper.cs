@@ -54,9 +54,11 @@ namespace CMS.GlobalHelper
         /// </summary>
         public static string GetPhysicalPath(string virtualPath)
         {
-            if (HostingEnvironment.IsHosted)
+            // Outside a request Mono's MapPath gives null: the path is then made from the application's folder
+            string mapped = HostingEnvironment.IsHosted ? HostingEnvironment.MapPath(virtualPath) : null;
+            if (mapped != null)
             {
-                return HostingEnvironment.MapPath(virtualPath);
+                return mapped;
             }
 
             string relative = virtualPath.TrimStart('~').TrimStart('/').Replace('/', System.IO.Path.DirectorySeparatorChar);
@@ -324,6 +326,15 @@ namespace CMS.GlobalHelper
         public static string ResolveUrl(string url, bool absolute)
         {
             return absolute ? GetAbsoluteUrl(url, GetCurrentDomain()) : ResolveUrl(url);
+        }
+
+
+        /// <summary>
+        /// The URL with "~/" resolved (when resolveTilde), with the request's scheme and domain when absolute.
+        /// </summary>
+        public static string ResolveUrl(string url, bool resolveTilde, bool absolute)
+        {
+            return absolute ? GetAbsoluteUrl(url, GetCurrentDomain()) : (resolveTilde ? ResolveUrl(url) : url);
         }
 
 

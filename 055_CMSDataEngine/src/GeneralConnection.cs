@@ -65,19 +65,6 @@ namespace CMS.DataEngine
         }
 
 
-        /// <summary>
-        /// Runs the query text (not a named query) of the type.
-        /// </summary>
-        /// <param name="queryText">Query text</param>
-        /// <param name="parameters">Parameters</param>
-        /// <param name="queryType">Query type</param>
-        /// <param name="transaction">Not used: the query runs in the connection's current transaction, if any</param>
-        public DataSet ExecuteQuery(string queryText, object[,] parameters, QueryTypeEnum queryType, bool transaction)
-        {
-            return mDataConnection.ExecuteQuery(queryText, parameters, queryType);
-        }
-
-
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns)
         {
             return ExecuteQuery(queryName, parameters, where, orderBy, topN, columns, null);
@@ -90,6 +77,30 @@ namespace CMS.DataEngine
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns, string sourceJoins)
         {
             return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns, HasIdParameter(parameters), sourceJoins), parameters, QueryTypeEnum.SQLQuery);
+        }
+
+
+        /// <summary>
+        /// Runs the query text (or stored procedure) with the parameters; in a transaction of its own when requiresTransaction.
+        /// </summary>
+        public DataSet ExecuteQuery(string queryText, object[,] parameters, QueryTypeEnum queryType, bool requiresTransaction)
+        {
+            if (!requiresTransaction)
+            {
+                return mDataConnection.ExecuteQuery(queryText, parameters, queryType);
+            }
+            mDataConnection.BeginTransaction();
+            try
+            {
+                DataSet result = mDataConnection.ExecuteQuery(queryText, parameters, queryType);
+                mDataConnection.CommitTransaction();
+                return result;
+            }
+            catch
+            {
+                mDataConnection.RollbackTransaction();
+                throw;
+            }
         }
 
 

@@ -26,11 +26,29 @@ namespace CMS.IO
 
 
         /// <summary>
+        /// The bytes of the file.
+        /// </summary>
+        public static byte[] ReadAllBytes(string path)
+        {
+            return System.IO.File.ReadAllBytes(Path.GetLocalPath(path));
+        }
+
+
+        /// <summary>
         /// Writes the bytes to the file, replacing it.
         /// </summary>
         public static void WriteAllBytes(string path, byte[] bytes)
         {
             System.IO.File.WriteAllBytes(Path.GetLocalPath(path), bytes);
+        }
+
+
+        /// <summary>
+        /// The text of the file.
+        /// </summary>
+        public static string ReadAllText(string path)
+        {
+            return System.IO.File.ReadAllText(Path.GetLocalPath(path));
         }
 
 

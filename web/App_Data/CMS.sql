@@ -535,7 +535,8 @@ CREATE TABLE CMS_Attachment (
     AttachmentBinary image NULL,
     AttachmentDocumentID int NULL,
     AttachmentSiteID int NOT NULL,
-    AttachmentGUID uniqueidentifier NOT NULL
+    AttachmentGUID uniqueidentifier NOT NULL,
+    AttachmentLastModified datetime NULL
 );
 
 CREATE TABLE CMS_Relationship (
@@ -1304,3 +1305,64 @@ BEGIN
     SET @TaskID = SCOPE_IDENTITY();
     INSERT INTO CMS_WebFarmServerTask (ServerID, TaskID) SELECT ServerID, @TaskID FROM CMS_WebFarmServer WHERE @TaskIsAnonymous = 0 AND ((@TargetServerId = 0 AND ServerEnabled = 1 AND ServerID <> @CurrentServerId) OR ServerID = @TargetServerId);
 END
+
+-- Administration UI (issue 13: 016). The categories pages need CMS.Categories on the site, its
+-- permission Read and the UI elements Administration.Configuration and Categories of
+-- CMS.Administration: editor holds them through the site role CategoryEditors, reader does not.
+-- My Desk (CMS.MyDesk) is on the site too.
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.Categories');
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.Administration');
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.MyDesk');
+INSERT INTO CMS_ResourceSite (ResourceID, SiteID) SELECT ResourceID, 1 FROM CMS_Resource WHERE ResourceName IN (N'CMS.Categories', N'CMS.MyDesk');
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Read', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.Categories';
+INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT N'Administration.Configuration', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.Administration';
+INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT N'Categories', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.Administration';
+INSERT INTO CMS_Role (RoleName, SiteID) VALUES (N'CategoryEditors', 1);
+INSERT INTO CMS_UserRole (UserID, RoleID) SELECT 3, RoleID FROM CMS_Role WHERE RoleName = N'CategoryEditors';
+INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT R.RoleID, P.PermissionID FROM CMS_Role R, CMS_Permission P JOIN CMS_Resource RS ON RS.ResourceID = P.ResourceID WHERE R.RoleName = N'CategoryEditors' AND RS.ResourceName = N'CMS.Categories';
+INSERT INTO CMS_RoleUIElement (RoleID, ElementID) SELECT R.RoleID, E.ElementID FROM CMS_Role R, CMS_UIElement E JOIN CMS_Resource RS ON RS.ResourceID = E.ElementResourceID WHERE R.RoleName = N'CategoryEditors' AND RS.ResourceName = N'CMS.Administration';
+
+-- Device profiles (013 DeviceContext): the size of the screen images are resized to, by the cookie
+-- CMSDeviceProfile naming the profile. None ships.
+CREATE TABLE CMS_DeviceProfile (
+    ProfileID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ProfileName nvarchar(100) NOT NULL,
+    ProfilePreviewWidth int NULL,
+    ProfilePreviewHeight int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.deviceprofile', N'CMS_DeviceProfile');
+
+-- Saved reports (issue 13: 021): the HTML of a report saved by a user; the list joins their users.
+CREATE TABLE Reporting_SavedReport (
+    SavedReportID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SavedReportReportID int NOT NULL,
+    SavedReportGUID uniqueidentifier NOT NULL,
+    SavedReportTitle nvarchar(200) NULL,
+    SavedReportDate datetime NOT NULL,
+    SavedReportHTML ntext NOT NULL,
+    SavedReportParameters ntext NULL,
+    SavedReportCreatedByUserID int NULL,
+    SavedReportLastModified datetime NOT NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'reporting.savedreport', N'Reporting_SavedReport');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'Reporting.SavedReport.selectalljoinuser', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT SR.*, U.UserName, U.FullName FROM Reporting_SavedReport SR LEFT JOIN CMS_User U ON U.UserID = SR.SavedReportCreatedByUserID) AS L WHERE ##WHERE## ORDER BY ##ORDERBY##');
+
+-- Resource strings (issue 13: 067, 036): keys, their texts per UI culture.
+CREATE TABLE CMS_UICulture (
+    UICultureID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    UICultureName nvarchar(200) NOT NULL,
+    UICultureCode nvarchar(50) NOT NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.uiculture', N'CMS_UICulture');
+INSERT INTO CMS_UICulture (UICultureName, UICultureCode) VALUES (N'English', N'en-US');
+CREATE TABLE CMS_ResourceString (
+    StringID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StringKey nvarchar(200) NOT NULL,
+    StringIsCustom bit NOT NULL
+);
+CREATE TABLE CMS_ResourceTranslation (
+    TranslationID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TranslationStringID int NOT NULL,
+    TranslationText ntext NULL,
+    TranslationUICultureID int NOT NULL
+);
