@@ -44,5 +44,31 @@ namespace CMS.Base
                 Directory.CreateDirectory(folder);
             }
         }
+
+
+        [System.ThreadStatic]
+        private static System.Collections.Generic.Stack<string> mContexts;
+
+
+        /// <summary>
+        /// Enters the named debug context of the current thread (e.g. "ShoppingCart" while a cart is evaluated).
+        /// </summary>
+        /// <param name="contextName">Context name</param>
+        public static void SetContext(string contextName)
+        {
+            (mContexts ?? (mContexts = new System.Collections.Generic.Stack<string>())).Push(contextName);
+        }
+
+
+        /// <summary>
+        /// Leaves the debug context entered last by SetContext.
+        /// </summary>
+        public static void ReleaseContext()
+        {
+            if ((mContexts != null) && (mContexts.Count > 0))
+            {
+                mContexts.Pop();
+            }
+        }
     }
 }

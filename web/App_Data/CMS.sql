@@ -1189,7 +1189,7 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.Select
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.removedependences', N'DELETE FROM COM_SKUTaxClasses WHERE TaxClassID = @TaxClassID; DELETE FROM COM_TaxClassCountry WHERE TaxClassID = @TaxClassID; DELETE FROM COM_TaxClassState WHERE TaxClassID = @TaxClassID; DELETE FROM COM_DepartmentTaxClass WHERE TaxClassID = @TaxClassID; DELETE FROM COM_ShippingOptionTaxClass WHERE TaxClassID = @TaxClassID');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.SelectTaxClassProductRelation', N'SELECT * FROM COM_SKUTaxClasses WHERE SKUID = @SKUID AND TaxClassID = @TaxClassID');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.CheckDependencies', N'SELECT TOP 1 SKUID FROM COM_SKUTaxClasses WHERE TaxClassID = @ID');
-INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selecttaxclasses', N'SELECT COM_SKUTaxClasses.SKUID, COM_TaxClass.TaxClassID, COM_TaxClass.TaxClassDisplayName, COM_TaxClass.TaxClassZeroIfIDSupplied, COM_TaxClassCountry.TaxValue, COM_TaxClassCountry.IsFlatValue FROM COM_SKUTaxClasses JOIN COM_TaxClass ON COM_TaxClass.TaxClassID = COM_SKUTaxClasses.TaxClassID JOIN COM_TaxClassCountry ON COM_TaxClassCountry.TaxClassID = COM_TaxClass.TaxClassID AND COM_TaxClassCountry.CountryID = @CountryID WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selecttaxclasses', N'SELECT COM_SKUTaxClasses.SKUID, COM_TaxClass.TaxClassID, COM_TaxClass.TaxClassDisplayName, COM_TaxClass.TaxClassZeroIfIDSupplied, COM_TaxClassCountry.TaxValue, COM_TaxClassCountry.IsFlatValue, NULL AS StateID FROM COM_SKUTaxClasses JOIN COM_TaxClass ON COM_TaxClass.TaxClassID = COM_SKUTaxClasses.TaxClassID JOIN COM_TaxClassCountry ON COM_TaxClassCountry.TaxClassID = COM_TaxClass.TaxClassID AND COM_TaxClassCountry.CountryID = @CountryID WHERE ##WHERE##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectstatetaxclasses', N'SELECT COM_SKUTaxClasses.SKUID, COM_TaxClassState.StateID, COM_TaxClass.TaxClassID, COM_TaxClass.TaxClassDisplayName, COM_TaxClass.TaxClassZeroIfIDSupplied, COM_TaxClassState.TaxValue, COM_TaxClassState.IsFlatValue FROM COM_SKUTaxClasses JOIN COM_TaxClass ON COM_TaxClass.TaxClassID = COM_SKUTaxClasses.TaxClassID JOIN COM_TaxClassState ON COM_TaxClassState.TaxClassID = COM_TaxClass.TaxClassID JOIN CMS_State ON CMS_State.StateID = COM_TaxClassState.StateID AND CMS_State.CountryID = @CountryID WHERE ##WHERE##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectSKUTaxClasses', N'SELECT COM_TaxClass.* FROM COM_TaxClass JOIN COM_SKUTaxClasses ON COM_SKUTaxClasses.TaxClassID = COM_TaxClass.TaxClassID WHERE COM_SKUTaxClasses.SKUID = @SKUID ORDER BY ##ORDERBY##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectDepartmentTaxClass', N'SELECT COM_TaxClass.* FROM COM_TaxClass JOIN COM_DepartmentTaxClass ON COM_DepartmentTaxClass.TaxClassID = COM_TaxClass.TaxClassID WHERE COM_DepartmentTaxClass.DepartmentID = @DepartmentID ORDER BY ##ORDERBY##');
@@ -1264,3 +1264,114 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.select
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectactualvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @ID AND T.ExchangeTableValidFrom <= @Date AND (T.ExchangeTableValidTo IS NULL OR T.ExchangeTableValidTo >= @Date) ORDER BY T.ExchangeTableValidFrom DESC');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.removemaincurrency', N'UPDATE COM_Currency SET CurrencyIsMain = 0');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.recalculatevalues', N'UPDATE COM_CurrencyExchangeRate SET ExchangeRateValue = ExchangeRateValue / @rate WHERE @updateCurrencyExchangeRate = 1; UPDATE COM_SKU SET SKUPrice = ROUND(SKUPrice * @rate, @round) WHERE @updateSKU = 1; UPDATE COM_TaxClassCountry SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_TaxClassState SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_DiscountCoupon SET DiscountCouponValue = ROUND(DiscountCouponValue * @rate, @round) WHERE DiscountCouponIsFlatValue = 1 AND @updateDiscountCoupon = 1; UPDATE COM_VolumeDiscount SET VolumeDiscountValue = ROUND(VolumeDiscountValue * @rate, @round) WHERE VolumeDiscountIsFlatValue = 1 AND @updateVolumeDiscount = 1; UPDATE COM_ShippingOption SET ShippingOptionCharge = ROUND(ShippingOptionCharge * @rate, @round) WHERE @updateShippingOption = 1; UPDATE CMS_Site SET SiteStoreShippingFreeLimit = ROUND(SiteStoreShippingFreeLimit * @rate, @round) WHERE @updateFreeShipping = 1');
+-- E-commerce carts, checkout and orders (issue 16: 030 ShoppingCartInfoProvider, OrderInfoProvider, order statuses,
+-- payment options). A cart's discount level is its customer's (CustomerDiscountLevelID); the invoice is the setting
+-- CMSStoreInvoiceTemplate resolved with the cart's data; order e-mails go from CMSStoreSendEmailsFrom to the customer
+-- or to CMSStoreSendEmailsTo.
+ALTER TABLE COM_Customer ADD CustomerDiscountLevelID int NULL;
+CREATE TABLE COM_Order (
+    OrderID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    OrderBillingAddressID int NULL,
+    OrderShippingAddressID int NULL,
+    OrderShippingOptionID int NULL,
+    OrderTotalShipping float NULL,
+    OrderTotalPrice float NULL,
+    OrderTotalTax float NULL,
+    OrderDate datetime NULL,
+    OrderStatusID int NULL,
+    OrderCurrencyID int NULL,
+    OrderCustomerID int NULL,
+    OrderCreatedByUserID int NULL,
+    OrderNote nvarchar(4000) NULL,
+    OrderSiteID int NULL,
+    OrderPaymentOptionID int NULL,
+    OrderInvoice nvarchar(4000) NULL,
+    OrderInvoiceNumber nvarchar(200) NULL,
+    OrderDiscountCouponID int NULL,
+    OrderCompanyAddressID int NULL,
+    OrderCustomData nvarchar(4000) NULL,
+    OrderGUID uniqueidentifier NULL,
+    OrderLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.order', N'COM_Order');
+CREATE TABLE COM_OrderItem (
+    OrderItemID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    OrderItemOrderID int NULL,
+    OrderItemSKUID int NULL,
+    OrderItemSKUName nvarchar(450) NULL,
+    OrderItemUnitPrice float NULL,
+    OrderItemUnitCount int NULL,
+    OrderItemCustomData nvarchar(4000) NULL,
+    OrderItemGUID uniqueidentifier NULL,
+    OrderItemParentGUID uniqueidentifier NULL,
+    OrderItemLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.orderitem', N'COM_OrderItem');
+CREATE TABLE COM_OrderStatus (
+    StatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StatusName nvarchar(200) NULL,
+    StatusDisplayName nvarchar(200) NULL,
+    StatusOrder int NULL,
+    StatusEnabled bit NULL,
+    StatusColor nvarchar(7) NULL,
+    StatusSendNotification bit NULL,
+    StatusGUID uniqueidentifier NULL,
+    StatusLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.orderstatus', N'COM_OrderStatus');
+CREATE TABLE COM_OrderStatusUser (
+    OrderStatusUserID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    OrderID int NULL,
+    FromStatusID int NULL,
+    ToStatusID int NULL,
+    ChangedByUserID int NULL,
+    Date datetime NULL,
+    Note nvarchar(4000) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.orderstatususer', N'COM_OrderStatusUser');
+CREATE TABLE COM_PaymentOption (
+    PaymentOptionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    PaymentOptionName nvarchar(200) NULL,
+    PaymentOptionDisplayName nvarchar(200) NULL,
+    PaymentOptionEnabled bit NULL,
+    PaymentOptionSiteID int NULL,
+    PaymentOptionPaymentGateUrl nvarchar(500) NULL,
+    PaymentOptionGUID uniqueidentifier NULL,
+    PaymentOptionLastModified datetime NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.paymentoption', N'COM_PaymentOption');
+CREATE TABLE COM_PaymentShipping (
+    PaymentOptionID int NOT NULL,
+    ShippingOptionID int NOT NULL
+);
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSStoreInvoiceTemplate', N'<h1>Invoice {%InvoiceNumber%}</h1><p>{%OrderDate%}</p>{%BillingAddress%}<p>{%PaymentOption%}</p>{%ProductList%}{%TaxRecapitulation%}<p>Shipping: {%TotalShipping%}</p><p>Total: {%TotalPrice%}</p>');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSStoreSendEmailsFrom', N'store@localhost');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSStoreSendEmailsTo', N'');
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'Ecommerce.OrderNotificationToCustomer', N'E-commerce - Order notification to customer', N'Your order {%InvoiceNumber%}', N'<p>Thank you for your order.</p>{%ProductList%}<p>Total: {%TotalPrice%}</p>', N'Thank you for your order {%InvoiceNumber%}. Total: {%TotalPrice%}');
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'Ecommerce.OrderNotificationToAdministrator', N'E-commerce - Order notification to administrator', N'New order {%InvoiceNumber%}', N'{%ProductList%}<p>Total: {%TotalPrice%}</p>', N'New order {%InvoiceNumber%}. Total: {%TotalPrice%}');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectbyGUID', N'SELECT * FROM COM_ShoppingCart WHERE ShoppingCartGUID = @ShoppingCartGUID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectbyUserIDAndSiteName', N'SELECT COM_ShoppingCart.* FROM COM_ShoppingCart JOIN CMS_Site ON CMS_Site.SiteID = COM_ShoppingCart.ShoppingCartSiteID WHERE ShoppingCartUserID = @ShoppingCartUserID AND SiteName = @SiteName ORDER BY ShoppingCartLastUpdate DESC, ShoppingCartID DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectexpired', N'SELECT * FROM COM_ShoppingCart WHERE ShoppingCartLastUpdate < @ShoppingCartLastUpdate');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectItems', N'SELECT COM_SKU.*, CartItemID, ShoppingCartID, CartItemUnits, CartItemCustomData, CartItemGUID, CartItemParentGUID FROM COM_ShoppingCartSKU JOIN COM_SKU ON COM_SKU.SKUID = COM_ShoppingCartSKU.SKUID WHERE ShoppingCartID = @ShoppingCartID ORDER BY CartItemID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectItemsByOrderID', N'SELECT COM_SKU.*, COM_OrderItem.* FROM COM_OrderItem JOIN COM_SKU ON COM_SKU.SKUID = COM_OrderItem.OrderItemSKUID WHERE OrderItemOrderID = @OrderID ORDER BY OrderItemID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcartitem.selectbyGUID', N'SELECT * FROM COM_ShoppingCartSKU WHERE CartItemGUID = @CartItemGuid');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.order.selectlist', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT COM_Order.*, COM_Customer.CustomerFirstName, COM_Customer.CustomerLastName, COM_Customer.CustomerCompany, COM_OrderStatus.StatusDisplayName, COM_OrderStatus.StatusColor, COM_Currency.CurrencyCode, COM_Currency.CurrencyFormatString FROM COM_Order LEFT JOIN COM_Customer ON COM_Customer.CustomerID = COM_Order.OrderCustomerID LEFT JOIN COM_OrderStatus ON COM_OrderStatus.StatusID = COM_Order.OrderStatusID LEFT JOIN COM_Currency ON COM_Currency.CurrencyID = COM_Order.OrderCurrencyID) AS OrderList WHERE ##WHERE## ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderitem.selectallbyorderid', N'SELECT * FROM COM_OrderItem WHERE OrderItemOrderID = @OrderId');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.selectFirstEnabledStatus', N'SELECT TOP 1 * FROM COM_OrderStatus WHERE StatusEnabled = 1 ORDER BY StatusOrder');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.selectnextenabledstatus', N'SELECT TOP 1 * FROM COM_OrderStatus WHERE StatusEnabled = 1 AND StatusOrder > (SELECT StatusOrder FROM COM_OrderStatus WHERE StatusID = @StatusID) ORDER BY StatusOrder');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.selectpreviousenabledstatus', N'SELECT TOP 1 * FROM COM_OrderStatus WHERE StatusEnabled = 1 AND StatusOrder < (SELECT StatusOrder FROM COM_OrderStatus WHERE StatusID = @StatusID) ORDER BY StatusOrder DESC');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.getlastorder', N'SELECT COALESCE(MAX(StatusOrder), 0) FROM COM_OrderStatus');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.InitStatusOrders', N'UPDATE COM_OrderStatus SET StatusOrder = (SELECT COUNT(*) FROM COM_OrderStatus S WHERE COALESCE(S.StatusOrder, 0) < COALESCE(COM_OrderStatus.StatusOrder, 0) OR (COALESCE(S.StatusOrder, 0) = COALESCE(COM_OrderStatus.StatusOrder, 0) AND S.StatusID <= COM_OrderStatus.StatusID))');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.MoveStatusUp', N'UPDATE COM_OrderStatus SET StatusOrder = StatusOrder + 1 WHERE StatusOrder = (SELECT StatusOrder - 1 FROM COM_OrderStatus WHERE StatusID = @StatusID); UPDATE COM_OrderStatus SET StatusOrder = StatusOrder - 1 WHERE StatusID = @StatusID AND EXISTS (SELECT 1 FROM COM_OrderStatus S WHERE S.StatusOrder = COM_OrderStatus.StatusOrder AND S.StatusID <> COM_OrderStatus.StatusID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.MoveStatusDown', N'UPDATE COM_OrderStatus SET StatusOrder = StatusOrder - 1 WHERE StatusOrder = (SELECT StatusOrder + 1 FROM COM_OrderStatus WHERE StatusID = @StatusID); UPDATE COM_OrderStatus SET StatusOrder = StatusOrder + 1 WHERE StatusID = @StatusID AND EXISTS (SELECT 1 FROM COM_OrderStatus S WHERE S.StatusOrder = COM_OrderStatus.StatusOrder AND S.StatusID <> COM_OrderStatus.StatusID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.CheckDependencies', N'SELECT TOP 1 OrderID FROM COM_Order WHERE OrderStatusID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.OrderStatusUser.selectlist', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT COM_OrderStatusUser.*, F.StatusDisplayName AS FromStatusDisplayName, T.StatusDisplayName AS ToStatusDisplayName, CMS_User.UserID, CMS_User.UserName, CMS_User.FullName FROM COM_OrderStatusUser LEFT JOIN COM_OrderStatus F ON F.StatusID = COM_OrderStatusUser.FromStatusID LEFT JOIN COM_OrderStatus T ON T.StatusID = COM_OrderStatusUser.ToStatusID LEFT JOIN CMS_User ON CMS_User.UserID = COM_OrderStatusUser.ChangedByUserID) AS StatusList WHERE OrderID = @OrderID AND (##WHERE##) ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.SelectByPaymentOptionName', N'SELECT * FROM COM_PaymentOption WHERE PaymentOptionName = @PaymentOptionName AND PaymentOptionSiteID = @SiteID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.removedependencies', N'DELETE FROM COM_PaymentShipping WHERE PaymentOptionID = @PaymentOptionId');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.CheckDependencies', N'SELECT TOP 1 OrderID FROM COM_Order WHERE OrderPaymentOptionID = @ID UNION SELECT TOP 1 ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartPaymentOptionID = @ID UNION SELECT TOP 1 CustomerID FROM COM_Customer WHERE CustomerPrefferedPaymentOptionID = @ID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.SelectPaymentForShipping', N'SELECT COM_PaymentOption.* FROM COM_PaymentOption JOIN COM_PaymentShipping ON COM_PaymentShipping.PaymentOptionID = COM_PaymentOption.PaymentOptionID WHERE ShippingOptionID = @ShippingOptionID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.selectshippingpayments', N'SELECT * FROM COM_PaymentOption WHERE PaymentOptionID IN (SELECT PaymentOptionID FROM COM_PaymentShipping WHERE ShippingOptionID = @ShippingID) AND (##WHERE##) ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selectrelatedproductsbybuy', N'SELECT * FROM COM_SKU WHERE SKUID <> @SKUID AND SKUID IN (SELECT I.OrderItemSKUID FROM COM_OrderItem I JOIN COM_Order O ON O.OrderID = I.OrderItemOrderID WHERE O.OrderSiteID = @SiteID AND I.OrderItemOrderID IN (SELECT OrderItemOrderID FROM COM_OrderItem WHERE OrderItemSKUID = @SKUID))');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.SelectTopNProductsBySales', N'SELECT ##TOPN## COM_SKU.SKUID, COM_SKU.SKUName, SUM(I.OrderItemUnitCount) AS SKUSold FROM COM_OrderItem I JOIN COM_Order O ON O.OrderID = I.OrderItemOrderID JOIN COM_SKU ON COM_SKU.SKUID = I.OrderItemSKUID WHERE O.OrderSiteID = @SiteID AND (##WHERE##) GROUP BY COM_SKU.SKUID, COM_SKU.SKUName ORDER BY SUM(I.OrderItemUnitCount) DESC');

@@ -15,6 +15,8 @@ using CMS.SettingsProvider;
 using CMS.IECommerce;
 using CMS.SettingsProviderLibrary;
 using CMS.IDataConnectionLibrary;
+using CMS.Ecommerce;
+using CMS.Base;
 
 namespace CMS.CMSEcommerce
 {
@@ -939,7 +941,7 @@ namespace CMS.CMSEcommerce
                 {
                     // Evaluate volume discount
                     int skuUnits = ValidationHelper.GetInteger(cart.CartSKUItems[cartItem.SKUID], 0);
-                    VolumeDiscountInfo vdi = VolumeDiscountInfoProvider.GetVolumeDiscounts(cartItem.SKUID, skuUnits);
+                    VolumeDiscountInfo vdi = VolumeDiscountInfoProvider.GetVolumeDiscountInfo(cartItem.SKUID, skuUnits);
 
                     if ((vdi != null) && (vdi.VolumeDiscountValue > 0))
                     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using CMS.Base;
+using CMS.SettingsProvider;
 
 namespace CMS.Ecommerce
 {

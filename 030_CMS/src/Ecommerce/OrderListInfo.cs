@@ -1,3 +1,5 @@
+using CMS.CMSEcommerce;
+
 namespace CMS.Ecommerce
 {
     /// <summary>

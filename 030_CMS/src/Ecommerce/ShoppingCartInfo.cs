@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 
@@ -8,6 +9,7 @@ using CMS.GlobalHelper;
 using CMS.CMSEcommerce;
 using CMS.Ecommerce;
 using CMS.SiteProvider;
+using CMS.SettingsProvider;
 
 [assembly: RegisterObjectType(typeof(ShoppingCartInfo), ShoppingCartInfo.OBJECT_TYPE)]
 
@@ -212,17 +214,22 @@ namespace CMS.Ecommerce
         /// <summary>
         /// Items of the cart, product options among them.
         /// </summary>
-        public virtual List<ShoppingCartItemInfo> CartItems
+        public virtual ArrayList CartItems
         {
             get
             {
-                return mCartItems ?? (mCartItems = new List<ShoppingCartItemInfo>());
+                return mCartItems ?? (mCartItems = new ArrayList());
+            }
+            set
+            {
+                mCartItems = value;
+                ClearShoppingCartHashtables();
             }
         }
 
 
         [NonSerialized]
-        private List<ShoppingCartItemInfo> mCartItems;
+        private ArrayList mCartItems;
 
 
         /// <summary>
@@ -349,6 +356,271 @@ namespace CMS.Ecommerce
             {
                 return TotalItemsPrice + TotalShipping;
             }
+        }
+
+
+        /// <summary>
+        /// ID of the order the cart was made into or rebuilt from (0 for none).
+        /// </summary>
+        public virtual int OrderId { get; set; }
+
+
+        /// <summary>
+        /// True for a cart rebuilt from an order (GetShoppingCartInfoFromOrder).
+        /// </summary>
+        public virtual bool IsCreatedFromOrder { get; set; }
+
+
+        /// <summary>
+        /// True when the last evaluation found an item that is disabled or not available in the wanted units.
+        /// </summary>
+        public virtual bool ItemsNotAvailable { get; set; }
+
+
+        /// <summary>
+        /// Whether the evaluation checks that the products are enabled and available (true by default).
+        /// </summary>
+        public virtual bool CheckAvailableItems
+        {
+            get { return mCheckAvailableItems; }
+            set { mCheckAvailableItems = value; }
+        }
+
+        private bool mCheckAvailableItems = true;
+
+
+        /// <summary>
+        /// True when the last evaluation applied the discount coupon to an item.
+        /// </summary>
+        public virtual bool IsDiscountCouponApplied { get; set; }
+
+
+        /// <summary>
+        /// True once the customer's references were cleared (ShoppingCartInfoProvider.ClearShoppingCartPrivateData).
+        /// </summary>
+        public virtual bool PrivateDataCleared { get; set; }
+
+
+        /// <summary>
+        /// Data of the payment gateway for the cart.
+        /// </summary>
+        public virtual Hashtable PaymentGatewayCustomData { get; set; }
+
+
+        /// <summary>
+        /// User of the cart, read from ShoppingCartUserID when not set.
+        /// </summary>
+        public virtual UserInfo UserInfoObj
+        {
+            get { return mUserInfoObj ?? (mUserInfoObj = UserInfoProvider.GetUserInfo(ShoppingCartUserID)); }
+            set { mUserInfoObj = value; }
+        }
+
+        [NonSerialized]
+        private UserInfo mUserInfoObj;
+
+
+        /// <summary>
+        /// Currency of the cart (ShoppingCartCurrencyID), else the main currency.
+        /// </summary>
+        public virtual CurrencyInfo CurrencyInfoObj
+        {
+            get { return CurrencyInfoProvider.GetCurrencyInfo(ShoppingCartCurrencyID) ?? CurrencyInfoProvider.GetMainCurrency(); }
+        }
+
+
+        /// <summary>
+        /// Discount coupon of the cart (ShoppingCartDiscountCouponID).
+        /// </summary>
+        public virtual DiscountCouponInfo DiscountCouponInfoObj
+        {
+            get { return DiscountCouponInfoProvider.GetDiscountCouponInfo(ShoppingCartDiscountCouponID); }
+        }
+
+
+        /// <summary>
+        /// Discount level of the cart: the one of the cart's customer (column CustomerDiscountLevelID).
+        /// </summary>
+        public virtual DiscountLevelInfo DiscountLevelInfoObj
+        {
+            get
+            {
+                CustomerInfo customer = CustomerInfoObj;
+                return (customer == null) ? null : DiscountLevelInfoProvider.GetDiscountLevelInfo(customer.GetIntegerValue("CustomerDiscountLevelID", 0));
+            }
+        }
+
+
+        /// <summary>
+        /// Units of each product in the cart (SKUID: units of all its items).
+        /// </summary>
+        public virtual Hashtable CartSKUItems
+        {
+            get { EnsureHashtables(); return mCartSKUItems; }
+        }
+
+
+        /// <summary>
+        /// Units of each product left after the cart (SKUID: its available units, plus those of the cart's order,
+        /// minus the cart's units); negative when the cart wants more than the stock.
+        /// </summary>
+        public virtual Hashtable CartAvailableSKUs
+        {
+            get { EnsureHashtables(); return mCartAvailableSKUs; }
+        }
+
+
+        /// <summary>
+        /// Number of items of each product in the cart (SKUID: item count).
+        /// </summary>
+        public virtual Hashtable CartSKUOccurences
+        {
+            get { EnsureHashtables(); return mCartSKUOccurences; }
+        }
+
+
+        /// <summary>
+        /// Units of each product in the cart's order (SKUID: units), filled by ReloadOrderSKUItems.
+        /// </summary>
+        public virtual Hashtable OrderSKUItems
+        {
+            get { return mOrderSKUItems ?? (mOrderSKUItems = new Hashtable()); }
+        }
+
+        [NonSerialized]
+        private Hashtable mCartSKUItems, mCartAvailableSKUs, mCartSKUOccurences, mOrderSKUItems;
+
+
+        /// <summary>
+        /// Clears the per-product tables, which are filled again from the items when read next.
+        /// </summary>
+        public virtual void ClearShoppingCartHashtables()
+        {
+            mCartSKUItems = null;
+            mCartAvailableSKUs = null;
+            mCartSKUOccurences = null;
+        }
+
+
+        /// <summary>
+        /// Fills OrderSKUItems from the items of the cart's order.
+        /// </summary>
+        public virtual void ReloadOrderSKUItems()
+        {
+            mOrderSKUItems = new Hashtable();
+            DataSet ds = OrderItemInfoProvider.GetOrderItems("OrderItemOrderID = " + OrderId, null);
+            if (!DataHelper.DataSourceIsEmpty(ds))
+            {
+                foreach (DataRow dr in ds.Tables[0].Rows)
+                {
+                    int skuId = ValidationHelper.GetInteger(dr["OrderItemSKUID"], 0);
+                    mOrderSKUItems[skuId] = ValidationHelper.GetInteger(mOrderSKUItems[skuId], 0) + ValidationHelper.GetInteger(dr["OrderItemUnitCount"], 0);
+                }
+            }
+        }
+
+
+        private void EnsureHashtables()
+        {
+            if (mCartSKUItems != null)
+            {
+                return;
+            }
+            Hashtable units = new Hashtable(), available = new Hashtable(), occurences = new Hashtable();
+            foreach (ShoppingCartItemInfo item in CartItems)
+            {
+                item.ShoppingCart = this;
+                units[item.SKUID] = ValidationHelper.GetInteger(units[item.SKUID], 0) + item.CartItemUnits;
+                occurences[item.SKUID] = ValidationHelper.GetInteger(occurences[item.SKUID], 0) + 1;
+                int stock = (item.SKUObj != null) ? item.SKUObj.SKUAvailableItems : 0;
+                available[item.SKUID] = stock + ValidationHelper.GetInteger(OrderSKUItems[item.SKUID], 0) - (int)units[item.SKUID];
+            }
+            mCartSKUItems = units;
+            mCartAvailableSKUs = available;
+            mCartSKUOccurences = occurences;
+        }
+
+
+        /// <summary>
+        /// Removes the item of the GUID and its product options from the cart's items.
+        /// </summary>
+        public virtual void RemoveShoppingCartItem(Guid cartItemGuid)
+        {
+            for (int i = CartItems.Count - 1; i >= 0; i--)
+            {
+                ShoppingCartItemInfo item = (ShoppingCartItemInfo)CartItems[i];
+                if ((item.CartItemGUID == cartItemGuid) || (item.CartItemParentGUID == cartItemGuid))
+                {
+                    CartItems.RemoveAt(i);
+                }
+            }
+            ClearShoppingCartHashtables();
+        }
+
+
+        /// <summary>
+        /// Writes the custom data into the column ShoppingCartCustomData.
+        /// </summary>
+        public virtual void UpdateShoppingCartCustomData()
+        {
+            SetValue("ShoppingCartCustomData", ShoppingCartCustomData.GetData());
+        }
+
+
+        /// <summary>
+        /// Total price rounded to the decimal places of the cart's currency.
+        /// </summary>
+        public virtual double RoundedTotalPrice
+        {
+            get
+            {
+                CurrencyInfo currency = CurrencyInfoObj;
+                return Math.Round(TotalPrice, (currency != null) ? currency.CurrencyRoundTo : 2);
+            }
+        }
+
+
+        /// <summary>
+        /// Puts the cart's data into the resolver: the cart (ShoppingCart and its columns), Customer, Currency, the
+        /// order (Order) and the invoice parts of OrderInfoProvider (ProductList, TaxRecapitulation, TotalPrice,
+        /// TotalShipping, BillingAddress, ShippingAddress, CompanyAddress, PaymentOption, InvoiceNumber, OrderDate).
+        /// </summary>
+        public virtual void InitResolverData(MacroResolver resolver)
+        {
+            CurrencyInfo currency = CurrencyInfoObj;
+            resolver.SetAnonymousSourceData(this);
+            resolver.SetNamedSourceData("ShoppingCart", this);
+            resolver.SetNamedSourceData("Customer", CustomerInfoObj);
+            resolver.SetNamedSourceData("Currency", currency);
+            resolver.SetNamedSourceData("ProductList", OrderInfoProvider.GetProductList(ShoppingCartContentTable, currency, true));
+            resolver.SetNamedSourceData("TaxRecapitulation", OrderInfoProvider.GetTaxRecapitulation(ShoppingCartTaxTable, currency));
+            resolver.SetNamedSourceData("TotalPrice", OrderInfoProvider.GetTotalPrice(RoundedTotalPrice, currency));
+            resolver.SetNamedSourceData("TotalShipping", OrderInfoProvider.GetTotalShipping(TotalShipping, currency));
+            resolver.SetNamedSourceData("BillingAddress", OrderInfoProvider.GetAddress(ShoppingCartBillingAddressID));
+            resolver.SetNamedSourceData("ShippingAddress", OrderInfoProvider.GetAddress(ShoppingCartShippingAddressID));
+            resolver.SetNamedSourceData("CompanyAddress", OrderInfoProvider.GetAddress(ShoppingCartCompanyAddressID));
+            resolver.SetNamedSourceData("PaymentOption", OrderInfoProvider.GetPaymentOption(ShoppingCartPaymentOptionID));
+            OrderInfo order = OrderInfoProvider.GetOrderInfo(OrderId);
+            if (order != null)
+            {
+                resolver.SetNamedSourceData("Order", order);
+                resolver.SetNamedSourceData("InvoiceNumber", OrderInfoProvider.GetInvoiceNumber(order));
+                resolver.SetNamedSourceData("OrderDate", OrderInfoProvider.GetOrderDate(order));
+            }
+        }
+
+
+        /// <summary>
+        /// Invoice of the evaluated cart: the site setting CMSStoreInvoiceTemplate resolved with the cart's data
+        /// (InitResolverData).
+        /// </summary>
+        public virtual string GetInvoice()
+        {
+            SiteInfo site = SiteInfoProvider.GetSiteInfo(ShoppingCartSiteID);
+            string template = SettingsKeyProvider.GetStringValue(((site != null) ? site.SiteName + "." : "") + "CMSStoreInvoiceTemplate");
+            MacroResolver resolver = new MacroResolver();
+            InitResolverData(resolver);
+            return resolver.ResolveMacros(template);
         }
 
 

@@ -183,20 +183,19 @@ namespace CMS.Ecommerce
 
 
         /// <summary>
-        /// Product options of the item: the items of its cart whose parent it is.
+        /// Product options of the item (the items whose parent it is), filled when the items are loaded.
         /// </summary>
         public virtual List<ShoppingCartItemInfo> ProductOptions
         {
             get
             {
-                var options = new List<ShoppingCartItemInfo>();
-                if ((ShoppingCart != null) && (CartItemGUID != Guid.Empty))
-                {
-                    options.AddRange(ShoppingCart.CartItems.FindAll(i => i.CartItemParentGUID == CartItemGUID));
-                }
-                return options;
+                return mProductOptions ?? (mProductOptions = new List<ShoppingCartItemInfo>());
             }
         }
+
+
+        [NonSerialized]
+        private List<ShoppingCartItemInfo> mProductOptions;
 
 
         /// <summary>
@@ -213,6 +212,36 @@ namespace CMS.Ecommerce
                 }
                 return price;
             }
+        }
+
+
+        /// <summary>
+        /// Unit price of the item in the main currency as its cart's evaluation priced it (with discounts and taxes: the
+        /// SubtotalInMainCurrency of its content row per unit); UnitPriceAfterDiscountInMainCurrency before an evaluation.
+        /// </summary>
+        public virtual double UnitTotalPriceInMainCurrency
+        {
+            get
+            {
+                DataTable table = (ShoppingCart != null) ? ShoppingCart.ShoppingCartContentTable : null;
+                if ((table != null) && (CartItemUnits > 0))
+                {
+                    foreach (DataRow row in table.Select("CartItemID = " + CartItemID + " AND SKUID = " + SKUID))
+                    {
+                        return ValidationHelper.GetDouble(row["SubtotalInMainCurrency"], 0) / CartItemUnits;
+                    }
+                }
+                return UnitPriceAfterDiscountInMainCurrency;
+            }
+        }
+
+
+        /// <summary>
+        /// Converts the amount in the main currency into the currency of the item's cart.
+        /// </summary>
+        public virtual double ApplyExchangeRate(double value)
+        {
+            return ExchangeTableInfoProvider.ApplyExchangeRate(value, (ShoppingCart != null) ? ShoppingCart.ExchangeRate : 1);
         }
 
 

@@ -167,6 +167,12 @@ namespace CMS.SettingsProvider
         /// </summary>
         public bool IsBinding { get; set; }
 
+
+        /// <summary>
+        /// Whether the data of the objects may be exported from the lists that show them.
+        /// </summary>
+        public bool AllowDataExport { get; set; }
+
         /// <summary>
         /// Whether changes of the objects are logged for integration.
         /// </summary>

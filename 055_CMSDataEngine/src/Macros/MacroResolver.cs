@@ -153,6 +153,12 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Macros replaced as they are before the others are resolved: rows of (macro text, value), e.g. {"{%amount%}", "12.5"}.
+        /// </summary>
+        public string[,] SpecialMacros { get; set; }
+
+
+        /// <summary>
         /// User of the valid signature of the macro being evaluated, else null.
         /// </summary>
         public string ParamUser { get; protected set; }
@@ -492,6 +498,10 @@ namespace CMS.DataEngine
         /// </summary>
         public string ResolveMacros(string text)
         {
+            for (int i = 0; (SpecialMacros != null) && (text != null) && (i < SpecialMacros.GetLength(0)); i++)
+            {
+                text = text.Replace(SpecialMacros[i, 0], SpecialMacros[i, 1]);
+            }
             if (string.IsNullOrEmpty(text) || (text.IndexOf('{') < 0))
             {
                 return text;
