@@ -115,5 +115,188 @@ namespace CMS.Tests
 
             Assert.Equal("Book:1:50:10:8:48;Pen:2:25:2.5:9:54;Cup:3:5:0.5:2.7:16.2;Old:1:2.5:0:0.5:3 | VAT:20.2 | 126.2 20.2 5 | True True", result);
         }
+
+
+        [Fact]
+        public void StoredCartsAreFoundEmptiedAndExpired()
+        {
+            var host = SiteHost.Create();
+
+            string result = host.Eval(() =>
+            {
+                ShoppingCartInfo old = Store(false);
+                ShoppingCartInfoProvider.SetShoppingCartInfo(old);
+                SqlHelperClass.ExecuteQuery("UPDATE COM_ShoppingCart SET ShoppingCartLastUpdate = @Date", new object[,] { { "@Date", DateTime.Now.AddDays(-40), null } }, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+                ShoppingCartInfo cart = ShoppingCartInfoProvider.CreateShoppingCartInfo(old.ShoppingCartSiteID);
+                cart.ShoppingCartUserID = 1;
+                ShoppingCartInfoProvider.SetShoppingCartInfo(cart);
+                foreach (ShoppingCartItemInfo item in old.CartItems)
+                {
+                    item.ShoppingCartID = cart.ShoppingCartID;
+                }
+                ShoppingCartItemInfoProvider.SetShoppingCartItems(old.CartItems);
+
+                string expired = Rows(ShoppingCartInfoProvider.GetExpiredShoppingCarts().Tables[0], "ShoppingCartID");
+                ShoppingCartInfo found = ShoppingCartInfoProvider.GetShoppingCartInfo(1, "Default");
+                string stored = found.ShoppingCartID + ":" + found.CartItems.Count + ":" + Rows(SqlHelperClass.ExecuteQuery("SELECT ShoppingCartID FROM COM_ShoppingCart", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery).Tables[0], "ShoppingCartID");
+                ShoppingCartInfoProvider.EmptyShoppingCart(found);
+
+                return (expired == old.ShoppingCartID.ToString()) + " " + (stored == cart.ShoppingCartID + ":3:" + cart.ShoppingCartID) + " " + found.CartItems.Count + " " + ShoppingCartInfoProvider.GetShoppingCartInfo(cart.ShoppingCartID).CartItems.Count;
+            });
+
+            Assert.Equal("True True 0 0", result);
+        }
+
+
+        /// <summary>
+        /// Statuses New (disabled), Accepted and Shipped; the store's cart checked out.
+        /// </summary>
+        private static OrderInfo Checkout(ShoppingCartInfo cart)
+        {
+            int order = 1;
+            foreach (var status in new[] { Tuple.Create("New", false), Tuple.Create("Accepted", true), Tuple.Create("Shipped", true) })
+            {
+                if (OrderStatusInfoProvider.GetOrderStatusInfo(status.Item1) == null)
+                {
+                    OrderStatusInfoProvider.SetOrderStatusInfo(new OrderStatusInfo { StatusName = status.Item1, StatusDisplayName = status.Item1, StatusEnabled = status.Item2, StatusOrder = order });
+                }
+                order++;
+            }
+            ShoppingCartInfoProvider.EvaluateShoppingCartContent(cart);
+            ShoppingCartInfoProvider.SetOrder(cart);
+            return OrderInfoProvider.GetOrderInfo(cart.OrderId);
+        }
+
+
+        public static string CheckoutAndMail()
+        {
+            ShoppingCartInfo cart = Store(false);
+            OrderInfo order = Checkout(cart);
+            DataSet items = OrderItemInfoProvider.GetOrderItems("OrderItemOrderID = " + order.OrderID, "OrderItemID");
+            string placed = OrderStatusInfoProvider.GetOrderStatusInfo(order.OrderStatusID).StatusName + " " + (order.OrderInvoiceNumber == order.OrderID.ToString()) + " " + order.OrderTotalPrice + " "
+                + Rows(items.Tables[0], "OrderItemSKUName", "OrderItemUnitCount", "OrderItemUnitPrice") + " " + SKUInfoProvider.GetSKUInfo(((ShoppingCartItemInfo)cart.CartItems[1]).SKUID).SKUAvailableItems + " "
+                + order.OrderInvoice.Contains("<h1>Invoice " + order.OrderID + "</h1>") + order.OrderInvoice.Contains("123.20 EUR");
+
+            ShoppingCartInfo fromOrder = ShoppingCartInfoProvider.GetShoppingCartInfoFromOrder(order.OrderID);
+            OrderStatusInfo next = OrderStatusInfoProvider.GetNextEnabledStatus(order.OrderStatusID);
+            OrderStatusUserInfoProvider.SetOrderStatusUserInfo(new OrderStatusUserInfo { OrderID = order.OrderID, FromStatusID = order.OrderStatusID, ToStatusID = next.StatusID, ChangedByUserID = 1, Date = DateTime.Now });
+            order.OrderStatusID = next.StatusID;
+            OrderInfoProvider.SetOrderInfo(order);
+
+            OrderInfoProvider.SendOrderNotificationToCustomer(cart);
+            return placed + " | " + fromOrder.IsCreatedFromOrder + " " + fromOrder.CartItems.Count + " " + fromOrder.ShoppingCartCustomerID.Equals(cart.ShoppingCartCustomerID) + " | "
+                + Rows(OrderStatusUserInfoProvider.GetOrderStatusList(order.OrderID).Tables[0], "FromStatusDisplayName", "ToStatusDisplayName", "UserName") + " "
+                + OrderStatusInfoProvider.GetOrderStatusInfo(OrderInfoProvider.GetOrderInfo(order.OrderID).OrderStatusID).StatusName + " | " + PaymentOptionInfoProvider.GetPaymentURL(cart);
+        }
+
+
+        [Fact]
+        public void CheckoutMakesTheOrderWithItsInvoiceStatusHistoryMailAndPaymentURL()
+        {
+            using (var smtp = new SmtpReceiver())
+            {
+                var host = SiteHost.Create();
+                Keys.Set(host, "CMSSMTPServer", "127.0.0.1:" + smtp.Port);
+
+                Assert.Equal("Accepted True 123.2 Book:1:100;Pen:2:50;Cup:3:10 8 TrueTrue | True 3 True | Accepted:Shipped:public Shipped | https://pay.example/?sum=123.2&cur=EUR",
+                    host.Eval(CheckoutAndMail));
+                Assert.StartsWith("ann@localhost|Your order ", smtp.Mails(1)[0]);
+            }
+        }
+
+
+        [Fact]
+        public void StatusesMoveInTheirOrderGuestsGetNoOrderAndADeletedOrderTakesItsItemsAndHistory()
+        {
+            var host = SiteHost.Create();
+
+            string result = host.Eval(() =>
+            {
+                ShoppingCartInfo cart = Store(false);
+                OrderInfo order = Checkout(cart);
+                OrderStatusInfo accepted = OrderStatusInfoProvider.GetOrderStatusInfo("Accepted"), shipped = OrderStatusInfoProvider.GetOrderStatusInfo("Shipped");
+                OrderStatusUserInfoProvider.SetOrderStatusUserInfo(new OrderStatusUserInfo { OrderID = order.OrderID, FromStatusID = accepted.StatusID, ToStatusID = shipped.StatusID, ChangedByUserID = 1 });
+                OrderStatusInfoProvider.MoveStatusUp(shipped.StatusID);
+                OrderStatusInfoProvider.MoveStatusUp(shipped.StatusID);
+                OrderStatusInfoProvider.MoveStatusUp(shipped.StatusID);
+                OrderStatusInfoProvider.MoveStatusDown(accepted.StatusID);
+                string statuses = Rows(OrderStatusInfoProvider.GetStatuses(StatusEnum.Both).Tables[0], "StatusName", "StatusOrder") + " " + OrderStatusInfoProvider.GetLastStatusOrder() + " "
+                    + OrderStatusInfoProvider.GetFirstEnabledStatus().StatusName + " " + (OrderStatusInfoProvider.GetPreviousEnabledStatus(shipped.StatusID) == null) + " " + OrderStatusInfoProvider.CheckDependencies(accepted.StatusID);
+
+                ShoppingCartInfo guest = ShoppingCartInfoProvider.CreateShoppingCartInfo(cart.ShoppingCartSiteID);
+                ShoppingCartInfoProvider.SetOrder(guest);
+
+                OrderInfoProvider.DeleteOrderInfo(order.OrderID);
+                return statuses + " " + guest.OrderId + " " + OrderInfoProvider.GetOrders().Tables[0].Rows.Count + " "
+                    + SqlHelperClass.ExecuteQuery("SELECT (SELECT COUNT(*) FROM COM_OrderItem) + (SELECT COUNT(*) FROM COM_OrderStatusUser)", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery).Tables[0].Rows[0][0];
+            });
+
+            Assert.Equal("Shipped:1;New:2;Accepted:3 3 Shipped True True 0 0 0", result);
+        }
+
+
+        [Fact]
+        public void TopSellersAndProductsBoughtTogetherComeFromTheOrders()
+        {
+            var host = SiteHost.Create();
+
+            string result = host.Eval(() =>
+            {
+                ShoppingCartInfo cart = Store(false);
+                Checkout(cart);
+                ShoppingCartInfo second = ShoppingCartInfoProvider.CreateShoppingCartInfo(cart.ShoppingCartSiteID);
+                second.ShoppingCartCustomerID = cart.ShoppingCartCustomerID;
+                second.ShoppingCartBillingAddressID = cart.ShoppingCartBillingAddressID;
+                int cup = ((ShoppingCartItemInfo)cart.CartItems[2]).SKUID, book = ((ShoppingCartItemInfo)cart.CartItems[0]).SKUID;
+                second.CartItems.Add(new ShoppingCartItemInfo { SKUID = cup, CartItemUnits = 4, CartItemGUID = Guid.NewGuid() });
+                Checkout(second);
+
+                return Rows(SKUInfoProvider.GetTopNProductsBySales(2, cart.ShoppingCartSiteID, null).Tables[0], "SKUName", "SKUSold") + " "
+                    + Rows(SKUInfoProvider.GetRelatedProductsByBuy(book, cart.ShoppingCartSiteID).Tables[0], "SKUName") + " " + (SKUInfoProvider.GetRelatedProductsByBuy(book, cart.ShoppingCartSiteID + 1) == null);
+            });
+
+            Assert.Equal("Cup:7;Pen:2 Pen;Cup True", result);
+        }
+
+
+        private class Discount : IMultiBuyDiscount
+        {
+            public string DiscountName { get; set; }
+            public double Value { get; set; }
+            public bool IsFlat { get; set; }
+        }
+
+
+        private class Applicator : MultiBuyDiscountsApplicator
+        {
+            public string Summary()
+            {
+                return string.Join(";", GetDiscountsSummary().Select(s => s.Name + ":" + s.Value + ":" + s.ValueInMainCurrency));
+            }
+        }
+
+
+        [Fact]
+        public void MultiBuySavingsArePerDiscountAndFlatItemDiscountsStopAtThePrice()
+        {
+            var host = SiteHost.Create();
+
+            string result = host.Eval(() =>
+            {
+                ShoppingCartInfo cart = Store(false);
+                ShoppingCartInfoProvider.EvaluateShoppingCartContent(cart);
+                ShoppingCartItemInfo pen = (ShoppingCartItemInfo)cart.CartItems[1], cup = (ShoppingCartItemInfo)cart.CartItems[2];
+                var applicator = new Applicator();
+                var half = new Discount { DiscountName = "Half", Value = 50 };
+                applicator.ApplyDiscount(half, cup, 1);
+                applicator.ApplyDiscount(half, cup, 1);
+                applicator.ApplyDiscount(new Discount { DiscountName = "Three off", Value = 3, IsFlat = true }, pen, 1);
+
+                var flat = new ItemDiscount { ItemDiscountValue = 15, ItemDiscountIsFlat = true };
+                return applicator.Summary() + " " + ItemDiscountProvider.CalculateUnitDiscount(cup, flat, 10) + " " + ItemDiscountProvider.CalculateUnitDiscount(cup, flat, 20);
+            });
+
+            Assert.Equal("Half:5.4:10.8;Three off:1.5:3 10 15", result);
+        }
     }
 }

@@ -772,6 +772,11 @@ namespace CMS.DataEngine
 
             // The snapshot is taken before the write so RevertChanges can restore the earlier
             // value.
+            // A column the row lacks is not accepted, so AbstractInfo.SetValue can try its related data.
+            if (!DataRow.Table.Columns.Contains(columnName))
+            {
+                return false;
+            }
             this.EnsureOriginalData();
             DataRow[columnName] = value;
 
