@@ -1,5 +1,6 @@
 using CMS.SettingsProvider;
-using CMS.TreeEngine;
+using CMS.DataEngine;
+using CMS.DocumentEngine;
 
 namespace CMS.UIControls
 {

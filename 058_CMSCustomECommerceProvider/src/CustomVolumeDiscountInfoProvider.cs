@@ -3,7 +3,7 @@ using CMS.CMSEcommerce;
 using CMS.Ecommerce;
 
 
-namespace CMS.CustomEcommerceProvider
+namespace CMS.CustomECommerceProvider
 {
     /// <summary>
     /// Internal, unlike the other providers, and declared in the CMS.CustomEcommerceProvider

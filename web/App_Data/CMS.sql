@@ -1051,6 +1051,19 @@ CREATE TABLE COM_Customer (
     CustomerCreated datetime NULL
 );
 INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.customer', N'COM_Customer');
+-- Credit events of customers (issue 17: 030 CreditEventInfo): the credit is the sum of EventCreditChange.
+CREATE TABLE COM_CustomerCreditHistory (
+    EventID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    EventName nvarchar(200) NULL,
+    EventCreditChange float NULL,
+    EventDate datetime NULL,
+    EventDescription nvarchar(4000) NULL,
+    EventCustomerID int NULL,
+    EventCreditGUID uniqueidentifier NULL,
+    EventCreditLastModified datetime NULL,
+    EventSiteID int NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'ecommerce.customercredithistory', N'COM_CustomerCreditHistory');
 CREATE TABLE COM_Address (
     AddressID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
     AddressName nvarchar(400) NULL,
@@ -1291,7 +1304,7 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.select
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectlastinvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @CurrencyID ORDER BY T.ExchangeTableValidTo DESC');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectactualvalidrate', N'SELECT TOP 1 R.ExchangeRateValue FROM COM_CurrencyExchangeRate R JOIN COM_ExchangeTable T ON T.ExchangeTableID = R.ExchangeTableID WHERE R.ExchangeRateToCurrencyID = @ID AND T.ExchangeTableValidFrom <= @Date AND (T.ExchangeTableValidTo IS NULL OR T.ExchangeTableValidTo >= @Date) ORDER BY T.ExchangeTableValidFrom DESC');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.removemaincurrency', N'UPDATE COM_Currency SET CurrencyIsMain = 0');
-INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.recalculatevalues', N'UPDATE COM_CurrencyExchangeRate SET ExchangeRateValue = ExchangeRateValue / @rate WHERE @updateCurrencyExchangeRate = 1; UPDATE COM_SKU SET SKUPrice = ROUND(SKUPrice * @rate, @round) WHERE @updateSKU = 1; UPDATE COM_TaxClassCountry SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_TaxClassState SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_DiscountCoupon SET DiscountCouponValue = ROUND(DiscountCouponValue * @rate, @round) WHERE DiscountCouponIsFlatValue = 1 AND @updateDiscountCoupon = 1; UPDATE COM_VolumeDiscount SET VolumeDiscountValue = ROUND(VolumeDiscountValue * @rate, @round) WHERE VolumeDiscountIsFlatValue = 1 AND @updateVolumeDiscount = 1; UPDATE COM_ShippingOption SET ShippingOptionCharge = ROUND(ShippingOptionCharge * @rate, @round) WHERE @updateShippingOption = 1; UPDATE CMS_Site SET SiteStoreShippingFreeLimit = ROUND(SiteStoreShippingFreeLimit * @rate, @round) WHERE @updateFreeShipping = 1');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.recalculatevalues', N'UPDATE COM_CurrencyExchangeRate SET ExchangeRateValue = ExchangeRateValue / @rate WHERE @updateCurrencyExchangeRate = 1; UPDATE COM_SKU SET SKUPrice = ROUND(SKUPrice * @rate, @round) WHERE @updateSKU = 1; UPDATE COM_TaxClassCountry SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_TaxClassState SET TaxValue = ROUND(TaxValue * @rate, @round) WHERE IsFlatValue = 1 AND @updateTaxClass = 1; UPDATE COM_DiscountCoupon SET DiscountCouponValue = ROUND(DiscountCouponValue * @rate, @round) WHERE DiscountCouponIsFlatValue = 1 AND @updateDiscountCoupon = 1; UPDATE COM_VolumeDiscount SET VolumeDiscountValue = ROUND(VolumeDiscountValue * @rate, @round) WHERE VolumeDiscountIsFlatValue = 1 AND @updateVolumeDiscount = 1; UPDATE COM_CustomerCreditHistory SET EventCreditChange = ROUND(EventCreditChange * @rate, @round) WHERE @updateCustomerCreditHistory = 1; UPDATE COM_ShippingOption SET ShippingOptionCharge = ROUND(ShippingOptionCharge * @rate, @round) WHERE @updateShippingOption = 1; UPDATE CMS_Site SET SiteStoreShippingFreeLimit = ROUND(SiteStoreShippingFreeLimit * @rate, @round) WHERE @updateFreeShipping = 1');
 
 -- Stored procedure of the web farm (041 WebSyncHelper.CreateTask): the task, and a row for each enabled
 -- server but the current one, or for the target server only

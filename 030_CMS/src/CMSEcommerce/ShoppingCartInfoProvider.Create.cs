@@ -33,5 +33,14 @@ namespace CMS.CMSEcommerce
             cart.ShoppingCartCurrencyID = (currency != null) ? currency.CurrencyID : 0;
             return cart;
         }
+
+
+        /// <summary>
+        /// Creates the cart object of serialized data.
+        /// </summary>
+        public static ShoppingCartInfo CreateShoppingCartInfo(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+        {
+            return new ShoppingCartInfo(info, context);
+        }
     }
 }

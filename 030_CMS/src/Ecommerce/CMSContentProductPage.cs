@@ -1,6 +1,8 @@
 using System;
 
+using CMS.CMSEcommerce;
 using CMS.CMSHelper;
+using CMS.DataEngine;
 using CMS.Ecommerce;
 using CMS.GlobalHelper;
 using CMS.SettingsProvider;

@@ -52,6 +52,15 @@ namespace CMS.Ecommerce
 
 
         /// <summary>
+        /// Creates the object from serialized data.
+        /// </summary>
+        public ShoppingCartInfo(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
+            : base(info, context, TYPEINFO)
+        {
+        }
+
+
+        /// <summary>
         /// ShoppingCartID.
         /// </summary>
         public virtual int ShoppingCartID
@@ -273,13 +282,41 @@ namespace CMS.Ecommerce
 
 
         /// <summary>
-        /// Rate from the main currency to the cart's currency (ShoppingCartCurrencyID): the current valid rate
-        /// of that currency, 1 for the main currency or none.
+        /// Site name of the cart (ShoppingCartSiteID).
         /// </summary>
-        public virtual double ExchangeRate
+        public virtual string SiteName
         {
             get
             {
+                SiteInfo site = SiteInfoProvider.GetSiteInfo(ShoppingCartSiteID);
+                return (site != null) ? site.SiteName : null;
+            }
+            set
+            {
+                SiteInfo site = SiteInfoProvider.GetSiteInfo(value);
+                ShoppingCartSiteID = (site != null) ? site.SiteID : 0;
+            }
+        }
+
+
+        private double? mExchangeRate;
+
+        /// <summary>
+        /// Rate from the main currency to the cart's currency (ShoppingCartCurrencyID): the rate set, else the
+        /// current valid rate of that currency, 1 for the main currency or none.
+        /// </summary>
+        public virtual double ExchangeRate
+        {
+            set
+            {
+                mExchangeRate = value;
+            }
+            get
+            {
+                if (mExchangeRate.HasValue)
+                {
+                    return mExchangeRate.Value;
+                }
                 CurrencyInfo currency = CurrencyInfoProvider.GetCurrencyInfo(ShoppingCartCurrencyID);
                 return ((currency == null) || currency.CurrencyIsMain) ? 1 : CurrencyInfoProvider.GetCurrentValidExchangeRate(currency.CurrencyID);
             }

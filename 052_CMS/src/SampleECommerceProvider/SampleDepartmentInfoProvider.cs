@@ -4,6 +4,7 @@ using System.Data;
 using CMS.GlobalHelper;
 using CMS.SettingsProvider;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
 using CMS.IECommerce;
 using CMS.IDataConnectionLibrary;
 

@@ -6,6 +6,8 @@ using CMS.Ecommerce;
 using CMS.IECommerce;
 using CMS.SiteProvider;
 
+using DiscountCouponInfoProvider = CMS.CMSEcommerce.DiscountCouponInfoProvider;
+
 
 namespace CMS.SampleECommerceProvider
 {

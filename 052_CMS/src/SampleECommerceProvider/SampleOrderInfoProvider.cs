@@ -7,6 +7,8 @@ using CMS.SettingsProvider;
 using CMS.Ecommerce;
 using CMS.CMSEcommerce;
 using CMS.SiteProvider;
+using CMS.Globalization;
+using CMS.DataEngine;
 using CMS.IECommerce;
 using CMS.IDataConnectionLibrary;
 

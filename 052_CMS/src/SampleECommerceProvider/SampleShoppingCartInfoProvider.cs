@@ -146,7 +146,7 @@ namespace CMS.SampleECommerceProvider
         /// <param name="siteId">Active site ID</param>
         public object CreateShoppingCartInfo(int siteId)
         {
-            return ShoppingCartInfo.CreateShoppingCartInfo(siteId);
+            return ShoppingCartInfoProvider.CreateShoppingCartInfo(siteId);
         }
 
         /// <summary>
@@ -156,12 +156,12 @@ namespace CMS.SampleECommerceProvider
         /// </summary>
         public object CreateShoppingCartInfo(DataRow dr)
         {
-            return ShoppingCartInfo.CreateShoppingCartInfo(dr);
+            return ShoppingCartInfoProvider.CreateShoppingCartInfo(dr);
         }
 
         public object CreateShoppingCartInfo(SerializationInfo info, StreamingContext context)
         {
-            return ShoppingCartInfo.CreateShoppingCartInfo(info, context);
+            return ShoppingCartInfoProvider.CreateShoppingCartInfo(info, context);
         }
 
         /// <summary>
