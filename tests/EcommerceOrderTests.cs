@@ -26,7 +26,7 @@ namespace CMS.Tests
         /// Cup (10, 10% from 3 units), all with that tax; Old (5, disabled); shipping 10 and a payment gateway. Returns
         /// the cart in EUR with 1 Book, 2 Pens, 3 Cups (and 1 Old).
         /// </summary>
-        private static ShoppingCartInfo Store(bool withDisabled)
+        internal static ShoppingCartInfo Store(bool withDisabled)
         {
             SiteInfo site = SiteInfoProvider.GetSiteInfo("Default");
             site.SiteStoreShippingFreeLimit = 1000;

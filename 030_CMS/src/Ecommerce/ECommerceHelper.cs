@@ -53,7 +53,7 @@ namespace CMS.Ecommerce
         {
             bool allowed = (user != null) && (user.IsAuthorizedPerResource(ModuleName.ECOMMERCE, permissionName, siteName, false)
                 || user.IsAuthorizedPerResource(ModuleName.ECOMMERCE, "EcommerceModify", siteName, false)
-                || (permissionName.EndsWith("Read", StringComparison.OrdinalIgnoreCase) && user.IsAuthorizedPerResource(ModuleName.ECOMMERCE, "EcommerceRead", siteName, false)));
+                || ((permissionName.StartsWith("Read", StringComparison.OrdinalIgnoreCase) || permissionName.EndsWith("Read", StringComparison.OrdinalIgnoreCase)) && user.IsAuthorizedPerResource(ModuleName.ECOMMERCE, "EcommerceRead", siteName, false)));
             if (!allowed && exceptionOnFailure)
             {
                 throw new PermissionCheckException(ModuleName.ECOMMERCE, permissionName, siteName);
