@@ -60,5 +60,95 @@ namespace CMS.Tests
 
             Assert.Equal("USD 8 123.2 123.2 | Lamp City A7 | True True | 19.5", result);
         }
+
+
+        [Fact]
+        public void CreditFollowsTheWhereConditionAndTheRepricingAndTheRenamedVolumeDiscountProviderIsFoundByName()
+        {
+            var host = SiteHost.Create();
+
+            string result = host.Eval(() =>
+            {
+                foreach (double change in new[] { 30, -10.5 })
+                {
+                    CreditEventInfoProvider.SetCreditEventInfo(new CreditEventInfo { EventCustomerID = 4, EventCreditChange = change, EventDate = DateTime.Now });
+                }
+                string credit = CreditEventInfoProvider.GetCustomerTotalCredit(4, "EventCreditChange > 0") + " ";
+                CurrencyInfoProvider.RecalculateValues(2, 2, false, false, false, false, false, true, false, false, false);
+                credit += CreditEventInfoProvider.GetCustomerTotalCredit(4) + " ";
+                CreditEventInfoProvider.DeleteCustomerCreditEvents(4);
+                return credit + CreditEventInfoProvider.GetCustomerTotalCredit(4) + " " + (Provider<IVolumeDiscountInfoProvider>("CMS.CustomECommerceProvider.CustomVolumeDiscountInfoProvider") != null);
+            });
+
+            Assert.Equal("30 39 0 True", result);
+        }
+
+
+        // CMS.Ecommerce on the site Default with the UI elements OrdersGroup and Orders and the permission EcommerceRead;
+        // editor holds OrdersGroup through the role OrderClerks.
+        private static SiteHost OrderPages()
+        {
+            var host = SiteHost.Create(new Dictionary<string, string>
+            {
+                { "orders.aspx", UIControlsTests.GatedPage("CMS.Ecommerce.CMSOrdersPage") },
+                { "reports.aspx", UIControlsTests.GatedPage("CMSEcommerceReportingPage") },
+            });
+            Sql(host, "INSERT INTO CMS_Resource (ResourceName) VALUES ('CMS.Ecommerce');"
+                + "INSERT INTO CMS_ResourceSite (ResourceID, SiteID) SELECT ResourceID, 1 FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT 'OrdersGroup', ResourceID FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT 'Orders', ResourceID FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT 'EcommerceRead', ResourceID FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_Role (RoleName, SiteID) VALUES ('OrderClerks', 1);"
+                + "INSERT INTO CMS_UserRole (UserID, RoleID) SELECT 3, RoleID FROM CMS_Role WHERE RoleName = 'OrderClerks';"
+                + "INSERT INTO CMS_RoleUIElement (RoleID, ElementID) SELECT R.RoleID, E.ElementID FROM CMS_Role R, CMS_UIElement E WHERE R.RoleName = 'OrderClerks' AND E.ElementName = 'OrdersGroup'");
+            return host;
+        }
+
+
+        [Serializable]
+        private class Statement
+        {
+            public string Text;
+
+            public void Run()
+            {
+                CMS.SettingsProvider.SqlHelperClass.ExecuteQuery(Text, null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            }
+        }
+
+
+        private static void Sql(SiteHost host, string sql)
+        {
+            host.Run(new Statement { Text = sql }.Run);
+        }
+
+
+        [Fact]
+        public void J41_OrdersPageDeniesWithoutOrdersElementAndReportingPageMeetsTheLicence()
+        {
+            var host = OrderPages();
+
+            var denied = host.Request("GET", "/orders.aspx", "as=editor");
+            Assert.Equal(302, denied.Status);
+            Assert.Contains("/CMSMessages/AccessDenied.aspx?resource=CMS.Ecommerce&uielement=Orders", denied.Headers["Location"]);
+
+            // CheckSecurity checks the licence under the request's domain before anything else: no key is made, it refuses
+            var licence = host.Request("GET", "/reports.aspx", "as=administrator");
+            Assert.Equal(302, licence.Status);
+            Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=Ecommerce&domain=", licence.Headers["Location"]);
+        }
+
+
+        [Fact]
+        public void OrdersPageGrantsReadOrdersByEcommerceReadThenMeetsTheLicenceAtLoad()
+        {
+            var host = OrderPages();
+            Sql(host, "INSERT INTO CMS_RoleUIElement (RoleID, ElementID) SELECT R.RoleID, E.ElementID FROM CMS_Role R, CMS_UIElement E WHERE R.RoleName = 'OrderClerks' AND E.ElementName = 'Orders'");
+            Assert.Contains("resource=CMS.Ecommerce&permission=EcommerceRead+OR+ReadOrders", host.Request("GET", "/orders.aspx", "as=editor").Headers["Location"]);
+
+            Sql(host, "INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT R.RoleID, P.PermissionID FROM CMS_Role R, CMS_Permission P WHERE R.RoleName = 'OrderClerks' AND P.PermissionName = 'EcommerceRead'");
+
+            Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=Ecommerce", host.Request("GET", "/orders.aspx", "as=editor").Headers["Location"]);
+        }
     }
 }

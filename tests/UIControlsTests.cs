@@ -14,10 +14,10 @@ namespace CMS.Tests
     /// </summary>
     public class UIControlsTests
     {
-        // A page of the given base; the user named by the query parameter "as" is the signed-in user.
-        private static string GatedPage(string baseClass)
+        // A page of the given base (in CMS.UIControls unless named in full); the user named by the query parameter "as" is the signed-in user.
+        internal static string GatedPage(string baseClass)
         {
-            return "<%@ Page Language=\"C#\" Inherits=\"CMS.UIControls." + baseClass + "\" %>"
+            return "<%@ Page Language=\"C#\" Inherits=\"" + (baseClass.Contains(".") ? baseClass : "CMS.UIControls." + baseClass) + "\" %>"
                 + "<script runat=\"server\">protected override void OnPreInit(EventArgs e) { Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(Request.QueryString[\"as\"]), null); base.OnPreInit(e); }</script>"
                 + "<html><body>gated content</body></html>";
         }
