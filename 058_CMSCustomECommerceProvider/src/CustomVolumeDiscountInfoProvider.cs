@@ -6,8 +6,7 @@ using CMS.Ecommerce;
 namespace CMS.CustomECommerceProvider
 {
     /// <summary>
-    /// Internal, unlike the other providers, and declared in the CMS.CustomEcommerceProvider
-    /// namespace with a lower-case c.
+    /// Internal, unlike the other providers.
     /// </summary>
     internal class CustomVolumeDiscountInfoProvider : IVolumeDiscountInfoProvider
     {
