@@ -24,7 +24,7 @@ namespace CMS.MessageBoard
         /// <summary>
         /// Type information.
         /// </summary>
-        public static TypeInfo TYPEINFO = new TypeInfo("board.subscriptionlist", BoardSubscriptionInfo.TYPEINFO)
+        public static TypeInfo TYPEINFO = new ObjectTypeInfo("board.subscriptionlist", BoardSubscriptionInfo.TYPEINFO)
         {
             ModuleName = "CMS.MessageBoards",
         };

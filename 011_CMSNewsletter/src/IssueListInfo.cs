@@ -75,7 +75,7 @@ namespace CMS.Newsletter
 		/// <summary>
 		/// Object type information.
 		/// </summary>
-		public static TypeInfo TYPEINFO = new TypeInfo("cms.objectversionhistorylist", Issue.TYPEINFO);
+		public static TypeInfo TYPEINFO = new CMS.DataEngine.ObjectTypeInfo("cms.objectversionhistorylist", Issue.TYPEINFO);
 
 		#endregion
 	}

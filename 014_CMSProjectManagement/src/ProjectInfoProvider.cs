@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.SiteProvider;
 using CMS.LicenseProvider;
 using CMS.EventLog;
@@ -12,6 +13,8 @@ using CMS.Membership;
 using CMS.DataEngine;
 using CMS.Localization;
 using CMS.MacroEngine;
+using CMS.CMSHelper;
+using CMS.SettingsProvider;
 
 namespace CMS.ProjectManagement
 {

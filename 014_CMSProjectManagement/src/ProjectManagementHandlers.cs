@@ -1,5 +1,6 @@
 using CMS.DataEngine;
 using CMS.DocumentEngine;
+using CMS.SettingsProvider;
 
 namespace CMS.ProjectManagement
 {

@@ -4,8 +4,10 @@ using System.Collections.Generic;
 
 using CMS.DataEngine;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Base;
 using CMS.Membership;
+using CMS.SiteProvider;
 
 namespace CMS.ProjectManagement
 {

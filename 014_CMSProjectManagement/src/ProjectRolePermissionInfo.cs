@@ -3,6 +3,7 @@ using System.Data;
 using System.Collections.Generic;
 
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.DataEngine;
 
 namespace CMS.ProjectManagement

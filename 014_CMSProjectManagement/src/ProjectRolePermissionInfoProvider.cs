@@ -2,8 +2,10 @@ using System;
 
 using CMS.Helpers;
 using CMS.DataEngine;
+using CMS.SettingsProvider;
 using CMS.Membership;
 using CMS.Modules;
+using CMS.SiteProvider;
 
 namespace CMS.ProjectManagement
 {
@@ -24,6 +26,16 @@ namespace CMS.ProjectManagement
         public static InfoDataSet<ProjectRolePermissionInfo> GetRelationships(string where, string orderBy, int topN, string columns)
         {
             return ProviderObject.GetRelationshipsInternal(where, orderBy, topN, columns);
+        }
+
+
+        /// <summary>
+        /// Gets the Project - Role - Permission relationships matching the where condition.
+        /// </summary>
+        /// <param name="where">Where condition.</param>
+        public static InfoDataSet<ProjectRolePermissionInfo> GetRelationships(string where)
+        {
+            return GetRelationships(where, null, 0, null);
         }
 
 

@@ -4,6 +4,7 @@ using System.Data;
 using CMS;
 using CMS.DataEngine;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.LicenseProvider;
 using CMS.ProjectManagement;
 using CMS.SiteProvider;

@@ -6,6 +6,7 @@ using CMS.Base;
 using CMS.DataEngine;
 using CMS.EventLog;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Localization;
 
 namespace CMS.ProjectManagement

@@ -4,8 +4,10 @@ using System.Text;
 using System.Text.RegularExpressions;
 
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Base;
 using CMS.DataEngine;
+using CMS.SettingsProvider;
 using CMS.EmailEngine;
 using CMS.EventLog;
 using CMS.DocumentEngine;
@@ -14,6 +16,7 @@ using CMS.Membership;
 using CMS.MacroEngine;
 using CMS.Localization;
 using CMS.LicenseProvider;
+using CMS.CMSHelper;
 
 namespace CMS.ProjectManagement
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.DataEngine;
 
 namespace CMS.ProjectManagement

@@ -3,6 +3,7 @@ using System.Data;
 
 using CMS.DataEngine;
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Base;
 
 namespace CMS.ProjectManagement

@@ -4,6 +4,7 @@ using System.Data;
 using CMS.DataEngine;
 
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.LicenseProvider;
 
 namespace CMS.ProjectManagement

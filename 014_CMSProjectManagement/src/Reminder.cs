@@ -1,6 +1,7 @@
 using System.Data;
 
 using CMS.Helpers;
+using CMS.GlobalHelper;
 using CMS.Scheduler;
 using CMS.SiteProvider;
 using CMS.EventLog;

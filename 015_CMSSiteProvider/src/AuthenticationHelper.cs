@@ -9,6 +9,15 @@ namespace CMS.SiteProvider
     /// </summary>
     public static class AuthenticationHelper
     {
+        /// <summary>
+        /// True when the user of the request is signed in (not the public user).
+        /// </summary>
+        public static bool IsAuthenticated()
+        {
+            return !CMS.CMSHelper.CMSContext.CurrentUser.IsPublic();
+        }
+
+
         private static readonly System.Collections.Generic.HashSet<int> mKickedUsers = new System.Collections.Generic.HashSet<int>();
 
 

@@ -59,5 +59,24 @@ namespace CMS.SiteProvider
             }
             return text;
         }
+
+
+        /// <summary>
+        /// Who may do the action of the position (1 is the last digit, 4 the thousands one) of the access number.
+        /// </summary>
+        public static CMS.DataEngine.SecurityAccessEnum GetSecurityAccessEnum(int access, int position)
+        {
+            return (CMS.DataEngine.SecurityAccessEnum)(access / (int)System.Math.Pow(10, position - 1) % 10);
+        }
+
+
+        /// <summary>
+        /// The access number with the digit of the position set to the value.
+        /// </summary>
+        public static int SetSecurityAccessEnum(int access, CMS.DataEngine.SecurityAccessEnum value, int position)
+        {
+            int unit = (int)System.Math.Pow(10, position - 1);
+            return access - (access / unit % 10) * unit + (int)value * unit;
+        }
     }
 }

@@ -467,6 +467,54 @@ namespace CMS.SiteProvider
             return UserSecurityHelper.IsAuthorizedPerResource(resourceName, permissionName, siteName, this, exceptionOnFailure);
         }
 
+
+        /// <summary>
+        /// True when the user is authorized for the permission of the resource on the current site.
+        /// </summary>
+        public bool IsAuthorizedPerResource(string resourceName, string permissionName)
+        {
+            return IsAuthorizedPerResource(resourceName, permissionName, SiteContext.CurrentSiteName, false);
+        }
+
+
+        /// <summary>
+        /// True for the public (not signed in) user.
+        /// </summary>
+        public bool IsPublic()
+        {
+            return string.Equals(UserName, "public", StringComparison.OrdinalIgnoreCase);
+        }
+
+
+        /// <summary>
+        /// Names of the generic roles the user is in: _everyone_, and _notauthenticated_ for the public user,
+        /// else _authenticated_.
+        /// </summary>
+        public List<string> GetGenericRoles()
+        {
+            return new List<string> { "_everyone_", IsPublic() ? "_notauthenticated_" : "_authenticated_" };
+        }
+
+
+        /// <summary>
+        /// True when the user administers the group; groups are answered by the community module, which is not
+        /// here, so false.
+        /// </summary>
+        public bool IsGroupAdministrator(int groupId)
+        {
+            return false;
+        }
+
+
+        /// <summary>
+        /// True when the user is a member of the group; groups are answered by the community module, which is not
+        /// here, so false.
+        /// </summary>
+        public bool IsGroupMember(int groupId)
+        {
+            return false;
+        }
+
         #endregion
 
 

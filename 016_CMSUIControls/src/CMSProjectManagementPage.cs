@@ -8,6 +8,8 @@ using CMS.SiteProvider;
 using CMS.UIControls;
 using CMS.Modules;
 using CMS.Membership;
+using CMS.CMSHelper;
+using CMS.Community;
 
 namespace CMS.UIControls
 {

@@ -17,7 +17,7 @@ namespace CMS.Reporting
         /// <summary>
         /// Type information.
         /// </summary>
-        public static TypeInfo TYPEINFO = new TypeInfo("reporting.savedreportlist", SavedReportInfo.TYPEINFO)
+        public static TypeInfo TYPEINFO = new CMS.DataEngine.ObjectTypeInfo("reporting.savedreportlist", SavedReportInfo.TYPEINFO)
         {
             ModuleName = "cms.reporting"
         };

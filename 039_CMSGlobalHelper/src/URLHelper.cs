@@ -321,6 +321,33 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
+        /// Absolute URL on the request's domain; outside a request the URL as it is.
+        /// </summary>
+        public static string GetAbsoluteUrl(string url)
+        {
+            return GetAbsoluteUrl(url, GetCurrentDomain(), null, null);
+        }
+
+
+        /// <summary>
+        /// Absolute URL on the domain; without a domain (outside a request) the URL as it is.
+        /// </summary>
+        public static string GetAbsoluteUrl(string url, string domain, string applicationUrl, string defaultUrl)
+        {
+            return string.IsNullOrEmpty(domain) ? url : GetAbsoluteUrl(url, domain);
+        }
+
+
+        /// <summary>
+        /// The URL with the parameter set to the value (AddParameterToUrl, which replaces it).
+        /// </summary>
+        public static string UpdateParameterInUrl(string url, string name, string value)
+        {
+            return AddParameterToUrl(url, name, value);
+        }
+
+
+        /// <summary>
         /// Resolved URL; with absolute, with the request's scheme and domain.
         /// </summary>
         public static string ResolveUrl(string url, bool absolute)

@@ -215,6 +215,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// True when the column's value was changed since the object was read or saved.
+        /// </summary>
+        public virtual bool ItemChanged(string columnName)
+        {
+            return (mDataClass != null) && mDataClass.ItemChanged(columnName);
+        }
+
+
+        /// <summary>
         /// Names of the columns whose values differ from those loaded or last saved.
         /// </summary>
         public override List<string> ChangedColumns()

@@ -63,6 +63,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// The column names, each once whatever its case.
+        /// </summary>
+        protected List<string> CombineColumnNames(params string[] names)
+        {
+            return CombineColumnNames((IEnumerable<string>)names);
+        }
+
+
+        /// <summary>
         /// Union of the column name lists in their order, each name once whatever its case; null lists are skipped.
         /// </summary>
         protected List<string> CombineColumnNames(params IEnumerable<string>[] lists)

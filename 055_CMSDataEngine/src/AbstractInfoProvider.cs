@@ -276,6 +276,43 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// The objects of the type (query selectall) with the where condition, order, top N (above 0) and columns.
+        /// </summary>
+        protected InfoDataSet<TInfo> GetData(QueryDataParameters parameters, string where, string orderBy, int topN, string columns)
+        {
+            return GetData(parameters, where, orderBy, topN, columns, true);
+        }
+
+
+        /// <summary>
+        /// The object of the site with the code name in the group (groupId above 0), or among the objects of no group, or null.
+        /// </summary>
+        protected TInfo GetInfoByCodeName(string codeName, int siteId, int groupId)
+        {
+            if (string.IsNullOrEmpty(codeName) || (mTypeInfo.CodeNameColumn == TypeInfo.COLUMN_NAME_UNKNOWN))
+            {
+                return null;
+            }
+            string groupColumn = ((ObjectTypeInfo)mTypeInfo).GroupIDColumn;
+            return GetObjectQuery().WhereEquals(mTypeInfo.CodeNameColumn, codeName).WhereEquals(mTypeInfo.SiteIDColumn, siteId)
+                .WhereEquals(groupColumn, (groupId > 0) ? (object)groupId : null).TopN(1);
+        }
+
+
+        /// <summary>
+        /// Sets the columns of the rows of the type that match the where condition (all rows for an empty one) by the
+        /// update expression ("Column = @Param"), then empties the hashtables.
+        /// </summary>
+        public virtual void UpdateData(string updateExpression, QueryDataParameters parameters, string where)
+        {
+            GeneralConnection conn = ConnectionHelper.GetConnection();
+            string table = ClassStructureInfo.GetClassInfo(mTypeInfo.ObjectClassName, conn).TableName;
+            conn.ExecuteQuery("UPDATE [" + table + "] SET " + updateExpression + (string.IsNullOrEmpty(where) ? "" : " WHERE " + where), parameters, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery, false);
+            ClearHashtables(false);
+        }
+
+
+        /// <summary>
         /// Runs the named query and returns its rows as objects of the type.
         /// </summary>
         public static InfoDataSet<TInfo> ExecuteQuery(string queryName, QueryDataParameters parameters, string where = null, string orderBy = null, int topN = 0, string columns = null)

@@ -18,7 +18,7 @@ namespace CMS.DataEngine
     {
         #region "Variables"
 
-        private TypeInfo mTypeInfo;
+        private ObjectTypeInfo mTypeInfo;
 
         [NonSerialized]
         private GeneralizedInfo mGeneralized;
@@ -37,7 +37,7 @@ namespace CMS.DataEngine
         /// <param name="typeInfo">Type information</param>
         protected BaseInfo(TypeInfo typeInfo)
         {
-            mTypeInfo = typeInfo ?? CreateEmptyTypeInfo();
+            mTypeInfo = (ObjectTypeInfo)typeInfo ?? CreateEmptyTypeInfo();
         }
 
 
@@ -47,13 +47,13 @@ namespace CMS.DataEngine
         protected BaseInfo(SerializationInfo info, StreamingContext context)
         {
             string objectType = info.GetString("ObjectType");
-            mTypeInfo = TypeInfo.GetTypeInfo(objectType) ?? TypeInfo.GetTypeInfo(GetType(), objectType) ?? CreateEmptyTypeInfo();
+            mTypeInfo = (ObjectTypeInfo)(ObjectTypeInfo.GetTypeInfo(objectType) ?? ObjectTypeInfo.GetTypeInfo(GetType(), objectType)) ?? CreateEmptyTypeInfo();
         }
 
 
-        private static TypeInfo CreateEmptyTypeInfo()
+        private static ObjectTypeInfo CreateEmptyTypeInfo()
         {
-            return new TypeInfo(null, "", null, null, null, null, null, null, null, null, null, null);
+            return new ObjectTypeInfo(null, "", null, null, null, null, null, null, null, null, null, null);
         }
 
 
@@ -72,9 +72,9 @@ namespace CMS.DataEngine
         #region "Type information"
 
         /// <summary>
-        /// Type information of the object.
+        /// Type information of the object (every type information is an ObjectTypeInfo).
         /// </summary>
-        public virtual TypeInfo TypeInfo
+        public virtual ObjectTypeInfo TypeInfo
         {
             get
             {
@@ -276,7 +276,7 @@ namespace CMS.DataEngine
 
         private static bool IsUnknown(string column)
         {
-            return column == TypeInfo.COLUMN_NAME_UNKNOWN;
+            return column == ObjectTypeInfo.COLUMN_NAME_UNKNOWN;
         }
 
         #endregion
@@ -623,6 +623,38 @@ namespace CMS.DataEngine
         internal void CallInsertAsClone(CloneSettings settings, CloneResult result, BaseInfo originalObject)
         {
             InsertAsCloneInternal(settings, result, originalObject);
+        }
+
+
+        /// <summary>
+        /// Runs after the clone was inserted (InsertAsCloneInternal), e.g. to clone its own bindings; does nothing by default.
+        /// </summary>
+        /// <param name="settings">Cloning settings</param>
+        /// <param name="result">Cloning results</param>
+        /// <param name="originalObject">Original object from which it is cloned</param>
+        protected virtual void InsertAsClonePostprocessing(CloneSettings settings, CloneResult result, BaseInfo originalObject)
+        {
+        }
+
+
+        internal void CallInsertAsClonePostprocessing(CloneSettings settings, CloneResult result, BaseInfo originalObject)
+        {
+            InsertAsClonePostprocessing(settings, result, originalObject);
+        }
+
+
+        /// <summary>
+        /// Condition that finds the stored copy of the object by its main values: its code name (within its site),
+        /// else its GUID; null when the type has neither.
+        /// </summary>
+        protected virtual WhereCondition GetExistingWhereCondition()
+        {
+            if (TypeInfo.CodeNameColumn != ObjectTypeInfo.COLUMN_NAME_UNKNOWN)
+            {
+                var where = new WhereCondition(TypeInfo.CodeNameColumn, QueryOperator.Equals, ObjectCodeName);
+                return (TypeInfo.SiteIDColumn == ObjectTypeInfo.COLUMN_NAME_UNKNOWN) ? where : where.Where((ObjectSiteID > 0) ? "[" + TypeInfo.SiteIDColumn + "] = " + ObjectSiteID : "[" + TypeInfo.SiteIDColumn + "] IS NULL");
+            }
+            return (TypeInfo.GUIDColumn == ObjectTypeInfo.COLUMN_NAME_UNKNOWN) ? null : new WhereCondition(TypeInfo.GUIDColumn, QueryOperator.Equals, ObjectGUID);
         }
 
 

@@ -76,7 +76,48 @@ namespace CMS.DataEngine
         /// </summary>
         public DataSet ExecuteQuery(string queryName, object[,] parameters, string where, string orderBy, int topN, string columns, string sourceJoins)
         {
-            return mDataConnection.ExecuteQuery(GetQueryText(queryName, where, orderBy, topN, columns, HasIdParameter(parameters), sourceJoins), parameters, QueryTypeEnum.SQLQuery);
+            string text = GetQueryText(queryName, where, orderBy, topN, columns, HasIdParameter(parameters), sourceJoins);
+            parameters = ResolveQueryMacros(ref text, parameters);
+            return mDataConnection.ExecuteQuery(text, parameters, QueryTypeEnum.SQLQuery);
+        }
+
+
+        /// <summary>
+        /// Puts the values of the macro parameters (named ##NAME##, QueryDataParameters.AddMacro) into the query text
+        /// and returns the text; the parameters keep only the other ones.
+        /// </summary>
+        private static object[,] ResolveQueryMacros(ref string text, object[,] parameters)
+        {
+            if (parameters == null)
+            {
+                return null;
+            }
+            var kept = new System.Collections.Generic.List<int>();
+            for (int i = 0; i < parameters.GetLength(0); i++)
+            {
+                string name = Convert.ToString(parameters[i, 0]);
+                if (name.StartsWith("##"))
+                {
+                    text = text.Replace(name, Convert.ToString(parameters[i, 1]));
+                }
+                else
+                {
+                    kept.Add(i);
+                }
+            }
+            if (kept.Count == parameters.GetLength(0))
+            {
+                return parameters;
+            }
+            var result = new object[kept.Count, parameters.GetLength(1)];
+            for (int i = 0; i < kept.Count; i++)
+            {
+                for (int j = 0; j < parameters.GetLength(1); j++)
+                {
+                    result[i, j] = parameters[kept[i], j];
+                }
+            }
+            return result;
         }
 
 

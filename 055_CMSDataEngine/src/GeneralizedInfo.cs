@@ -480,11 +480,79 @@ namespace CMS.DataEngine
                 clone.SetValue(mInfo.TypeInfo.DisplayNameColumn, settings.DisplayName);
             }
             clone.mInfo.CallInsertAsClone(settings, result, mInfo);
+            clone.mInfo.CallInsertAsClonePostprocessing(settings, result, mInfo);
             if (result != null)
             {
                 result.Clone = clone.mInfo;
             }
             return clone.mInfo;
+        }
+
+
+        /// <summary>
+        /// Inserts the row of the object into its table, without the actions of its provider.
+        /// </summary>
+        public void InsertData()
+        {
+            ((AbstractInfo)mInfo).Insert();
+        }
+
+
+        /// <summary>
+        /// Value of the column (property) of the object, or null.
+        /// </summary>
+        public object GetProperty(string columnName)
+        {
+            return GetValue(columnName);
+        }
+
+
+        /// <summary>
+        /// Swaps the order (orderColumn, by default the type's OrderColumn) of the object with the previous sibling
+        /// (same parent and site); the first object stays.
+        /// </summary>
+        public void MoveObjectUp(string orderColumn = null)
+        {
+            MoveObject(orderColumn ?? mInfo.TypeInfo.OrderColumn, true);
+        }
+
+
+        /// <summary>
+        /// Swaps the order (orderColumn, by default the type's OrderColumn) of the object with the next sibling
+        /// (same parent and site); the last object stays.
+        /// </summary>
+        public void MoveObjectDown(string orderColumn = null)
+        {
+            MoveObject(orderColumn ?? mInfo.TypeInfo.OrderColumn, false);
+        }
+
+
+        private void MoveObject(string orderColumn, bool up)
+        {
+            int order = CMS.GlobalHelper.ValidationHelper.GetInteger(GetValue(orderColumn), 0);
+            string where = "[" + orderColumn + "] " + (up ? "<" : ">") + " " + order;
+            foreach (string column in new[] { ParentIDColumn, SiteIDColumn })
+            {
+                if (column != TypeInfo.COLUMN_NAME_UNKNOWN)
+                {
+                    int value = CMS.GlobalHelper.ValidationHelper.GetInteger(GetValue(column), 0);
+                    where += " AND [" + column + "]" + ((value > 0) ? " = " + value : " IS NULL");
+                }
+            }
+            if (mInfo.TypeInfo.TypeCondition != null)
+            {
+                where += " AND " + mInfo.TypeInfo.TypeCondition.GetWhereCondition();
+            }
+            var neighbours = new InfoObjectCollection(ObjectType) { WhereCondition = where, OrderBy = "[" + orderColumn + "]" + (up ? " DESC" : " ASC"), TopN = 1 };
+            BaseInfo neighbour = neighbours.Cast<BaseInfo>().FirstOrDefault();
+            if (neighbour == null)
+            {
+                return;
+            }
+            SetValue(orderColumn, neighbour.GetValue(orderColumn));
+            neighbour.SetValue(orderColumn, order);
+            mInfo.Update();
+            neighbour.Update();
         }
 
 

@@ -7,3 +7,14 @@ namespace CMS.DataEngine
     {
     }
 }
+
+
+namespace CMS.DataEngine
+{
+    /// <summary>
+    /// Info object of the newer generation (data containers with a type information).
+    /// </summary>
+    public interface IInfo : IInfoObject
+    {
+    }
+}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 using CMS.SettingsProvider;
 
@@ -26,6 +27,110 @@ namespace CMS.DataEngine
         public ObjectTypeInfo(string objectType, TypeInfo originalTypeInfo)
             : base(objectType, originalTypeInfo)
         {
+        }
+
+        /// <summary>
+        /// Condition on a column that gives a row of the class this type (several types share the class).
+        /// </summary>
+        public TypeCondition TypeCondition { get; set; }
+
+        /// <summary>
+        /// Type this type shares its class with (a group variant's site type).
+        /// </summary>
+        public ObjectTypeInfo OriginalTypeInfo { get; set; }
+
+        /// <summary>
+        /// Column with the ID of the group the object belongs to.
+        /// </summary>
+        public string GroupIDColumn { get; set; }
+
+        /// <summary>
+        /// Column of the order of the objects among their siblings (GeneralizedInfo.MoveObjectUp/Down).
+        /// </summary>
+        public string OrderColumn { get; set; }
+
+        /// <summary>
+        /// Column that tells whether the object is enabled.
+        /// </summary>
+        public string EnabledColumn { get; set; }
+
+        /// <summary>
+        /// How the objects go into their parent's data in staging.
+        /// </summary>
+        public IncludeToParentEnum IncludeToSynchronizationParentDataSet { get; set; }
+
+        /// <summary>
+        /// Places of the objects in the staging tree.
+        /// </summary>
+        public List<ObjectTreeLocation> SynchronizationObjectTreeLocations { get; set; }
+
+        /// <summary>
+        /// Object types the objects are registered as a binding of.
+        /// </summary>
+        public List<string> RegisterAsBindingToObjectTypes { get; set; }
+
+        /// <summary>
+        /// Object types the objects are registered as a child of.
+        /// </summary>
+        public List<string> RegisterAsChildToObjectTypes { get; set; }
+    }
+
+
+    /// <summary>
+    /// Condition on a column that tells which of the types sharing a class a row is of.
+    /// </summary>
+    public class TypeCondition
+    {
+        /// <summary>
+        /// Creates the condition that the column has the value; "##NULL##" and "##NOTNULL##" test for null.
+        /// </summary>
+        public TypeCondition(string column, object value)
+        {
+            Column = column;
+            Value = value;
+        }
+
+        /// <summary>
+        /// Column of the condition.
+        /// </summary>
+        public string Column { get; private set; }
+
+        /// <summary>
+        /// Value of the column.
+        /// </summary>
+        public object Value { get; private set; }
+
+        /// <summary>
+        /// True when the row (its column value) is of the type.
+        /// </summary>
+        public bool Matches(object columnValue)
+        {
+            bool isNull = (columnValue == null) || (columnValue == DBNull.Value);
+            switch (Convert.ToString(Value))
+            {
+                case "##NULL##":
+                    return isNull;
+                case "##NOTNULL##":
+                    return !isNull;
+                default:
+                    return !isNull && string.Equals(Convert.ToString(columnValue), Convert.ToString(Value), StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
+        /// <summary>
+        /// The condition as SQL.
+        /// </summary>
+        public string GetWhereCondition()
+        {
+            switch (Convert.ToString(Value))
+            {
+                case "##NULL##":
+                    return "[" + Column + "] IS NULL";
+                case "##NOTNULL##":
+                    return "[" + Column + "] IS NOT NULL";
+                default:
+                    return "[" + Column + "] = " + WhereCondition.GetValueText(Value);
+            }
         }
     }
 }

@@ -25,7 +25,13 @@ namespace CMS.DataEngine
         All = 1,
 
         /// <summary>Only the site's objects.</summary>
-        Site = 2
+        Site = 2,
+
+        /// <summary>Only the global objects.</summary>
+        Global = 3,
+
+        /// <summary>The objects common to all sites.</summary>
+        Common = 4
     }
 
 
@@ -74,6 +80,9 @@ namespace CMS.DataEngine
     {
         /// <summary>Objects included in a web template export.</summary>
         public ObjectRangeEnum IncludeToWebTemplateExport { get; set; }
+
+        /// <summary>Whether a single object may be exported alone.</summary>
+        public bool AllowSingleExport { get; set; }
 
         /// <summary>True if the type can be exported.</summary>
         public bool IsExportable { get; set; }
@@ -130,6 +139,42 @@ namespace CMS.DataEngine
 
         /// <summary>Display name of the clone; empty keeps the original's.</summary>
         public string DisplayName { get; set; }
+
+        /// <summary>Binding object types not cloned with the object.</summary>
+        public List<string> ExcludedBindingTypes { get; set; } = new List<string>();
+
+        /// <summary>Whether the bindings are cloned with the object.</summary>
+        public bool IncludeBindings { get; set; } = true;
+
+        /// <summary>Parent ID of the clone, 0 keeps the original's.</summary>
+        public int ParentID { get; set; }
+
+        /// <summary>New IDs of the objects cloned so far.</summary>
+        public CloneTranslations Translations { get; set; } = new CloneTranslations();
+    }
+
+
+    /// <summary>
+    /// New IDs of cloned objects by their object type and original ID.
+    /// </summary>
+    public class CloneTranslations
+    {
+        private readonly Dictionary<string, int> mIds = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+
+
+        /// <summary>Records the new ID of the cloned object.</summary>
+        public void RegisterNewID(string objectType, int oldId, int newId)
+        {
+            mIds[objectType + "|" + oldId] = newId;
+        }
+
+
+        /// <summary>The new ID of the object of the type, 0 when it was not cloned; the names given are not needed to find it.</summary>
+        public int GetNewID(string objectType, int oldId, string codeName, int siteId, string siteName, string parentObjectType, string parentCodeName)
+        {
+            int id;
+            return mIds.TryGetValue(objectType + "|" + oldId, out id) ? id : 0;
+        }
     }
 
 

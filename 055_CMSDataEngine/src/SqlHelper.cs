@@ -26,6 +26,15 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// The text safe inside a SQL string literal (SqlHelperClass.GetSafeQueryString).
+        /// </summary>
+        public static string GetSafeQueryString(string text, bool escapeLikePatterns)
+        {
+            return SqlHelperClass.GetSafeQueryString(text, escapeLikePatterns);
+        }
+
+
+        /// <summary>
         /// True when the connection string of the database is set.
         /// </summary>
         public static bool IsDatabaseAvailable => ConnectionHelper.IsConnectionStringInitialized;

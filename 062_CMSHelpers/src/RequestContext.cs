@@ -22,6 +22,18 @@ namespace CMS.Helpers
 
 
         /// <summary>
+        /// Domain of the current request with its port, empty outside a request.
+        /// </summary>
+        public static string FullDomain
+        {
+            get
+            {
+                return (URL != null) ? URL.Authority : "";
+            }
+        }
+
+
+        /// <summary>
         /// URL of the current request, null outside a request.
         /// </summary>
         public static System.Uri URL

@@ -17,6 +17,15 @@ namespace CMS.DocumentEngine
     /// </summary>
     public static class DocumentHelper
     {
+        /// <summary>
+        /// Query for documents (DocumentQuery).
+        /// </summary>
+        public static DocumentQuery GetDocuments()
+        {
+            return new DocumentQuery();
+        }
+
+
         #region "Saving"
 
         /// <summary>
@@ -86,6 +95,7 @@ namespace CMS.DocumentEngine
             Save(node, "cms.tree", tree.Connection, false);
             Save(node, "cms.document", tree.Connection, false);
             DocumentEvents.Update.RaiseAfter(null, e);
+            e.Finish();
         }
 
 

@@ -194,6 +194,15 @@ namespace CMS.DocumentEngine
         }
 
 
+        /// <summary>
+        /// URL path of the document, empty for none.
+        /// </summary>
+        public string DocumentUrlPath
+        {
+            get { return GetStringValue("DocumentUrlPath", ""); }
+        }
+
+
         public string NodeAlias
         {
             get { return GetStringValue("NodeAlias", ""); }

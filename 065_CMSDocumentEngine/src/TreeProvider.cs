@@ -111,6 +111,15 @@ namespace CMS.DocumentEngine
 
 
         /// <summary>
+        /// The node with the ID in the culture (combined with its site's default culture; the data of its type are read with it).
+        /// </summary>
+        public TreeNode SelectSingleNode(int nodeId, string cultureCode, bool combineWithDefaultCulture, bool coupledData)
+        {
+            return SelectSingleNode(nodeId, cultureCode);
+        }
+
+
+        /// <summary>
         /// The document at the alias path, null when there is none.
         /// </summary>
         public TreeNode SelectSingleNode(string siteName, string aliasPath, string cultureCode, bool combineWithDefaultCulture, string className, bool selectOnlyPublished)

@@ -61,6 +61,29 @@ namespace CMS.DocumentEngine
         /// Searchable content (content events).
         /// </summary>
         public string Content { get; set; }
+
+        private System.Collections.Generic.List<Action> mFinishActions;
+
+
+        /// <summary>
+        /// Runs the action when the operation has finished (after the After handlers).
+        /// </summary>
+        public void CallWhenFinished(Action action)
+        {
+            (mFinishActions ?? (mFinishActions = new System.Collections.Generic.List<Action>())).Add(action);
+        }
+
+
+        /// <summary>
+        /// Runs the actions given to CallWhenFinished; called by the code that raised the event when it has finished.
+        /// </summary>
+        public void Finish()
+        {
+            if (mFinishActions != null)
+            {
+                mFinishActions.ForEach(a => a());
+            }
+        }
     }
 
 

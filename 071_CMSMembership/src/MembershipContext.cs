@@ -11,7 +11,7 @@ namespace CMS.Membership
         /// <summary>
         /// The user the request is authenticated as (the public user when nobody is signed in).
         /// </summary>
-        public static UserInfo AuthenticatedUser
+        public static CMS.CMSHelper.CurrentUserInfo AuthenticatedUser
         {
             get
             {

@@ -8,7 +8,7 @@ namespace CMS.Ecommerce
     /// </summary>
     internal class CustomerListInfo : Synchronization.SynchronizedInfo<CustomerListInfo>
     {
-    public static new SettingsProvider.TypeInfo TYPEINFO = new SettingsProvider.TypeInfo("ecommerce.customerlist", CustomerInfo.TYPEINFO);
+    public static new SettingsProvider.TypeInfo TYPEINFO = new DataEngine.ObjectTypeInfo("ecommerce.customerlist", CustomerInfo.TYPEINFO);
     
     public CustomerListInfo() : 
             base(TYPEINFO)

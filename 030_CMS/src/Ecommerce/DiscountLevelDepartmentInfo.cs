@@ -19,7 +19,7 @@ namespace CMS.Ecommerce
         /// <summary>
         /// Type information.
         /// </summary>
-        public static TypeInfo TYPEINFO = new TypeInfo(typeof(DiscountLevelDepartmentInfoProvider), "ecommerce.discountleveldepartment", "ECommerce.DiscountLevelDepartment", null, null, null, null, null, null, null, "DiscountLevelID", "ecommerce.discountlevel")
+        public static TypeInfo TYPEINFO = new ObjectTypeInfo(typeof(DiscountLevelDepartmentInfoProvider), "ecommerce.discountleveldepartment", "ECommerce.DiscountLevelDepartment", null, null, null, null, null, null, null, "DiscountLevelID", "ecommerce.discountlevel")
         {
             ObjectDependencies = new object[,]
             { 

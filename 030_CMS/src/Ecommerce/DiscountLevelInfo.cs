@@ -25,7 +25,7 @@ namespace CMS.Ecommerce
         /// <summary>
         /// Type information.
         /// </summary>
-        public static TypeInfo TYPEINFO = new TypeInfo(typeof(DiscountLevelInfoProvider), "ecommerce.discountlevel", "ECommerce.DiscountLevel", "DiscountLevelID", "DiscountLevelLastModified", "DiscountLevelGUID", "DiscountLevelName", "DiscountLevelDisplayName", null, "DiscountLevelSiteID", null, null)
+        public static TypeInfo TYPEINFO = new ObjectTypeInfo(typeof(DiscountLevelInfoProvider), "ecommerce.discountlevel", "ECommerce.DiscountLevel", "DiscountLevelID", "DiscountLevelLastModified", "DiscountLevelGUID", "DiscountLevelName", "DiscountLevelDisplayName", null, "DiscountLevelSiteID", null, null)
         {
             BindingObjectTypes = "ecommerce.discountleveldepartment",
             LogExport = true,

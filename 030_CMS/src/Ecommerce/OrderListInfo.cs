@@ -8,7 +8,7 @@ namespace CMS.Ecommerce
     /// </summary>
     internal class OrderListInfo : Synchronization.SynchronizedInfo<OrderListInfo>
     {
-    public static new SettingsProvider.TypeInfo TYPEINFO = new SettingsProvider.TypeInfo("ecommerce.orderlist", OrderInfo.TYPEINFO);
+    public static new SettingsProvider.TypeInfo TYPEINFO = new DataEngine.ObjectTypeInfo("ecommerce.orderlist", OrderInfo.TYPEINFO);
     
     public OrderListInfo() : 
             base(TYPEINFO)

@@ -9,7 +9,7 @@ namespace CMS.Ecommerce
     /// <summary>
     /// Unlike the customer and order lists, this type sets its module and allows data export.
     /// </summary>
-    public static new SettingsProvider.TypeInfo TYPEINFO = new SettingsProvider.TypeInfo("ecommerce.orderstatususerlist", OrderStatusUserInfo.TYPEINFO) {ModuleName = "CMS.Ecommerce", AllowDataExport = true};
+    public static new SettingsProvider.TypeInfo TYPEINFO = new DataEngine.ObjectTypeInfo("ecommerce.orderstatususerlist", OrderStatusUserInfo.TYPEINFO) {ModuleName = "CMS.Ecommerce", AllowDataExport = true};
     public OrderStatusUserListInfo() : 
             base(TYPEINFO)
     {

@@ -31,6 +31,18 @@ namespace CMS.SettingsProvider
 
 
         /// <summary>
+        /// Adds the macro (##NAME##) whose value the query text takes as it is, before it runs.
+        /// </summary>
+        /// <param name="name">Macro name (##NAME##)</param>
+        /// <param name="value">Text the macro is replaced with</param>
+        /// <param name="keepEmpty">Not used</param>
+        public void AddMacro(string name, string value, bool keepEmpty)
+        {
+            Add(name, value);
+        }
+
+
+        /// <summary>
         /// The parameters as the array of the connection (name, value, type); null for null.
         /// </summary>
         public static implicit operator object[,](QueryDataParameters parameters)

@@ -234,6 +234,21 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// Sets the named values of the table's rows (name, value); rows without a name are skipped.
+        /// </summary>
+        public void SetNamedSourceData(string[,] values, bool isPrioritized = true)
+        {
+            for (int i = 0; i < values.GetLength(0); i++)
+            {
+                if (!string.IsNullOrEmpty(values[i, 0]))
+                {
+                    SetNamedSourceData(values[i, 0], values[i, 1], isPrioritized);
+                }
+            }
+        }
+
+
+        /// <summary>
         /// Sets the named value computed on each use.
         /// </summary>
         public void SetNamedSourceDataCallback(string name, Func<EvaluationContext, object> callback, bool isPrioritized = true)
