@@ -327,8 +327,9 @@ namespace CMS.DataEngine
                 // Do not create the data container for empty infos
                 if (ObjectClassName != "[Unknown]")
                 {
-                    // Create the data container
+                    // Create the data container with the defaults of a new object
                     mDataClass = DataClassFactory.NewDataClass(ObjectClassName);
+                    LoadDefaultData();
                 }
             }
         }

@@ -305,9 +305,7 @@ namespace CMS.DataEngine
         /// </summary>
         public virtual void UpdateData(string updateExpression, QueryDataParameters parameters, string where)
         {
-            GeneralConnection conn = ConnectionHelper.GetConnection();
-            string table = ClassStructureInfo.GetClassInfo(mTypeInfo.ObjectClassName, conn).TableName;
-            conn.ExecuteQuery("UPDATE [" + table + "] SET " + updateExpression + (string.IsNullOrEmpty(where) ? "" : " WHERE " + where), parameters, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery, false);
+            ConnectionHelper.GetConnection().ExecuteQuery(mTypeInfo.ObjectClassName + ".updateall", parameters, where, null, 0, updateExpression);
             ClearHashtables(false);
         }
 

@@ -1478,3 +1478,136 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.S
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.selectshippingpayments', N'SELECT * FROM COM_PaymentOption WHERE PaymentOptionID IN (SELECT PaymentOptionID FROM COM_PaymentShipping WHERE ShippingOptionID = @ShippingID) AND (##WHERE##) ORDER BY ##ORDERBY##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selectrelatedproductsbybuy', N'SELECT * FROM COM_SKU WHERE SKUID <> @SKUID AND SKUID IN (SELECT I.OrderItemSKUID FROM COM_OrderItem I JOIN COM_Order O ON O.OrderID = I.OrderItemOrderID WHERE O.OrderSiteID = @SiteID AND I.OrderItemOrderID IN (SELECT OrderItemOrderID FROM COM_OrderItem WHERE OrderItemSKUID = @SKUID))');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.SelectTopNProductsBySales', N'SELECT ##TOPN## COM_SKU.SKUID, COM_SKU.SKUName, SUM(I.OrderItemUnitCount) AS SKUSold FROM COM_OrderItem I JOIN COM_Order O ON O.OrderID = I.OrderItemOrderID JOIN COM_SKU ON COM_SKU.SKUID = I.OrderItemSKUID WHERE O.OrderSiteID = @SiteID AND (##WHERE##) GROUP BY COM_SKU.SKUID, COM_SKU.SKUName ORDER BY SUM(I.OrderItemUnitCount) DESC');
+
+-- Project management (issue 14, 014 CMS.ProjectManagement): projects (ProjectAccess: one digit per permission, read the
+-- thousands; 0 all users, 1 authenticated, 2 authorized roles, 3 group members, 4 nobody), tasks (ad-hoc ones have no
+-- project), project and task statuses, task priorities, the roles allowed per project. A project's progress is the
+-- average progress of its tasks. Group data (Community_*) is read by the given security SQL; no community module fills it.
+CREATE TABLE PM_Project (
+    ProjectID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ProjectName nvarchar(200) NOT NULL,
+    ProjectDisplayName nvarchar(200) NOT NULL,
+    ProjectDescription nvarchar(4000) NULL,
+    ProjectStartDate datetime NULL,
+    ProjectDeadline datetime NULL,
+    ProjectOwner int NULL,
+    ProjectCreatedByID int NULL,
+    ProjectStatusID int NULL,
+    ProjectSiteID int NOT NULL,
+    ProjectGroupID int NULL,
+    ProjectNodeID int NULL,
+    ProjectAccess int NULL,
+    ProjectAllowOrdering bit NULL,
+    ProjectGUID uniqueidentifier NOT NULL,
+    ProjectLastModified datetime NOT NULL
+);
+CREATE TABLE PM_ProjectTask (
+    ProjectTaskID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ProjectTaskProjectID int NULL,
+    ProjectTaskDisplayName nvarchar(200) NOT NULL,
+    ProjectTaskDescription nvarchar(4000) NULL,
+    ProjectTaskAssignedToUserID int NULL,
+    ProjectTaskOwnerID int NULL,
+    ProjectTaskCreatedByID int NULL,
+    ProjectTaskStatusID int NOT NULL,
+    ProjectTaskPriorityID int NULL,
+    ProjectTaskDeadline datetime NULL,
+    ProjectTaskHours float NULL,
+    ProjectTaskProgress int NULL,
+    ProjectTaskProjectOrder int NULL,
+    ProjectTaskUserOrder int NULL,
+    ProjectTaskIsPrivate bit NULL,
+    ProjectTaskNotificationSent bit NULL,
+    ProjectTaskGUID uniqueidentifier NOT NULL,
+    ProjectTaskLastModified datetime NOT NULL
+);
+CREATE TABLE PM_ProjectStatus (
+    StatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StatusName nvarchar(200) NOT NULL,
+    StatusDisplayName nvarchar(200) NOT NULL,
+    StatusOrder int NULL,
+    StatusColor nvarchar(7) NULL,
+    StatusIcon nvarchar(450) NULL,
+    StatusIsNotStarted bit NULL,
+    StatusIsFinished bit NULL,
+    StatusEnabled bit NULL,
+    StatusGUID uniqueidentifier NOT NULL,
+    StatusLastModified datetime NOT NULL
+);
+CREATE TABLE PM_ProjectTaskStatus (
+    TaskStatusID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaskStatusName nvarchar(200) NOT NULL,
+    TaskStatusDisplayName nvarchar(200) NOT NULL,
+    TaskStatusOrder int NULL,
+    TaskStatusColor nvarchar(7) NULL,
+    TaskStatusIcon nvarchar(450) NULL,
+    TaskStatusIsNotStarted bit NULL,
+    TaskStatusIsFinished bit NULL,
+    TaskStatusEnabled bit NULL,
+    TaskStatusGUID uniqueidentifier NOT NULL,
+    TaskStatusLastModified datetime NOT NULL
+);
+CREATE TABLE PM_ProjectTaskPriority (
+    TaskPriorityID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    TaskPriorityName nvarchar(200) NOT NULL,
+    TaskPriorityDisplayName nvarchar(200) NOT NULL,
+    TaskPriorityOrder int NULL,
+    TaskPriorityDefault bit NULL,
+    TaskPriorityEnabled bit NULL,
+    TaskPriorityGUID uniqueidentifier NOT NULL,
+    TaskPriorityLastModified datetime NOT NULL
+);
+CREATE TABLE PM_ProjectRolePermission (
+    ProjectRolePermissionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ProjectID int NOT NULL,
+    RoleID int NOT NULL,
+    PermissionID int NOT NULL
+);
+CREATE TABLE Community_Group (
+    GroupID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    GroupName nvarchar(100) NOT NULL,
+    GroupSiteID int NOT NULL
+);
+CREATE TABLE Community_GroupMember (
+    MemberID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    MemberGroupID int NOT NULL,
+    MemberUserID int NOT NULL,
+    MemberStatus int NOT NULL
+);
+CREATE VIEW View_CMS_UserRoleMembershipRole AS
+    SELECT UR.UserID, UR.RoleID, UR.ValidTo, R.SiteID, R.RoleName FROM CMS_UserRole UR JOIN CMS_Role R ON R.RoleID = UR.RoleID;
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'PM.Project', N'PM_Project');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'PM.ProjectTask', N'PM_ProjectTask');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'PM.ProjectStatus', N'PM_ProjectStatus');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'PM.ProjectTaskStatus', N'PM_ProjectTaskStatus');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'PM.ProjectTaskPriority', N'PM_ProjectTaskPriority');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'PM.ProjectRolePermission', N'PM_ProjectRolePermission');
+-- Projects with their owner, creator, status, page and progress; tasks with their people, status, priority and project.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'pm.project.selectalljoined', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT PM_Project.*, O.FullName AS ProjectOwnerFullName, O.UserName AS ProjectOwnerUserName, C.FullName AS ProjectCreatedFullName, C.UserName AS ProjectCreatedUserName, S.StatusDisplayName AS ProjectStatus, S.StatusColor AS ProjectStatusColor, S.StatusIcon AS ProjectStatusIcon, S.StatusIsFinished, T.NodeAliasPath, COALESCE((SELECT CAST(AVG(ProjectTaskProgress) AS int) FROM PM_ProjectTask WHERE ProjectTaskProjectID = PM_Project.ProjectID), 0) AS ProjectProgress FROM PM_Project LEFT JOIN CMS_User O ON O.UserID = ProjectOwner LEFT JOIN CMS_User C ON C.UserID = ProjectCreatedByID LEFT JOIN PM_ProjectStatus S ON S.StatusID = ProjectStatusID LEFT JOIN CMS_Tree T ON T.NodeID = ProjectNodeID) AS ProjectList WHERE ##WHERE## ORDER BY ##ORDERBY##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'pm.projecttask.selectalljoined', N'SELECT ##TOPN## ##COLUMNS## FROM (SELECT PM_ProjectTask.*, A.FullName AS AssigneeFullName, A.UserName AS AssigneeUserName, O.FullName AS OwnerFullName, O.UserName AS OwnerUserName, P.TaskPriorityDisplayName, P.TaskPriorityOrder, S.TaskStatusDisplayName, S.TaskStatusColor, S.TaskStatusIcon, S.TaskStatusIsFinished, PM_Project.ProjectID, PM_Project.ProjectDisplayName, PM_Project.ProjectSiteID, PM_Project.ProjectOwner, PM_Project.ProjectGroupID, PM_Project.ProjectAccess FROM PM_ProjectTask LEFT JOIN CMS_User A ON A.UserID = ProjectTaskAssignedToUserID LEFT JOIN CMS_User O ON O.UserID = ProjectTaskOwnerID LEFT JOIN PM_ProjectTaskPriority P ON P.TaskPriorityID = ProjectTaskPriorityID LEFT JOIN PM_ProjectTaskStatus S ON S.TaskStatusID = ProjectTaskStatusID LEFT JOIN PM_Project ON PM_Project.ProjectID = ProjectTaskProjectID) AS TaskList WHERE ##WHERE## ORDER BY ##ORDERBY##');
+-- Renumbers the project's tasks 1, 2, ... in their current order.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'pm.project.resetprojectorder', N'UPDATE PM_ProjectTask SET ProjectTaskProjectOrder = (SELECT COUNT(*) FROM PM_ProjectTask T WHERE T.ProjectTaskProjectID = @ProjectID AND (COALESCE(T.ProjectTaskProjectOrder, 0) < COALESCE(PM_ProjectTask.ProjectTaskProjectOrder, 0) OR (COALESCE(T.ProjectTaskProjectOrder, 0) = COALESCE(PM_ProjectTask.ProjectTaskProjectOrder, 0) AND T.ProjectTaskID <= PM_ProjectTask.ProjectTaskID))) WHERE ProjectTaskProjectID = @ProjectID');
+-- Permission names the user's roles (valid at @ValidTo, on the site or global) and the generic roles hold on the project.
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'pm.project.isauthorizedperproject', N'SELECT DISTINCT P.PermissionName FROM PM_ProjectRolePermission PRP JOIN CMS_Permission P ON P.PermissionID = PRP.PermissionID WHERE PRP.ProjectID = @ProjectID AND PRP.RoleID IN (SELECT RoleID FROM View_CMS_UserRoleMembershipRole WHERE UserID = @UserID AND (ValidTo IS NULL OR ValidTo > @ValidTo) AND (SiteID IS NULL OR SiteID = @SiteID) UNION SELECT RoleID FROM CMS_Role WHERE RoleName IN (##GENERICROLES##) AND (SiteID IS NULL OR SiteID = @SiteID))');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'pm.projectrolepermission.delete', N'DELETE FROM PM_ProjectRolePermission WHERE ProjectID = @ProjectID AND RoleID = @RoleID AND PermissionID = @PermissionID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'pm.projecttaskpriority.cleardefaults', N'UPDATE PM_ProjectTaskPriority SET TaskPriorityDefault = 0');
+INSERT INTO CMS_Resource (ResourceName) VALUES (N'CMS.ProjectManagement');
+INSERT INTO CMS_ResourceSite (ResourceID, SiteID) SELECT ResourceID, 1 FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Read', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Manage', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'AccessToProject', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Create', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Modify', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT N'Delete', ResourceID FROM CMS_Resource WHERE ResourceName = N'CMS.ProjectManagement';
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSSendProjectManagementEmailsFrom', N'projects@localhost');
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'ProjectManagement.NewTask', N'Project management - New task', N'New task: {%ProjectTask.ProjectTaskDisplayName%}', N'<p>{%CurrentUser.UserName%} created the task {%ProjectTask.ProjectTaskDisplayName%}.</p><p>{%ProjectTask.ProjectTaskDescription%}</p><p>{%TaskURL%}</p>', N'{%CurrentUser.UserName%} created the task {%ProjectTask.ProjectTaskDisplayName%}. {%ProjectTaskDescriptionPlain%} {%TaskURL%}');
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'ProjectManagement.ChangedTask', N'Project management - Changed task', N'Changed task: {%ProjectTask.ProjectTaskDisplayName%}', N'<p>{%CurrentUser.UserName%} changed the task {%ProjectTask.ProjectTaskDisplayName%} ({%ProjectTaskStatus.TaskStatusDisplayName%}).</p><p>{%TaskURL%}</p>', N'{%CurrentUser.UserName%} changed the task {%ProjectTask.ProjectTaskDisplayName%} ({%ProjectTaskStatus.TaskStatusDisplayName%}). {%TaskURL%}');
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'ProjectManagement.OverdueTask', N'Project management - Overdue task', N'Overdue task: {%ProjectTask.ProjectTaskDisplayName%}', N'<p>The task {%ProjectTask.ProjectTaskDisplayName%} was due {%ProjectTask.ProjectTaskDeadline%}.</p><p>{%TaskURL%}</p>', N'The task {%ProjectTask.ProjectTaskDisplayName%} was due {%ProjectTask.ProjectTaskDeadline%}. {%TaskURL%}');
+INSERT INTO CMS_EmailTemplate (EmailTemplateName, EmailTemplateDisplayName, EmailTemplateSubject, EmailTemplateText, EmailTemplatePlainText)
+    VALUES (N'ProjectManagement.TaskReminder', N'Project management - Task reminder', N'Reminder: {%ProjectTask.ProjectTaskDisplayName%}', N'<p>{%ReminderMessage%}</p><p>{%TaskURL%}</p>', N'{%ReminderMessagePlain%} {%TaskURL%}');
+-- Mails the assignees of the overdue tasks once (ProjectTaskNotificationSent), every hour.
+INSERT INTO CMS_ScheduledTask (TaskName, TaskDisplayName, TaskNextRunTime, TaskEnabled, TaskSiteID, TaskAssemblyName, TaskClass, TaskInterval)
+    VALUES (N'Reminder', N'Project management - Overdue task reminder', '2024-01-01 00:00:00', 1, NULL, N'CMS.ProjectManagement', N'CMS.ProjectManagement.Reminder', N'hour;2024-01-01T00:00:00;1');

@@ -1,0 +1,112 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Web;
+
+using CMS.CMSHelper;
+using CMS.DataEngine;
+using CMS.GlobalHelper;
+using CMS.LicenseProvider;
+using CMS.ProjectManagement;
+using CMS.Scheduler;
+using CMS.SettingsProvider;
+using CMS.SiteProvider;
+using Xunit;
+
+namespace CMS.Tests
+{
+    /// <summary>
+    /// J46-J48: projects, tasks, statuses, priorities and role permissions of project management (014), the
+    /// Reminder task and the module start; the licence refuses saves under a request domain.
+    /// </summary>
+    public class ProjectManagementTests
+    {
+        private static ProjectInfo NewProject(string name, int owner, int access)
+        {
+            var project = new ProjectInfo { ProjectName = name, ProjectDisplayName = name, ProjectSiteID = 1, ProjectOwner = owner, ProjectCreatedByID = owner, ProjectAccess = access };
+            ProjectInfoProvider.SetProjectInfo(project);
+            return project;
+        }
+
+
+        private static ProjectTaskInfo NewTask(string name, int projectId, int assignee, int progress, DateTime deadline)
+        {
+            var task = new ProjectTaskInfo { ProjectTaskDisplayName = name, ProjectTaskProjectID = projectId, ProjectTaskOwnerID = 2, ProjectTaskAssignedToUserID = assignee, ProjectTaskStatusID = 1, ProjectTaskProgress = progress, ProjectTaskDeadline = deadline };
+            ProjectTaskInfoProvider.SetProjectTaskInfo(task, false);
+            return task;
+        }
+
+
+        private static CurrentUserInfo User(string name)
+        {
+            return new CurrentUserInfo(UserInfoProvider.GetUserInfo(name), true);
+        }
+
+
+        /// <summary>
+        /// The result of the function in a request to 127.0.0.1 by the user (the licence check runs under its domain).
+        /// </summary>
+        private static string InRequest(string userName, Func<string> function)
+        {
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
+            HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(userName, "Forms"), null);
+            try
+            {
+                return function();
+            }
+            catch (LicenseException)
+            {
+                return "refused";
+            }
+            finally
+            {
+                HttpContext.Current = null;
+            }
+        }
+
+
+        private static string Projects()
+        {
+            ProjectTaskStatusInfoProvider.SetProjectTaskStatusInfo(new ProjectTaskStatusInfo { TaskStatusName = "Open", TaskStatusDisplayName = "Open", TaskStatusOrder = 1, TaskStatusEnabled = true });
+            ProjectInfo owned = NewProject("Owned", 3, 4444), open = NewProject("Open", 2, 0), roles = NewProject("Roles", 2, 2444);
+            ProjectTaskInfo first = NewTask("A", owned.ProjectID, 3, 50, DateTime.Now.AddDays(1));
+            NewTask("B", owned.ProjectID, 3, 100, DateTime.Now.AddDays(1));
+            owned.ProjectDisplayName = "Owned project";
+            ProjectInfoProvider.SetProjectInfo(owned);
+            ProjectInfoProvider.DeleteProjectInfo(NewProject("Gone", 2, 0).ProjectID);
+            Func<string> tasks = () => string.Join(",", ProjectTaskInfoProvider.GetProjectTasks("ProjectTaskProjectID = " + owned.ProjectID, "ProjectTaskProjectOrder", 0, null).Select(t => t.ProjectTaskDisplayName + t.ProjectTaskProjectOrder));
+            string ordered = ProjectInfoProvider.GetProjectProgress(owned.ProjectID) + " " + tasks();
+            ProjectTaskInfoProvider.DeleteProjectTaskInfo(first.ProjectTaskID);
+            ProjectInfoProvider.ResetProjectOrder(owned.ProjectID);
+
+            int accessId = ValidationHelper.GetInteger(ConnectionHelper.GetConnection().ExecuteQuery("SELECT PermissionID FROM CMS_Permission WHERE PermissionName = 'AccessToProject'", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery, false).Tables[0].Rows[0][0], 0);
+            ProjectRolePermissionInfoProvider.AddRelationship(roles.ProjectID, 1, accessId);
+            CurrentUserInfo editor = User("editor"), reader = User("reader");
+            Func<ProjectInfo, string> access = p => ProjectInfoProvider.IsAuthorizedPerProject(p.ProjectID, "AccessToProject", editor) + "/" + ProjectInfoProvider.IsAuthorizedPerProject(p.ProjectID, "AccessToProject", reader);
+
+            var parameters = new QueryDataParameters();
+            parameters.Add("@Now", DateTime.Now);
+            Func<CurrentUserInfo, string> listed = u => InRequest(u.UserName, () => string.Join(",", ConnectionHelper.ExecuteQuery("pm.project.selectall", parameters, ProjectInfoProvider.CombineSecurityWhereCondition(null, u, "Default"), "ProjectID", 0, null).Tables[0].Rows.Cast<DataRow>().Select(r => r["ProjectName"])));
+
+            ProjectInfo byName = ProjectInfoProvider.GetProjectInfo("Owned", "Default", null);
+            return ProjectInfoProvider.GetProjectInfo(owned.ProjectID).ProjectDisplayName + " " + byName.ProjectID + " " + (ProjectInfoProvider.GetProjectInfo(4) == null) + " "
+                + ordered + " " + tasks() + " " + access(owned) + " " + access(open) + " " + access(roles) + " " + listed(editor) + " " + listed(reader);
+        }
+
+
+        private static string SaveInRequest()
+        {
+            return InRequest("administrator", () => NewProject("Refused", 2, 0).ProjectName) + " " + ProjectInfoProvider.GetProjects().Tables[0].Rows.Count;
+        }
+
+
+        [Fact]
+        public void J46_ProjectsAreSavedOrderedAndListedByTheirAccess()
+        {
+            var host = SiteHost.Create();
+            Assert.Equal("Owned project 1 True 75 A1,B2 B1 True/False True/True True/False Owned,Open,Roles Open", host.Eval(Projects));
+            Assert.Equal("refused 3", host.Eval(SaveInRequest));
+        }
+    }
+}
