@@ -108,5 +108,77 @@ namespace CMS.Tests
             Assert.Equal("Owned project 1 True 75 A1,B2 B1 True/False True/True True/False Owned,Open,Roles Open", host.Eval(Projects));
             Assert.Equal("refused 3", host.Eval(SaveInRequest));
         }
+
+        private static string TasksAndMail()
+        {
+            ProjectTaskStatusInfoProvider.SetProjectTaskStatusInfo(new ProjectTaskStatusInfo { TaskStatusName = "Open", TaskStatusDisplayName = "Open", TaskStatusOrder = 1, TaskStatusEnabled = true });
+            foreach (string name in new[] { "administrator", "editor" })
+            {
+                UserInfo user = UserInfoProvider.GetUserInfo(name);
+                user.Email = name + "@localhost";
+                UserInfoProvider.SetUserInfo(user);
+            }
+            int projectId = NewProject("Site", 2, 0).ProjectID;
+            ProjectTaskInfo one = NewTask("One", projectId, 3, 0, DateTime.Now.AddDays(1)), two = NewTask("Two", projectId, 3, 0, DateTime.Now.AddDays(-1)), three = NewTask("Three", projectId, 4, 0, DateTime.Now.AddDays(-2));
+            three.ProjectTaskStatusID = 2;
+            ProjectTaskInfoProvider.SetProjectTaskInfo(three, false);
+            ProjectTaskInfoProvider.MoveTaskUp(three.ProjectTaskID, ProjectTaskOrderByEnum.ProjectOrder);
+            ProjectTaskInfoProvider.MoveTaskDown(one.ProjectTaskID, ProjectTaskOrderByEnum.ProjectOrder);
+            string order = string.Join(",", ProjectTaskInfoProvider.GetProjectTasks(null, "ProjectTaskProjectOrder", 0, null).Select(t => t.ProjectTaskDisplayName + t.ProjectTaskProjectOrder + "/" + t.ProjectTaskUserOrder));
+
+            ProjectTaskInfoProvider.SetProjectTaskInfo(new ProjectTaskInfo { ProjectTaskDisplayName = "Mailed", ProjectTaskProjectID = projectId, ProjectTaskOwnerID = 2, ProjectTaskAssignedToUserID = 3, ProjectTaskStatusID = 1, ProjectTaskDeadline = DateTime.Now.AddDays(1) });
+            RunReminderNext();
+            return order + " " + string.Join(",", ProjectTaskInfoProvider.GetOverdueTasks().Select(t => t.ProjectTaskDisplayName)) + " "
+                + ProjectTaskInfoProvider.GetUserActiveTasksCount(3, "Default", true, true) + ProjectTaskInfoProvider.GetUserActiveTasksCount(4, null, true, true);
+        }
+
+
+        private static TaskInfo ReminderTask()
+        {
+            return new TaskInfo(TaskInfoProvider.GetTasks("TaskName = 'Reminder'", null, 0, null).Tables[0].Rows[0]);
+        }
+
+
+        /// <summary>
+        /// Makes the Reminder due and lets the scheduler run at once.
+        /// </summary>
+        private static void RunReminderNext()
+        {
+            TaskInfo reminder = ReminderTask();
+            reminder.TaskNextRunTime = DateTime.Now.AddMinutes(-1);
+            TaskInfoProvider.SetTaskInfo(reminder);
+            SchedulingTimer.RunSchedulerImmediately = true;
+        }
+
+
+        private static string Reminder()
+        {
+            string row = ReminderTask().TaskLastResult + " " + ProjectTaskInfoProvider.GetProjectTaskInfo(2).ProjectTaskNotificationSent + " | ";
+            RunReminderNext();
+            SchedulingExecutor.ExecuteScheduledTasks(0);
+            row += "[" + ReminderTask().TaskLastResult + "] " + ProjectTaskInfoProvider.GetProjectTaskInfo(2).ProjectTaskNotificationSent + " " + ProjectTaskInfoProvider.GetOverdueTasks().Count();
+            RunReminderNext();
+            SchedulingExecutor.ExecuteScheduledTasks(0);
+            return row;
+        }
+
+
+        [Fact]
+        public void J47_TasksAreOrderedCountedAndMailedAndTheReminderMailsOverdueTasks()
+        {
+            using (var smtp = new SmtpReceiver())
+            {
+                var host = SiteHost.Start();
+                Keys.Set(host, "CMSSMTPServer", "127.0.0.1:" + smtp.Port);
+                Assert.Equal("Three1/1,One2/1,Two3/2 Two 31", host.Eval(TasksAndMail));
+                Assert.StartsWith("administrator@localhost, editor@localhost|New task: Mailed|", smtp.Mails(1)[0]);
+
+                host.Request("GET", "/");
+                Assert.Equal("[LicenseHelper.RequestFeature]: The feature 'ProjectManagementForDevelopers' is not available for the domain '127.0.0.1': no verified licence key. False | [] True 0", host.Eval(Reminder));
+                string[] mails = smtp.Mails(3);
+                Assert.Equal(3, mails.Length);
+                Assert.StartsWith("administrator@localhost, editor@localhost|Overdue task: Two|<p>The task Two was due ", mails[1]);
+            }
+        }
     }
 }

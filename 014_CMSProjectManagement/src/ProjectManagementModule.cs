@@ -6,6 +6,16 @@ using CMS.ProjectManagement;
 
 // Registers the module
 [assembly: RegisterModule(typeof(ProjectManagementModule))]
+[assembly: RegisterObjectType(typeof(ProjectInfo), ProjectInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectInfo), ProjectInfo.OBJECT_TYPE_GROUP)]
+[assembly: RegisterObjectType(typeof(ProjectListInfo), ProjectListInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectTaskInfo), ProjectTaskInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectTaskInfo), ProjectTaskInfo.OBJECT_TYPE_ADHOC)]
+[assembly: RegisterObjectType(typeof(ProjectTaskListInfo), ProjectTaskListInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectStatusInfo), ProjectStatusInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectTaskStatusInfo), ProjectTaskStatusInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectTaskPriorityInfo), ProjectTaskPriorityInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(ProjectRolePermissionInfo), ProjectRolePermissionInfo.OBJECT_TYPE)]
 
 namespace CMS.ProjectManagement
 {
