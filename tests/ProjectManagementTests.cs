@@ -180,5 +180,73 @@ namespace CMS.Tests
                 Assert.StartsWith("administrator@localhost, editor@localhost|Overdue task: Two|<p>The task Two was due ", mails[1]);
             }
         }
+
+        private static string Configuration()
+        {
+            Func<string, int, ProjectStatusInfo> status = (name, order) => { var info = new ProjectStatusInfo { StatusName = name, StatusDisplayName = name, StatusOrder = order, StatusEnabled = true }; ProjectStatusInfoProvider.SetProjectStatusInfo(info); return info; };
+            ProjectStatusInfo a = status("A", 1), b = status("B", 2), c = status("C", 3);
+            ProjectStatusInfoProvider.MoveStatusUp(c.StatusID);
+            ProjectStatusInfoProvider.MoveStatusDown(a.StatusID);
+            b = ProjectStatusInfoProvider.GetProjectStatusInfo(b.StatusID);
+            b.StatusEnabled = false;
+            ProjectStatusInfoProvider.SetProjectStatusInfo(b);
+            var tree = new CMS.DocumentEngine.TreeProvider(UserInfoProvider.GetUserInfo("administrator"));
+            var page = new CMS.DocumentEngine.TreeNode("CMS.Folder") { DocumentName = "Plans" };
+            CMS.DocumentEngine.DocumentHelper.InsertDocument(page, 1, tree);
+            ProjectInfo onPage = NewProject("OnPage", 2, 0), elsewhere = NewProject("Elsewhere", 2, 0);
+            onPage.ProjectStatusID = a.StatusID;
+            onPage.ProjectNodeID = page.NodeID;
+            ProjectInfoProvider.SetProjectInfo(onPage);
+            ProjectStatusInfoProvider.DeleteProjectStatusInfo(c.StatusID);
+            string statuses = string.Join(",", ProjectStatusInfoProvider.GetProjectStatuses().Select(st => st.StatusName + st.StatusOrder)) + " " + ProjectStatusInfoProvider.GetStatusCount(false) + ProjectStatusInfoProvider.GetStatusCount() + " "
+                + ProjectStatusInfoProvider.CheckDependencies(a.StatusID) + ProjectStatusInfoProvider.CheckDependencies(b.StatusID);
+
+            foreach (string name in new[] { "Open", "Done" })
+            {
+                ProjectTaskStatusInfoProvider.SetProjectTaskStatusInfo(new ProjectTaskStatusInfo { TaskStatusName = name, TaskStatusDisplayName = name, TaskStatusOrder = (name == "Open") ? 1 : 2, TaskStatusEnabled = true });
+            }
+            ProjectTaskStatusInfoProvider.MoveStatusDown(1);
+            NewTask("T", onPage.ProjectID, 3, 0, DateTime.Now);
+            string taskStatuses = string.Join(",", ProjectTaskStatusInfoProvider.GetProjectTaskStatuses().Select(st => st.TaskStatusName + st.TaskStatusOrder)) + " " + ProjectTaskStatusInfoProvider.GetStatusCount()
+                + " " + ProjectTaskStatusInfoProvider.CheckDependencies(1) + ProjectTaskStatusInfoProvider.CheckDependencies(2);
+
+            foreach (string name in new[] { "Low", "High" })
+            {
+                ProjectTaskPriorityInfoProvider.SetProjectTaskPriorityInfo(new ProjectTaskPriorityInfo { TaskPriorityName = name, TaskPriorityDisplayName = name, TaskPriorityOrder = (name == "Low") ? 1 : 2, TaskPriorityDefault = true, TaskPriorityEnabled = true });
+            }
+            ProjectTaskPriorityInfoProvider.MovePriorityUp(2);
+            string priorities = string.Join(",", ProjectTaskPriorityInfoProvider.GetProjectTaskPriorities().Select(pr => pr.TaskPriorityName + pr.TaskPriorityOrder + pr.TaskPriorityDefault)) + " "
+                + ProjectTaskPriorityInfoProvider.GetDefaultPriority().TaskPriorityName + " " + ProjectTaskPriorityInfoProvider.GetPriorityCount() + " " + ProjectTaskPriorityInfoProvider.CheckDependencies(1);
+
+            ProjectRolePermissionInfoProvider.AddRelationship(onPage.ProjectID, 1, 1);
+            string permissions = ProjectRolePermissionInfoProvider.RelationshipExists(onPage.ProjectID, 1, 1) + "/";
+            ProjectRolePermissionInfoProvider.RemoveRelationship(onPage.ProjectID, 1, 1);
+            permissions += ProjectRolePermissionInfoProvider.RelationshipExists(onPage.ProjectID, 1, 1);
+
+            SqlHelperClass.ExecuteQuery("INSERT INTO CMS_Site (SiteName, SiteDomainName) VALUES ('Other', 'other.example')", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            // The page goes to the other site during its update (after the module's Before handler has seen its old site)
+            EventHandler<CMS.DocumentEngine.DocumentEventArgs> move = (sender, e) => e.Node.NodeSiteID = 2;
+            CMS.DocumentEngine.DocumentEvents.Update.Before += move;
+            CMS.DocumentEngine.DocumentHelper.UpdateDocument(page, tree);
+            CMS.DocumentEngine.DocumentEvents.Update.Before -= move;
+            string sites = ProjectInfoProvider.GetProjectInfo(onPage.ProjectID).ProjectSiteID + "/" + ProjectInfoProvider.GetProjectInfo(elsewhere.ProjectID).ProjectSiteID;
+
+            return statuses + " | " + taskStatuses + " | " + priorities + " | " + permissions + " | " + (CMS.MacroEngine.MacroResolverStorage.GetRegisteredResolver("ProjectManagementResolver") != null) + " " + sites;
+        }
+
+
+        [Fact]
+        public void J48_StatusesPrioritiesPermissionsAndTheModuleStart()
+        {
+            var host = SiteHost.Create(new System.Collections.Generic.Dictionary<string, string>
+            {
+                { "pm.aspx", "<%@ Page Language=\"C#\" Inherits=\"CMS.UIControls.CMSProjectManagementPage\" %><script runat=\"server\">protected override void OnPreInit(EventArgs e) { Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(\"administrator\"), null); base.OnPreInit(e); }</script>projects" }
+            });
+            var page = host.Request("GET", "/pm.aspx");
+            Assert.Equal(302, page.Status);
+            Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=ProjectManagement", page.Headers["Location"]);
+
+            Assert.Equal("A2,B3 21 FalseTrue | Done1,Open2 2 FalseTrue | High1True,Low2False High 2 True | True/False | True 2/1", host.Eval(Configuration));
+        }
     }
 }

@@ -51,7 +51,7 @@ namespace CMS.Tests
 
             string files = host.Eval(() => string.Join(",", System.IO.Directory.GetFiles(HttpRuntime.AppDomainAppPath + "App_Data/Persistent/Default").Select(System.IO.Path.GetFileName).OrderBy(f => f)));
             Assert.Equal(filesLeft, files);
-            Assert.Equal("DeleteFileSystemCache True  | UpdateDatabaseSession True  | ProcessActivityLog True  | Missing True Class 'CMS.Nothing.Task' of assembly 'CMS.Nothing' not found or not a scheduled task.", host.Eval(Tasks));
+            Assert.Equal("DeleteFileSystemCache True  | UpdateDatabaseSession True  | ProcessActivityLog True  | Reminder True  | Missing True Class 'CMS.Nothing.Task' of assembly 'CMS.Nothing' not found or not a scheduled task.", host.Eval(Tasks));
         }
 
 

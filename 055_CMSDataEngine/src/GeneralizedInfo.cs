@@ -551,8 +551,8 @@ namespace CMS.DataEngine
             }
             SetValue(orderColumn, neighbour.GetValue(orderColumn));
             neighbour.SetValue(orderColumn, order);
-            mInfo.Update();
-            neighbour.Update();
+            SetObject();
+            neighbour.Generalized.SetObject();
         }
 
 
