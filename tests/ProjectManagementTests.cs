@@ -38,6 +38,12 @@ namespace CMS.Tests
         }
 
 
+        private static int Id(string query)
+        {
+            return ValidationHelper.GetInteger(ConnectionHelper.GetConnection().ExecuteQuery(query, null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery, false).Tables[0].Rows[0][0], 0);
+        }
+
+
         private static CurrentUserInfo User(string name)
         {
             return new CurrentUserInfo(UserInfoProvider.GetUserInfo(name), true);
@@ -80,7 +86,7 @@ namespace CMS.Tests
             ProjectTaskInfoProvider.DeleteProjectTaskInfo(first.ProjectTaskID);
             ProjectInfoProvider.ResetProjectOrder(owned.ProjectID);
 
-            int accessId = ValidationHelper.GetInteger(ConnectionHelper.GetConnection().ExecuteQuery("SELECT PermissionID FROM CMS_Permission WHERE PermissionName = 'AccessToProject'", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery, false).Tables[0].Rows[0][0], 0);
+            int accessId = Id("SELECT PermissionID FROM CMS_Permission WHERE PermissionName = 'AccessToProject'");
             ProjectRolePermissionInfoProvider.AddRelationship(roles.ProjectID, 1, accessId);
             CurrentUserInfo editor = User("editor"), reader = User("reader");
             Func<ProjectInfo, string> access = p => ProjectInfoProvider.IsAuthorizedPerProject(p.ProjectID, "AccessToProject", editor) + "/" + ProjectInfoProvider.IsAuthorizedPerProject(p.ProjectID, "AccessToProject", reader);
@@ -247,6 +253,33 @@ namespace CMS.Tests
             Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=ProjectManagement", page.Headers["Location"]);
 
             Assert.Equal("A2,B3 21 FalseTrue | Done1,Open2 2 FalseTrue | High1True,Low2False High 2 True | True/False | True 2/1", host.Eval(Configuration));
+        }
+
+        private static string AccessRules()
+        {
+            ProjectInfo project = NewProject("Rules", 2, 4444);
+            project.AllowRead = SecurityAccessEnum.AuthenticatedUsers;
+            project.AllowDelete = SecurityAccessEnum.AuthorizedRoles;
+            ProjectInfoProvider.SetProjectInfo(project);
+            var group = new ProjectInfo { ProjectName = "Group", ProjectDisplayName = "Group", ProjectSiteID = 1, ProjectOwner = 4, ProjectGroupID = 7, ProjectAccess = 3333 };
+            ProjectInfoProvider.SetProjectInfo(group);
+
+            CurrentUserInfo visitor = User("public"), reader = User("reader"), editor = User("editor"), admin = User("administrator");
+            Func<ProjectInfo, string, CurrentUserInfo, string> allowed = (p, permission, user) => ProjectInfoProvider.IsAuthorizedPerProject(p.ProjectID, permission, user) ? "1" : "0";
+            string before = allowed(project, "AccessToProject", visitor) + allowed(project, "AccessToProject", reader) + allowed(project, "Delete", reader) + allowed(project, "Modify", editor) + allowed(project, "Modify", admin);
+
+            SqlHelperClass.ExecuteQuery("INSERT INTO CMS_Role (RoleName, SiteID) VALUES ('_authenticated_', 1)", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            ProjectRolePermissionInfoProvider.AddRelationship(project.ProjectID, Id("SELECT RoleID FROM CMS_Role WHERE RoleName = '_authenticated_'"), Id("SELECT PermissionID FROM CMS_Permission WHERE PermissionName = 'Delete'"));
+
+            return project.ProjectAccess + " " + before + " " + allowed(project, "Delete", reader) + allowed(project, "Delete", visitor) + " "
+                + group.TypeInfo.ObjectType + " " + allowed(group, "AccessToProject", reader) + allowed(group, "AccessToProject", editor) + " " + (ProjectInfoProvider.GetProjectInfo("Group", "Default", "NoSuchGroup") == null);
+        }
+
+
+        [Fact]
+        public void AccessDigitsGenericRolesAndGroupsDecideProjectPermissions()
+        {
+            Assert.Equal("1442 01001 10 pm.groupproject 10 True", SiteHost.Create().Eval(AccessRules));
         }
     }
 }
