@@ -480,6 +480,7 @@ namespace CMS.DataEngine
                 clone.SetValue(mInfo.TypeInfo.DisplayNameColumn, settings.DisplayName);
             }
             clone.mInfo.CallInsertAsClone(settings, result, mInfo);
+            settings.Translations.RegisterNewID(ObjectType, ObjectID, clone.ObjectID);
             clone.mInfo.CallInsertAsClonePostprocessing(settings, result, mInfo);
             if (result != null)
             {
@@ -538,10 +539,6 @@ namespace CMS.DataEngine
                     int value = CMS.GlobalHelper.ValidationHelper.GetInteger(GetValue(column), 0);
                     where += " AND [" + column + "]" + ((value > 0) ? " = " + value : " IS NULL");
                 }
-            }
-            if (mInfo.TypeInfo.TypeCondition != null)
-            {
-                where += " AND " + mInfo.TypeInfo.TypeCondition.GetWhereCondition();
             }
             var neighbours = new InfoObjectCollection(ObjectType) { WhereCondition = where, OrderBy = "[" + orderColumn + "]" + (up ? " DESC" : " ASC"), TopN = 1 };
             BaseInfo neighbour = neighbours.Cast<BaseInfo>().FirstOrDefault();

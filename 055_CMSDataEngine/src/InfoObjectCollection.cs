@@ -129,6 +129,12 @@ namespace CMS.DataEngine
             }
 
             var query = new DataQuery(typeInfo.ObjectClassName, "selectall").Where(WhereCondition).TopN(TopN);
+            TypeCondition typeCondition = ((ObjectTypeInfo)typeInfo).TypeCondition;
+            if (typeCondition != null)
+            {
+                // Only the rows of this type among the types sharing the class
+                query.Where(typeCondition.GetWhereCondition());
+            }
             string orderBy = OrderBy;
             if (string.IsNullOrWhiteSpace(orderBy) && SortNames && ItemsHaveNames)
             {

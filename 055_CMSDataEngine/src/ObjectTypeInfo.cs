@@ -101,23 +101,6 @@ namespace CMS.DataEngine
         public object Value { get; private set; }
 
         /// <summary>
-        /// True when the row (its column value) is of the type.
-        /// </summary>
-        public bool Matches(object columnValue)
-        {
-            bool isNull = (columnValue == null) || (columnValue == DBNull.Value);
-            switch (Convert.ToString(Value))
-            {
-                case "##NULL##":
-                    return isNull;
-                case "##NOTNULL##":
-                    return !isNull;
-                default:
-                    return !isNull && string.Equals(Convert.ToString(columnValue), Convert.ToString(Value), StringComparison.OrdinalIgnoreCase);
-            }
-        }
-
-        /// <summary>
         /// The condition as SQL.
         /// </summary>
         public string GetWhereCondition()
