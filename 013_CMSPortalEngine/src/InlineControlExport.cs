@@ -3,7 +3,9 @@ using System.Data;
 
 using CMS.Base;
 using CMS.CMSImportExport;
+using CMS.ImportExport;
 using CMS.DataEngine;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.IO;
 

@@ -2,7 +2,9 @@ using System;
 using System.Data;
 
 using CMS.CMSImportExport;
+using CMS.ImportExport;
 using CMS.DataEngine;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 using CMS.IO;
 

@@ -315,5 +315,14 @@ namespace CMS.PortalEngine
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Binds the inline control to the site (CMS_InlineControlSite).
+        /// </summary>
+        public static void AddInlineControlToSite(int controlId, int siteId)
+        {
+            ConnectionHelper.ExecuteQuery("cms.inlinecontrolsite.addtosite", new object[,] { { "@ControlID", controlId, null }, { "@SiteID", siteId, null } });
+        }
     }
 }

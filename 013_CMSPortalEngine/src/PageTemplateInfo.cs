@@ -3,7 +3,7 @@ namespace CMS.PortalEngine
     /// <summary>
     /// A page template a page is shown with (the CurrentTemplate macro source).
     /// </summary>
-    public class PageTemplateInfo
+    public partial class PageTemplateInfo
     {
         /// <summary>
         /// Code name of the template.

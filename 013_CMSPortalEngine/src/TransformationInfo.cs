@@ -82,5 +82,45 @@ namespace CMS.PortalEngine
             }
             set { SetValue("TransformationType", value.ToString()); }
         }
+
+
+        /// <summary>
+        /// ID of the transformation.
+        /// </summary>
+        public virtual int TransformationID
+        {
+            get { return GetIntegerValue("TransformationID", 0); }
+            set { SetValue("TransformationID", value); }
+        }
+
+
+        /// <summary>
+        /// User who checked the transformation out, 0 for none.
+        /// </summary>
+        public virtual int TransformationCheckedOutByUserID
+        {
+            get { return GetIntegerValue("TransformationCheckedOutByUserID", 0); }
+            set { SetValue("TransformationCheckedOutByUserID", (value > 0) ? (object)value : null); }
+        }
+
+
+        /// <summary>
+        /// File the checked-out transformation is edited in.
+        /// </summary>
+        public virtual string TransformationCheckedOutFilename
+        {
+            get { return GetStringValue("TransformationCheckedOutFilename", ""); }
+            set { SetValue("TransformationCheckedOutFilename", value); }
+        }
+
+
+        /// <summary>
+        /// Machine the transformation is checked out on.
+        /// </summary>
+        public virtual string TransformationCheckedOutMachineName
+        {
+            get { return GetStringValue("TransformationCheckedOutMachineName", ""); }
+            set { SetValue("TransformationCheckedOutMachineName", value); }
+        }
     }
 }

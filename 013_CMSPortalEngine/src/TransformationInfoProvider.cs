@@ -26,5 +26,14 @@ namespace CMS.PortalEngine
             }
             return ProviderObject.GetObjectQuery().WhereEquals("TransformationName", fullName.Substring(dot + 1)).WhereEquals("TransformationClassID", classes.Tables[0].Rows[0]["ClassID"]).TopN(1);
         }
+
+
+        /// <summary>
+        /// Inserts or updates the transformation.
+        /// </summary>
+        public static void SetTransformation(TransformationInfo transformation)
+        {
+            ProviderObject.SetInfo(transformation);
+        }
     }
 }

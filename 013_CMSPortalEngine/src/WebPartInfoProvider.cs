@@ -58,5 +58,23 @@ namespace CMS.PortalEngine
         {
             ProviderObject.SetInfo(category);
         }
+
+
+        /// <summary>
+        /// The category with the display name, or null.
+        /// </summary>
+        public static WebPartCategoryInfo GetWebPartCategoryInfo(string displayName)
+        {
+            return new ObjectQuery<WebPartCategoryInfo>().WhereEquals("CategoryDisplayName", displayName);
+        }
+
+
+        /// <summary>
+        /// True when a category with the display name exists.
+        /// </summary>
+        public static bool WebPartCategoryExists(string displayName)
+        {
+            return GetWebPartCategoryInfo(displayName) != null;
+        }
     }
 }

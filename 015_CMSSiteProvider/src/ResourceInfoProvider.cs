@@ -52,5 +52,14 @@ namespace CMS.SiteProvider
             object count = ConnectionHelper.GetConnection().ExecuteScalar("cms.resource.isonsite", new object[,] { { "@ResourceName", resourceName, null }, { "@SiteName", siteName, null } });
             return ValidationHelper.GetInteger(count, 0) > 0;
         }
+
+
+        /// <summary>
+        /// All resources (rows of CMS_Resource).
+        /// </summary>
+        public static DataSet GetAllResources()
+        {
+            return ConnectionHelper.ExecuteQuery("cms.resource.selectall", null);
+        }
     }
 }

@@ -129,5 +129,93 @@ namespace CMS.SiteProvider
                 mSiteDomainAliases = value;
             }
         }
+
+
+        /// <summary>
+        /// Display name of the site.
+        /// </summary>
+        public virtual string DisplayName
+        {
+            get { return GetStringValue("SiteDisplayName", ""); }
+            set { SetValue("SiteDisplayName", value); }
+        }
+
+
+        /// <summary>
+        /// Description of the site.
+        /// </summary>
+        public virtual string Description
+        {
+            get { return GetStringValue("SiteDescription", ""); }
+            set { SetValue("SiteDescription", value); }
+        }
+
+
+        /// <summary>
+        /// Status of the site (column SiteStatus: RUNNING or STOPPED).
+        /// </summary>
+        public virtual SiteStatusEnum Status
+        {
+            get { return (GetStringValue("SiteStatus", "") == "RUNNING") ? SiteStatusEnum.Running : SiteStatusEnum.Stopped; }
+            set { SetValue("SiteStatus", (value == SiteStatusEnum.Running) ? "RUNNING" : "STOPPED"); }
+        }
+
+
+        /// <summary>
+        /// ID of the site's default CSS stylesheet, 0 for none.
+        /// </summary>
+        public virtual int SiteDefaultStylesheetID
+        {
+            get { return GetIntegerValue("SiteDefaultStylesheetID", 0); }
+            set { SetValue("SiteDefaultStylesheetID", (value > 0) ? (object)value : null); }
+        }
+
+
+        /// <summary>
+        /// ID of the stylesheet of the site's editors, 0 for none.
+        /// </summary>
+        public virtual int SiteDefaultEditorStylesheet
+        {
+            get { return GetIntegerValue("SiteDefaultEditorStylesheet", 0); }
+            set { SetValue("SiteDefaultEditorStylesheet", (value > 0) ? (object)value : null); }
+        }
+
+
+        /// <summary>
+        /// ID of the site's default country, 0 for none.
+        /// </summary>
+        public virtual int SiteDefaultCountryID
+        {
+            get { return GetIntegerValue("SiteDefaultCountryID", 0); }
+            set { SetValue("SiteDefaultCountryID", (value > 0) ? (object)value : null); }
+        }
+    }
+}
+
+
+namespace CMS.SiteProvider
+{
+    /// <summary>
+    /// Status of a site.
+    /// </summary>
+    public enum SiteStatusEnum
+    {
+        /// <summary>The site is running.</summary>
+        Running = 0,
+
+        /// <summary>The site is stopped.</summary>
+        Stopped = 1
+    }
+
+
+    /// <summary>
+    /// Thrown when a site can't run because another running site has its domain.
+    /// </summary>
+    public class RunningSiteException : System.Exception
+    {
+        public RunningSiteException(string message)
+            : base(message)
+        {
+        }
     }
 }

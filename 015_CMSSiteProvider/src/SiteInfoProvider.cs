@@ -174,5 +174,59 @@ namespace CMS.SiteProvider
         {
             ProviderObject.ClearHashtables(logTasks);
         }
+
+
+        /// <summary>
+        /// All sites (rows of CMS_Site).
+        /// </summary>
+        public static DataSet GetAllSites()
+        {
+            return ConnectionHelper.ExecuteQuery("cms.site.selectall", null);
+        }
+
+
+        /// <summary>
+        /// Class names of the document types bound to the site (column ClassName).
+        /// </summary>
+        public static DataSet GetDocumentTypeClassPerSite(int siteId)
+        {
+            return ConnectionHelper.ExecuteQuery("cms.site.selectdocumenttypeclasses", new object[,] { { "@SiteID", siteId, null } });
+        }
+
+
+        /// <summary>
+        /// Starts the site; a running site with the same domain stops it with RunningSiteException.
+        /// </summary>
+        public static void RunSite(string siteName)
+        {
+            SiteInfo site = GetSiteInfo(siteName);
+            if (site == null)
+            {
+                return;
+            }
+            foreach (SiteInfo other in GetSites())
+            {
+                if ((other.SiteID != site.SiteID) && (other.Status == SiteStatusEnum.Running) && string.Equals(other.DomainName, site.DomainName, StringComparison.OrdinalIgnoreCase))
+                {
+                    throw new RunningSiteException(string.Format(ResHelper.GetString("Site.RunningSiteExists"), other.SiteName, site.DomainName));
+                }
+            }
+            site.Status = SiteStatusEnum.Running;
+            SetSiteInfo(site);
+        }
+
+
+        /// <summary>
+        /// Deletes the site with its settings keys, domain aliases, culture, class and user bindings.
+        /// </summary>
+        public static void DeleteSite(string siteName)
+        {
+            SiteInfo site = GetSiteInfo(siteName);
+            if (site != null)
+            {
+                ConnectionHelper.ExecuteQuery("cms.site.deletesitebindings", new object[,] { { "@SiteID", site.SiteID, null } });
+                ProviderObject.DeleteInfo(site);
+            }
+        }
     }
 }

@@ -516,5 +516,24 @@ namespace CMS.SiteProvider
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Creates the user from a row of CMS_User; the user's settings and sites are read on first use
+        /// (the tables given here are null).
+        /// </summary>
+        public UserInfo(DataRow dr, DataTable userSettings, DataTable userSites)
+            : this(dr)
+        {
+        }
+
+
+        /// <summary>
+        /// True for the anonymous user "public".
+        /// </summary>
+        public bool IsPublic()
+        {
+            return string.Equals(UserName, "public", StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

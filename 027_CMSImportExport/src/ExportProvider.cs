@@ -12,22 +12,27 @@ using System.Xml;
 using CMS.GlobalHelper;
 using CMS.DataEngine;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.SiteProvider;
 using CMS.SettingsProvider;
 using CMS.PortalEngine;
 using CMS.FileManager;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.WorkflowEngine;
 using CMS.Ecommerce;
-using CMS.DirectoryUtilities;
+using CMS.CMSEcommerce;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 using CMS.ZipUtilities;
+using UrlHelper = CMS.GlobalHelper.URLHelper;
+using CMS.FormEngine;
 
 namespace CMS.ImportExport
 {
     /// <summary>
     /// Export provider
     /// </summary>
-    public static class ExportProvider
+    public static partial class ExportProvider
     {
         #region "Constants"
 

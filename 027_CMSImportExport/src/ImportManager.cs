@@ -5,6 +5,7 @@ using CMS.CMSHelper;
 using CMS.DataEngine;
 using CMS.SiteProvider;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.SettingsProvider;
 using CMS.EventLog;
 

@@ -20,6 +20,12 @@ namespace CMS.ImportExport
         /// <summary>
         /// File containing global object
         /// </summary>
-        Global = 2
+        Global = 2,
+
+
+        /// <summary>
+        /// Objects of the type are left out of the import
+        /// </summary>
+        Exclude = 3
     }
 }

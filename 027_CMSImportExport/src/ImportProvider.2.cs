@@ -7,6 +7,7 @@ using System.Text;
 
 using CMS.EventLog;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.SiteProvider;
 using CMS.SettingsProvider;
 using CMS.GlobalHelper;
@@ -16,11 +17,14 @@ using CMS.EmailEngine;
 using CMS.PortalEngine;
 using CMS.FormEngine;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.Scheduler;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
 using CMS.FileManager;
 using CMS.WebFarmSync;
 using CMS.DataProviderSQL;
+using CultureInfoProvider = CMS.Localization.CultureInfoProvider;
 
 namespace CMS.ImportExport
 {

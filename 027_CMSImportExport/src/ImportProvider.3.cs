@@ -2,6 +2,7 @@ using System.Collections;
 
 using CMS.SiteProvider;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.WorkflowEngine;
 using CMS.DataEngine;
 using CMS.PortalEngine;
@@ -13,7 +14,9 @@ using CMS.EventLog;
 using CMS.CMSHelper;
 using CMS.GlobalHelper;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
 using CMS.Newsletter;
 using CMS.WebFarmSync;
 using CMS.EmailEngine;
@@ -22,6 +25,7 @@ using CMS.FileManager;
 using CMS.SettingsProvider;
 
 using CMS.DataProviderSQL;
+using CMS.FormEngine;
 
 namespace CMS.ImportExport
 {

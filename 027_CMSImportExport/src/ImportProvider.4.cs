@@ -18,6 +18,7 @@ using CMS.SettingsProvider;
 using CMS.ResourceManager;
 using CMS.SiteProvider;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.FileManager;
 using CMS.FormEngine;
 using CMS.GlobalHelper;
@@ -25,7 +26,9 @@ using CMS.CMSHelper;
 using CMS.LicenseProvider;
 using CMS.WorkflowEngine;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
 using CMS.Forums;
 
 namespace CMS.ImportExport

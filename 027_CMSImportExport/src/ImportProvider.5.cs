@@ -7,7 +7,8 @@ using System.Web.Caching;
 
 using CMS.SettingsProvider;
 using CMS.TreeEngine;
-using CMS.DirectoryUtilities;
+using CMS.DocumentEngine;
+using CMS.IO;
 using CMS.ZipUtilities;
 using CMS.SiteProvider;
 using CMS.CMSHelper;
@@ -19,10 +20,13 @@ using CMS.Newsletter;
 using CMS.Scheduler;
 using CMS.DataEngine;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.WebFarmSync;
 using CMS.EventLog;
 using CMS.Forums;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
+using CMS.Globalization;
 
 namespace CMS.ImportExport
 {

@@ -12,7 +12,10 @@ using CMS.ResourceManager;
 using CMS.SettingsProvider;
 using CMS.SiteProvider;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
+using DiscountCouponInfoProvider = CMS.CMSEcommerce.DiscountCouponInfoProvider;
 
 
 namespace CMS.ImportExport

@@ -7,10 +7,11 @@ using CMS.SettingsProvider;
 using CMS.SiteProvider;
 using CMS.GlobalHelper;
 using CMS.ZipUtilities;
-using CMS.DirectoryUtilities;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 using CMS.FileManager;
 using CMS.CMSHelper;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.PortalEngine;
 using CMS.DataEngine;
 using CMS.EmailEngine;
@@ -21,6 +22,11 @@ using CMS.Newsletter;
 using CMS.Scheduler;
 using CMS.WebFarmSync;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
+using CMS.Globalization;
+using DiscountCouponInfoProvider = CMS.CMSEcommerce.DiscountCouponInfoProvider;
+using EmailTemplateProvider = CMS.EmailEngine.EmailTemplateProvider;
+using UrlHelper = CMS.GlobalHelper.URLHelper;
 
 namespace CMS.ImportExport
 {

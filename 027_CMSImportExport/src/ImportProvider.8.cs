@@ -17,21 +17,24 @@ using CMS.CMSHelper;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.WorkflowEngine;
 using CMS.LicenseProvider;
 using CMS.SettingsProvider;
 using CMS.PortalEngine;
 using CMS.SiteProvider;
 using CMS.FormEngine;
-using CMS.DirectoryUtilities;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 using CMS.EventLog;
 using CMS.Scheduler;
 using CMS.EmailEngine;
 using CMS.Forums;
 using CMS.ResourceManager;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.WebFarmSync;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
 
 
 namespace CMS.ImportExport
@@ -102,16 +105,6 @@ namespace CMS.ImportExport
         /// tables.
         /// </summary>
         private static ArrayList proceededCssStyles = new ArrayList();
-
-        #endregion
-
-        #region "Delegates"
-
-        /// <summary>
-        /// Handler for progress log messages.
-        /// </summary>
-        /// <param name="message">Message</param>
-        public delegate void OnProgressLogEventHandler(string message);
 
         #endregion
 

@@ -17,8 +17,9 @@ using CMS.ResourceManager;
 using CMS.SettingsProvider;
 using CMS.SiteProvider;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.WorkflowEngine;
-using CMS.DirectoryUtilities;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 using CMS.WebFarmSync;
 using CMS.FormEngine;
 using CMS.Forums;
@@ -176,7 +177,7 @@ namespace CMS.ImportExport
                 SetPageTemplates(settings);
 
                 // Import document types
-                if (settings.ImportDocumentTypes != ImportDocumentTypesEnum.None)
+                if (settings.ImportDocumentTypes != ImportObjectTypeEnum.Exclude)
                 {
                     // A null second argument is passed here.
                     SetDocumentTypes(settings, null);

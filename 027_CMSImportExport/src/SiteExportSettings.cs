@@ -13,7 +13,7 @@ namespace CMS.ImportExport
     /// Site export settings.
     /// </summary>
     [Serializable]
-    public class SiteExportSettings
+    public partial class SiteExportSettings
     {
         #region "Public constants"
 

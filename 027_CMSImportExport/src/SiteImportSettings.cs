@@ -21,7 +21,7 @@ namespace CMS.ImportExport
     /// Site import settings: available commands, import state, ...
     /// </summary>
     [Serializable]
-    public class SiteImportSettings : ISerializable
+    public partial class SiteImportSettings : ISerializable
     {
         #region "Constants"
 

@@ -111,5 +111,17 @@ namespace CMS.LicenseProvider
         {
             return LicenseKeyInfoProvider.CheckServerCount(this, serverCount);
         }
+
+
+        /// <summary>
+        /// Creates the key record from the key text and its domain; the key is stored as given and
+        /// checked only when it is read for a licence check.
+        /// </summary>
+        public LicenseKeyInfo(string licenseKey, string domain)
+            : base(TYPEINFO)
+        {
+            LicenseKey = licenseKey;
+            LicenseDomain = domain;
+        }
     }
 }

@@ -115,5 +115,14 @@ namespace CMS.LicenseProvider
         {
             return false;
         }
+
+
+        /// <summary>
+        /// Inserts or updates the key record (the key text only).
+        /// </summary>
+        public static void SetLicenseKeyInfo(LicenseKeyInfo licenseKey)
+        {
+            ProviderObject.SetInfo(licenseKey);
+        }
     }
 }

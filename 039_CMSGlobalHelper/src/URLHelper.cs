@@ -356,5 +356,16 @@ namespace CMS.GlobalHelper
         {
             return CMS.SettingsProvider.SettingsKeyProvider.GetStringValue(siteName + ".CMSFriendlyURLExtension");
         }
+
+
+        /// <summary>
+        /// The physical path of a virtual path ("~/a/b.aspx"): the base path joined with the path's
+        /// parts, separated by the separator; a prefix, when given, replaces the base path.
+        /// </summary>
+        public static string CombinePath(string path, char separator, string basePath, string prefix)
+        {
+            string relative = path.TrimStart('~').Replace('/', separator).Replace('\\', separator).TrimStart(separator);
+            return (prefix ?? basePath).TrimEnd(separator, '/', '\\') + separator + relative;
+        }
     }
 }

@@ -45,6 +45,26 @@ namespace CMS.DataProviderSQL
         /// <summary>
         /// Select operation for version histories
         /// </summary>
-        SelectVersions = 8
+        SelectVersions = 8,
+
+        /// <summary>
+        /// The select query of one object (same as SelectQuery).
+        /// </summary>
+        Select = SelectQuery,
+
+        /// <summary>
+        /// Insert query (same as InsertQuery).
+        /// </summary>
+        Insert = InsertQuery,
+
+        /// <summary>
+        /// Update query (same as UpdateQuery).
+        /// </summary>
+        Update = UpdateQuery,
+
+        /// <summary>
+        /// Delete query (same as DeleteQuery).
+        /// </summary>
+        Delete = DeleteQuery
     }
 }

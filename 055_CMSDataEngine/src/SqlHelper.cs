@@ -29,5 +29,20 @@ namespace CMS.DataEngine
         /// True when the connection string of the database is set.
         /// </summary>
         public static bool IsDatabaseAvailable => ConnectionHelper.IsConnectionStringInitialized;
+
+
+        /// <summary>
+        /// The condition "column IN ('value', ...)" (NOT IN when negated; N'...' literals with
+        /// useUnicode); no values give a condition that matches nothing (everything when negated).
+        /// </summary>
+        public static string GetWhereCondition(string columnName, System.Collections.Generic.IEnumerable<string> values, bool useUnicode, bool negation)
+        {
+            string list = string.Join(",", System.Linq.Enumerable.Select(values, v => (useUnicode ? "N'" : "'") + EscapeQuotes(v) + "'"));
+            if (list == "")
+            {
+                return negation ? "1 = 1" : "1 = 0";
+            }
+            return columnName + (negation ? " NOT IN (" : " IN (") + list + ")";
+        }
     }
 }

@@ -45,12 +45,46 @@ namespace CMS.DocumentEngine
         public virtual string AttachmentMimeType => GetStringValue("AttachmentMimeType", "");
 
         /// <summary>The file's data.</summary>
-        public virtual byte[] AttachmentBinary => GetValue("AttachmentBinary") as byte[];
+        public virtual byte[] AttachmentBinary
+        {
+            get { return GetValue("AttachmentBinary") as byte[]; }
+            set { SetValue("AttachmentBinary", value); }
+        }
 
         /// <summary>GUID.</summary>
         public virtual Guid AttachmentGUID => GetGuidValue("AttachmentGUID", Guid.Empty);
 
         /// <summary>When the attachment was last changed.</summary>
         public virtual DateTime AttachmentLastModified => GetDateTimeValue("AttachmentLastModified", DateTime.MinValue);
+
+
+        /// <summary>
+        /// Creates an empty attachment to be filled from a package; it is saved through the default
+        /// connection, the one the import's connection also uses.
+        /// </summary>
+        public AttachmentInfo(GeneralConnection connection)
+            : this()
+        {
+        }
+
+
+        /// <summary>
+        /// ID of the attachment.
+        /// </summary>
+        public virtual int AttachmentID
+        {
+            get { return GetIntegerValue("AttachmentID", 0); }
+            set { SetValue("AttachmentID", value); }
+        }
+
+
+        /// <summary>
+        /// ID of the document the file is attached to.
+        /// </summary>
+        public virtual int AttachmentDocumentID
+        {
+            get { return GetIntegerValue("AttachmentDocumentID", 0); }
+            set { SetValue("AttachmentDocumentID", value); }
+        }
     }
 }

@@ -51,5 +51,47 @@ namespace CMS.DocumentEngine
 
             return guid;
         }
+
+
+        /// <summary>
+        /// Physical path of the web site the attachment files folders are under.
+        /// </summary>
+        public static string WebRootFullPath { get; set; }
+
+
+        /// <summary>
+        /// Folder of the site's attachment files: ~/&lt;site&gt;/files under the web root.
+        /// </summary>
+        public static string GetFilesFolderPath(string siteName)
+        {
+            return System.IO.Path.Combine(WebRootFullPath ?? HttpRuntime.AppDomainAppPath, siteName, "files");
+        }
+
+
+        /// <summary>
+        /// Path of an attachment file within the files folder: the GUID's first two characters as a folder.
+        /// </summary>
+        public static string GetFileRelativePath(string guid, string extension)
+        {
+            return guid.Substring(0, 2) + "\\" + guid + extension;
+        }
+
+
+        /// <summary>
+        /// Physical path of the site's attachment file.
+        /// </summary>
+        public static string GetFilePhysicalPath(string siteName, string guid, string extension)
+        {
+            return System.IO.Path.Combine(GetFilesFolderPath(siteName), GetFileRelativePath(guid, extension));
+        }
+
+
+        /// <summary>
+        /// Inserts or updates the attachment (stored in the database).
+        /// </summary>
+        public void SetAttachmentInfo(AttachmentInfo attachment)
+        {
+            attachment.Generalized.SetObject();
+        }
     }
 }

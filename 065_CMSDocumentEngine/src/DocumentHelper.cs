@@ -286,5 +286,82 @@ namespace CMS.DocumentEngine
         }
 
         #endregion
+
+
+        #region "Import"
+
+        /// <summary>
+        /// Inserts the document (its culture version and type data) as a new culture version of its
+        /// node (NodeID).
+        /// </summary>
+        public static void InsertNewCultureVersion(TreeNode node, TreeProvider tree)
+        {
+            node.TreeProvider = tree;
+            node.SetValue("DocumentNodeID", node.NodeID);
+            node.SetValue("DocumentModifiedWhen", DateTime.Now);
+            var e = new DocumentEventArgs { Node = node, TreeProvider = tree };
+            DocumentEvents.Insert.RaiseBefore(null, e);
+            if (IsCoupled(node))
+            {
+                node.SetValue("DocumentForeignKeyValue", Save(node, node.NodeClassName, tree.Connection, true));
+            }
+            node.DocumentID = Save(node, "cms.document", tree.Connection, true);
+            DocumentEvents.Insert.RaiseAfter(null, e);
+        }
+
+
+        /// <summary>
+        /// Creates the root document "/" (class CMS.Root, the site's default culture) of the site.
+        /// </summary>
+        public static TreeNode CreateSiteRoot(string siteName, TreeProvider tree)
+        {
+            DataRow cls = GetClass("cms.root", tree.Connection);
+            var node = new TreeNode("CMS.Root") { TreeProvider = tree };
+            node.NodeClassName = Convert.ToString(cls["ClassName"]);
+            node.SetValue("NodeClassID", cls["ClassID"]);
+            node.NodeSiteID = SiteInfoProvider.GetSiteID(siteName);
+            node.NodeAlias = "";
+            node.NodeAliasPath = "/";
+            node.SetValue("NodeName", "");
+            node.SetValue("NodeLevel", 0);
+            node.NodeGUID = Guid.NewGuid();
+            node.SetValue("DocumentName", "");
+            node.DocumentCulture = CultureHelper.GetDefaultCulture(siteName);
+            node.SetValue("DocumentModifiedWhen", DateTime.Now);
+            node.NodeID = Save(node, "cms.tree", tree.Connection, true);
+            node.SetValue("DocumentNodeID", node.NodeID);
+            node.DocumentID = Save(node, "cms.document", tree.Connection, true);
+            return node;
+        }
+
+
+        /// <summary>
+        /// Copies the values of the source document to the target: its culture version's (Document*)
+        /// columns and type data with copyDocumentData, its node's (Node*) columns with copyNodeData;
+        /// the target keeps its IDs.
+        /// </summary>
+        public static void CopyNodeData(TreeNode source, TreeNode target, bool copyNodeData, bool copyDocumentData, bool copyCoupledData, bool copyVersionedData, bool copyNonVersionedData)
+        {
+            foreach (string column in new System.Collections.ArrayList(source.DocumentContent.Keys))
+            {
+                bool nodeColumn = column.StartsWith("Node", StringComparison.OrdinalIgnoreCase);
+                bool keep = column.Equals("DocumentID", StringComparison.OrdinalIgnoreCase) || column.Equals("DocumentNodeID", StringComparison.OrdinalIgnoreCase);
+                if (!keep && (nodeColumn ? copyNodeData : (copyDocumentData || copyCoupledData)))
+                {
+                    target.SetValue(column, source.GetValue(column));
+                }
+            }
+        }
+
+
+        /// <summary>
+        /// Deletes all documents of the site: their attachments, culture versions and nodes.
+        /// </summary>
+        public static void DeleteSiteTree(string siteName, TreeProvider tree)
+        {
+            (tree.Connection ?? ConnectionHelper.GetConnection()).ExecuteQuery("cms.tree.deletesitetree", new object[,] { { "@SiteID", SiteInfoProvider.GetSiteID(siteName), null } });
+        }
+
+        #endregion
     }
 }

@@ -443,5 +443,37 @@ namespace CMS.DocumentEngine
             result.TreeProvider = provider;
             return result;
         }
+
+
+        #region "Import"
+
+        /// <summary>
+        /// Document read from a row of the joined data, of the class, for the provider.
+        /// </summary>
+        public TreeNode(DataRow dr, string className, TreeProvider provider)
+            : this(dr, provider)
+        {
+            NodeClassName = className;
+        }
+
+
+        /// <summary>
+        /// Inserts the document as a new node under the parent node (see DocumentHelper.InsertDocument).
+        /// </summary>
+        public void Insert(int parentNodeId)
+        {
+            DocumentHelper.InsertDocument(this, parentNodeId, TreeProvider);
+        }
+
+
+        /// <summary>
+        /// Inserts the document as a new culture version of its node (NodeID).
+        /// </summary>
+        public void InsertAsNewCultureVersion()
+        {
+            DocumentHelper.InsertNewCultureVersion(this, TreeProvider);
+        }
+
+        #endregion
     }
 }

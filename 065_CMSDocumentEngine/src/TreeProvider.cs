@@ -273,5 +273,23 @@ namespace CMS.DocumentEngine
         }
 
         #endregion
+
+
+        /// <summary>
+        /// The document at the alias path in the culture (ALL_CULTURES: any), null when there is none.
+        /// </summary>
+        public TreeNode SelectSingleNode(string siteName, string aliasPath, string cultureCode)
+        {
+            return SelectSingleNode(siteName, aliasPath, cultureCode, false, null, false);
+        }
+
+
+        /// <summary>
+        /// Creates the root document of the site (see DocumentHelper.CreateSiteRoot).
+        /// </summary>
+        public TreeNode CreateSiteRoot(string siteName)
+        {
+            return DocumentHelper.CreateSiteRoot(siteName, this);
+        }
     }
 }

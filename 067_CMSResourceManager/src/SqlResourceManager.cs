@@ -26,6 +26,37 @@ namespace CMS.ResourceManager
 
         /// <summary>Text of the translation.</summary>
         public string TranslationText { get; set; }
+
+
+        /// <summary>
+        /// Creates an empty string.
+        /// </summary>
+        public ResourceStringInfo()
+        {
+        }
+
+
+        /// <summary>
+        /// Creates the string from a row with its key, culture code and translation (a package row).
+        /// </summary>
+        public ResourceStringInfo(DataRow dr)
+        {
+            StringID = ValidationHelper.GetInteger(DataHelper.GetDataRowValue(dr, "StringID"), 0);
+            StringKey = ValidationHelper.GetString(DataHelper.GetDataRowValue(dr, "StringKey"), "");
+            StringIsCustom = ValidationHelper.GetBoolean(DataHelper.GetDataRowValue(dr, "StringIsCustom"), false);
+            UICultureCode = ValidationHelper.GetString(DataHelper.GetDataRowValue(dr, "UICultureCode"), "");
+            TranslationText = ValidationHelper.GetString(DataHelper.GetDataRowValue(dr, "TranslationText"), "");
+        }
+
+
+        /// <summary>
+        /// ID of the string (same as StringID).
+        /// </summary>
+        public int StringId
+        {
+            get { return StringID; }
+            set { StringID = value; }
+        }
     }
 
 
@@ -107,6 +138,34 @@ namespace CMS.ResourceManager
         {
             DataSet ds = SqlHelperClass.ExecuteQuery(sql, parameters, QueryTypeEnum.SQLQuery);
             return DataHelper.DataSourceIsEmpty(ds) ? null : ds.Tables[0].Rows[0][0];
+        }
+
+
+        /// <summary>
+        /// The translation of the key into the UI culture stored in the database, or null (no fallback).
+        /// </summary>
+        public static string GetStringStrictly(string stringKey, string cultureCode)
+        {
+            ResourceStringInfo info = GetResourceStringInfo(stringKey, cultureCode);
+            return (info == null) ? null : info.TranslationText;
+        }
+
+
+        /// <summary>
+        /// The string with the key and its translation into the UI culture, or null when it has none.
+        /// </summary>
+        public static ResourceStringInfo GetResourceStringInfo(string stringKey, string cultureCode)
+        {
+            DataSet ds = SqlHelperClass.ExecuteQuery("SELECT S.StringID FROM CMS_ResourceString S JOIN CMS_ResourceTranslation T ON T.TranslationStringID = S.StringID JOIN CMS_UICulture C ON C.UICultureID = T.TranslationUICultureID WHERE S.StringKey = @StringKey AND C.UICultureCode = @CultureCode",
+                new object[,] { { "@StringKey", stringKey, null }, { "@CultureCode", cultureCode, null } }, QueryTypeEnum.SQLQuery);
+            if (DataHelper.DataSourceIsEmpty(ds))
+            {
+                return null;
+            }
+            ResourceStringInfo info = GetResourceStringInfo(ValidationHelper.GetInteger(ds.Tables[0].Rows[0][0], 0));
+            return new ResourceStringInfo { StringID = info.StringID, StringKey = info.StringKey, StringIsCustom = info.StringIsCustom, UICultureCode = cultureCode,
+                TranslationText = ValidationHelper.GetString(Scalar("SELECT T.TranslationText FROM CMS_ResourceTranslation T JOIN CMS_UICulture C ON C.UICultureID = T.TranslationUICultureID WHERE T.TranslationStringID = @StringID AND C.UICultureCode = @CultureCode",
+                    new object[,] { { "@StringID", info.StringID, null }, { "@CultureCode", cultureCode, null } }), "") };
         }
     }
 }

@@ -37,6 +37,16 @@ namespace CMS.ResourceManager
 
         /// <summary>Culture code (en-US).</summary>
         public virtual string UICultureCode => GetStringValue("UICultureCode", "");
+
+
+        /// <summary>
+        /// ID of the UI culture.
+        /// </summary>
+        public virtual int UICultureID
+        {
+            get { return GetIntegerValue("UICultureID", 0); }
+            set { SetValue("UICultureID", value); }
+        }
     }
 
 
@@ -51,6 +61,15 @@ namespace CMS.ResourceManager
         public static UICultureInfo GetUICultureInfo(string cultureCode)
         {
             return ProviderObject.GetInfoByCodeName(cultureCode);
+        }
+
+
+        /// <summary>
+        /// Inserts or updates the UI culture.
+        /// </summary>
+        public static void SetUICultureInfo(UICultureInfo culture)
+        {
+            ProviderObject.SetInfo(culture);
         }
     }
 }

@@ -55,5 +55,14 @@ namespace CMS.Localization
         {
             return ProviderObject.GetInfoByCodeName(cultureCode);
         }
+
+
+        /// <summary>
+        /// Makes the culture available on the site (CMS_SiteCulture, once).
+        /// </summary>
+        public static void AddCultureToSite(string cultureCode, string siteName)
+        {
+            ConnectionHelper.ExecuteQuery("cms.culture.addculturetosite", new object[,] { { "@CultureCode", cultureCode, null }, { "@SiteName", siteName, null } });
+        }
     }
 }

@@ -23,5 +23,23 @@ namespace CMS.Globalization
         {
             return ProviderObject.GetInfoById(countryId);
         }
+
+
+        /// <summary>
+        /// The country with the code name, or null.
+        /// </summary>
+        public static CountryInfo GetCountryInfo(string countryName)
+        {
+            return ProviderObject.GetInfoByCodeName(countryName);
+        }
+
+
+        /// <summary>
+        /// Inserts or updates the country.
+        /// </summary>
+        public static void SetCountryInfo(CountryInfo country)
+        {
+            ProviderObject.SetInfo(country);
+        }
     }
 }

@@ -23,5 +23,23 @@ namespace CMS.Globalization
         {
             return ProviderObject.GetInfoById(stateId);
         }
+
+
+        /// <summary>
+        /// The state with the code name, or null.
+        /// </summary>
+        public static StateInfo GetStateInfo(string stateName)
+        {
+            return ProviderObject.GetInfoByCodeName(stateName);
+        }
+
+
+        /// <summary>
+        /// Inserts or updates the state.
+        /// </summary>
+        public static void SetStateInfo(StateInfo state)
+        {
+            ProviderObject.SetInfo(state);
+        }
     }
 }

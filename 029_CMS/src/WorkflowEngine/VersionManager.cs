@@ -1,5 +1,7 @@
 using CMS.DocumentEngine;
 
+using CMS.DataEngine;
+
 namespace CMS.WorkflowEngine
 {
     /// <summary>
@@ -20,6 +22,15 @@ namespace CMS.WorkflowEngine
         public static VersionManager GetInstance(TreeProvider tree)
         {
             return new VersionManager { TreeProvider = tree };
+        }
+
+
+        /// <summary>
+        /// Links the attachment history record to the document version (CMS_VersionAttachment).
+        /// </summary>
+        public static void AddAttachmentToVersion(int versionHistoryId, int attachmentHistoryId, GeneralConnection connection)
+        {
+            connection.ExecuteQuery("cms.versionattachment.addtoversion", new object[,] { { "@VersionHistoryID", versionHistoryId, null }, { "@AttachmentHistoryID", attachmentHistoryId, null } });
         }
     }
 }

@@ -6,7 +6,7 @@ namespace CMS.WorkflowEngine
     /// Workflow of documents: the steps of its ID (CMS_WorkflowStep.StepWorkflowID). Workflows keep no settings of their
     /// own here: changes are not published automatically and check-in/check-out is the site's setting.
     /// </summary>
-    public class WorkflowInfo
+    public partial class WorkflowInfo
     {
         /// <summary>Workflow ID.</summary>
         public int WorkflowID { get; set; }

@@ -40,6 +40,10 @@ namespace CMS.SettingsProvider
             {
                 return GetString("ClassName");
             }
+            set
+            {
+                mDataRow["ClassName"] = value;
+            }
         }
 
 
@@ -51,6 +55,10 @@ namespace CMS.SettingsProvider
             get
             {
                 return GetString("ClassTableName");
+            }
+            set
+            {
+                mDataRow["ClassTableName"] = value;
             }
         }
 
@@ -89,6 +97,34 @@ namespace CMS.SettingsProvider
                 return GetString("ClassSearchCreationDateColumn");
             }
         }
+
+
+        /// <summary>
+        /// The row of CMS_Class the class wraps.
+        /// </summary>
+        public DataRow DataRow => mDataRow;
+
+
+        /// <summary>
+        /// ID of the class (0 for a new one).
+        /// </summary>
+        public int ClassID
+        {
+            get
+            {
+                return mDataRow.Table.Columns.Contains("ClassID") ? ValidationHelper.GetInteger(mDataRow["ClassID"], 0) : 0;
+            }
+            set
+            {
+                DataHelper.SetDataRowValue(mDataRow, "ClassID", value);
+            }
+        }
+
+
+        /// <summary>
+        /// True when the class has its own table coupled with the document (column ClassIsCoupledClass).
+        /// </summary>
+        public bool ClassIsCoupledClass => ValidationHelper.GetBoolean(GetString("ClassIsCoupledClass"), false);
     }
 
 

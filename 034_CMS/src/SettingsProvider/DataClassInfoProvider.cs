@@ -1,6 +1,7 @@
 using System.Data;
 
 using CMS.DataEngine;
+using CMS.GlobalHelper;
 
 namespace CMS.SettingsProvider
 {
@@ -69,6 +70,65 @@ namespace CMS.SettingsProvider
         public static DataSet GetAllDataClass()
         {
             return ConnectionHelper.GetConnection().ExecuteQuery("cms.class.selectall", null);
+        }
+
+
+        /// <summary>
+        /// Inserts the class (ClassID 0) or updates it; only the columns of CMS_Class are saved.
+        /// </summary>
+        public static void SetDataClass(DataClassInfo classInfo)
+        {
+            var dc = new DataClass("cms.class");
+            foreach (DataColumn column in classInfo.DataRow.Table.Columns)
+            {
+                dc.SetValue(column.ColumnName, classInfo.DataRow[column]);
+            }
+            if (classInfo.ClassID > 0)
+            {
+                dc.Update();
+            }
+            else
+            {
+                dc.Insert();
+                classInfo.ClassID = ValidationHelper.GetInteger(dc.GetValue("ClassID"), 0);
+            }
+        }
+
+
+        /// <summary>
+        /// Code name of the class with the ID, null when there is none.
+        /// </summary>
+        public static string GetClassName(int classId)
+        {
+            DataClassInfo dci = GetDataClass(classId);
+            return (dci == null) ? null : dci.ClassName;
+        }
+
+
+        /// <summary>
+        /// Binds the class to the site (CMS_ClassSite).
+        /// </summary>
+        public static void AddClassToSite(int classId, int siteId)
+        {
+            ConnectionHelper.ExecuteQuery("cms.classsite.addclasstosite", new object[,] { { "@ClassID", classId, null }, { "@SiteID", siteId, null } });
+        }
+
+
+        /// <summary>
+        /// Allows documents of the child class under documents of the parent class (CMS_AllowedChildClasses).
+        /// </summary>
+        public static void AllowChildClass(int parentClassId, int childClassId)
+        {
+            ConnectionHelper.ExecuteQuery("cms.allowedchildclass.allowchildclass", new object[,] { { "@ParentClassID", parentClassId, null }, { "@ChildClassID", childClassId, null } });
+        }
+
+
+        /// <summary>
+        /// Names of the classes bound to the site (column ClassName).
+        /// </summary>
+        public static DataSet GetClassNamesOnSite(int siteId)
+        {
+            return ConnectionHelper.ExecuteQuery("cms.site.selectdocumenttypeclasses", new object[,] { { "@SiteID", siteId, null } });
         }
     }
 }

@@ -98,5 +98,15 @@ namespace CMS.SettingsProvider
                 SetValue("SiteID", (value > 0) ? (object)value : null);
             }
         }
+
+
+        /// <summary>
+        /// ID of the key's settings category, 0 for none.
+        /// </summary>
+        public virtual int KeyCategoryID
+        {
+            get { return GetIntegerValue("KeyCategoryID", 0); }
+            set { SetValue("KeyCategoryID", (value > 0) ? (object)value : null); }
+        }
     }
 }

@@ -154,5 +154,35 @@ namespace CMS.SettingsProvider
                 keyInfo.Insert();
             }
         }
+
+
+        /// <summary>
+        /// ID of the settings category with the display name (CMS_SettingsCategory), 0 for none.
+        /// </summary>
+        public static int GetSettingsCategoryId(string displayName)
+        {
+            DataSet ds = ConnectionHelper.ExecuteQuery("cms.settingscategory.selectall", new object[,] { { "@Name", displayName, null } }, "CategoryDisplayName = @Name");
+            return (ds.Tables[0].Rows.Count == 0) ? 0 : ValidationHelper.GetInteger(ds.Tables[0].Rows[0]["CategoryID"], 0);
+        }
+
+
+        /// <summary>
+        /// True when a settings category with the display name exists.
+        /// </summary>
+        public static bool SettingsCategoryExists(string displayName)
+        {
+            return GetSettingsCategoryId(displayName) > 0;
+        }
+
+
+        /// <summary>
+        /// Adds the settings category with the display name.
+        /// </summary>
+        public static void AddSettingsCategory(string displayName)
+        {
+            var dc = new DataClass("cms.settingscategory");
+            dc.SetValue("CategoryDisplayName", displayName);
+            dc.Insert();
+        }
     }
 }

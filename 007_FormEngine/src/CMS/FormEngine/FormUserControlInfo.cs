@@ -105,6 +105,16 @@ namespace CMS.FormEngine
             : base(TYPEINFO, dr)
         {
         }
+
+
+        /// <summary>
+        /// File of the control (relative path of its .ascx).
+        /// </summary>
+        public virtual string UserControlFileName
+        {
+            get { return GetStringValue("UserControlFileName", ""); }
+            set { SetValue("UserControlFileName", value); }
+        }
     }
 
 
@@ -137,6 +147,15 @@ namespace CMS.FormEngine
         public static void SetFormUserControlInfo(FormUserControlInfo formControl)
         {
             ProviderObject.SetInfo(formControl);
+        }
+
+
+        /// <summary>
+        /// The control with the code name, or null.
+        /// </summary>
+        public static FormUserControlInfo GetFormUserControlInfo(string codeName)
+        {
+            return ProviderObject.GetInfoByCodeName(codeName);
         }
     }
 }

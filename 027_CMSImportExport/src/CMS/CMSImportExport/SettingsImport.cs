@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using CMS.Base;
 using CMS.DataEngine;
+using CMS.GlobalHelper;
 using CMS.Helpers;
 
 namespace CMS.CMSImportExport

@@ -32,5 +32,52 @@ namespace CMS.Synchronization
             : base(TYPEINFO)
         {
         }
+
+
+        /// <summary>
+        /// Creates the server from a row of its table.
+        /// </summary>
+        public ServerInfo(System.Data.DataRow dr)
+            : base(TYPEINFO, dr)
+        {
+        }
+
+
+        /// <summary>
+        /// ID of the server.
+        /// </summary>
+        public virtual int ServerID
+        {
+            get { return GetIntegerValue("ServerID", 0); }
+            set { SetValue("ServerID", value); }
+        }
+
+
+        /// <summary>
+        /// ID of the site the server belongs to.
+        /// </summary>
+        public virtual int ServerSiteID
+        {
+            get { return GetIntegerValue("ServerSiteID", 0); }
+            set { SetValue("ServerSiteID", value); }
+        }
+    }
+}
+
+
+namespace CMS.Synchronization
+{
+    /// <summary>
+    /// Saves the staging target servers.
+    /// </summary>
+    public static class ServerInfoProvider
+    {
+        /// <summary>
+        /// Inserts or updates the server.
+        /// </summary>
+        public static void SetServerInfo(ServerInfo server)
+        {
+            server.Generalized.SetObject();
+        }
     }
 }
