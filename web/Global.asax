@@ -8,6 +8,7 @@
     {
         CMS.Core.ModuleEntryManager.Init();
         CMS.CMSHelper.HandlerCompatibility.Init();
+        CMS.CMSImportExport.ImportExportEvents.Init();
         if (CMS.SettingsProvider.SettingsKeyProvider.UsingVirtualPathProvider)
         {
             CMS.VirtualPathHelper.VirtualPathHelper.RegisterVirtualPathProvider();

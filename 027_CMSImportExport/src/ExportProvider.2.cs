@@ -1,7 +1,10 @@
 using System;
+using System.Data;
 using System.IO;
 
+using CMS.CMSImportExport;
 using CMS.GlobalHelper;
+using CMS.PortalEngine;
 
 using DirectoryHelper = CMS.IO.DirectoryHelper;
 
@@ -12,6 +15,22 @@ namespace CMS.ImportExport
     /// </summary>
     public static partial class ExportProvider
     {
+        /// <summary>
+        /// Raises ExportObjects for the inline controls of the exported site (their table named
+        /// CMS_InlineControl), so the handlers add the controls' files to the package.
+        /// </summary>
+        private static void ExportInlineControlObjects(SiteExportSettings settings)
+        {
+            if (settings.SiteId > 0)
+            {
+                DataSet ds = InlineControlInfoProvider.GetInlineControlsForSite(settings.SiteId);
+                ds.Tables[0].TableName = "CMS_InlineControl";
+                var e = new ExportEventArgs { Settings = settings, ObjectType = InlineControlInfo.OBJECT_TYPE, Data = ds };
+                ImportExportEvents.ExportObjects.StartEvent(e).FinishEvent();
+            }
+        }
+
+
         /// <summary>
         /// Logs the progress message to the export state.
         /// </summary>
@@ -31,7 +50,7 @@ namespace CMS.ImportExport
 
 
         /// <summary>
-        /// Copies the source file to the target (the package) with the export extension, creating its folder.
+        /// Copies the source file to the target (the package, where the export extension is added), creating its folder.
         /// </summary>
         /// <param name="sourcePath">Source file</param>
         /// <param name="targetPath">Target file in the package</param>
@@ -41,7 +60,7 @@ namespace CMS.ImportExport
             if (File.Exists(sourcePath))
             {
                 DirectoryHelper.EnsureDiskPath(targetPath, websitePath);
-                File.Copy(sourcePath, targetPath + EXPORT_EXTENSION, true);
+                File.Copy(sourcePath, targetPath, true);
             }
         }
     }

@@ -88,6 +88,7 @@ namespace CMS.ImportExport
             }
             CopyFormUserControls(settings, template);
             CopyInlineControls(settings, template);
+            ExportInlineControlObjects(settings);
             CopySkinFolders(settings, template);
             CopyAppCodeSiteFolder(settings, template);
             CopyAppCodeGlobalFolder(settings, template);
@@ -240,7 +241,7 @@ namespace CMS.ImportExport
                 {
                     // This keeps only the last path segment. For example, "C:\Export\tmp\Data"
                     // becomes "Data".
-                    zip.AddDirectory(dir.Substring(dir.LastIndexOf('\\') + 1));
+                    zip.AddDirectory(dir.Substring(dir.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                 }
 
                 zip.Save();
@@ -1787,9 +1788,9 @@ namespace CMS.ImportExport
                     Regex r = new Regex(pattern);
                     if (r.IsMatch(file.ToString()))
                     {
-                        file.CopyTo(targetPath + @"\" + file, true);
+                        file.CopyTo(targetPath + @"\" + file.Name, true);
                         // Unset read-only attribute for the newly created file
-                        UnsetReadonlyAttribute(targetPath + @"\" + file);
+                        UnsetReadonlyAttribute(targetPath + @"\" + file.Name);
                     }
                 }
             }
@@ -1823,9 +1824,9 @@ namespace CMS.ImportExport
 
                 foreach (FileInfo file in source.GetFiles())
                 {
-                    file.CopyTo(targetPath + @"\" + file, true);
+                    file.CopyTo(targetPath + @"\" + file.Name, true);
                     // Unset read-only attribute for the newly created file
-                    UnsetReadonlyAttribute(targetPath + @"\" + file);
+                    UnsetReadonlyAttribute(targetPath + @"\" + file.Name);
                 }
             }
         }
@@ -1848,7 +1849,7 @@ namespace CMS.ImportExport
 
                 foreach (FileInfo file in source.GetFiles())
                 {
-                    UnsetReadonlyAttribute(folder + @"\" + file);
+                    UnsetReadonlyAttribute(folder + @"\" + file.Name);
                 }
             }
         }

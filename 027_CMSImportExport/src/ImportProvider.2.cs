@@ -614,6 +614,7 @@ namespace CMS.ImportExport
 
             // Get the data from the XML file
             ds = GetDataSetFromXml(settings, "settings.xml.export", "keys");
+            GetImportData(settings, SettingsKeyInfo.TYPEINFO.ObjectType, ds);
             if (ds != null)
             {
                 UpdateLog(settings, "Importing site setting keys", false);

@@ -153,6 +153,7 @@ namespace CMS.ImportExport
                         throw new Exception(ex.Message, ex);
                     }
                 }
+                ImportObjectType(settings, InlineControlInfo.OBJECT_TYPE, ds);
             }
 
             EndAction(settings);

@@ -188,7 +188,7 @@ namespace CMS.ImportExport
                     for (int i = 0; i < directories.Length; i++)
                     {
                         // Keeps only the last path segment, the name after the final backslash.
-                        temp = directories[i].Substring(directories[i].LastIndexOf("\\") + 1);
+                        temp = directories[i].Substring(directories[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                         // Skip temporary directory
                         if (temp != TMP_PATH)
@@ -204,7 +204,7 @@ namespace CMS.ImportExport
                     {
                         // Zip files are listed by file name with the extension, for example
                         // "site.zip". Folders are listed by bare name.
-                        array.Add(files[i].Substring(files[i].LastIndexOf("\\") + 1));
+                        array.Add(files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar) + 1));
                     }
 
                     return array.ToArray();

@@ -5,6 +5,7 @@ using System.IO;
 using System.IO.Compression;
 
 using CMS.CMSEcommerce;
+using CMS.CMSImportExport;
 using CMS.DataEngine;
 using CMS.Ecommerce;
 using CMS.GlobalHelper;
@@ -125,6 +126,35 @@ namespace CMS.ImportExport
                 }
             }
             sourceFiles.Clear();
+        }
+
+
+        /// <summary>
+        /// Raises GetImportData for the package data of the object type (its table named after the
+        /// type's class: cms.settingskey is CMS_SettingsKey), so the handlers change them before the import.
+        /// </summary>
+        private static void GetImportData(SiteImportSettings settings, string objectType, DataSet ds)
+        {
+            if (ds != null)
+            {
+                ds.Tables[0].TableName = ModuleManager.GetReadOnlyObject(objectType).TypeInfo.ObjectClassName.Replace('.', '_');
+                ImportExportEvents.GetImportData.StartEvent(new ImportGetDataEventArgs { Settings = settings, ObjectType = objectType, Data = ds }).FinishEvent();
+            }
+        }
+
+
+        /// <summary>
+        /// Raises ImportObjectType after the site's objects of the type are imported (their table named
+        /// after the type's class), then copies the files the handlers queued.
+        /// </summary>
+        private static void ImportObjectType(SiteImportSettings settings, string objectType, DataSet ds)
+        {
+            if (ds != null)
+            {
+                ds.Tables[0].TableName = ModuleManager.GetReadOnlyObject(objectType).TypeInfo.ObjectClassName.Replace('.', '_');
+                ImportExportEvents.ImportObjectType.RaiseAfter(null, new ImportDataEventArgs { Settings = settings, ObjectType = objectType, Data = ds, SiteObjects = true });
+                CopySourceFiles();
+            }
         }
 
 

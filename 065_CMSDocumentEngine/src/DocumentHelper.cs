@@ -311,7 +311,7 @@ namespace CMS.DocumentEngine
 
 
         /// <summary>
-        /// Creates the root document "/" (class CMS.Root, the site's default culture) of the site.
+        /// Creates the root document "/" (class CMS.Root, the site's default culture, parent 0) of the site.
         /// </summary>
         public static TreeNode CreateSiteRoot(string siteName, TreeProvider tree)
         {
@@ -320,6 +320,7 @@ namespace CMS.DocumentEngine
             node.NodeClassName = Convert.ToString(cls["ClassName"]);
             node.SetValue("NodeClassID", cls["ClassID"]);
             node.NodeSiteID = SiteInfoProvider.GetSiteID(siteName);
+            node.NodeParentID = 0;
             node.NodeAlias = "";
             node.NodeAliasPath = "/";
             node.SetValue("NodeName", "");
@@ -359,7 +360,7 @@ namespace CMS.DocumentEngine
         /// </summary>
         public static void DeleteSiteTree(string siteName, TreeProvider tree)
         {
-            (tree.Connection ?? ConnectionHelper.GetConnection()).ExecuteQuery("cms.tree.deletesitetree", new object[,] { { "@SiteID", SiteInfoProvider.GetSiteID(siteName), null } });
+            ConnectionHelper.ExecuteQuery("cms.tree.deletesitetree", new object[,] { { "@SiteID", SiteInfoProvider.GetSiteID(siteName), null } });
         }
 
         #endregion

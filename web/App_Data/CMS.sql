@@ -1478,3 +1478,309 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.S
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.selectshippingpayments', N'SELECT * FROM COM_PaymentOption WHERE PaymentOptionID IN (SELECT PaymentOptionID FROM COM_PaymentShipping WHERE ShippingOptionID = @ShippingID) AND (##WHERE##) ORDER BY ##ORDERBY##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selectrelatedproductsbybuy', N'SELECT * FROM COM_SKU WHERE SKUID <> @SKUID AND SKUID IN (SELECT I.OrderItemSKUID FROM COM_OrderItem I JOIN COM_Order O ON O.OrderID = I.OrderItemOrderID WHERE O.OrderSiteID = @SiteID AND I.OrderItemOrderID IN (SELECT OrderItemOrderID FROM COM_OrderItem WHERE OrderItemSKUID = @SKUID))');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.SelectTopNProductsBySales', N'SELECT ##TOPN## COM_SKU.SKUID, COM_SKU.SKUName, SUM(I.OrderItemUnitCount) AS SKUSold FROM COM_OrderItem I JOIN COM_Order O ON O.OrderID = I.OrderItemOrderID JOIN COM_SKU ON COM_SKU.SKUID = I.OrderItemSKUID WHERE O.OrderSiteID = @SiteID AND (##WHERE##) GROUP BY COM_SKU.SKUID, COM_SKU.SKUName ORDER BY SUM(I.OrderItemUnitCount) DESC');
+
+-- Import and export (issue 21, 027): site columns, settings categories, class-site bindings,
+-- portal objects, workflows, forums, forms, relationship names and the history tables the export
+-- and import read; the export queries of ExportSchema (@SiteID, ##WHERE##); the bindings the
+-- import adds.
+ALTER TABLE CMS_Site ADD SiteDisplayName nvarchar(200) NULL;
+ALTER TABLE CMS_Site ADD SiteDescription nvarchar(4000) NULL;
+ALTER TABLE CMS_Site ADD SiteStatus nvarchar(20) NULL;
+ALTER TABLE CMS_Site ADD SiteDefaultStylesheetID int NULL;
+ALTER TABLE CMS_Site ADD SiteDefaultEditorStylesheet int NULL;
+ALTER TABLE CMS_Site ADD SiteDefaultCountryID int NULL;
+UPDATE CMS_Site SET SiteDisplayName = SiteName, SiteStatus = N'RUNNING';
+UPDATE CMS_Tree SET NodeParentID = 0 WHERE NodeLevel = 0;
+ALTER TABLE CMS_SettingsKey ADD KeyCategoryID int NULL;
+ALTER TABLE CMS_Query ADD ClassID int NULL;
+ALTER TABLE CMS_Class ADD ClassShowAsSystemTable bit NULL;
+CREATE TABLE CMS_SettingsCategory (
+    CategoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CategoryDisplayName nvarchar(200) NOT NULL,
+    CategoryName nvarchar(200) NULL
+);
+INSERT INTO CMS_SettingsCategory (CategoryDisplayName, CategoryName) VALUES (N'General', N'CMS.General');
+UPDATE CMS_SettingsKey SET KeyCategoryID = 1;
+CREATE TABLE CMS_ClassSite (
+    ClassID int NOT NULL,
+    SiteID int NOT NULL
+);
+CREATE TABLE CMS_AllowedChildClasses (
+    ParentClassID int NOT NULL,
+    ChildClassID int NOT NULL
+);
+CREATE TABLE CMS_PageTemplate (
+    PageTemplateID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    PageTemplateCodeName nvarchar(100) NOT NULL,
+    PageTemplateDisplayName nvarchar(200) NULL,
+    PageTemplateIsPortal bit NULL,
+    PageTemplateIsReusable bit NULL,
+    PageTemplateFile nvarchar(400) NULL,
+    PageTemplateCategoryID int NULL,
+    PageTemplateLayoutID int NULL,
+    PageTemplateWebParts nvarchar(4000) NULL,
+    PageTemplateLayoutCheckedOutByUserID int NULL,
+    PageTemplateLayoutCheckedOutFileName nvarchar(450) NULL,
+    PageTemplateLayoutCheckedOutMachineName nvarchar(50) NULL
+);
+CREATE TABLE CMS_PageTemplateSite (
+    PageTemplateID int NOT NULL,
+    SiteID int NOT NULL
+);
+CREATE TABLE CMS_PageTemplateCategory (
+    CategoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    CategoryName nvarchar(200) NULL,
+    CategoryDisplayName nvarchar(200) NOT NULL,
+    CategoryParentID int NULL
+);
+CREATE TABLE CMS_Layout (
+    LayoutID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    LayoutCodeName nvarchar(100) NOT NULL,
+    LayoutDisplayName nvarchar(200) NULL,
+    LayoutCode nvarchar(4000) NULL,
+    LayoutCheckedOutByUserID int NULL,
+    LayoutCheckedOutFilename nvarchar(450) NULL,
+    LayoutCheckedOutMachineName nvarchar(50) NULL
+);
+CREATE TABLE CMS_ACL (
+    ACLID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ACLInheritedACLs nvarchar(4000) NULL,
+    ACLSiteID int NULL
+);
+CREATE TABLE CMS_ACLItem (
+    ACLItemID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ACLID int NOT NULL,
+    UserID int NULL,
+    RoleID int NULL,
+    Allowed int NOT NULL,
+    Denied int NOT NULL
+);
+CREATE TABLE CMS_Workflow (
+    WorkflowID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    WorkflowName nvarchar(450) NOT NULL,
+    WorkflowDisplayName nvarchar(450) NULL
+);
+CREATE TABLE CMS_WorkflowScope (
+    ScopeID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ScopeStartingPath nvarchar(450) NOT NULL,
+    ScopeWorkflowID int NOT NULL,
+    ScopeClassID int NULL,
+    ScopeSiteID int NOT NULL
+);
+CREATE TABLE CMS_WorkflowStepRoles (
+    WorkflowStepRoleID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StepID int NOT NULL,
+    RoleID int NOT NULL
+);
+CREATE TABLE CMS_VersionHistory (
+    VersionHistoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    NodeSiteID int NOT NULL,
+    DocumentID int NULL,
+    NodeXML nvarchar(4000) NULL
+);
+CREATE TABLE CMS_WorkflowHistory (
+    WorkflowHistoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    VersionHistoryID int NOT NULL,
+    StepID int NULL
+);
+CREATE TABLE CMS_AttachmentHistory (
+    AttachmentHistoryID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    AttachmentName nvarchar(255) NOT NULL,
+    AttachmentExtension nvarchar(50) NULL,
+    AttachmentBinary varbinary(8000) NULL,
+    AttachmentDocumentID int NOT NULL,
+    AttachmentGUID uniqueidentifier NULL
+);
+CREATE TABLE CMS_VersionAttachment (
+    VersionHistoryID int NOT NULL,
+    AttachmentHistoryID int NOT NULL
+);
+CREATE TABLE CMS_WebPartContainer (
+    ContainerID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ContainerName nvarchar(200) NOT NULL,
+    ContainerDisplayName nvarchar(200) NULL,
+    ContainerTextBefore nvarchar(4000) NULL,
+    ContainerTextAfter nvarchar(4000) NULL
+);
+CREATE TABLE CMS_CssStylesheet (
+    StylesheetID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    StylesheetName nvarchar(200) NOT NULL,
+    StylesheetDisplayName nvarchar(200) NULL,
+    StylesheetText nvarchar(4000) NULL,
+    StylesheetCheckedOutByUserID int NULL,
+    StylesheetCheckedOutFilename nvarchar(450) NULL,
+    StylesheetCheckedOutMachineName nvarchar(50) NULL
+);
+CREATE TABLE CMS_CssStylesheetSite (
+    StylesheetID int NOT NULL,
+    SiteID int NOT NULL
+);
+CREATE TABLE CMS_RelationshipName (
+    RelationshipNameID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    RelationshipName nvarchar(200) NOT NULL,
+    RelationshipDisplayName nvarchar(200) NULL
+);
+CREATE TABLE CMS_RelationshipNameSite (
+    RelationshipNameID int NOT NULL,
+    SiteID int NOT NULL
+);
+CREATE TABLE CMS_Form (
+    FormID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    FormName nvarchar(100) NOT NULL,
+    FormDisplayName nvarchar(100) NULL,
+    FormClassID int NOT NULL,
+    FormSiteID int NOT NULL
+);
+CREATE TABLE Forums_ForumGroup (
+    GroupID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    GroupName nvarchar(200) NOT NULL,
+    GroupDisplayName nvarchar(200) NULL,
+    GroupSiteID int NOT NULL
+);
+CREATE TABLE Forums_Forum (
+    ForumID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    ForumName nvarchar(200) NOT NULL,
+    ForumDisplayName nvarchar(200) NULL,
+    ForumGroupID int NOT NULL,
+    ForumDocumentID int NULL
+);
+CREATE TABLE Forums_ForumPost (
+    PostId int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    PostForumID int NOT NULL,
+    PostParentID int NULL,
+    PostSubject nvarchar(450) NOT NULL,
+    PostText nvarchar(4000) NULL,
+    PostUserID int NULL,
+    PostApprovedByUserID int NULL
+);
+CREATE TABLE Forums_ForumRoles (
+    ForumID int NOT NULL,
+    RoleID int NOT NULL
+);
+CREATE TABLE Forums_ForumSubscription (
+    SubscriptionID int NOT NULL IDENTITY(1,1) PRIMARY KEY,
+    SubscriptionForumID int NOT NULL,
+    SubscriptionPostID int NULL,
+    SubscriptionUserID int NULL,
+    SubscriptionEmail nvarchar(100) NULL
+);
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.settingscategory', N'CMS_SettingsCategory');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.pagetemplate', N'CMS_PageTemplate');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.pagetemplatecategory', N'CMS_PageTemplateCategory');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.layout', N'CMS_Layout');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.workflow', N'CMS_Workflow');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.workflowscope', N'CMS_WorkflowScope');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.attachmenthistory', N'CMS_AttachmentHistory');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.webpartcontainer', N'CMS_WebPartContainer');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.cssstylesheet', N'CMS_CssStylesheet');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.relationshipname', N'CMS_RelationshipName');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.form', N'CMS_Form');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'forums.forumgroup', N'Forums_ForumGroup');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'forums.forum', N'Forums_Forum');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'forums.forumpost', N'Forums_ForumPost');
+INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'forums.forumsubscription', N'Forums_ForumSubscription');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectdocumenttypeclasses', N'SELECT C.ClassName FROM CMS_Class C JOIN CMS_ClassSite S ON S.ClassID = C.ClassID WHERE S.SiteID = @SiteID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.deletesitebindings', N'DELETE FROM CMS_SettingsKey WHERE SiteID = @SiteID; DELETE FROM CMS_SiteDomainAlias WHERE SiteID = @SiteID; DELETE FROM CMS_SiteCulture WHERE SiteID = @SiteID; DELETE FROM CMS_ClassSite WHERE SiteID = @SiteID; DELETE FROM CMS_UserSite WHERE SiteID = @SiteID; DELETE FROM CMS_ResourceSite WHERE SiteID = @SiteID; DELETE FROM CMS_InlineControlSite WHERE SiteID = @SiteID; DELETE FROM CMS_CssStylesheetSite WHERE SiteID = @SiteID; DELETE FROM CMS_PageTemplateSite WHERE SiteID = @SiteID; DELETE FROM CMS_RelationshipNameSite WHERE SiteID = @SiteID; DELETE FROM CMS_UserRole WHERE RoleID IN (SELECT RoleID FROM CMS_Role WHERE SiteID = @SiteID); DELETE FROM CMS_Role WHERE SiteID = @SiteID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.tree.deletesitetree', N'DELETE FROM CMS_Attachment WHERE AttachmentDocumentID IN (SELECT DocumentID FROM CMS_Document WHERE DocumentNodeID IN (SELECT NodeID FROM CMS_Tree WHERE NodeSiteID = @SiteID)); DELETE FROM CMS_Document WHERE DocumentNodeID IN (SELECT NodeID FROM CMS_Tree WHERE NodeSiteID = @SiteID); DELETE FROM CMS_Tree WHERE NodeSiteID = @SiteID');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.classsite.addclasstosite', N'INSERT INTO CMS_ClassSite (ClassID, SiteID) VALUES (@ClassID, @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.allowedchildclass.allowchildclass', N'INSERT INTO CMS_AllowedChildClasses (ParentClassID, ChildClassID) VALUES (@ParentClassID, @ChildClassID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.query.deletebyname', N'DELETE FROM CMS_Query WHERE QueryName = @QueryName');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.cssstylesheet.selectsitestylesheets', N'SELECT * FROM CMS_CssStylesheet WHERE StylesheetID IN (SELECT StylesheetID FROM CMS_CssStylesheetSite WHERE SiteID IN (SELECT SiteID FROM CMS_Site WHERE SiteName = @SiteName))');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.cssstylesheet.addtosite', N'INSERT INTO CMS_CssStylesheetSite (StylesheetID, SiteID) VALUES (@StylesheetID, @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplate.selectallowedtemplates', N'SELECT * FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplate.selectNotAdhoc', N'SELECT * FROM CMS_PageTemplate WHERE PageTemplateIsReusable = 1');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplate.addtosite', N'INSERT INTO CMS_PageTemplateSite (PageTemplateID, SiteID) VALUES (@PageTemplateID, @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectalldocumenttypes', N'SELECT * FROM CMS_Class WHERE ClassID IN (SELECT ClassID FROM CMS_ClassSite)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.relationshipname.addtosite', N'INSERT INTO CMS_RelationshipNameSite (RelationshipNameID, SiteID) VALUES (@RelationshipNameID, @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.workflowstep.addroletostep', N'INSERT INTO CMS_WorkflowStepRoles (StepID, RoleID) VALUES (@StepID, @RoleID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'forums.forum.addroletoforum', N'INSERT INTO Forums_ForumRoles (ForumID, RoleID) VALUES (@ForumID, @RoleID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.inlinecontrolsite.addtosite', N'INSERT INTO CMS_InlineControlSite (ControlID, SiteID) VALUES (@ControlID, @SiteID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.culture.addculturetosite', N'INSERT INTO CMS_SiteCulture (SiteID, CultureID) SELECT S.SiteID, C.CultureID FROM CMS_Site S, CMS_Culture C WHERE S.SiteName = @SiteName AND C.CultureCode = @CultureCode AND NOT EXISTS (SELECT 1 FROM CMS_SiteCulture X WHERE X.SiteID = S.SiteID AND X.CultureID = C.CultureID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.versionattachment.addtoversion', N'INSERT INTO CMS_VersionAttachment (VersionHistoryID, AttachmentHistoryID) VALUES (@VersionHistoryID, @AttachmentHistoryID)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectSiteForExport', N'SELECT * FROM CMS_Site WHERE SiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectDomainAliasForExport', N'SELECT * FROM CMS_SiteDomainAlias WHERE SiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectSettingKeyForExport', N'SELECT * FROM CMS_SettingsKey WHERE SiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.site.selectSettingCategoryForExport', N'SELECT * FROM CMS_SettingsCategory WHERE CategoryID IN (SELECT KeyCategoryID FROM CMS_SettingsKey WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectDocumentTypeForExport', N'SELECT * FROM CMS_Class WHERE ClassID IN (SELECT ClassID FROM CMS_ClassSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.query.selectQueryForExport', N'SELECT Q.*, C.ClassName FROM CMS_Query Q JOIN CMS_Class C ON C.ClassID = Q.ClassID WHERE Q.ClassID IN (SELECT ClassID FROM CMS_ClassSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.transformation.selectTransformationForExport', N'SELECT T.*, C.ClassName FROM CMS_Transformation T JOIN CMS_Class C ON C.ClassID = T.TransformationClassID WHERE T.TransformationClassID IN (SELECT ClassID FROM CMS_ClassSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectAllowedChildClassesForExport', N'SELECT * FROM CMS_AllowedChildClasses WHERE ParentClassID IN (SELECT ClassID FROM CMS_ClassSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectSystemTablesForExport', N'SELECT * FROM CMS_Class WHERE ClassShowAsSystemTable = 1 AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.query.selectSystemTablesQueryForExport', N'SELECT Q.*, C.ClassName FROM CMS_Query Q JOIN CMS_Class C ON C.ClassID = Q.ClassID WHERE C.ClassShowAsSystemTable = 1 AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.selectUserForExport', N'SELECT * FROM CMS_User WHERE UserID IN (SELECT UserID FROM CMS_UserSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resource.selectResourceForExport', N'SELECT * FROM CMS_Resource WHERE ResourceID IN (SELECT ResourceID FROM CMS_ResourceSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.role.selectRoleForExport', N'SELECT * FROM CMS_Role WHERE SiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.userrole.selectUserRoleForExport', N'SELECT * FROM CMS_UserRole WHERE RoleID IN (SELECT RoleID FROM CMS_Role WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.selectPermissionForExport', N'SELECT P.*, R.ResourceName FROM CMS_Permission P JOIN CMS_Resource R ON R.ResourceID = P.ResourceID WHERE P.ResourceID IN (SELECT ResourceID FROM CMS_ResourceSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.selectRolePermissionForExport', N'SELECT * FROM CMS_RolePermission WHERE RoleID IN (SELECT RoleID FROM CMS_Role WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.culture.selectCultureForExport', N'SELECT * FROM CMS_Culture WHERE CultureID IN (SELECT CultureID FROM CMS_SiteCulture WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplate.selectPageTemplateForExport', N'SELECT * FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplatecategory.selectPageTemplateCategoryForExport', N'SELECT * FROM CMS_PageTemplateCategory WHERE CategoryID IN (SELECT PageTemplateCategoryID FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.layout.selectLayoutForExport', N'SELECT * FROM CMS_Layout WHERE LayoutID IN (SELECT PageTemplateLayoutID FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.acl.selectAclForExport', N'SELECT * FROM CMS_ACL WHERE ACLSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.aclitem.selectAclItemForExport', N'SELECT * FROM CMS_ACLItem WHERE ACLID IN (SELECT ACLID FROM CMS_ACL WHERE ACLSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.emailtemplate.selectLocalEmailTemplateForExport', N'SELECT * FROM CMS_EmailTemplate WHERE EmailTemplateSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.emailtemplate.selectGlobalEmailTemplateForExport', N'SELECT * FROM CMS_EmailTemplate WHERE EmailTemplateSiteID IS NULL AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.workflowscope.selectWorkflowScopeForExport', N'SELECT * FROM CMS_WorkflowScope WHERE ScopeSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.workflow.selectWorkFlowForExport', N'SELECT * FROM CMS_Workflow WHERE WorkflowID IN (SELECT ScopeWorkflowID FROM CMS_WorkflowScope WHERE ScopeSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.workflowstep.selectWorkFlowStepForExport', N'SELECT * FROM CMS_WorkflowStep WHERE StepWorkflowID IN (SELECT ScopeWorkflowID FROM CMS_WorkflowScope WHERE ScopeSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.workflowstep.selectWorkFlowStepRolesForExport', N'SELECT * FROM CMS_WorkflowStepRoles WHERE RoleID IN (SELECT RoleID FROM CMS_Role WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.workflowhistory.selectWorkFlowHistoryForExport', N'SELECT * FROM CMS_WorkflowHistory WHERE VersionHistoryID IN (SELECT VersionHistoryID FROM CMS_VersionHistory WHERE NodeSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.versionhistory.selectVersionHistoryForExport', N'SELECT * FROM CMS_VersionHistory WHERE NodeSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.attachmenthistory.selectAttachmentHistoryForExport', N'SELECT * FROM CMS_AttachmentHistory WHERE AttachmentDocumentID IN (SELECT DocumentID FROM CMS_Document WHERE DocumentNodeID IN (SELECT NodeID FROM CMS_Tree WHERE NodeSiteID = @SiteID)) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.attachmenthistory.selectVersionAttachmentForExport', N'SELECT * FROM CMS_VersionAttachment WHERE VersionHistoryID IN (SELECT VersionHistoryID FROM CMS_VersionHistory WHERE NodeSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.webpart.selectWebpartsForExport', N'SELECT * FROM CMS_WebPart WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.webpartcategory.selectWebpartCategoryForExport', N'SELECT * FROM CMS_WebPartCategory WHERE CategoryID IN (SELECT WebPartCategoryID FROM CMS_WebPart) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.webpartcontainer.selectWebpartContainerForExport', N'SELECT * FROM CMS_WebPartContainer WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.formusercontrol.selectControlsForExport', N'SELECT * FROM CMS_FormUserControl WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.cssstylesheet.selectStyleSheetsForExport', N'SELECT * FROM CMS_CssStylesheet WHERE StylesheetID IN (SELECT StylesheetID FROM CMS_CssStylesheetSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.uiculture.selectUICulturesForExport', N'SELECT * FROM CMS_UICulture WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resources.selectResourceSringsForExport', N'SELECT S.StringKey, S.StringIsCustom, T.TranslationText, C.UICultureCode FROM CMS_ResourceString S JOIN CMS_ResourceTranslation T ON T.TranslationStringID = S.StringID JOIN CMS_UICulture C ON C.UICultureID = T.TranslationUICultureID WHERE S.StringIsCustom = 1 AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.attachment.selectAttachmentsForExport', N'SELECT * FROM CMS_Attachment WHERE AttachmentSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.inlinecontrol.selectInlineControlsForExport', N'SELECT * FROM CMS_InlineControl WHERE ControlID IN (SELECT ControlID FROM CMS_InlineControlSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.relationshipname.selectRelationshipNamesForExport', N'SELECT * FROM CMS_RelationshipName WHERE RelationshipNameID IN (SELECT RelationshipNameID FROM CMS_RelationshipNameSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.relationship.selectRelationForExport', N'SELECT R.*, N.RelationshipNameID FROM CMS_Relationship R JOIN CMS_RelationshipName N ON N.RelationshipName = R.RelationshipName WHERE R.LeftNodeID IN (SELECT NodeID FROM CMS_Tree WHERE NodeSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.form.selectBizFormsForExport', N'SELECT * FROM CMS_Form WHERE FormSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.newsletter.selectNewsletterNewslettersForExport', N'SELECT * FROM Newsletter_Newsletter WHERE NewsletterSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.emailtemplate.selectNewsletterEmailTemplatesForExport', N'SELECT * FROM Newsletter_EmailTemplate WHERE TemplateSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.issue.selectNewsletterIssuesForExport', N'SELECT * FROM Newsletter_NewsletterIssue WHERE IssueSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.subscriber.selectNewsletterSubscribersForExport', N'SELECT * FROM Newsletter_Subscriber WHERE SubscriberSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'newsletter.subscribernewsletter.selectNewsletterRelationsForExport', N'SELECT * FROM Newsletter_SubscriberNewsletter WHERE NewsletterID IN (SELECT NewsletterID FROM Newsletter_Newsletter WHERE NewsletterSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.licensekey.selectLicenseKeysForExport', N'SELECT * FROM CMS_LicenseKey WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.scheduledtask.selectScheduledTasksForExport', N'SELECT * FROM CMS_ScheduledTask WHERE TaskSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'forums.forumgroup.selectForumGroupsForExport', N'SELECT * FROM Forums_ForumGroup WHERE GroupSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'forums.forum.selectForumForumsForExport', N'SELECT * FROM Forums_Forum WHERE ForumGroupID IN (SELECT GroupID FROM Forums_ForumGroup WHERE GroupSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'forums.forumpost.selectForumPostsForExport', N'SELECT * FROM Forums_ForumPost WHERE PostForumID IN (SELECT ForumID FROM Forums_Forum WHERE ForumGroupID IN (SELECT GroupID FROM Forums_ForumGroup WHERE GroupSiteID = @SiteID)) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'forums.forum.selectForumRolesForExport', N'SELECT * FROM Forums_ForumRoles WHERE ForumID IN (SELECT ForumID FROM Forums_Forum WHERE ForumGroupID IN (SELECT GroupID FROM Forums_ForumGroup WHERE GroupSiteID = @SiteID)) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'forums.forumsubscription.selectForumSubscriptionsForExport', N'SELECT * FROM Forums_ForumSubscription WHERE SubscriptionForumID IN (SELECT ForumID FROM Forums_Forum WHERE ForumGroupID IN (SELECT GroupID FROM Forums_ForumGroup WHERE GroupSiteID = @SiteID)) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.country.selectCountriesForExport', N'SELECT * FROM CMS_Country WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.state.selectStatesForExport', N'SELECT * FROM CMS_State WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'staging.server.selectStagingServersForExport', N'SELECT * FROM Staging_Server WHERE ServerSiteID = @SiteID AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.WebFarmServer.selectWebFarmServersForExport', N'SELECT * FROM CMS_WebFarmServer WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shippingoption.selectShippingOptionsForExport', N'SELECT * FROM COM_ShippingOption WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.paymentoption.selectPaymentOptionsForExport', N'SELECT * FROM COM_PaymentOption WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.internalstatus.selectInternalStatusForExport', N'SELECT * FROM COM_InternalStatus WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.publicstatus.selectPublicStatusForExport', N'SELECT * FROM COM_PublicStatus WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.selectOrderStatusForExport', N'SELECT * FROM COM_OrderStatus WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectCurrencyForExport', N'SELECT * FROM COM_Currency WHERE (CurrencySiteID = @SiteID OR CurrencySiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.currency.selectCurrencyExchangeRateForExport', N'SELECT * FROM COM_CurrencyExchangeRate WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.selectDepartmentsForExport', N'SELECT * FROM COM_Department WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.manufacturer.selectManufacturersForExport', N'SELECT * FROM COM_Manufacturer WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.exchangetable.selectExchangeTablesForExport', N'SELECT * FROM COM_ExchangeTable WHERE (ExchangeTableSiteID = @SiteID OR ExchangeTableSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.customer.selectCustomersForExport', N'SELECT * FROM COM_Customer WHERE (CustomerSiteID = @SiteID OR CustomerSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.address.selectAddressesForExport', N'SELECT * FROM COM_Address WHERE AddressCustomerID IN (SELECT CustomerID FROM COM_Customer WHERE CustomerSiteID = @SiteID OR CustomerSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.supplier.selectSuppliersForExport', N'SELECT * FROM COM_Supplier WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.selectSkusForExport', N'SELECT * FROM COM_SKU WHERE (SKUSiteID = @SiteID OR SKUSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.order.selectOrdersForExport', N'SELECT * FROM COM_Order WHERE (OrderSiteID = @SiteID OR OrderSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectTaxClassesForExport', N'SELECT * FROM COM_TaxClass WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclasscountry.selectTaxClassCountriesForExport', N'SELECT * FROM COM_TaxClassCountry WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.taxclass.selectTaxClassSkusForExport', N'SELECT * FROM COM_SKUTaxClasses WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.selectDiscountCouponsForExport', N'SELECT * FROM COM_DiscountCoupon WHERE (DiscountCouponSiteID = @SiteID OR DiscountCouponSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.discountcoupon.selectDiscountCouponSkusForExport', N'SELECT * FROM COM_SKUDiscountCoupon WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderitem.selectOrderItemsForExport', N'SELECT * FROM COM_OrderItem WHERE OrderItemOrderID IN (SELECT OrderID FROM COM_Order WHERE OrderSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectShoppingCartsForExport', N'SELECT * FROM COM_ShoppingCart WHERE (ShoppingCartSiteID = @SiteID OR ShoppingCartSiteID IS NULL) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.shoppingcart.selectShoppingCartSkusForExport', N'SELECT * FROM COM_ShoppingCartSKU WHERE ShoppingCartID IN (SELECT ShoppingCartID FROM COM_ShoppingCart WHERE ShoppingCartSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.orderstatus.selectOrderStatusUsersForExport', N'SELECT * FROM COM_OrderStatusUser WHERE OrderID IN (SELECT OrderID FROM COM_Order WHERE OrderSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.department.selectDepartmentUsersForExport', N'SELECT * FROM COM_UserDepartment WHERE ##WHERE##');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectBizFormClassesForExport', N'SELECT * FROM CMS_Class WHERE ClassID IN (SELECT FormClassID FROM CMS_Form WHERE FormSiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.form.selectClassQueriesForExport', N'SELECT * FROM CMS_Query WHERE ClassID = @ClassID AND (##WHERE##)');

@@ -4,6 +4,8 @@ using System.Data;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
 
+[assembly: CMS.RegisterObjectType(typeof(CMS.SettingsProvider.SettingsKeyInfo), "cms.settingskey")]
+
 namespace CMS.SettingsProvider
 {
     /// <summary>
