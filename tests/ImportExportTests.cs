@@ -1,9 +1,11 @@
 using System;
+using System.Data;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Web;
 
+using CMS.DataEngine;
 using CMS.DocumentEngine;
 using CMS.ImportExport;
 using CMS.PortalEngine;
@@ -20,36 +22,36 @@ namespace CMS.Tests
     public class ImportExportTests
     {
         /// <summary>
-        /// The site Default gets the role Editors with the user anna, the key CMSExportedKey, the
-        /// folder /News and the inline control Clock (file ~/CMSInlineControls/Clock.ascx); the site
-        /// is exported to App_Data/Export/site.zip. Returns the package path.
+        /// The site Default gets the role Translators with the user anna, the key CMSExportedKey, the
+        /// folder /News, the newsletter News and the inline control Clock (file
+        /// ~/CMSInlineControls/Clock.ascx); the site is exported to App_Data/Export/site.zip. Returns
+        /// the package path.
         /// </summary>
         private static string ExportDefaultSite()
         {
             var role = new RoleInfo();
-            role.RoleName = "Editors";
+            role.RoleName = "Translators";
             role.SiteID = 1;
             RoleInfoProvider.SetRoleInfo(role);
             var user = new UserInfo();
             user.UserName = "anna";
             UserInfoProvider.SetUserInfo(user);
             UserInfoProvider.AddUserToSite("anna", "Default");
-            UserInfoProvider.AddUserToRole("anna", "Editors", "Default");
+            UserInfoProvider.AddUserToRole("anna", "Translators", "Default");
             SettingsKeyProvider.SetValue(new SettingsKeyInfo { KeyName = "CMSExportedKey", KeyValue = "exported", SiteID = 1, KeyCategoryID = 1 });
             DocumentHelper.InsertDocument(new TreeNode("CMS.Folder") { DocumentName = "News" }, 1, new TreeProvider(UserInfoProvider.GetUserInfo("administrator")));
+            var newsletter = new DataClass("newsletter.newsletter");
+            newsletter.SetValue("NewsletterName", "News");
+            newsletter.SetValue("NewsletterDisplayName", "News");
+            newsletter.SetValue("NewsletterSiteID", 1);
+            newsletter.SetValue("NewsletterGUID", Guid.NewGuid());
+            newsletter.Insert();
             var control = new InlineControlInfo { ControlName = "Clock", ControlDisplayName = "Clock", ControlFileName = "~/CMSInlineControls/Clock.ascx" };
             InlineControlInfoProvider.SetInlineControlInfo(control);
             InlineControlInfoProvider.AddInlineControlToSite(control.ControlID, 1);
             string web = HttpRuntime.AppDomainAppPath;
             Directory.CreateDirectory(Path.Combine(web, "CMSInlineControls"));
             File.WriteAllText(Path.Combine(web, "CMSInlineControls", "Clock.ascx"), "<%@ Control Language=\"C#\" %>clock");
-
-            var newsletter = new CMS.DataEngine.DataClass("newsletter.newsletter");
-            newsletter.SetValue("NewsletterName", "News");
-            newsletter.SetValue("NewsletterDisplayName", "News");
-            newsletter.SetValue("NewsletterSiteID", 1);
-            newsletter.SetValue("NewsletterGUID", Guid.NewGuid());
-            newsletter.Insert();
 
             string package = Path.Combine(web, "App_Data", "Export", "site.zip");
             Directory.CreateDirectory(Path.GetDirectoryName(package));
@@ -58,35 +60,27 @@ namespace CMS.Tests
         }
 
 
-        [Fact]
-        public void ExportSiteWritesThePackageWithTheSiteRowAndInlineControlFile()
+        /// <summary>
+        /// The entries of the zip whose names contain the text, sorted.
+        /// </summary>
+        private static string Entries(string zipPath, string text)
         {
-            string result = SiteHost.Start().Eval(() =>
+            using (ZipArchive zip = ZipFile.OpenRead(zipPath))
             {
-                string package = null;
-                try { package = ExportDefaultSite(); } catch (Exception ex) { File.WriteAllText("/tmp/w21/dbg.txt", ex.ToString()); return "DEBUG"; }
-                using (ZipArchive zip = ZipFile.OpenRead(package))
-                {
-                    string siteInfo = new StreamReader(zip.GetEntry("Data/siteinfo.xml.export").Open()).ReadToEnd();
-                    var xml = new System.Xml.XmlDocument();
-                    xml.LoadXml(siteInfo);
-                    var names = zip.Entries.Select(e => e.FullName).Where(n => n.Contains("InlineControls") || n.EndsWith("users.xml.export")).OrderBy(n => n);
-                    return xml.DocumentElement.Name + " " + xml.DocumentElement.GetAttribute("version") + " " + xml.SelectSingleNode("//sites//SiteName").InnerText + " | " + string.Join(",", names);
-                }
-            });
-
-            Assert.Equal("siteinfo 2.2 Default | Data/Files/cms_inlinecontrol/CMSInlineControls/Clock.ascx.export,Data/InlineControls/Clock.ascx.export,Data/users.xml.export", result);
+                return string.Join(",", zip.Entries.Select(e => e.FullName).Where(n => n.Contains(text)).OrderBy(n => n, StringComparer.Ordinal));
+            }
         }
 
+
         /// <summary>
-        /// Import settings of the package as the site Imported (imported.local) into the web site.
+        /// Import settings of the package as the site Imported (imported.local) into the website folder.
         /// </summary>
-        private static SiteImportSettings ImportSettings(string package)
+        private static SiteImportSettings ImportSettings(string package, string websitePath)
         {
             return new SiteImportSettings
             {
                 SourceFilePath = package,
-                WebsitePath = HttpRuntime.AppDomainAppPath,
+                WebsitePath = websitePath,
                 NewSiteName = "Imported",
                 NewSiteDisplayName = "Imported site",
                 NewSiteDomain = "imported.local",
@@ -96,23 +90,61 @@ namespace CMS.Tests
 
 
         [Fact]
+        public void ExportSiteWritesThePackageWithTheSiteRowAndInlineControlFile()
+        {
+            string result = SiteHost.Start().Eval(() =>
+            {
+                string package = ExportDefaultSite();
+                string siteInfo;
+                using (ZipArchive zip = ZipFile.OpenRead(package))
+                {
+                    siteInfo = new StreamReader(zip.GetEntry("Data/siteinfo.xml.export").Open()).ReadToEnd();
+                }
+                var xml = new System.Xml.XmlDocument();
+                xml.LoadXml(siteInfo);
+
+                // Chosen global objects: the inline control Clock alone
+                string web = HttpRuntime.AppDomainAppPath;
+                var settings = new SiteExportSettings { TargetPath = Path.Combine(web, "App_Data", "Export"), TargetFileName = "objects.zip", WebsitePath = web, ExportSelected = true, SelectedInlineControls = new[] { "Clock" } };
+                settings.AddToExportTable(@"Data\inlinecontrols.xml", ExportSchema.INLINECONTROLS_XML);
+                ExportProvider.ExportObjects(settings);
+                string objects = Path.Combine(web, "App_Data", "Export", "objects.zip");
+
+                string unknown;
+                try
+                {
+                    ExportProvider.ExportSite("Nothing", Path.Combine(web, "App_Data", "Export", "nothing.zip"), web, false);
+                    unknown = "exported";
+                }
+                catch (Exception ex)
+                {
+                    unknown = ex.Message;
+                }
+                return xml.DocumentElement.Name + " " + xml.DocumentElement.GetAttribute("version") + " " + xml.SelectSingleNode("/siteinfo/sites/NewDataSet/Table/SiteName").InnerText
+                    + " | " + Entries(package, "InlineControls") + " | " + Entries(objects, "")
+                    + " | " + unknown + " | " + string.Join(",", ExportProvider.GetDataSet("inlinecontrols").Tables[0].Rows.Cast<DataRow>().Select(r => r["ControlName"]));
+            });
+
+            Assert.Equal("siteinfo 2.2 Default | Data/Files/cms_inlinecontrol/CMSInlineControls/Clock.ascx.export,Data/InlineControls/Clock.ascx.export"
+                + " | Data/InlineControls/Clock.ascx.export,Data/inlinecontrols.xml.export"
+                + " | [ExportProvider.ExportSiteToFile]: Site with site name 'Nothing' doesn't exist! | Clock", result);
+        }
+
+
+        [Fact]
         public void ImportRunsTheExportedSiteWithItsObjectsThenItsDocuments()
         {
             string result = SiteHost.Start().Eval(() =>
             {
-                string package = null;
-                try { package = ExportDefaultSite(); } catch (Exception ex) { File.WriteAllText("/tmp/w21/dbg.txt", ex.ToString()); return "DEBUG"; }
-                SiteImportSettings settings = ImportSettings(package);
+                SiteImportSettings settings = ImportSettings(ExportDefaultSite(), HttpRuntime.AppDomainAppPath);
                 settings.ImportDocuments = false;
                 new ImportManager(settings).RunAsync();
-                File.WriteAllText("/tmp/w21/dbg.txt", settings.GlobalImportState);
                 SiteInfo site = SiteInfoProvider.GetSiteInfo("Imported");
                 string objects = settings.GlobalImportState.Substring(0, 1) + " " + site.DomainName + " " + site.Status
-                    + " " + string.Join(",", RoleInfoProvider.GetRoles("SiteID = " + site.SiteID, "RoleName").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r["RoleName"]))
-                    + " " + CMS.DataEngine.ConnectionHelper.ExecuteQuery("cms.usersite.selectall", null, "SiteID = " + site.SiteID + " AND UserID = " + UserInfoProvider.GetUserInfo("anna").UserID).Tables[0].Rows.Count
+                    + " " + string.Join(",", RoleInfoProvider.GetRoles("SiteID = " + site.SiteID, "RoleName").Tables[0].Rows.Cast<DataRow>().Select(r => r["RoleName"]))
+                    + " " + ConnectionHelper.ExecuteQuery("cms.usersite.selectall", null, "SiteID = " + site.SiteID + " AND UserID = " + UserInfoProvider.GetUserInfo("anna").UserID).Tables[0].Rows.Count
                     + " " + SettingsKeyProvider.GetStringValue("Imported.CMSExportedKey")
-                    + " " + File.Exists(Path.Combine(HttpRuntime.AppDomainAppPath, "CMSInlineControls", "Clock.ascx"))
-                    + " " + CMS.DataEngine.ConnectionHelper.ExecuteQuery("newsletter.newsletter.selectall", null, "NewsletterSiteID = " + site.SiteID).Tables[0].Rows.Count;
+                    + " " + ConnectionHelper.ExecuteQuery("newsletter.newsletter.selectall", null, "NewsletterSiteID = " + site.SiteID).Tables[0].Rows.Count;
                 var tree = new TreeProvider(UserInfoProvider.GetUserInfo("administrator"));
                 string before = (tree.SelectSingleNode("Imported", "/News", TreeProvider.ALL_CULTURES) != null) ? "news" : "none";
                 new ImportManager(settings).SetDocumentsAsync();
@@ -120,8 +152,23 @@ namespace CMS.Tests
                 return objects + " | " + before + " " + after;
             });
 
-            File.WriteAllText("/tmp/w21/res.txt", result);
-            Assert.Equal("X", result);
+            Assert.Equal("F imported.local Running CategoryEditors,Editors,Translators 1 exported 0 | none news", result);
+        }
+
+
+        [Fact]
+        public void ImportCopiesTheInlineControlFileToTheNewWebsite()
+        {
+            string result = SiteHost.Start().Eval(() =>
+            {
+                string target = Path.Combine(HttpRuntime.AppDomainAppPath, "App_Data", "Target");
+                SiteImportSettings settings = ImportSettings(ExportDefaultSite(), target);
+                settings.ImportDocuments = false;
+                new ImportManager(settings).RunAsync();
+                return settings.GlobalImportState.Substring(0, 1) + " " + File.ReadAllText(Path.Combine(target, "CMSInlineControls", "Clock.ascx"));
+            });
+
+            Assert.Equal("F <%@ Control Language=\"C#\" %>clock", result);
         }
     }
 }

@@ -1481,8 +1481,8 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'ecommerce.sku.SelectTopNP
 
 -- Import and export (issue 21, 027): site columns, settings categories, class-site bindings,
 -- portal objects, workflows, forums, forms, relationship names and the history tables the export
--- and import read; the export queries of ExportSchema (@SiteID, ##WHERE##); the bindings the
--- import adds.
+-- and import read; the export queries of ExportSchema (@SiteID, ##WHERE##; the objects that can be
+-- exported alone take @SiteID 0 for all); the bindings the import adds.
 ALTER TABLE CMS_Site ADD SiteDisplayName nvarchar(200) NULL;
 ALTER TABLE CMS_Site ADD SiteDescription nvarchar(4000) NULL;
 ALTER TABLE CMS_Site ADD SiteStatus nvarchar(20) NULL;
@@ -1707,14 +1707,14 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.transformation.select
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectAllowedChildClassesForExport', N'SELECT * FROM CMS_AllowedChildClasses WHERE ParentClassID IN (SELECT ClassID FROM CMS_ClassSite WHERE SiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.class.selectSystemTablesForExport', N'SELECT * FROM CMS_Class WHERE ClassShowAsSystemTable = 1 AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.query.selectSystemTablesQueryForExport', N'SELECT Q.*, C.ClassName FROM CMS_Query Q JOIN CMS_Class C ON C.ClassID = Q.ClassID WHERE C.ClassShowAsSystemTable = 1 AND (##WHERE##)');
-INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.selectUserForExport', N'SELECT * FROM CMS_User WHERE UserID IN (SELECT UserID FROM CMS_UserSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.user.selectUserForExport', N'SELECT * FROM CMS_User WHERE (@SiteID = 0 OR UserID IN (SELECT UserID FROM CMS_UserSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resource.selectResourceForExport', N'SELECT * FROM CMS_Resource WHERE ResourceID IN (SELECT ResourceID FROM CMS_ResourceSite WHERE SiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.role.selectRoleForExport', N'SELECT * FROM CMS_Role WHERE SiteID = @SiteID AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.userrole.selectUserRoleForExport', N'SELECT * FROM CMS_UserRole WHERE RoleID IN (SELECT RoleID FROM CMS_Role WHERE SiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.selectPermissionForExport', N'SELECT P.*, R.ResourceName FROM CMS_Permission P JOIN CMS_Resource R ON R.ResourceID = P.ResourceID WHERE P.ResourceID IN (SELECT ResourceID FROM CMS_ResourceSite WHERE SiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.permission.selectRolePermissionForExport', N'SELECT * FROM CMS_RolePermission WHERE RoleID IN (SELECT RoleID FROM CMS_Role WHERE SiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.culture.selectCultureForExport', N'SELECT * FROM CMS_Culture WHERE CultureID IN (SELECT CultureID FROM CMS_SiteCulture WHERE SiteID = @SiteID) AND (##WHERE##)');
-INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplate.selectPageTemplateForExport', N'SELECT * FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplate.selectPageTemplateForExport', N'SELECT * FROM CMS_PageTemplate WHERE (@SiteID = 0 OR PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.pagetemplatecategory.selectPageTemplateCategoryForExport', N'SELECT * FROM CMS_PageTemplateCategory WHERE CategoryID IN (SELECT PageTemplateCategoryID FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.layout.selectLayoutForExport', N'SELECT * FROM CMS_Layout WHERE LayoutID IN (SELECT PageTemplateLayoutID FROM CMS_PageTemplate WHERE PageTemplateID IN (SELECT PageTemplateID FROM CMS_PageTemplateSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.acl.selectAclForExport', N'SELECT * FROM CMS_ACL WHERE ACLSiteID = @SiteID AND (##WHERE##)');
@@ -1733,11 +1733,11 @@ INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.webpart.selectWebpart
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.webpartcategory.selectWebpartCategoryForExport', N'SELECT * FROM CMS_WebPartCategory WHERE CategoryID IN (SELECT WebPartCategoryID FROM CMS_WebPart) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.webpartcontainer.selectWebpartContainerForExport', N'SELECT * FROM CMS_WebPartContainer WHERE ##WHERE##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.formusercontrol.selectControlsForExport', N'SELECT * FROM CMS_FormUserControl WHERE ##WHERE##');
-INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.cssstylesheet.selectStyleSheetsForExport', N'SELECT * FROM CMS_CssStylesheet WHERE StylesheetID IN (SELECT StylesheetID FROM CMS_CssStylesheetSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.cssstylesheet.selectStyleSheetsForExport', N'SELECT * FROM CMS_CssStylesheet WHERE (@SiteID = 0 OR StylesheetID IN (SELECT StylesheetID FROM CMS_CssStylesheetSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.uiculture.selectUICulturesForExport', N'SELECT * FROM CMS_UICulture WHERE ##WHERE##');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.resources.selectResourceSringsForExport', N'SELECT S.StringKey, S.StringIsCustom, T.TranslationText, C.UICultureCode FROM CMS_ResourceString S JOIN CMS_ResourceTranslation T ON T.TranslationStringID = S.StringID JOIN CMS_UICulture C ON C.UICultureID = T.TranslationUICultureID WHERE S.StringIsCustom = 1 AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.attachment.selectAttachmentsForExport', N'SELECT * FROM CMS_Attachment WHERE AttachmentSiteID = @SiteID AND (##WHERE##)');
-INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.inlinecontrol.selectInlineControlsForExport', N'SELECT * FROM CMS_InlineControl WHERE ControlID IN (SELECT ControlID FROM CMS_InlineControlSite WHERE SiteID = @SiteID) AND (##WHERE##)');
+INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.inlinecontrol.selectInlineControlsForExport', N'SELECT * FROM CMS_InlineControl WHERE (@SiteID = 0 OR ControlID IN (SELECT ControlID FROM CMS_InlineControlSite WHERE SiteID = @SiteID)) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.relationshipname.selectRelationshipNamesForExport', N'SELECT * FROM CMS_RelationshipName WHERE RelationshipNameID IN (SELECT RelationshipNameID FROM CMS_RelationshipNameSite WHERE SiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.relationship.selectRelationForExport', N'SELECT R.*, N.RelationshipNameID FROM CMS_Relationship R JOIN CMS_RelationshipName N ON N.RelationshipName = R.RelationshipName WHERE R.LeftNodeID IN (SELECT NodeID FROM CMS_Tree WHERE NodeSiteID = @SiteID) AND (##WHERE##)');
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.form.selectBizFormsForExport', N'SELECT * FROM CMS_Form WHERE FormSiteID = @SiteID AND (##WHERE##)');
