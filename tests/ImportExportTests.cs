@@ -22,7 +22,8 @@ namespace CMS.Tests
     public class ImportExportTests
     {
         /// <summary>
-        /// The site Default gets the role Translators with the user anna, the key CMSExportedKey, the
+        /// The site Default gets the role Translators with the user anna, the keys CMSExportedKey and
+        /// CMSRecognizeByIP (obsolete, left out of the import of packages older than 9.0), the
         /// folder /News, the newsletter News and the inline control Clock (file
         /// ~/CMSInlineControls/Clock.ascx); the site is exported to App_Data/Export/site.zip. Returns
         /// the package path.
@@ -39,6 +40,7 @@ namespace CMS.Tests
             UserInfoProvider.AddUserToSite("anna", "Default");
             UserInfoProvider.AddUserToRole("anna", "Translators", "Default");
             SettingsKeyProvider.SetValue(new SettingsKeyInfo { KeyName = "CMSExportedKey", KeyValue = "exported", SiteID = 1, KeyCategoryID = 1 });
+            SettingsKeyProvider.SetValue(new SettingsKeyInfo { KeyName = "CMSRecognizeByIP", KeyValue = "True", SiteID = 1, KeyCategoryID = 1 });
             DocumentHelper.InsertDocument(new TreeNode("CMS.Folder") { DocumentName = "News" }, 1, new TreeProvider(UserInfoProvider.GetUserInfo("administrator")));
             var newsletter = new DataClass("newsletter.newsletter");
             newsletter.SetValue("NewsletterName", "News");
@@ -143,7 +145,7 @@ namespace CMS.Tests
                 string objects = settings.GlobalImportState.Substring(0, 1) + " " + site.DomainName + " " + site.Status
                     + " " + string.Join(",", RoleInfoProvider.GetRoles("SiteID = " + site.SiteID, "RoleName").Tables[0].Rows.Cast<DataRow>().Select(r => r["RoleName"]))
                     + " " + ConnectionHelper.ExecuteQuery("cms.usersite.selectall", null, "SiteID = " + site.SiteID + " AND UserID = " + UserInfoProvider.GetUserInfo("anna").UserID).Tables[0].Rows.Count
-                    + " " + SettingsKeyProvider.GetStringValue("Imported.CMSExportedKey")
+                    + " " + SettingsKeyProvider.GetStringValue("Imported.CMSExportedKey") + "/" + SettingsKeyProvider.GetStringValue("Imported.CMSRecognizeByIP")
                     + " " + ConnectionHelper.ExecuteQuery("newsletter.newsletter.selectall", null, "NewsletterSiteID = " + site.SiteID).Tables[0].Rows.Count;
                 var tree = new TreeProvider(UserInfoProvider.GetUserInfo("administrator"));
                 string before = (tree.SelectSingleNode("Imported", "/News", TreeProvider.ALL_CULTURES) != null) ? "news" : "none";
@@ -152,7 +154,7 @@ namespace CMS.Tests
                 return objects + " | " + before + " " + after;
             });
 
-            Assert.Equal("F imported.local Running CategoryEditors,Editors,Translators 1 exported 0 | none news", result);
+            Assert.Equal("F imported.local Running CategoryEditors,Editors,Translators 1 exported/ 0 | none news", result);
         }
 
 
@@ -170,5 +172,44 @@ namespace CMS.Tests
 
             Assert.Equal("F <%@ Control Language=\"C#\" %>clock", result);
         }
+    
+
+        [Fact]
+        public void ImportListsPackagesMarksConflictsAndRefusesAPackageWithoutTheSite()
+        {
+            var host = SiteHost.Create(new System.Collections.Generic.Dictionary<string, string> { { "files.aspx", FilesPage } });
+            host.Request("GET", "/");
+            string result = host.Eval(() =>
+            {
+                var country = new DataClass("cms.country");
+                country.SetValue("CountryName", "Exported");
+                country.SetValue("CountryDisplayName", "Exported");
+                country.SetValue("CountryGUID", Guid.NewGuid());
+                country.SetValue("CountryLastModified", DateTime.Now);
+                country.Insert();
+                string package = ExportDefaultSite();
+                string import = Path.Combine(HttpRuntime.AppDomainAppPath, "CMSSiteUtils", "Import");
+                Directory.CreateDirectory(Path.Combine(import, "tmp"));
+                Directory.CreateDirectory(Path.Combine(import, "Folder"));
+                File.Copy(package, Path.Combine(import, "site.zip"));
+
+                SiteImportSettings settings = ImportSettings(package, HttpRuntime.AppDomainAppPath);
+                DataSet countries = ImportProvider.GetCountriesDataSet(settings);
+                string conflicted = string.Join(",", countries.Tables[0].Rows.Cast<DataRow>().Where(r => (bool)r["conflicted"]).Select(r => r["CountryName"]));
+
+                using (ZipArchive zip = ZipFile.Open(package, ZipArchiveMode.Update))
+                {
+                    zip.GetEntry("Data/siteinfo.xml.export").Delete();
+                }
+                settings = ImportSettings(package, HttpRuntime.AppDomainAppPath);
+                new ImportManager(settings).RunAsync();
+                return conflicted + " | " + settings.GlobalImportState.Substring(0, 1) + " " + (SiteInfoProvider.GetSiteInfo("Imported") == null);
+            });
+
+            Assert.Equal("Folder,site.zip | Exported | E True", host.Request("GET", "/files.aspx").Body + " | " + result);
+        }
+
+
+        private const string FilesPage = "<%@ Page Language=\"C#\" %><%= string.Join(\",\", CMS.ImportExport.ImportProvider.GetImportFiles()) %>";
     }
 }
