@@ -24,13 +24,13 @@ namespace CMS.ImportExport
 
 
         /// <summary>
-        /// True when the package's version is lower than the given one.
+        /// True when the package's version is lower than the given one (its numbers; "6.0beta" is 6.0).
         /// </summary>
         /// <param name="version">Version (major.minor)</param>
         public bool IsLowerVersion(string version)
         {
             System.Version own;
-            return System.Version.TryParse(this.Version, out own) && (own < new System.Version(version));
+            return System.Version.TryParse(this.Version, out own) && (own < new System.Version(System.Text.RegularExpressions.Regex.Match(version, @"^\d+(\.\d+)*").Value));
         }
 
 

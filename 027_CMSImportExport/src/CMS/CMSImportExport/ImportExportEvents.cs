@@ -98,6 +98,48 @@ namespace CMS.CMSImportExport
 
 
     /// <summary>
+    /// Events of the special cases of the import, handled per module.
+    /// </summary>
+    public static class SpecialActionsEvents
+    {
+        /// <summary>
+        /// Raised around the import of one main object.
+        /// </summary>
+        public static readonly AdvancedHandler<ImportEventArgs> ProcessMainObject = new AdvancedHandler<ImportEventArgs>();
+    }
+
+
+    /// <summary>
+    /// Arguments of ProcessMainObject: the imported object and how it is imported.
+    /// </summary>
+    public class ImportEventArgs : EventArgs
+    {
+        public SiteImportSettings Settings { get; set; }
+
+        public BaseInfo Object { get; set; }
+
+        public ImportParameters Parameters { get; set; }
+    }
+
+
+    /// <summary>
+    /// How one object is imported: the object of the database it replaces, if any.
+    /// </summary>
+    public class ImportParameters
+    {
+        /// <summary>
+        /// The existing object of the same code name, null for a new one.
+        /// </summary>
+        public BaseInfo ExistingObject { get; set; }
+
+        /// <summary>
+        /// True when the existing object is kept as it is.
+        /// </summary>
+        public bool SkipObjectUpdate { get; set; }
+    }
+
+
+    /// <summary>
     /// Helper methods of the import and export handlers.
     /// </summary>
     public static class ImportExportHelper
