@@ -3,11 +3,10 @@ using CMS.CMSEcommerce;
 using CMS.Ecommerce;
 
 
-namespace CMS.CustomEcommerceProvider
+namespace CMS.CustomECommerceProvider
 {
     /// <summary>
-    /// Internal, unlike the other providers, and declared in the CMS.CustomEcommerceProvider
-    /// namespace with a lower-case c.
+    /// Internal, unlike the other providers.
     /// </summary>
     internal class CustomVolumeDiscountInfoProvider : IVolumeDiscountInfoProvider
     {
