@@ -3,6 +3,7 @@ using System.Collections;
 using System.Data;
 using System.IO;
 using System.IO.Compression;
+using System.Web;
 
 using CMS.CMSEcommerce;
 using CMS.CMSImportExport;
@@ -29,8 +30,8 @@ namespace CMS.ImportExport
 
 
         /// <summary>
-        /// Unzips a .zip package into the import tmp folder and points SourceFilePath at it; a folder
-        /// package is used as it is.
+        /// Unzips a .zip package into the import tmp folder (~/CMSSiteUtils/Import/tmp/&lt;package name&gt;)
+        /// and points SourceFilePath at it; a folder package is used as it is.
         /// </summary>
         /// <param name="settings">Import settings</param>
         public static void CreateTemporaryFiles(SiteImportSettings settings)
@@ -38,13 +39,13 @@ namespace CMS.ImportExport
             string source = settings.SourceFilePath;
             if ((source != null) && source.EndsWith(".zip", StringComparison.OrdinalIgnoreCase))
             {
-                string tmpPath = Path.Combine(Path.GetDirectoryName(source), TMP_PATH, Path.GetFileNameWithoutExtension(source));
+                string tmpPath = Path.Combine(HttpRuntime.AppDomainAppPath, "CMSSiteUtils", "Import", TMP_PATH, Path.GetFileNameWithoutExtension(source));
                 if (Directory.Exists(tmpPath))
                 {
                     Directory.Delete(tmpPath, true);
                 }
                 ZipFile.ExtractToDirectory(source, tmpPath);
-                settings.SourceFilePath = DirectoryHelper.EnsurePathBackSlash(tmpPath);
+                settings.SetSourceFolder(DirectoryHelper.EnsurePathBackSlash(tmpPath));
             }
             settings.TempFilesCreated = true;
         }

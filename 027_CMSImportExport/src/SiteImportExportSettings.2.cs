@@ -24,6 +24,16 @@ namespace CMS.ImportExport
 
 
         /// <summary>
+        /// Points SourceFilePath at the physical folder of the unzipped package, as it is (the setter
+        /// maps its value as a virtual path during a request).
+        /// </summary>
+        internal void SetSourceFolder(string path)
+        {
+            mSourceFilePath = path;
+        }
+
+
+        /// <summary>
         /// True when the package's version is lower than the given one (its numbers; "6.0beta" is 6.0).
         /// </summary>
         /// <param name="version">Version (major.minor)</param>
