@@ -564,5 +564,15 @@ namespace CMS.SiteProvider
         }
 
         #endregion
+
+
+        /// <summary>
+        /// Creates the user from a row of CMS_User; the user's settings and sites are read on first use
+        /// (the tables given here are null).
+        /// </summary>
+        public UserInfo(DataRow dr, DataTable userSettings, DataTable userSites)
+            : this(dr)
+        {
+        }
     }
 }

@@ -12,22 +12,27 @@ using System.Xml;
 using CMS.GlobalHelper;
 using CMS.DataEngine;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.SiteProvider;
 using CMS.SettingsProvider;
 using CMS.PortalEngine;
 using CMS.FileManager;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.WorkflowEngine;
 using CMS.Ecommerce;
-using CMS.DirectoryUtilities;
+using CMS.CMSEcommerce;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 using CMS.ZipUtilities;
+using UrlHelper = CMS.GlobalHelper.URLHelper;
+using CMS.FormEngine;
 
 namespace CMS.ImportExport
 {
     /// <summary>
     /// Export provider
     /// </summary>
-    public static class ExportProvider
+    public static partial class ExportProvider
     {
         #region "Constants"
 
@@ -83,6 +88,7 @@ namespace CMS.ImportExport
             }
             CopyFormUserControls(settings, template);
             CopyInlineControls(settings, template);
+            ExportInlineControlObjects(settings);
             CopySkinFolders(settings, template);
             CopyAppCodeSiteFolder(settings, template);
             CopyAppCodeGlobalFolder(settings, template);
@@ -235,7 +241,7 @@ namespace CMS.ImportExport
                 {
                     // This keeps only the last path segment. For example, "C:\Export\tmp\Data"
                     // becomes "Data".
-                    zip.AddDirectory(dir.Substring(dir.LastIndexOf('\\') + 1));
+                    zip.AddDirectory(dir.Substring(dir.LastIndexOf(Path.DirectorySeparatorChar) + 1));
                 }
 
                 zip.Save();
@@ -1782,9 +1788,9 @@ namespace CMS.ImportExport
                     Regex r = new Regex(pattern);
                     if (r.IsMatch(file.ToString()))
                     {
-                        file.CopyTo(targetPath + @"\" + file, true);
+                        file.CopyTo(targetPath + @"\" + file.Name, true);
                         // Unset read-only attribute for the newly created file
-                        UnsetReadonlyAttribute(targetPath + @"\" + file);
+                        UnsetReadonlyAttribute(targetPath + @"\" + file.Name);
                     }
                 }
             }
@@ -1818,9 +1824,9 @@ namespace CMS.ImportExport
 
                 foreach (FileInfo file in source.GetFiles())
                 {
-                    file.CopyTo(targetPath + @"\" + file, true);
+                    file.CopyTo(targetPath + @"\" + file.Name, true);
                     // Unset read-only attribute for the newly created file
-                    UnsetReadonlyAttribute(targetPath + @"\" + file);
+                    UnsetReadonlyAttribute(targetPath + @"\" + file.Name);
                 }
             }
         }
@@ -1843,7 +1849,7 @@ namespace CMS.ImportExport
 
                 foreach (FileInfo file in source.GetFiles())
                 {
-                    UnsetReadonlyAttribute(folder + @"\" + file);
+                    UnsetReadonlyAttribute(folder + @"\" + file.Name);
                 }
             }
         }

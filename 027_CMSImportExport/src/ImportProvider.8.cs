@@ -17,21 +17,24 @@ using CMS.CMSHelper;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
 using CMS.TreeEngine;
+using CMS.DocumentEngine;
 using CMS.WorkflowEngine;
 using CMS.LicenseProvider;
 using CMS.SettingsProvider;
 using CMS.PortalEngine;
 using CMS.SiteProvider;
 using CMS.FormEngine;
-using CMS.DirectoryUtilities;
+using DirectoryHelper = CMS.IO.DirectoryHelper;
 using CMS.EventLog;
 using CMS.Scheduler;
 using CMS.EmailEngine;
 using CMS.Forums;
 using CMS.ResourceManager;
 using CMS.Staging;
+using CMS.Synchronization;
 using CMS.WebFarmSync;
 using CMS.Ecommerce;
+using CMS.CMSEcommerce;
 
 
 namespace CMS.ImportExport
@@ -102,16 +105,6 @@ namespace CMS.ImportExport
         /// tables.
         /// </summary>
         private static ArrayList proceededCssStyles = new ArrayList();
-
-        #endregion
-
-        #region "Delegates"
-
-        /// <summary>
-        /// Handler for progress log messages.
-        /// </summary>
-        /// <param name="message">Message</param>
-        public delegate void OnProgressLogEventHandler(string message);
 
         #endregion
 
@@ -195,7 +188,7 @@ namespace CMS.ImportExport
                     for (int i = 0; i < directories.Length; i++)
                     {
                         // Keeps only the last path segment, the name after the final backslash.
-                        temp = directories[i].Substring(directories[i].LastIndexOf("\\") + 1);
+                        temp = directories[i].Substring(directories[i].LastIndexOf(Path.DirectorySeparatorChar) + 1);
 
                         // Skip temporary directory
                         if (temp != TMP_PATH)
@@ -211,7 +204,7 @@ namespace CMS.ImportExport
                     {
                         // Zip files are listed by file name with the extension, for example
                         // "site.zip". Folders are listed by bare name.
-                        array.Add(files[i].Substring(files[i].LastIndexOf("\\") + 1));
+                        array.Add(files[i].Substring(files[i].LastIndexOf(Path.DirectorySeparatorChar) + 1));
                     }
 
                     return array.ToArray();

@@ -125,19 +125,4 @@ namespace CMS.DataEngine
         /// </summary>
         Nobody = 4
     }
-
-
-    /// <summary>
-    /// Objects of the registered object types.
-    /// </summary>
-    public static class ModuleManager
-    {
-        /// <summary>
-        /// Shared read-only object of the type (TranslationHelper.GetReadOnlyObject), or null.
-        /// </summary>
-        public static BaseInfo GetReadOnlyObject(string objectType)
-        {
-            return TranslationHelper.GetReadOnlyObject(objectType);
-        }
-    }
 }

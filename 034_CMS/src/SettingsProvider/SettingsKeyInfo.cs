@@ -4,6 +4,8 @@ using System.Data;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
 
+[assembly: CMS.RegisterObjectType(typeof(CMS.SettingsProvider.SettingsKeyInfo), "cms.settingskey")]
+
 namespace CMS.SettingsProvider
 {
     /// <summary>
@@ -97,6 +99,16 @@ namespace CMS.SettingsProvider
             {
                 SetValue("SiteID", (value > 0) ? (object)value : null);
             }
+        }
+
+
+        /// <summary>
+        /// ID of the key's settings category, 0 for none.
+        /// </summary>
+        public virtual int KeyCategoryID
+        {
+            get { return GetIntegerValue("KeyCategoryID", 0); }
+            set { SetValue("KeyCategoryID", (value > 0) ? (object)value : null); }
         }
     }
 }
