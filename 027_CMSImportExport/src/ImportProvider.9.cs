@@ -132,13 +132,13 @@ namespace CMS.ImportExport
 
         /// <summary>
         /// Raises GetImportData for the package data of the object type (its table named after the
-        /// type's class: cms.settingskey is CMS_SettingsKey), so the handlers change them before the import.
+        /// type's class: cms.settingskey is cms_settingskey), so the handlers change them before the import.
         /// </summary>
         private static void GetImportData(SiteImportSettings settings, string objectType, DataSet ds)
         {
             if (ds != null)
             {
-                ds.Tables[0].TableName = ModuleManager.GetReadOnlyObject(objectType).TypeInfo.ObjectClassName.Replace('.', '_');
+                ds.Tables[0].TableName = CMSObjectHelper.GetTableName(ModuleManager.GetReadOnlyObject(objectType));
                 ImportExportEvents.GetImportData.StartEvent(new ImportGetDataEventArgs { Settings = settings, ObjectType = objectType, Data = ds }).FinishEvent();
             }
         }
@@ -152,7 +152,7 @@ namespace CMS.ImportExport
         {
             if (ds != null)
             {
-                ds.Tables[0].TableName = ModuleManager.GetReadOnlyObject(objectType).TypeInfo.ObjectClassName.Replace('.', '_');
+                ds.Tables[0].TableName = CMSObjectHelper.GetTableName(ModuleManager.GetReadOnlyObject(objectType));
                 ImportExportEvents.ImportObjectType.RaiseAfter(null, new ImportDataEventArgs { Settings = settings, ObjectType = objectType, Data = ds, SiteObjects = true });
                 CopySourceFiles();
             }

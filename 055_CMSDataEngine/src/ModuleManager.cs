@@ -24,11 +24,11 @@ namespace CMS.DataEngine
     {
         /// <summary>
         /// The table of the data set holding objects of the info's type: the one named after its class
-        /// with '_' for '.' (cms.settingskey: CMS_SettingsKey), or null.
+        /// (CMSObjectHelper.GetTableName; table names match in any case), or null.
         /// </summary>
         public static DataTable GetTable(DataSet ds, BaseInfo info)
         {
-            string name = info.TypeInfo.ObjectClassName.Replace('.', '_');
+            string name = CMSObjectHelper.GetTableName(info);
             return ds.Tables.Contains(name) ? ds.Tables[name] : null;
         }
     }
