@@ -35,6 +35,8 @@ namespace CMS.SqlServerStub
             @"(?:\bint\b|\[int\])\s+(?:NOT\s+NULL\s+)?IDENTITY\s*\(\s*1\s*,\s*1\s*\)\s+(?:NOT\s+NULL\s+)?PRIMARY\s+KEY(?:\s+(?:NON)?CLUSTERED)?", Opts);
         private static readonly Regex Top = new Regex(
             @"\bSELECT(\s+DISTINCT)?\s+TOP\s*(?:\(\s*(\d+|@\w+)\s*\)|(\d+))\s*", Opts);
+        private static readonly Regex SetOperatorAfter = new Regex(@"\G\s+(?:UNION|EXCEPT|INTERSECT)\b", Opts);
+        private static readonly Regex SetOperatorBefore = new Regex(@"\b(?:UNION(?:\s+ALL)?|EXCEPT|INTERSECT)\s*$", Opts);
 
 
         /// <summary>
@@ -76,7 +78,9 @@ namespace CMS.SqlServerStub
 
         /// <summary>
         /// Each "SELECT [DISTINCT] TOP n" loses its TOP and gets "LIMIT n" at the end of its own
-        /// statement: before the closing parenthesis of its subquery, the next ';' or the end.
+        /// statement: before the closing parenthesis of its subquery, the next ';' or the end. A branch of a
+        /// UNION (EXCEPT, INTERSECT) ends at the operator and becomes "SELECT * FROM (... LIMIT n)", as SQLite
+        /// takes no LIMIT in a branch.
         /// </summary>
         private static string RewriteTop(string text)
         {
@@ -87,12 +91,13 @@ namespace CMS.SqlServerStub
                 string head = "SELECT" + (m.Groups[1].Success ? " DISTINCT" : "") + " ";
                 int start = m.Index + m.Length;
                 int end = FindStatementEnd(text, start);
+                bool branch = SetOperatorAfter.IsMatch(text, end) || SetOperatorBefore.IsMatch(text.Substring(0, m.Index));
 
                 var sb = new StringBuilder();
                 sb.Append(text, 0, m.Index);
-                sb.Append(head);
+                sb.Append(branch ? "SELECT * FROM (" + head : head);
                 sb.Append(text.Substring(start, end - start).TrimEnd());
-                sb.Append(" LIMIT ").Append(count);
+                sb.Append(" LIMIT ").Append(count).Append(branch ? ")" : "");
                 sb.Append(text.Substring(end));
                 text = sb.ToString();
             }
@@ -118,7 +123,7 @@ namespace CMS.SqlServerStub
                     }
                     depth--;
                 }
-                else if ((c == ';') && (depth == 0))
+                else if ((depth == 0) && ((c == ';') || SetOperatorAfter.IsMatch(text, i)))
                 {
                     return i;
                 }
