@@ -115,11 +115,12 @@ namespace CMS.Tests
             string result = host.Eval(() =>
             {
                 SettingsKeyProvider.SetValue("CMSWebFarmEnabled", true);
-                var euro = new CurrencyInfo { CurrencyName = "EUR", CurrencyDisplayName = "Euro", CurrencyCode = "EUR", CurrencyRoundTo = 2, CurrencyEnabled = true };
+                CurrencyInfo franc = new CurrencyInfo { CurrencyName = "CHF", CurrencyDisplayName = "Franc", CurrencyCode = "CHF", CurrencyRoundTo = 2, CurrencyEnabled = true }, euro = new CurrencyInfo { CurrencyName = "EUR", CurrencyDisplayName = "Euro", CurrencyCode = "EUR", CurrencyEnabled = true };
+                CurrencyInfoProvider.SetCurrencyInfo(franc);
                 CurrencyInfoProvider.SetCurrencyInfo(euro);
                 var table = new ExchangeTableInfo { ExchangeTableDisplayName = "Now", ExchangeTableValidFrom = DateTime.Now.AddDays(-1), ExchangeTableValidTo = DateTime.Now.AddDays(1) };
                 ExchangeTableInfoProvider.SetExchangeTableInfo(table);
-                ExchangeRateInfoProvider.SetExchangeRateInfo(new ExchangeRateInfo { ExchangeTableID = table.ExchangeTableID, ExchangeRateToCurrencyID = euro.CurrencyID, ExchangeRateValue = 0.8 });
+                ExchangeRateInfoProvider.SetExchangeRateInfo(new ExchangeRateInfo { ExchangeTableID = table.ExchangeTableID, ExchangeRateToCurrencyID = franc.CurrencyID, ExchangeRateValue = 0.8 });
 
                 SKUInfo lamp = NewSKU("Lamp", 12.5);
                 TaxClassInfo vat = NewTaxClass("VAT"), local = NewTaxClass("Local");
@@ -129,17 +130,28 @@ namespace CMS.Tests
                 TaxClassInfoProvider.SetTaxClassStateInfo(new TaxClassStateInfo { TaxClassID = local.TaxClassID, StateID = 5, TaxValue = 3, IsFlatValue = true });
                 string taxes = Rows(TaxClassInfoProvider.GetSKUTaxClasses(lamp.SKUID, 5, 1), "TaxValue") + "/" + Rows(TaxClassInfoProvider.GetSKUTaxClasses(lamp.SKUID, 0, 2), "TaxValue");
 
-                string rounded = CurrencyInfoProvider.RoundTo(3.14159, euro.CurrencyID) + " " + CurrencyInfoProvider.GetCurrentValidExchangeRate(euro.CurrencyID);
+                string rounded = CurrencyInfoProvider.RoundTo(3.14159, franc.CurrencyID) + " " + CurrencyInfoProvider.GetCurrentValidExchangeRate(franc.CurrencyID);
                 string shipping = ShippingOptionInfoProvider.ApplyShippingFreeLimit(5, 100, 80) + "," + ShippingOptionInfoProvider.ApplyShippingFreeLimit(5, 50, 80);
 
-                CurrencyInfoProvider.RecalculateValues(2, 2, true, true, false, false, false, false, false, false, false);
+                // A cart in CHF with shipping 5 on a site without a free-shipping limit
+                var post = new ShippingOptionInfo { ShippingOptionName = "Post", ShippingOptionDisplayName = "Post", ShippingOptionCharge = 5, ShippingOptionEnabled = true };
+                ShippingOptionInfoProvider.SetShippingOptionInfo(post);
+                ShoppingCartInfo cart = ShoppingCartInfoProvider.CreateShoppingCartInfo(SiteInfoProvider.GetSiteInfo("Default").SiteID);
+                cart.ShoppingCartCurrencyID = franc.CurrencyID;
+                cart.ShoppingCartShippingOptionID = post.ShippingOptionID;
+                ShoppingCartInfoProvider.SetShoppingCartInfo(cart);
+                ShoppingCartItemInfoProvider.SetShoppingCartItemInfo(new ShoppingCartItemInfo { ShoppingCartID = cart.ShoppingCartID, SKUID = lamp.SKUID, CartItemUnits = 1, CartItemGUID = Guid.NewGuid() });
+                Func<string> total = () => { ShoppingCartInfo c = ShoppingCartInfoProvider.GetShoppingCartInfo(cart.ShoppingCartID); ShoppingCartInfoProvider.EvaluateShoppingCartContent(c); return c.TotalShipping + ":" + c.TotalPrice; };
+                string cartTotal = total() + " " + CurrencyInfoProvider.CheckDependencies(franc.CurrencyID) + CurrencyInfoProvider.CheckDependencies(euro.CurrencyID);
+
+                CurrencyInfoProvider.RecalculateValues(2, 2, true, true, true, false, false, false, true, false, true);
                 DataSet tasks = SqlHelperClass.ExecuteQuery("SELECT TaskType, TaskTarget, TaskTextData FROM CMS_WebFarmTask", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
 
-                return taxes + " " + rounded + " " + shipping + " " + SKUInfoProvider.GetSKUInfo(lamp.SKUID).SKUPrice + " " + CurrencyInfoProvider.GetCurrentValidExchangeRate(euro.CurrencyID) + " "
-                    + Rows(tasks, "TaskType") + ":" + Rows(tasks, "TaskTarget") + ":" + Rows(tasks, "TaskTextData");
+                return taxes + " " + rounded + " " + shipping + " " + SKUInfoProvider.GetSKUInfo(lamp.SKUID).SKUPrice + " " + CurrencyInfoProvider.GetCurrentValidExchangeRate(franc.CurrencyID) + " "
+                    + Rows(tasks, "TaskType") + ":" + Rows(tasks, "TaskTarget") + ":" + Rows(tasks, "TaskTextData") + " | " + cartTotal + " " + total();
             });
 
-            Assert.Equal("20,3/ 3.14 0.8 0,5 25 0.4 Reload:RecalculateValuesCleanup:T;T;F;F;F;F;F", result);
+            Assert.Equal("20,3/ 3.14 0.8 0,5 25 1.6 Reload:RecalculateValuesCleanup:T;T;T;F;F;T;T | 6.25:21.875 TrueFalse 6.25:21.875", result);
         }
 
 

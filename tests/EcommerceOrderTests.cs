@@ -184,6 +184,7 @@ namespace CMS.Tests
             OrderInfoProvider.SetOrderInfo(order);
 
             OrderInfoProvider.SendOrderNotificationToCustomer(cart);
+            OrderInfoProvider.SendOrderStatusNotificationToCustomer(cart);
             return placed + " | " + fromOrder.IsCreatedFromOrder + " " + fromOrder.CartItems.Count + " " + fromOrder.ShoppingCartCustomerID.Equals(cart.ShoppingCartCustomerID) + " | "
                 + Rows(OrderStatusUserInfoProvider.GetOrderStatusList(order.OrderID).Tables[0], "FromStatusDisplayName", "ToStatusDisplayName", "UserName") + " "
                 + OrderStatusInfoProvider.GetOrderStatusInfo(OrderInfoProvider.GetOrderInfo(order.OrderID).OrderStatusID).StatusName + " | " + PaymentOptionInfoProvider.GetPaymentURL(cart);
@@ -200,7 +201,9 @@ namespace CMS.Tests
 
                 Assert.Equal("Accepted True 123.2 Book:1:100;Pen:2:50;Cup:3:10 8 TrueTrue | True 3 True | Accepted:Shipped:public Shipped | https://pay.example/?sum=123.2&cur=EUR",
                     host.Eval(CheckoutAndMail));
-                Assert.StartsWith("ann@localhost|Your order ", smtp.Mails(1)[0]);
+                string[] mails = smtp.Mails(2);
+                Assert.StartsWith("ann@localhost|Status of your order ", mails[0]);
+                Assert.StartsWith("ann@localhost|Your order ", mails[1]);
             }
         }
 
@@ -252,10 +255,11 @@ namespace CMS.Tests
                 Checkout(second);
 
                 return Rows(SKUInfoProvider.GetTopNProductsBySales(2, cart.ShoppingCartSiteID, null).Tables[0], "SKUName", "SKUSold") + " "
-                    + Rows(SKUInfoProvider.GetRelatedProductsByBuy(book, cart.ShoppingCartSiteID).Tables[0], "SKUName") + " " + (SKUInfoProvider.GetRelatedProductsByBuy(book, cart.ShoppingCartSiteID + 1) == null);
+                    + Rows(SKUInfoProvider.GetRelatedProductsByBuy(book, cart.ShoppingCartSiteID).Tables[0], "SKUName") + " " + (SKUInfoProvider.GetRelatedProductsByBuy(book, cart.ShoppingCartSiteID + 1) == null)
+                    + " " + SKUInfoProvider.CheckDependencies(book);
             });
 
-            Assert.Equal("Cup:7;Pen:2 Pen;Cup True", result);
+            Assert.Equal("Cup:7;Pen:2 Pen;Cup True True", result);
         }
 
 

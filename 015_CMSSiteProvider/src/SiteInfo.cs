@@ -50,11 +50,11 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
-        /// Total price of an order in the main currency from which shipping is free, 0 for none.
+        /// Total price of an order in the main currency from which shipping is free, -1 (off) when unset.
         /// </summary>
         public virtual double SiteStoreShippingFreeLimit
         {
-            get { return GetDoubleValue("SiteStoreShippingFreeLimit", 0); }
+            get { return GetDoubleValue("SiteStoreShippingFreeLimit", -1); }
             set { SetValue("SiteStoreShippingFreeLimit", value); }
         }
 
