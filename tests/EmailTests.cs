@@ -14,8 +14,8 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// E-mail (023, 048, 050): the providers hand mails to the SMTP receiver (J29); the asynchronous
-    /// sender's callbacks and the queue (J30).
+    /// E-mail (023, 048, 050): the providers hand mails to the SMTP receiver, EmailSender one with an attachment
+    /// (J29); the asynchronous sender's callbacks and the queue (J30).
     /// </summary>
     public class EmailTests
     {
@@ -58,7 +58,7 @@ namespace CMS.Tests
                 Assert.Equal("sent", host.Eval(new ProviderCase { Port = smtp.Port, To = "b@localhost", Custom = true }.Send));
                 Assert.Equal("SmtpException", host.Eval(new ProviderCase { Port = SmtpReceiver.FreePort(), To = "c@localhost" }.Send));
 
-                Assert.Equal(new[] { "a@localhost|Žluťoučký kůň False|<p>Příliš žluťoučký kůň</p>", "b@localhost|Žluťoučký kůň True|<p>Příliš žluťoučký kůň</p>" }, smtp.Mails(3));
+                Assert.Equal(new[] { "a@localhost|Žluťoučký kůň False|<p>Příliš žluťoučký kůň</p>", "b@localhost|Žluťoučký kůň True|<p>Příliš žluťoučký kůň</p>" }, smtp.Mails(3).Select(m => m.Replace("\uFEFF", "")));
             }
         }
 
@@ -76,6 +76,21 @@ namespace CMS.Tests
                 AsyncEmailSender.SendEmail("Default", message, true, p => { result = "sent " + System.IO.Directory.GetFiles(Dir + "/new").Length; done.Set(); }, (p, ex) => { result = ex.GetType().Name; done.Set(); });
                 done.WaitOne(20000);
                 return result + " " + new EventLogProvider().GetObjectQuery().WhereEquals("Source", "Email").WhereEquals("EventCode", "ERROR").Count();
+            }
+
+            public string Attach()
+            {
+                var message = new EmailMessage { From = "site@localhost", Recipients = "attached@localhost", Subject = "Attached", Body = "<p>attached</p>" };
+                message.Attachments.Add(new Attachment(new System.IO.MemoryStream(System.Text.Encoding.UTF8.GetBytes("report text")), "report.txt"));
+                try
+                {
+                    EmailSender.SendEmail("Default", message);
+                    return "sent";
+                }
+                catch (Exception ex)
+                {
+                    return ex.GetType().Name;
+                }
             }
 
             public string Queue()
@@ -105,10 +120,15 @@ namespace CMS.Tests
                 var host = SiteHost.Create();
                 Keys.Set(host, "CMSSMTPServer", "127.0.0.1:" + smtp.Port);
                 Assert.Equal("sent 1 0", host.Eval(new AsyncCase { Dir = smtp.Dir }.Send));
+                Assert.Equal("sent", host.Eval(new AsyncCase().Attach));
 
                 Keys.Set(host, "CMSEmailQueueEnabled", "True");
                 Assert.Equal("[]", host.Eval(new AsyncCase().Queue));
-                Assert.Equal(new[] { "async@localhost|Async|<p>async</p>", "queued@localhost|Queued|<p>queued</p>" }, smtp.Mails(2));
+                // Mono starts the body part of a mail with attachments with a byte order mark
+                Assert.Equal(new[] { "async@localhost|Async|<p>async</p>", "attached@localhost|Attached|<p>attached</p>", "queued@localhost|Queued|<p>queued</p>" }, smtp.Mails(3).Select(m => m.Replace("\uFEFF", "")));
+                string attached = System.IO.Directory.GetFiles(smtp.Dir + "/new").Select(System.IO.File.ReadAllText).Single(m => m.Contains("Subject: Attached"));
+                Assert.Contains("report.txt", attached);
+                Assert.Contains(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("report text")), attached);
 
                 // Receiver down: the failed callback and an event; a queued mail stays Waiting with its error
                 Keys.Set(host, "CMSSMTPServer", "127.0.0.1:" + SmtpReceiver.FreePort());

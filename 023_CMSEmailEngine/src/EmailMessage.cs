@@ -94,7 +94,13 @@ namespace CMS.EmailEngine
                 attachment.ContentStream.Position = 0;
                 attachment.ContentStream.CopyTo(data);
                 data.Position = 0;
-                mail.Attachments.Add(new Attachment(data, attachment.ContentType) { ContentId = attachment.ContentId, ContentDisposition = { Inline = attachment.ContentDisposition.Inline } });
+                Attachment copy = new Attachment(data, attachment.ContentType) { ContentDisposition = { Inline = attachment.ContentDisposition.Inline } };
+                if (!string.IsNullOrEmpty(attachment.ContentId))
+                {
+                    // Mono's ContentId setter refuses null, which an ordinary attachment has
+                    copy.ContentId = attachment.ContentId;
+                }
+                mail.Attachments.Add(copy);
             }
             return mail;
         }
