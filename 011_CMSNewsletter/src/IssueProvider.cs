@@ -440,7 +440,7 @@ namespace CMS.Newsletter
             }
 
             // Set default template subject if it is empty
-            if (string.IsNullOrEmpty(template.TemplateSubject))
+            if ((template != null) && string.IsNullOrEmpty(template.TemplateSubject))
             {
                 // The default subject is set on a clone. The instance returned by the template
                 // provider keeps its empty subject, and later callers see the same object as

@@ -6,6 +6,7 @@ using CMS.DataEngine;
 using CMS.EmailEngine;
 using CMS.GlobalHelper;
 using CMS.Scheduler;
+using CMS.SettingsProvider;
 using CMS.SiteProvider;
 
 namespace CMS.Newsletter
@@ -32,11 +33,18 @@ namespace CMS.Newsletter
             string siteName = SiteInfoProvider.GetSiteName(issue.IssueSiteID);
             EmailTemplate template = EmailTemplateProvider.GetEmailTemplate(issue.IssueTemplateID);
             DateTime mailoutTime = DateTime.Now;
+            // Subscribers blocked by bounces get nothing, as role and contact-group members
+            bool monitorBounces = SettingsKeyProvider.GetBoolValue(siteName + ".CMSMonitorBouncedEmails");
+            int bounceLimit = SettingsKeyProvider.GetIntValue(siteName + ".CMSBouncedEmailsLimit");
 
             int sent = 0;
             foreach (Subscriber subscriber in SubscriberProvider.GetApprovedSubscribersOfNewsletter(newsletter.NewsletterID, 0))
             {
                 Subscriber stored = SubscriberProvider.GetSubscriber(subscriber.SubscriberID);
+                if (monitorBounces && (bounceLimit > 0) && (stored.SubscriberBounces >= bounceLimit))
+                {
+                    continue;
+                }
                 foreach (Subscriber member in SubscriberProvider.GetSubscribers(stored, 0, 0, newsletter.NewsletterID).Values)
                 {
                     SendIssueEmail(issue, newsletter, template, (member.SubscriberID == 0) && (stored.SubscriberRelatedID <= 0) ? stored : member, siteName, member.SubscriberEmail ?? stored.SubscriberEmail);
