@@ -17,15 +17,15 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Newsletters (011): newsletters and the licence (J31), subscriptions with double opt-in, role
-    /// members, import and export (J32), issues mailed by the mailout task and to test recipients (J33).
+    /// Newsletters (011): newsletters and the licence (J31), subscriptions with double opt-in (the mailed links fetched
+    /// from the approval and unsubscribe pages), role members, import and export (J32), issues mailed by the mailout
+    /// task to subscribers not blocked by bounces and to test recipients, a missing template (J33).
     /// </summary>
     public class NewsletterTests
     {
         [Serializable]
         private class Case
         {
-            public string Text;
             public DateTime When;
 
             /// <summary>
@@ -43,7 +43,7 @@ namespace CMS.Tests
                 {
                     NewsletterName = "News", NewsletterDisplayName = "News", NewsletterSiteID = 1, NewsletterGUID = Guid.NewGuid(), NewsletterSenderName = "Site", NewsletterSenderEmail = "site@localhost",
                     NewsletterEnableOptIn = optIn, NewsletterBaseUrl = "http://example.org/app",
-                    NewsletterOptInTemplateID = template("OptIn", "<a href=\"{%OptInURL%}\">activate</a>").TemplateID,
+                    NewsletterOptInTemplateID = template("OptIn", "<a href=\"{%OptInURL%}\">activate</a> <a href=\"{%UnsubscribeLink%}\">unsubscribe</a>").TemplateID,
                     NewsletterSubscriptionTemplateID = template("Sub", "Welcome {%FirstName%}").TemplateID,
                     NewsletterUnsubscriptionTemplateID = template("Unsub", "Bye").TemplateID,
                     NewsletterTemplateID = template("Issue", "Dear {%FirstName%}: $$content:600:400$$ <a href=\"~/news.aspx\">more</a>").TemplateID
@@ -90,15 +90,6 @@ namespace CMS.Tests
             }
 
 
-            public string Approve()
-            {
-                var match = Regex.Match(Text, "subscriptionhash=([0-9a-f]+)&(?:amp;)?datetime=([^\"]+)");
-                DateTime when = DateTime.Parse(Uri.UnescapeDataString(match.Groups[2].Value), System.Globalization.CultureInfo.InvariantCulture);
-                return SubscriberProvider.ApproveSubscription(match.Groups[1].Value, false, "Default", when) + "," + SubscriberProvider.ApproveSubscription(match.Groups[1].Value, false, "Default", when)
-                    + "," + SubscriberProvider.ApproveSubscription(match.Groups[1].Value + "0", false, "Default", when);
-            }
-
-
             public string Late()
             {
                 var sni = SubscriberNewsletterInfoProvider.GetSubscriberNewsletterInfo(SubscriberProvider.GetSubscriber("bob@example.org", 1).SubscriberID, 1);
@@ -137,12 +128,31 @@ namespace CMS.Tests
             public string SendIssue()
             {
                 var newsletter = NewsletterProvider.GetNewsletter("News", 1);
+                var carl = NewSubscriber("carl@example.org", "Carl");
+                SubscriberProvider.Subscribe(carl.SubscriberID, newsletter.NewsletterID, DateTime.Now, false, false);
+                SubscriberProvider.BlockSubscriber(carl.SubscriberID);
                 var issue = new Issue { IssueSubject = "Issue 1", IssueText = "<regions><region id=\"content\">Hot news</region></regions>", IssueNewsletterID = newsletter.NewsletterID, IssueTemplateID = newsletter.NewsletterTemplateID, IssueSiteID = 1, IssueGUID = Guid.NewGuid() };
                 IssueProvider.SetIssue(issue);
                 IssueProvider.SendIssue(issue.IssueID, When);
                 var task = new TaskInfo(TaskInfoProvider.GetTasks("TaskClass = 'CMS.Newsletter.QueueSender'", null, 0, null).Tables[0].Rows[0]);
                 IssueProvider.SendIssue(issue.IssueID, "x@localhost;y@localhost");
                 return task.TaskInterval.StartsWith("once;") + "," + task.TaskDeleteAfterLastRun + "," + task.TaskData + "=" + issue.IssueGUID + "," + (task.TaskNextRunTime == When);
+            }
+
+
+            public string NoTemplate()
+            {
+                var newsletter = new CMS.Newsletter.Newsletter { NewsletterName = "Bare", NewsletterDisplayName = "Bare", NewsletterSiteID = 1, NewsletterGUID = Guid.NewGuid(), NewsletterSenderName = "Site", NewsletterSenderEmail = "site@localhost" };
+                NewsletterProvider.SetNewsletter(newsletter);
+                try
+                {
+                    SubscriberProvider.Subscribe(NewSubscriber("dora@example.org", "Dora").SubscriberID, newsletter.NewsletterID, DateTime.Now);
+                    return "subscribed";
+                }
+                catch (Exception ex)
+                {
+                    return ex.Message;
+                }
             }
 
 
@@ -175,8 +185,7 @@ namespace CMS.Tests
         {
             using (var smtp = new SmtpReceiver())
             {
-                string web = System.IO.Path.GetFullPath(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(SiteHost).Assembly.Location), "..", "..", "web", "web.config"));
-                var host = SiteHost.Create(new Dictionary<string, string> { { "web.config", System.IO.File.ReadAllText(web).Replace("key=\"CMSHashStringSalt\" value=\"\"", "key=\"CMSHashStringSalt\" value=\"test secret\"") } });
+                var host = SiteHost.Create();
                 Keys.Set(host, "CMSSMTPServer", "127.0.0.1:" + smtp.Port);
 
                 Assert.Equal("bob@example.org;Bob;|anna@example.org;Anna;/bob@example.org;Bob;/", host.Eval(new Case().Subscribe));
@@ -184,7 +193,17 @@ namespace CMS.Tests
                 Assert.StartsWith("anna@example.org|Newsletter subscription activation|<html><head></head><body><a href=\"http://example.org/app/CMSModules/Newsletters/CMSPages/SubscriptionApproval.aspx?subscriptionhash=", mails[0]);
                 Assert.Equal("bob@example.org|Subscription confirmation|<html><head></head><body>Welcome Bob</body></html>", mails[1]);
 
-                Assert.Equal("Success,Failed,NotFound", host.Eval(new Case { Text = mails[0] }.Approve));
+                // The links of the opt-in mail, fetched from the site's pages
+                Func<string, string> fetch = page =>
+                {
+                    var link = Regex.Match(System.Web.HttpUtility.HtmlDecode(mails[0]), "http://example.org/app(/[^\"?]*" + page + ")\\?([^\"]*)");
+                    return Regex.Match(host.Request("GET", link.Groups[1].Value, link.Groups[2].Value).Body, "<p>(.*)</p>").Groups[1].Value;
+                };
+                Assert.Equal("Your subscription has been approved.", fetch("SubscriptionApproval.aspx"));
+                Assert.Equal("The subscription could not be approved: the link is not valid or has already been used.", fetch("SubscriptionApproval.aspx"));
+                Assert.Equal("You have been unsubscribed.", fetch("Unsubscribe.aspx"));
+                Assert.Equal("anna@example.org|Unsubscription confirmation|<html><head></head><body>Bye</body></html>", smtp.Mails(3)[1]);
+                Assert.Contains("The subscription was not found.", host.Request("GET", "/CMSModules/Newsletters/CMSPages/SubscriptionApproval.aspx", "subscriptionhash=0").Body);
                 Keys.Set(host, "CMSOptInInterval", "1");
                 Assert.Equal("TimeExceeded", host.Eval(new Case().Late));
 
@@ -207,11 +226,14 @@ namespace CMS.Tests
 
                 DateTime when = DateTime.Now.AddMinutes(-1);
                 when = new DateTime(when.Ticks - when.Ticks % TimeSpan.TicksPerSecond);
+                // carl, blocked by bounces, gets no issue and is not counted
+                Keys.Set(host, "CMSMonitorBouncedEmails", "True", "CMSBouncedEmailsLimit", "5");
                 Assert.StartsWith("True,True,", host.Eval(new Case { When = when }.SendIssue));
                 host.Request("GET", "/");
                 Assert.Equal(new[] { "anna@example.org|Subscription activation|", "bob@example.org|Issue 1|<html><head></head><body>Dear Bob: Hot news <a href=\"http://example.org/app/news.aspx\">more</a></body></html>", "bob@example.org|Subscription confirmation|<html><head></head><body>Welcome Bob</body></html>", "x@localhost|Issue 1|<html><head></head><body>Dear {%FirstName%}: Hot news <a href=\"http://example.org/app/news.aspx\">more</a></body></html>", "y@localhost|Issue 1|<html><head></head><body>Dear {%FirstName%}: Hot news <a href=\"http://example.org/app/news.aspx\">more</a></body></html>" },
                     smtp.Mails(5).Select(m => m.StartsWith("anna") ? "anna@example.org|Subscription activation|" : m).ToArray());
                 Assert.Equal("1,1,1,0|<body>Dear Bob: Hot news <a href=\"http://example.org/app/news.aspx\">more</a></body>", host.Eval(new Case().Sent));
+                Assert.Equal("[IssueProvider.SendNewsletterEmail]: Email template not found.", host.Eval(new Case().NoTemplate));
             }
         }
     }
