@@ -58,7 +58,7 @@ namespace CMS.Tests
                 Assert.Equal("sent", host.Eval(new ProviderCase { Port = smtp.Port, To = "b@localhost", Custom = true }.Send));
                 Assert.Equal("SmtpException", host.Eval(new ProviderCase { Port = SmtpReceiver.FreePort(), To = "c@localhost" }.Send));
 
-                Assert.Equal(new[] { "a@localhost|Žluťoučký kůň False|<p>Příliš žluťoučký kůň</p>", "b@localhost|Žluťoučký kůň True|<p>Příliš žluťoučký kůň</p>" }, smtp.Mails(3).Select(m => m.Replace("\uFEFF", "")));
+                Assert.Equal(new[] { "a@localhost|Žluťoučký kůň False|<p>Příliš žluťoučký kůň</p>", "b@localhost|Žluťoučký kůň True|<p>Příliš žluťoučký kůň</p>" }, smtp.Mails(3));
             }
         }
 
