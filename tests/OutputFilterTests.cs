@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Security;
 
 using Xunit;
@@ -18,6 +19,22 @@ namespace CMS.Tests
         }
 
 
+        // Posts the user name and password to the site's logon page with the query (its ReturnUrl) and cookies.
+        internal static Response SignIn(SiteHost host, string query, string userName, string password, string cookies = null)
+        {
+            return host.Request("POST", "/CMSPages/logon.aspx", query, "UserName=" + userName + "&Password=" + password,
+                (cookies != null) ? new Dictionary<string, string> { { "Cookie", cookies } } : null);
+        }
+
+
+        // "name=value" of the cookie the response sets, the forms authentication cookie when no name is given.
+        internal static string Cookie(SiteHost host, Response response, string name = null)
+        {
+            name = name ?? host.Eval(() => FormsAuthentication.FormsCookieName);
+            return response.Headers["Set-Cookie"].Split('\n').Select(c => c.Split(';')[0]).First(c => c.StartsWith(name + "="));
+        }
+
+
         [Fact]
         public void FormPostAtExpiredLoginIsRestoredAfterLogin()
         {
@@ -26,19 +43,22 @@ namespace CMS.Tests
                 { "secure/web.config", "<configuration><system.web><authorization><deny users=\"?\" /></authorization></system.web></configuration>" },
                 { "secure/form.aspx", "<%@ Page Language=\"C#\" %>form" }
             });
-            host.Request("GET", "/");
-            string auth = host.Eval(() => FormsAuthentication.FormsCookieName + "=" + FormsAuthentication.Encrypt(new FormsAuthenticationTicket("admin", false, 20)));
             // The setting is taken up on an authenticated request
+            string auth = Cookie(host, SignIn(host, "", "editor", "editor"));
             host.Request("GET", "/secure/form.aspx", headers: new Dictionary<string, string> { { "Cookie", auth } });
 
             // The post of a user whose login has expired is saved, and the user is sent to log in
             var post = host.Request("POST", "/secure/form.aspx", body: "field=posted+value");
             Assert.Equal(302, post.Status);
-            string stateCookie = post.Headers["Set-Cookie"].Split(';')[0];
-            Assert.StartsWith("FormState=", stateCookie);
+            string login = post.Headers["Location"];
+            Assert.StartsWith("/CMSPages/logon.aspx?ReturnUrl=", login);
+            string stateCookie = Cookie(host, post, "FormState");
 
-            // Back after the login, the page gets the saved form to post again
-            var back = host.Request("GET", "/secure/form.aspx", headers: new Dictionary<string, string> { { "Cookie", auth + "; " + stateCookie } });
+            // The logon page returns to the page, which gets the saved form to post again
+            var signedIn = SignIn(host, login.Substring(login.IndexOf('?') + 1), "editor", "editor", stateCookie);
+            Assert.Equal(302, signedIn.Status);
+            Assert.EndsWith("/secure/form.aspx", signedIn.Headers["Location"]);
+            var back = host.Request("GET", "/secure/form.aspx", headers: new Dictionary<string, string> { { "Cookie", Cookie(host, signedIn) + "; " + stateCookie } });
             Assert.Contains("name=\"field\" value=\"posted value\"", back.Body);
             Assert.DoesNotContain("form</", back.Body);
         }

@@ -54,6 +54,27 @@ namespace CMS.Tests
 
 
         [Fact]
+        public void J41_LogonSignsInAndReturnsOrShowsItsMessage()
+        {
+            var host = SiteHost.Create();
+            const string returnUrl = "ReturnUrl=%2fCMSModules%2fCategories%2fCategories.aspx";
+
+            var wrong = OutputFilterTests.SignIn(host, returnUrl, "editor", "wrong");
+            Assert.Equal(200, wrong.Status);
+            Assert.Contains("The user name or password is not valid.", wrong.Body);
+            Assert.Contains("The user name or password is not valid.", OutputFilterTests.SignIn(host, returnUrl, "nobody", "editor").Body);
+
+            // editor signs in and is back at the categories, which it may read
+            var signedIn = OutputFilterTests.SignIn(host, returnUrl, "editor", "editor");
+            Assert.Equal(302, signedIn.Status);
+            Assert.EndsWith("/CMSModules/Categories/Categories.aspx", signedIn.Headers["Location"]);
+            var page = host.Request("GET", "/CMSModules/Categories/Categories.aspx", headers: new Dictionary<string, string> { { "Cookie", OutputFilterTests.Cookie(host, signedIn) } });
+            Assert.Equal(200, page.Status);
+            Assert.Contains("<h1>Categories</h1>", page.Body);
+        }
+
+
+        [Fact]
         public void UIElementMissingAfterPermissionRedirectsToUIElementDenied()
         {
             var host = SiteHost.Create(new Dictionary<string, string> { { "categories.aspx", GatedPage("CMSCategoriesPage") } });

@@ -26,6 +26,23 @@ namespace CMS.SiteProvider
 
 
         /// <summary>
+        /// The user whose stored password (CMS_User.UserPassword, kept as given) is the password, null when
+        /// the name is unknown, the user has no password or it differs. SecurityEvents.Authenticate runs on
+        /// the result, and its handlers may replace the user.
+        /// </summary>
+        public static UserInfo AuthenticateUser(string userName, string password)
+        {
+            UserInfo user = GetUserInfo(userName);
+            if ((user != null) && (string.IsNullOrEmpty(password) || !string.Equals(user.GetStringValue("UserPassword", ""), password, StringComparison.Ordinal)))
+            {
+                user = null;
+            }
+            var e = new AuthenticationEventArgs { User = user, UserName = userName, Password = password };
+            return SecurityEvents.Authenticate.StartEvent(e).User;
+        }
+
+
+        /// <summary>
         /// "UserName (Nickname)" when the nickname is not empty or white space, else the user name.
         /// </summary>
         public static string GetFullUserName(string userName, string nickName)

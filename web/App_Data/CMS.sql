@@ -321,13 +321,14 @@ INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.roleuielement', 
 -- The site Default answers on 127.0.0.1 and its alias localhost. The user public is the anonymous
 -- visitor, administrator the global administrator; editor is in the site role Editors, which
 -- holds the permission Modify of CMS.Content and its UI element Content; reader is in no role.
--- No password is stored: logging on is not part of the site yet.
+-- The password (UserPassword, kept as given) signs the user in at ~/CMSPages/logon.aspx: administrator with
+-- admin, editor with editor; public and reader have none, so they cannot sign in.
 INSERT INTO CMS_Site (SiteName, SiteDomainName) VALUES (N'Default', N'127.0.0.1');
 INSERT INTO CMS_SiteDomainAlias (SiteID, SiteDomainAliasName) VALUES (1, N'localhost');
 
 INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'public', 0, 0);
-INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'administrator', 1, 1);
-INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'editor', 1, 0);
+INSERT INTO CMS_User (UserName, UserPassword, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'administrator', N'admin', 1, 1);
+INSERT INTO CMS_User (UserName, UserPassword, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'editor', N'editor', 1, 0);
 INSERT INTO CMS_User (UserName, UserIsEditor, UserIsGlobalAdministrator) VALUES (N'reader', 0, 0);
 INSERT INTO CMS_UserSite (UserID, SiteID) VALUES (2, 1);
 INSERT INTO CMS_UserSite (UserID, SiteID) VALUES (3, 1);
