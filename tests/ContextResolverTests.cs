@@ -40,9 +40,7 @@ namespace CMS.Tests
         [Fact]
         public void MacroFailingTheSecurityCheckIsNotResolved()
         {
-            string web = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(SiteHost).Assembly.Location), "..", "..", "web", "web.config"));
-            string config = File.ReadAllText(web).Replace("key=\"CMSHashStringSalt\" value=\"\"", "key=\"CMSHashStringSalt\" value=\"" + Guid.NewGuid().ToString("N") + "\"");
-            var host = SiteHost.Create(new Dictionary<string, string> { { "web.config", config }, { "resolve.aspx", ResolvePage } });
+            var host = SiteHost.Create(new Dictionary<string, string> { { "resolve.aspx", ResolvePage } });
             string signed = host.Eval(() => MacroSecurityProcessor.AddSecurityParameters("{%CurrentSite.SiteName%}", "|(user)administrator"));
             string forged = "{%CurrentSite.SiteName|(user)administrator|(hash)000%}";
 

@@ -16,9 +16,7 @@ namespace CMS.Tests
         [Fact]
         public void OnlyMacrosSignedWithTheInstallationSecretAreResolved()
         {
-            string web = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(SiteHost).Assembly.Location), "..", "..", "web", "web.config"));
-            string config = File.ReadAllText(web).Replace("key=\"CMSHashStringSalt\" value=\"\"", "key=\"CMSHashStringSalt\" value=\"" + Guid.NewGuid().ToString("N") + "\"");
-            var host = SiteHost.Create(new Dictionary<string, string> { { "web.config", config } });
+            var host = SiteHost.Create();
 
             string result = host.Eval(() =>
             {
