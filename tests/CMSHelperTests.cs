@@ -174,7 +174,7 @@ namespace CMS.Tests
         /// <summary>
         /// Forms authentication cookie of the user, made in the site.
         /// </summary>
-        private static string AuthCookie(SiteHost host, string userName)
+        internal static string AuthCookie(SiteHost host, string userName)
         {
             return host.Eval(new CookieMaker { UserName = userName }.Make);
         }

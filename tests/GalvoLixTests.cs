@@ -12,7 +12,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J45: the code-generator wizard (036): tables, column types, steps, the session's KFInfo, resource strings.
+    /// J45: the code-generator wizard (036): tables, column types, steps, the session's KFInfo, resource strings (read back through ResHelper).
     /// </summary>
     public class GalvoLixTests
     {
@@ -57,7 +57,7 @@ namespace CMS.Tests
                 bad.SaveColumnDetails();
                 DataSet ds = CMS.SettingsProvider.SqlHelperClass.ExecuteQuery("SELECT StringID FROM CMS_ResourceString WHERE StringKey = 'kf.column.name'", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
                 ResourceStringInfo saved = SqlResourceManager.GetResourceStringInfo(Convert.ToInt32(ds.Tables[0].Rows[0][0]));
-                return saved.StringKey + "=" + saved.TranslationText + "@" + saved.UICultureCode + " " + (column.ErrorMessage ?? "") + "|" + bad.ErrorMessage;
+                return CMS.GlobalHelper.ResHelper.GetString("kf.column.name") + " " + saved.StringKey + "=" + saved.TranslationText + "@" + saved.UICultureCode + " " + (column.ErrorMessage ?? "") + "|" + bad.ErrorMessage;
             }
         }
 
@@ -84,7 +84,7 @@ namespace CMS.Tests
             string session = first.Headers["Set-Cookie"].Split(';')[0];
             Assert.StartsWith("7:", host.Request("GET", "/wizard.aspx", "", null, new Dictionary<string, string> { { "Cookie", session } }).Body);
 
-            Assert.Equal("kf.column.name=Name@en-US |The key of the string is not a valid code name.", host.Eval(new Case().SaveColumnDetails));
+            Assert.Equal("Name kf.column.name=Name@en-US |The key of the string is not a valid code name.", host.Eval(new Case().SaveColumnDetails));
         }
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J42: the file page (web/CMSPages/GetFile.aspx, a GetFilePage) serves stored attachments.
+    /// J42: the file page (web/CMSPages/GetFile.aspx, a GetFilePage) serves stored attachments, kept by browsers for CMSClientCacheMinutes.
     /// </summary>
     public class GetFileTests
     {
@@ -25,9 +25,15 @@ namespace CMS.Tests
                 return new AttachmentManager(ConnectionHelper.GetConnection()).AddAttachment(path, 0, 1).ToString();
             });
 
+            host.Run(new Setting { Name = "CMSClientCacheMinutes", Value = "30" }.Set);
+
+            System.DateTime requested = System.DateTime.UtcNow;
             var full = host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid);
             Assert.Equal(200, full.Status);
             Assert.Equal("Hello attachment", full.Body);
+            // Browsers keep the file for CMSClientCacheMinutes
+            Assert.Contains("public", full.Headers["Cache-Control"]);
+            Assert.Equal(30, System.Math.Round((System.DateTime.Parse(full.Headers["Expires"]).ToUniversalTime() - requested).TotalMinutes));
             string etag = full.Headers["ETag"];
             Assert.Equal("\"" + guid + "\"", etag);
 

@@ -7,13 +7,14 @@ using System.Xml;
 using CMS.CMSHelper;
 using CMS.DataEngine;
 using CMS.DocumentEngine;
+using CMS.PortalEngine;
 using CMS.SiteProvider;
 using Xunit;
 
 namespace CMS.Tests
 {
     /// <summary>
-    /// 001 CMSHierarchyHelper: objects and documents exported as XML, JSON, RSS and Atom and loaded back (J22).
+    /// 001 CMSHierarchyHelper: objects and documents exported as XML, JSON, RSS and Atom and loaded back; CSSWrapper over stylesheets (J22).
     /// </summary>
     public class HierarchyExportTests
     {
@@ -99,6 +100,26 @@ namespace CMS.Tests
             });
 
             Assert.Equal("True True True True ResourceName=CMS.Exported 2 report.pdf", result);
+        }
+
+
+        [Fact]
+        public void StylesheetsAreWrappedWithoutEmptyOnesOrCharsetLines()
+        {
+            string result = SiteHost.Start().Eval(() =>
+            {
+                foreach (string text in new[] { "@charset \"utf-8\";\nbody { color: red; }", "", "p { margin: 0; }\n" })
+                {
+                    var stylesheet = new CssStylesheetInfo();
+                    stylesheet.SetValue("StylesheetName", "css" + text.Length);
+                    stylesheet.SetValue("StylesheetText", text);
+                    stylesheet.Insert();
+                }
+                var wrapper = new CSSWrapper(new InfoObjectCollection(CssStylesheetInfo.OBJECT_TYPE), "StylesheetText");
+                return string.Join("|", wrapper.Cast<ObjectProperty>().Select(p => wrapper.GetObjectName(p) + "=" + p.Value));
+            });
+
+            Assert.Equal("css38=body { color: red; }\r\n|css17=p { margin: 0; }\n", result);
         }
 
 

@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J34: message board subscriptions listed with the names of their users, page by page (010 BoardSubscriptionListInfo).
+    /// J34: message board subscriptions listed with the names of their users, page by page (010 BoardSubscriptionListInfo, object type board.subscriptionlist).
     /// </summary>
     public class MessageBoardTests
     {
@@ -24,8 +24,8 @@ namespace CMS.Tests
                     var subscription = new BoardSubscriptionInfo { SubscriptionBoardID = 1, SubscriptionUserID = user, SubscriptionEmail = "s" + user + "@localhost", SubscriptionGUID = Guid.NewGuid() };
                     subscription.Insert();
                 }
-                Type listType = typeof(BoardSubscriptionInfo).Assembly.GetType("CMS.MessageBoard.BoardSubscriptionListInfo");
-                object list = Activator.CreateInstance(listType);
+                object list = ModuleManager.GetReadOnlyObject("board.subscriptionlist");
+                Type listType = list.GetType();
                 var args = new object[] { null, "SubscriptionBoardID = 1", "SubscriptionID", 0, null, false, 1, 1, 0 };
                 var ds = (DataSet)listType.GetMethod("GetData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, args);
                 var columns = (System.Collections.Generic.List<string>)listType.GetProperty("ColumnNames").GetValue(list, null);
@@ -37,7 +37,7 @@ namespace CMS.Tests
         [Fact]
         public void SubscriptionsAreListedWithUserNamesByPage()
         {
-            var host = SiteHost.Create();
+            var host = SiteHost.Start();
             Assert.Equal("s3@localhost=editor of 3 TrueTrue", host.Eval(new Case().List));
         }
     }

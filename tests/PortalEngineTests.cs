@@ -134,7 +134,7 @@ namespace CMS.Tests
 
             Assert.Equal("~/lang.aspx?lang=cs-CZ cs-CZ,~/lang.aspx?lang=en-US en-US", result[0]);
             Assert.Equal("~/lang.aspx?lang=cs-CZ cs-CZ", result[1]);
-            Assert.Equal("<span id=\"el\" ondblclick=\"EditTextProperty(event, this, 'wp', 'Text', 'TextBox', 0, false, '[x] done'); return false;\" title=\"EditableWebPartProperty.Hint\">"
+            Assert.Equal("<span id=\"el\" ondblclick=\"EditTextProperty(event, this, 'wp', 'Text', 'TextBox', 0, false, '[x] done'); return false;\" title=\"Double-click to edit the value.\">"
                 + "<span class=\"WireframeCheckBoxChecked\">&nbsp;</span> done</span>", result[2]);
             Assert.Equal("button", result[3]);
         }

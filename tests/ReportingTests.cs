@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Linq;
-using System.Reflection;
 
 using CMS.Reporting;
 using CMS.SettingsProvider;
@@ -11,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J43: report queries with macros and parameters; saved reports listed with their users' names.
+    /// J43: report queries with macros and parameters; saved reports listed with their users' names through the object collection.
     /// </summary>
     public class ReportingTests
     {
@@ -45,11 +44,8 @@ namespace CMS.Tests
                     report.SetValue("SavedReportCreatedByUserID", user);
                     report.Insert();
                 }
-                Type listType = CMS.SettingsProvider.TypeInfo.GetInfoType("reporting.savedreportlist");
-                object list = Activator.CreateInstance(listType);
-                var args = new object[] { null, null, "SavedReportID", 0, null, false, 0, 0, 0 };
-                var ds = (DataSet)listType.GetMethod("GetData", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list, args);
-                return string.Join(",", ds.Tables[0].Rows.Cast<DataRow>().Select(r => r["SavedReportTitle"] + "=" + r["UserName"]));
+                var list = new CMS.DataEngine.InfoObjectCollection("reporting.savedreportlist") { OrderBy = "SavedReportID" };
+                return string.Join(",", list.Cast<CMS.DataEngine.BaseInfo>().Select(r => r.GetValue("SavedReportTitle") + "=" + r.GetValue("UserName")));
             }
         }
 

@@ -79,6 +79,28 @@ namespace CMS.CMSHelper
 
 
         /// <summary>
+        /// Records the session of each request while online users are tracked (CMSUseSessionManagement).
+        /// </summary>
+        protected override void OnInit()
+        {
+            base.OnInit();
+            CMSApplicationModule.AcquireRequestState += UpdateCurrentSession;
+        }
+
+
+        private static void UpdateCurrentSession(object sender, System.EventArgs e)
+        {
+            var session = System.Web.HttpContext.Current.Session;
+            CurrentUserInfo user;
+            if ((session != null) && SessionManager.OnlineUsersEnabled && ((user = CMSContext.CurrentUser) != null))
+            {
+                // No user is hidden from the online users here (CMS_User has no such flag)
+                SessionManager.UpdateCurrentSession(session.SessionID, user.IsPublic() ? 0 : user.UserID, CMSContext.CurrentSiteID, CMSContext.CurrentSiteName, false, System.TimeSpan.FromMinutes(session.Timeout));
+            }
+        }
+
+
+        /// <summary>
         /// Copies the directory.
         /// </summary>
         /// <param name="parameters">Method parameters</param>

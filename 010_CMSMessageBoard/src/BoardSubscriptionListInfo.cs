@@ -8,6 +8,8 @@ using CMS.SettingsProvider;
 
 using CMS.Synchronization;
 
+[assembly: CMS.RegisterObjectType(typeof(CMS.MessageBoard.BoardSubscriptionListInfo), "board.subscriptionlist")]
+
 
 
 namespace CMS.MessageBoard

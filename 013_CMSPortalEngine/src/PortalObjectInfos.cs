@@ -1,9 +1,16 @@
 using System;
 using System.Data;
 
+using CMS;
 using CMS.DataEngine;
 using CMS.GlobalHelper;
+using CMS.PortalEngine;
 using CMS.SettingsProvider;
+
+[assembly: RegisterObjectType(typeof(LayoutInfo), LayoutInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(PageTemplateCategoryInfo), PageTemplateCategoryInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(WebPartContainerInfo), WebPartContainerInfo.OBJECT_TYPE)]
+[assembly: RegisterObjectType(typeof(CssStylesheetInfo), CssStylesheetInfo.OBJECT_TYPE)]
 
 namespace CMS.PortalEngine
 {

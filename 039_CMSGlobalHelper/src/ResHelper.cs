@@ -9,7 +9,7 @@ using System.Xml.Linq;
 namespace CMS.GlobalHelper
 {
     /// <summary>
-    /// Resource strings of the application, read from ~/CMSResources/CMS.resx.
+    /// Resource strings of the application, read from ~/CMSResources/CMS.resx, else from the database (SqlResourceManager).
     /// </summary>
     public static class ResHelper
     {
@@ -43,18 +43,27 @@ namespace CMS.GlobalHelper
         /// </summary>
         public static string GetString(string stringName)
         {
-            string value;
-            return Strings.TryGetValue(stringName, out value) ? value : stringName;
+            return GetString(stringName, null, true);
         }
 
 
         /// <summary>
-        /// Resource string of the key, or the key itself if there is none. The application has one set of
-        /// resource strings, so the culture and the fallback to the default culture change nothing.
+        /// Resource string of the key: that of CMS.resx, else the one saved in the database in the culture (or,
+        /// with useDefault, in the default UI culture); the key itself if there is none.
         /// </summary>
         public static string GetString(string stringName, string culture, bool useDefault)
         {
-            return GetString(stringName);
+            string value;
+            if (Strings.TryGetValue(stringName, out value) || !CMS.DataEngine.ConnectionHelper.IsConnectionStringInitialized)
+            {
+                return value ?? stringName;
+            }
+            value = string.IsNullOrEmpty(culture) ? null : CMS.ResourceManager.SqlResourceManager.GetStringStrictly(stringName, culture);
+            if ((value == null) && useDefault)
+            {
+                value = CMS.ResourceManager.SqlResourceManager.GetStringStrictly(stringName, CMS.SiteProvider.CultureHelper.DefaultUICultureCode);
+            }
+            return value ?? stringName;
         }
 
 

@@ -600,6 +600,25 @@ namespace CMS.DataEngine
 
 
         /// <summary>
+        /// The rows of the object's type as its GetData reads them (a list type's own joined query).
+        /// </summary>
+        public System.Data.DataSet GetData(QueryDataParameters parameters, string where, string orderBy, int topN, string columns)
+        {
+            int totalRecords = 0;
+            return GetData(parameters, where, orderBy, topN, columns, false, 0, 0, ref totalRecords);
+        }
+
+
+        /// <summary>
+        /// The page of maxRecords rows (all for 0) from the offset of the type's data; totalRecords gets the number of all rows.
+        /// </summary>
+        protected virtual System.Data.DataSet GetData(QueryDataParameters parameters, string where, string orderBy, int topN, string columns, bool binaryData, int offset, int maxRecords, ref int totalRecords)
+        {
+            return SqlHelperClass.ExecuteQuery(ObjectClassName + ".selectall", parameters, columns, where, orderBy, topN, offset, maxRecords, ref totalRecords);
+        }
+
+
+        /// <summary>
         /// The stored copy of the object, or null when there is none.
         /// </summary>
         public virtual IInfoObject GetExisting()

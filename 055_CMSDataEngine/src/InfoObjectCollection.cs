@@ -9,7 +9,7 @@ using CMS.SettingsProvider;
 namespace CMS.DataEngine
 {
     /// <summary>
-    /// The info objects of one object type, read from the type's class (its selectall query).
+    /// The info objects of one object type, read from the type's class (its selectall query); a list type's through its GetData.
     /// </summary>
     public class InfoObjectCollection : AbstractObjectCollection
     {
@@ -128,28 +128,36 @@ namespace CMS.DataEngine
                 columns = typeInfo.IDColumn + ", " + columns;
             }
 
-            var query = new DataQuery(typeInfo.ObjectClassName, "selectall").Where(WhereCondition).TopN(TopN);
-            TypeCondition typeCondition = ((ObjectTypeInfo)typeInfo).TypeCondition;
-            if (typeCondition != null)
-            {
-                // Only the rows of this type among the types sharing the class
-                query.Where(typeCondition.GetWhereCondition());
-            }
             string orderBy = OrderBy;
             if (string.IsNullOrWhiteSpace(orderBy) && SortNames && ItemsHaveNames)
             {
                 orderBy = typeInfo.CodeNameColumn;
             }
-            if (!string.IsNullOrWhiteSpace(orderBy))
+            DataSet ds;
+            if (typeInfo.Inherited)
             {
-                query.OrderBy(orderBy);
+                // A list type reads its rows through its own GetData
+                ds = BaseAbstractInfoProvider.NewInfo(ObjectType, null).GetData(null, WhereCondition, orderBy, TopN, columns);
             }
-            if (!string.IsNullOrWhiteSpace(columns))
+            else
             {
-                query.Columns(columns);
+                var query = new DataQuery(typeInfo.ObjectClassName, "selectall").Where(WhereCondition).TopN(TopN);
+                TypeCondition typeCondition = ((ObjectTypeInfo)typeInfo).TypeCondition;
+                if (typeCondition != null)
+                {
+                    // Only the rows of this type among the types sharing the class
+                    query.Where(typeCondition.GetWhereCondition());
+                }
+                if (!string.IsNullOrWhiteSpace(orderBy))
+                {
+                    query.OrderBy(orderBy);
+                }
+                if (!string.IsNullOrWhiteSpace(columns))
+                {
+                    query.Columns(columns);
+                }
+                ds = query.Result;
             }
-
-            DataSet ds = query.Result;
             if ((ds == null) || (ds.Tables.Count == 0))
             {
                 return Enumerable.Empty<object>();

@@ -81,11 +81,12 @@ namespace CMS
 
 
         /// <summary>
-        /// Index of the last occurrence of the character among the count characters ending at startIndex, -1 if not found.
+        /// Index of the last occurrence of the character among the count characters ending at startIndex, -1 if not found
+        /// or the start is negative.
         /// </summary>
         public static int LastIndexOfCSafe(this string value, char character, int startIndex, int count)
         {
-            return value.LastIndexOf(character, startIndex, count);
+            return (startIndex < 0) ? -1 : value.LastIndexOf(character, startIndex, count);
         }
 
 

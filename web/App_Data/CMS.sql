@@ -209,6 +209,9 @@ INSERT INTO CMS_ScheduledTask (TaskName, TaskDisplayName, TaskNextRunTime, TaskE
 INSERT INTO CMS_ScheduledTask (TaskName, TaskDisplayName, TaskNextRunTime, TaskEnabled, TaskSiteID, TaskAssemblyName, TaskClass, TaskInterval)
     VALUES (N'UpdateDatabaseSession', N'Update the database sessions', '2024-01-01 00:00:00', 1, NULL, N'CMS.CMSHelper', N'CMS.CMSHelper.UpdateDatabaseSession', N'minute;2024-01-01T00:00:00;1');
 INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSFileSystemOutputCacheMinutes', N'60');
+-- Browsers keep the files GetFile.aspx serves (016 GetFilePage) for CMSClientCacheMinutes.
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSAllowClientCache', N'True');
+INSERT INTO CMS_SettingsKey (KeyName, KeyValue) VALUES (N'CMSClientCacheMinutes', N'60');
 
 INSERT INTO CMS_Query (QueryName, QueryText) VALUES (N'cms.email.selectcountforsites', N'SELECT EmailSiteID, COUNT(*) AS EmailCount FROM CMS_Email WHERE ##WHERE## GROUP BY EmailSiteID');
 

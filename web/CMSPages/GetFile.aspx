@@ -4,7 +4,7 @@
     // browser's copy is current, the ranges asked for (206), 404 for an unknown file.
     public override bool AllowCache
     {
-        get { return mAllowCache ?? false; }
+        get { return mAllowCache ?? true; }
         set { mAllowCache = value; }
     }
 

@@ -43,14 +43,5 @@ namespace CMS.Synchronization
             : base(info, context, typeInfos[0])
         {
         }
-
-
-        /// <summary>
-        /// The page of maxRecords rows (all for 0) from the offset of the type's data; totalRecords gets the number of all rows.
-        /// </summary>
-        protected virtual DataSet GetData(QueryDataParameters parameters, string where, string orderBy, int topN, string columns, bool binaryData, int offset, int maxRecords, ref int totalRecords)
-        {
-            return SqlHelperClass.ExecuteQuery(ObjectClassName + ".selectall", parameters, columns, where, orderBy, topN, offset, maxRecords, ref totalRecords);
-        }
     }
 }
