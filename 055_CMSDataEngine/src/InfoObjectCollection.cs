@@ -128,36 +128,29 @@ namespace CMS.DataEngine
                 columns = typeInfo.IDColumn + ", " + columns;
             }
 
+            var query = new DataQuery(typeInfo.ObjectClassName, "selectall").Where(WhereCondition).TopN(TopN);
+            TypeCondition typeCondition = ((ObjectTypeInfo)typeInfo).TypeCondition;
+            if (typeCondition != null)
+            {
+                // Only the rows of this type among the types sharing the class
+                query.Where(typeCondition.GetWhereCondition());
+            }
             string orderBy = OrderBy;
             if (string.IsNullOrWhiteSpace(orderBy) && SortNames && ItemsHaveNames)
             {
                 orderBy = typeInfo.CodeNameColumn;
             }
-            DataSet ds;
-            if (typeInfo.Inherited)
+            if (!string.IsNullOrWhiteSpace(orderBy))
             {
-                // A list type reads its rows through its own GetData
-                ds = BaseAbstractInfoProvider.NewInfo(ObjectType, null).GetData(null, WhereCondition, orderBy, TopN, columns);
+                query.OrderBy(orderBy);
             }
-            else
+            if (!string.IsNullOrWhiteSpace(columns))
             {
-                var query = new DataQuery(typeInfo.ObjectClassName, "selectall").Where(WhereCondition).TopN(TopN);
-                TypeCondition typeCondition = ((ObjectTypeInfo)typeInfo).TypeCondition;
-                if (typeCondition != null)
-                {
-                    // Only the rows of this type among the types sharing the class
-                    query.Where(typeCondition.GetWhereCondition());
-                }
-                if (!string.IsNullOrWhiteSpace(orderBy))
-                {
-                    query.OrderBy(orderBy);
-                }
-                if (!string.IsNullOrWhiteSpace(columns))
-                {
-                    query.Columns(columns);
-                }
-                ds = query.Result;
+                query.Columns(columns);
             }
+
+            // A list type reads its rows through its own GetData
+            DataSet ds = typeInfo.Inherited ? BaseAbstractInfoProvider.NewInfo(ObjectType, null).GetData(null, WhereCondition, orderBy, TopN, columns) : query.Result;
             if ((ds == null) || (ds.Tables.Count == 0))
             {
                 return Enumerable.Empty<object>();
