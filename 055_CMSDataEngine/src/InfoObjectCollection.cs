@@ -9,7 +9,7 @@ using CMS.SettingsProvider;
 namespace CMS.DataEngine
 {
     /// <summary>
-    /// The info objects of one object type, read from the type's class (its selectall query).
+    /// The info objects of one object type, read from the type's class (its selectall query); a list type's through its GetData.
     /// </summary>
     public class InfoObjectCollection : AbstractObjectCollection
     {
@@ -149,7 +149,8 @@ namespace CMS.DataEngine
                 query.Columns(columns);
             }
 
-            DataSet ds = query.Result;
+            // A list type reads its rows through its own GetData
+            DataSet ds = typeInfo.Inherited ? BaseAbstractInfoProvider.NewInfo(ObjectType, null).GetData(null, WhereCondition, orderBy, TopN, columns) : query.Result;
             if ((ds == null) || (ds.Tables.Count == 0))
             {
                 return Enumerable.Empty<object>();
