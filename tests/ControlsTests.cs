@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -22,12 +23,14 @@ namespace CMS.Tests
     public class ControlsTests
     {
         /// <summary>
-        /// /News with First (and First/Deep), Second (captioned) and Secret (hidden from navigation), all folders in en-US.
+        /// /News (shown with the page template OneZone) with First (and First/Deep), Second (captioned) and Secret (hidden from
+        /// navigation), all folders in en-US.
         /// </summary>
         public static string CreateNews()
         {
             var tree = new TreeProvider(UserInfoProvider.GetUserInfo("administrator"));
             var news = new TreeNode("CMS.Folder") { DocumentName = "News" };
+            news.SetValue("DocumentPageTemplateID", PageTemplateInfoProvider.GetPageTemplateInfo("OneZone").PageTemplateId);
             DocumentHelper.InsertDocument(news, 1, tree);
             TreeNode first = null;
             foreach (var name in new[] { "First", "Second", "Secret" })
@@ -87,83 +90,42 @@ namespace CMS.Tests
         }
 
 
-        private const string EditPage = "<%@ Page Language=\"C#\" Inherits=\"CMS.Tests.EditablePage\" EnableEventValidation=\"false\" %>"
-            + "<%@ Register Assembly=\"CMS\" Namespace=\"CMS.Controls\" TagPrefix=\"cms\" %><%@ Register Assembly=\"CMS.Tests\" Namespace=\"CMS.Tests\" TagPrefix=\"t\" %>"
-            + "<form runat=\"server\"><cms:CMSPageManager ID=\"manager\" runat=\"server\" PageAliasPath=\"/News\" /><t:EditableRegion ID=\"text\" runat=\"server\" /></form>";
+        /// <summary>
+        /// Form post of the save button of the page's edit menu with the text of the region "text", as the signed-in user
+        /// (none: the public user).
+        /// </summary>
+        private static void SaveRegion(SiteHost host, string userName, string text)
+        {
+            var headers = new Dictionary<string, string>();
+            if (userName != null)
+            {
+                headers["Cookie"] = host.Eval(new CMSHelperTests.CookieMaker { UserName = userName }.Make);
+            }
+            string form = host.Request("GET", "/News.aspx", "viewmode=Edit", null, headers).Body;
+            string state = Regex.Match(form, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;
+            string target = Regex.Match(form, @"__doPostBack\(&#39;([^&]*btnSave)&#39;").Groups[1].Value;
+            string post = "__EVENTTARGET=" + HttpUtility.UrlEncode(target) + "&__EVENTARGUMENT=&__VIEWSTATE=" + HttpUtility.UrlEncode(state)
+                + "&layout%24text%24box=" + HttpUtility.UrlEncode(text);
+            host.Request("POST", "/News.aspx", "viewmode=Edit", post, headers);
+        }
 
 
         [Fact]
-        public void J38_PageManagerInEditModeLoadsAndSavesTheRegions()
+        public void J38_DocumentPageShowsTheMenuAndSavesTheRegionOfAnEditingUserOnly()
         {
-            var host = SiteHost.Create(new Dictionary<string, string> { { "edit.aspx", EditPage } });
+            var host = SiteHost.Create();
             host.Eval(CreateNews);
+            Func<string> content = () => new TreeProvider().SelectSingleNode("Default", "/News", "en-US", false, null, false).GetStringValue("DocumentContent", "");
 
-            string form = host.Request("GET", "/edit.aspx").Body;
-            string target = Regex.Match(form, @"__doPostBack\(&#39;([^&]*btnSave)&#39;").Groups[1].Value;
-            string state = Regex.Match(form, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;
-            string post = "__EVENTTARGET=" + HttpUtility.UrlEncode(target) + "&__EVENTARGUMENT=&__VIEWSTATE=" + HttpUtility.UrlEncode(state) + "&text%24box=" + HttpUtility.UrlEncode("Saved text");
-            host.Request("POST", "/edit.aspx", "", post);
+            string page = host.Request("GET", "/News.aspx").Body;
+            SaveRegion(host, null, "Public text");
+            string publicSaved = host.Eval(content);
+            SaveRegion(host, "administrator", "Saved text");
 
-            Assert.Contains("Saved text", host.Eval(() => new TreeProvider().SelectSingleNode("Default", "/News", "en-US", false, null, false).GetStringValue("DocumentContent", "")));
-            Assert.Contains("value=\"Saved text\"", host.Request("GET", "/edit.aspx").Body);
+            Assert.Contains("<a href=\"/News/First.aspx\">First</a>", page);
+            Assert.DoesNotContain("Public text", publicSaved);
+            Assert.Contains("Saved text", host.Eval(content));
+            Assert.Contains("Saved text", host.Request("GET", "/News.aspx", "viewmode=LiveSite").Body);
         }
-    }
-
-
-    /// <summary>
-    /// Page of the edit test: in edit mode as the administrator, with the document manager of /News.
-    /// </summary>
-    public class EditablePage : Page, ICMSPage
-    {
-        private DocumentManager mManager;
-
-        public Control ManagersContainer { get; set; }
-
-        public Control LogsContainer { get; set; }
-
-        public ScriptManager ScriptManagerControl { get; set; }
-
-        public ScriptManager EnsureScriptManager() => ScriptManagerControl;
-
-        public ICMSDocumentManager DocumentManager => mManager ?? (mManager = new DocumentManager(() => new TreeProvider(CMSContext.CurrentUser).SelectSingleNode("Default", "/News", "en-US", false, null, false)));
-
-        public Control FooterContainer => Form;
-
-        protected override void OnPreInit(System.EventArgs e)
-        {
-            Session["ImpersonateUserName"] = "administrator";
-            CMSContext.ViewMode = ViewModeEnum.Edit;
-            base.OnPreInit(e);
-        }
-    }
-
-
-    /// <summary>
-    /// Editable region of the edit test: a text box holding the page's region of its ID (a posted text is kept).
-    /// </summary>
-    public class EditableRegion : Control, ICMSEditableControl, INamingContainer
-    {
-        private readonly TextBox mBox = new TextBox { ID = "box" };
-
-        public IPageManager PageManager { get; set; }
-
-        protected override void CreateChildControls() => Controls.Add(mBox);
-
-        public void LoadContent(PageInfo pageInfo)
-        {
-            EnsureChildControls();
-            if (!Page.IsPostBack)
-            {
-                mBox.Text = (string)pageInfo.EditableItems[ID] ?? "";
-            }
-        }
-
-        public void SaveContent(PageInfo pageInfo) => pageInfo.EditableItems[ID] = mBox.Text;
-
-        public bool UsesHtmlEditor(string toolbarLocation) => false;
-
-        public bool IsValid() => true;
-
-        public List<string> GetSpellCheckFields() => null;
     }
 }

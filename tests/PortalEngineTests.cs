@@ -60,7 +60,8 @@ namespace CMS.Tests
 
 
         /// <summary>
-        /// Web part tree of two nested categories, a web part in the inner one and an orphan one, as "key:title[item]" lines.
+        /// Web part tree of two nested categories, a web part in the inner one and an orphan one (after the shipped web parts, which
+        /// have no category), as "key:title[item]" lines.
         /// </summary>
         public static string WebPartTree()
         {
@@ -68,13 +69,14 @@ namespace CMS.Tests
             top.Insert();
             var inner = new WebPartCategoryInfo { CategoryName = "inner", CategoryDisplayName = "Inner", CategoryParentID = top.CategoryID };
             inner.Insert();
-            new WebPartInfo { WebPartName = "menu", WebPartDisplayName = "Menu", WebPartCategoryID = inner.CategoryID }.Insert();
+            var menu = new WebPartInfo { WebPartName = "menu", WebPartDisplayName = "Menu", WebPartCategoryID = inner.CategoryID };
+            menu.Insert();
             new WebPartInfo { WebPartName = "orphan", WebPartDisplayName = "Orphan", WebPartCategoryID = 99 }.Insert();
 
             var provider = new WebPartTreeProvider { BindItemData = true };
             var lines = new List<string>();
             Walk(provider.RootNode, "", lines);
-            return string.Join(";", lines) + "|" + provider.GetWebPartById(1).ParentNode.Title;
+            return string.Join(";", lines) + "|" + provider.GetWebPartById(menu.WebPartID).ParentNode.Title;
         }
 
 
@@ -94,7 +96,7 @@ namespace CMS.Tests
         {
             var host = Page("tree", "CMS.Tests.PortalEngineTests.WebPartTree()");
 
-            Assert.Equal("0:Categories[Categories];-1:Top[Top];--2:Inner[Inner];---p1:Menu[menu];-p2:Orphan[orphan]|Inner", host.Request("GET", "/tree.aspx").Body);
+            Assert.Equal("0:Categories[Categories];-1:Top[Top];--2:Inner[Inner];---p3:Menu[menu];-p1:Language selection[languageselection];-p4:Orphan[orphan];-p2:Static text[statictext]|Inner", host.Request("GET", "/tree.aspx").Body);
 
             var doc = new System.Xml.XmlDocument();
             var binding = new WebPartBindingInfo(new WebPartBindingInfo { SourceWebPart = "menu", SourceProperty = "Path", TargetProperty = "Path" }.GetXmlNode(doc));
@@ -137,6 +139,70 @@ namespace CMS.Tests
             Assert.Equal("<span id=\"el\" ondblclick=\"EditTextProperty(event, this, 'wp', 'Text', 'TextBox', 0, false, '[x] done'); return false;\" title=\"EditableWebPartProperty.Hint\">"
                 + "<span class=\"WireframeCheckBoxChecked\">&nbsp;</span> done</span>", result[2]);
             Assert.Equal("button", result[3]);
+        }
+
+
+        /// <summary>
+        /// /News of the template OneZone in en-US and, with cs-CZ added to the site, in cs-CZ with the region text "Czech text".
+        /// </summary>
+        public static string CreateCzechNews()
+        {
+            CMS.SettingsProvider.SqlHelperClass.ExecuteQuery("INSERT INTO CMS_Culture (CultureName, CultureCode, CultureShortName) VALUES ('Czech', 'cs-CZ', 'Czech'); INSERT INTO CMS_SiteCulture (SiteID, CultureID) VALUES (1, 2)", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery);
+            ControlsTests.CreateNews();
+            var tree = new CMS.DocumentEngine.TreeProvider();
+            var news = tree.SelectSingleNode("Default", "/News", "en-US", false, null, false);
+            news.SetValue("DocumentCulture", "cs-CZ");
+            news.SetValue("DocumentContent", "<content><region id=\"text\"><![CDATA[Czech text]]></region></content>");
+            CMS.DocumentEngine.DocumentHelper.InsertNewCultureVersion(news, tree);
+            return "";
+        }
+
+
+        /// <summary>
+        /// The form of the page posted back with the values (name=value, URL-encoded) and the button's name, as the signed-in user.
+        /// </summary>
+        private static Response PostBack(SiteHost host, string path, string query, string values, string cookie)
+        {
+            var headers = new Dictionary<string, string> { { "Cookie", cookie } };
+            string form = host.Request("GET", path, query, null, headers).Body;
+            Func<string, string> hidden = name => HttpUtility.UrlEncode(System.Text.RegularExpressions.Regex.Match(form, "id=\"" + name + "\" value=\"([^\"]*)\"").Groups[1].Value);
+            return host.Request("POST", path, query, "__VIEWSTATE=" + hidden("__VIEWSTATE") + "&__EVENTVALIDATION=" + hidden("__EVENTVALIDATION") + "&" + values, headers);
+        }
+
+
+        [Fact]
+        public void J37_DocumentPagesSwitchCultureAndTheDialogSavesADesignedPropertyIntoTheTemplate()
+        {
+            var host = SiteHost.Create();
+            host.Eval(CreateCzechNews);
+            string admin = host.Eval(new CMSHelperTests.CookieMaker { UserName = "administrator" }.Make);
+            string dialog = "/CMSModules/PortalEngine/UI/WebParts/EditProperty.aspx";
+            string property = "templateid=1&webpartid=welcome&propertyname=Text";
+
+            string english = host.Request("GET", "/News.aspx").Body;
+            string czech = host.Request("GET", "/News.aspx", "lang=cs-CZ").Body;
+            string design = host.Request("GET", "/News.aspx", "viewmode=Design", null, new Dictionary<string, string> { { "Cookie", admin } }).Body;
+            PostBack(host, dialog, property, "txtValue=Public&btnSave=Save", "");
+            string publicSaved = host.Request("GET", "/News.aspx").Body;
+            PostBack(host, dialog, property, "txtValue=Designed&btnSave=Save", admin);
+            host.Eval(() =>
+            {
+                var template = PageTemplateInfoProvider.GetPageTemplateInfo("OneZone");
+                CMS.GlobalHelper.DataHelper.SetDataRowValue(template.DataRow, "PageTemplateWebParts", template.WebParts.Replace("</webpartzone>", "<webpart controlid=\"gone\" type=\"nosuchpart\" /></webpartzone>"));
+                PageTemplateInfoProvider.SetPageTemplateInfo(template);
+                return "";
+            });
+            string designed = host.Request("GET", "/News.aspx", "lang=en-US").Body;
+
+            Assert.Contains("<a href=\"/News.aspx?lang=cs-CZ\">cs-CZ</a>", english);
+            Assert.DoesNotContain("Czech text", english);
+            Assert.Contains("Czech text", czech);
+            Assert.Contains("EditTextProperty(event, this, 'welcome', 'Text', 'TextBox', 0, false, 'Welcome')", design);
+            Assert.Contains("/CMSScripts/DesignMode/Layouts.js", design);
+            Assert.Contains(">Welcome</span>", publicSaved);
+            Assert.Contains(">Designed</span>", designed);
+            Assert.Contains("[Web part 'nosuchpart' not found]", designed);
+            Assert.Equal(404, host.Request("GET", "/CMSPages/PortalTemplate.aspx", "aliaspath=/Missing").Status);
         }
     }
 

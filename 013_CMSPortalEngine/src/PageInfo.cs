@@ -60,6 +60,9 @@ namespace CMS.PortalEngine
         /// <summary>Name of the document.</summary>
         public string DocumentName { get; set; }
 
+        /// <summary>ID of the page template the document names, 0 for none.</summary>
+        public int DocumentPageTemplateID { get; set; }
+
         /// <summary>URL path of the document, empty for none.</summary>
         public string DocumentUrlPath { get; set; }
 

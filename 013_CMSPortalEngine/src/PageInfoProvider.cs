@@ -7,7 +7,7 @@ using CMS.GlobalHelper;
 namespace CMS.PortalEngine
 {
     /// <summary>
-    /// Pages of documents: a document of the site, alias path and culture with its editable content.
+    /// Pages of documents: a document of the site, alias path and culture with its editable content and page template.
     /// </summary>
     public static class PageInfoProvider
     {
@@ -38,8 +38,13 @@ namespace CMS.PortalEngine
                 DocumentCulture = ValidationHelper.GetString(dr["DocumentCulture"], ""),
                 DocumentName = ValidationHelper.GetString(dr["DocumentName"], ""),
                 DocumentUrlPath = ValidationHelper.GetString(dr["DocumentUrlPath"], ""),
-                ClassName = ValidationHelper.GetString(dr["ClassName"], "")
+                ClassName = ValidationHelper.GetString(dr["ClassName"], ""),
+                DocumentPageTemplateID = ValidationHelper.GetInteger(dr["DocumentPageTemplateID"], 0)
             };
+            if (page.DocumentPageTemplateID > 0)
+            {
+                page.UsedPageTemplateInfo = PageTemplateInfoProvider.GetPageTemplateInfo(page.DocumentPageTemplateID);
+            }
             page.LoadContentXml(ValidationHelper.GetString(dr["DocumentContent"], ""));
             return page;
         }

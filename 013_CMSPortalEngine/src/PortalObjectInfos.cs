@@ -54,6 +54,26 @@ namespace CMS.PortalEngine
 
 
         /// <summary>
+        /// Code name of the layout.
+        /// </summary>
+        public virtual string LayoutCodeName
+        {
+            get { return GetStringValue("LayoutCodeName", ""); }
+            set { SetValue("LayoutCodeName", value); }
+        }
+
+
+        /// <summary>
+        /// ASCX code of the layout (its web part zones and controls).
+        /// </summary>
+        public virtual string LayoutCode
+        {
+            get { return GetStringValue("LayoutCode", ""); }
+            set { SetValue("LayoutCode", value); }
+        }
+
+
+        /// <summary>
         /// User who checked the layout out, 0 for none.
         /// </summary>
         public virtual int LayoutCheckedOutByUserID
@@ -95,6 +115,15 @@ namespace CMS.PortalEngine
         public static LayoutInfo GetLayoutInfo(string name)
         {
             return ProviderObject.GetInfoByCodeName(name);
+        }
+
+
+        /// <summary>
+        /// The object with the ID, or null.
+        /// </summary>
+        public static LayoutInfo GetLayoutInfo(int layoutId)
+        {
+            return ProviderObject.GetInfoById(layoutId);
         }
 
 
@@ -399,6 +428,16 @@ namespace CMS.PortalEngine
         public static PageTemplateInfo GetPageTemplateInfo(string codeName)
         {
             DataSet ds = ConnectionHelper.ExecuteQuery("cms.pagetemplate.selectall", new object[,] { { "@Name", codeName, null } }, "PageTemplateCodeName = @Name");
+            return (ds.Tables[0].Rows.Count == 0) ? null : new PageTemplateInfo(ds.Tables[0].Rows[0]);
+        }
+
+
+        /// <summary>
+        /// The template with the ID, or null.
+        /// </summary>
+        public static PageTemplateInfo GetPageTemplateInfo(int templateId)
+        {
+            DataSet ds = ConnectionHelper.ExecuteQuery("cms.pagetemplate.selectall", new object[,] { { "@ID", templateId, null } }, "PageTemplateID = @ID");
             return (ds.Tables[0].Rows.Count == 0) ? null : new PageTemplateInfo(ds.Tables[0].Rows[0]);
         }
 

@@ -51,7 +51,7 @@ namespace CMS.URLRewritingEngine
             var parameters = new URLRewritingParams { RelativePath = path };
             using (URLRewritingHandler handler = URLRewritingEvents.RewriteRequest.StartEvent(parameters))
             {
-                if (!HostingEnvironment.VirtualPathProvider.FileExists(parameters.RelativePath))
+                if (!HostingEnvironment.VirtualPathProvider.FileExists(parameters.RelativePath) && !RewriteToDocument(context, parameters))
                 {
                     var args = new URLRewriterPageNotFoundEventArgs { RelativePath = parameters.RelativePath, SiteName = new CMS.Base.SiteNameOnDemand(() => parameters.SiteName) };
                     URLRewritingEvents.PageNotFound.StartEvent(args);
@@ -63,6 +63,25 @@ namespace CMS.URLRewritingEngine
                     context.ApplicationInstance.CompleteRequest();
                 }
             }
+        }
+
+
+        /// <summary>
+        /// Sends a request for "alias path.aspx" of a document of the site to the portal page
+        /// (~/CMSPages/PortalTemplate.aspx?aliaspath=...) with the request's query, its culture taken from "lang" when the site
+        /// has it; false when the site has no document of the path.
+        /// </summary>
+        private static bool RewriteToDocument(HttpContext context, URLRewritingParams parameters)
+        {
+            string aliasPath = parameters.RelativePath.Substring(1, parameters.RelativePath.Length - ".aspx".Length - 1);
+            if (new CMS.DocumentEngine.TreeProvider().SelectSingleNode(parameters.SiteName, aliasPath, CMS.DocumentEngine.TreeProvider.ALL_CULTURES) == null)
+            {
+                return false;
+            }
+            URLRewriter.ValidateCulture(new CMS.Base.SiteNameOnDemand(() => parameters.SiteName), new CMS.PortalEngine.ViewModeOnDemand(), new CMS.Base.PreferredCultureOnDemand(), parameters);
+            string query = context.Request.QueryString.ToString();
+            context.RewritePath("~/CMSPages/PortalTemplate.aspx", "", "aliaspath=" + HttpUtility.UrlEncode(aliasPath) + ((query != "") ? "&" + query : ""));
+            return true;
         }
     }
 

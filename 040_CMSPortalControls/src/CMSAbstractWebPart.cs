@@ -44,8 +44,8 @@ namespace CMS.PortalControls
             set { mPartInfo = value; }
         }
 
-        /// <summary>Short client ID of the web part.</summary>
-        public string ShortClientID => ClientID;
+        /// <summary>Short client ID of the web part: its control ID in the page template, else its client ID.</summary>
+        public string ShortClientID => PartInstance?.ControlID ?? ClientID;
 
         /// <summary>Site of the request.</summary>
         public CMS.SiteProvider.SiteInfo CurrentSite => CMS.CMSHelper.CMSContext.CurrentSite;

@@ -15,7 +15,8 @@ namespace CMS.VirtualPathProvider
     /// <summary>
     /// Virtual path provider serving the virtual objects kept in the database: the ASCX code of the
     /// transformations (CMS_Transformation) as "~/CMSVirtualFiles/Transformations/[=vg=version/]classname/name.ascx"
-    /// (VirtualPathHelper.GetVirtualFileRelativePath); every other path goes to the previous provider.
+    /// (VirtualPathHelper.GetVirtualFileRelativePath) and the code of the page layouts (CMS_Layout) as
+    /// "~/CMSVirtualFiles/Layouts/codename.ascx"; every other path goes to the previous provider.
     /// </summary>
     public class DbPathProvider : System.Web.Hosting.VirtualPathProvider, IVirtualPathProvider
     {
@@ -23,6 +24,19 @@ namespace CMS.VirtualPathProvider
         /// Virtual directory of the transformations.
         /// </summary>
         public const string TRANSFORMATIONS_DIRECTORY = "~/CMSVirtualFiles/Transformations";
+
+
+        /// <summary>
+        /// Virtual directory of the page layouts.
+        /// </summary>
+        public const string LAYOUTS_DIRECTORY = "~/CMSVirtualFiles/Layouts";
+
+
+        /// <summary>
+        /// Directives of a layout's code: its web part zones and the controls of 049.
+        /// </summary>
+        private const string LAYOUT_DIRECTIVES = "<%@ Control Language=\"C#\" LinePragmas=\"false\" %><%@ Register Assembly=\"CMS\" Namespace=\"CMS.PortalControls\" TagPrefix=\"cms\" %>"
+            + "<%@ Register Assembly=\"CMS\" Namespace=\"CMS.Controls\" TagPrefix=\"cms\" %>\n";
 
 
         /// <summary>
@@ -40,12 +54,17 @@ namespace CMS.VirtualPathProvider
         /// </summary>
         private static string GetCode(string virtualPath)
         {
+            var prefixes = new List<string>();
+            if (VirtualPathUtility.ToAppRelative(virtualPath).StartsWith(LAYOUTS_DIRECTORY + "/", StringComparison.OrdinalIgnoreCase))
+            {
+                LayoutInfo layout = LayoutInfoProvider.GetLayoutInfo(VirtualPathHelper.VirtualPathHelper.GetVirtualObjectName(virtualPath, LAYOUTS_DIRECTORY, ref prefixes));
+                return (layout != null) ? LAYOUT_DIRECTIVES + layout.LayoutCode : null;
+            }
             if (!VirtualPathUtility.ToAppRelative(virtualPath).StartsWith(TRANSFORMATIONS_DIRECTORY + "/", StringComparison.OrdinalIgnoreCase))
             {
                 return null;
             }
 
-            var prefixes = new List<string>();
             string name = VirtualPathHelper.VirtualPathHelper.GetVirtualObjectName(virtualPath, TRANSFORMATIONS_DIRECTORY, ref prefixes);
             TransformationInfo transformation = (prefixes.Count > 0) ? TransformationInfoProvider.GetTransformation(prefixes[prefixes.Count - 1] + "." + name) : null;
             if (transformation == null)
