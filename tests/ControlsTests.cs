@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Web;
-using System.Web.UI;
-using System.Web.UI.WebControls;
 
-using CMS.CMSHelper;
 using CMS.Controls;
 using CMS.DocumentEngine;
-using CMS.PortalControls;
 using CMS.PortalEngine;
 using CMS.SiteProvider;
 using Xunit;
