@@ -33,7 +33,8 @@ namespace CMS.VirtualPathProvider
 
 
         /// <summary>
-        /// Directives of a layout's code: its web part zones and the controls of 049.
+        /// Directives of a layout's code: its web part zones and the controls of 049 (without line pragmas, whose line
+        /// numbers Mono's compiler refuses for the server controls of a file that only the database holds).
         /// </summary>
         private const string LAYOUT_DIRECTIVES = "<%@ Control Language=\"C#\" LinePragmas=\"false\" %><%@ Register Assembly=\"CMS\" Namespace=\"CMS.PortalControls\" TagPrefix=\"cms\" %>"
             + "<%@ Register Assembly=\"CMS\" Namespace=\"CMS.Controls\" TagPrefix=\"cms\" %>\n";
