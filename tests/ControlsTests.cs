@@ -95,7 +95,7 @@ namespace CMS.Tests
             var headers = new Dictionary<string, string>();
             if (userName != null)
             {
-                headers["Cookie"] = host.Eval(new CMSHelperTests.CookieMaker { UserName = userName }.Make);
+                headers["Cookie"] = CMSHelperTests.AuthCookie(host, userName);
             }
             string form = host.Request("GET", "/News.aspx", "viewmode=Edit", null, headers).Body;
             string state = Regex.Match(form, "id=\"__VIEWSTATE\" value=\"([^\"]*)\"").Groups[1].Value;

@@ -175,7 +175,7 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create();
             host.Eval(CreateCzechNews);
-            string admin = host.Eval(new CMSHelperTests.CookieMaker { UserName = "administrator" }.Make);
+            string admin = CMSHelperTests.AuthCookie(host, "administrator");
             string dialog = "/CMSModules/PortalEngine/UI/WebParts/EditProperty.aspx";
             string property = "templateid=1&webpartid=welcome&propertyname=Text";
 
@@ -188,7 +188,7 @@ namespace CMS.Tests
             host.Eval(() =>
             {
                 var template = PageTemplateInfoProvider.GetPageTemplateInfo("OneZone");
-                CMS.GlobalHelper.DataHelper.SetDataRowValue(template.DataRow, "PageTemplateWebParts", template.WebParts.Replace("</webpartzone>", "<webpart controlid=\"gone\" type=\"nosuchpart\" /></webpartzone>"));
+                template.WebParts = template.WebParts.Replace("</webpartzone>", "<webpart controlid=\"gone\" type=\"nosuchpart\" /></webpartzone>");
                 PageTemplateInfoProvider.SetPageTemplateInfo(template);
                 return "";
             });

@@ -450,11 +450,12 @@ namespace CMS.PortalEngine
 
 
         /// <summary>
-        /// Inserts (PageTemplateId 0) or updates the template.
+        /// Inserts (PageTemplateId 0) or updates the template, its ID and web parts written into its row.
         /// </summary>
         public static void SetPageTemplateInfo(PageTemplateInfo template)
         {
             DataHelper.SetDataRowValue(template.DataRow, "PageTemplateID", template.PageTemplateId);
+            DataHelper.SetDataRowValue(template.DataRow, "PageTemplateWebParts", template.WebParts);
             var dc = new DataClass("cms.pagetemplate", template.DataRow);
             if (template.PageTemplateId > 0)
             {

@@ -60,7 +60,6 @@
         }
         property.InnerText = txtValue.Text;
         mTemplate.WebParts = mWebParts.OuterXml;
-        DataHelper.SetDataRowValue(mTemplate.DataRow, "PageTemplateWebParts", mTemplate.WebParts);
         PageTemplateInfoProvider.SetPageTemplateInfo(mTemplate);
         ltlScript.Text = "<script type=\"text/javascript\">if (window.opener) { window.opener.location.reload(); } window.close();</" + "script>";
     }
