@@ -25,7 +25,7 @@ namespace CMS.Tests
     {
         private const string WhoamiPage = "<%@ Page Language=\"C#\" %><%= CMS.CMSHelper.CMSContext.CurrentSiteName %> / <%= CMS.CMSHelper.CMSContext.CurrentUser.UserName %> / <%= Session[\"OriginalUserName\"] %>";
 
-        private const string ImpersonatePage = "<%@ Page Language=\"C#\" %><% CMS.CMSHelper.CMSContext.CurrentUser.UserImpersonate(CMS.SiteProvider.UserInfoProvider.GetUserInfo(Request.QueryString[\"user\"]), \"~/whoami.aspx\"); %>stayed";
+        private const string ImpersonatePage = "<%@ Page Language=\"C#\" %><% CMS.CMSHelper.CMSContext.CurrentUser.UserImpersonate(CMS.SiteProvider.UserInfoProvider.GetUserInfo(Request.QueryString[\"user\"]), Request.QueryString[\"url\"], true); %>stayed";
 
 
         [Theory]
@@ -144,7 +144,7 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create(new Dictionary<string, string> { { "whoami.aspx", WhoamiPage }, { "impersonate.aspx", ImpersonatePage } });
 
-            var response = host.Request("GET", "/impersonate.aspx", "user=editor", null, new Dictionary<string, string> { { "Cookie", AuthCookie(host, "administrator") } });
+            var response = host.Request("GET", "/impersonate.aspx", "user=editor&url=~/whoami.aspx", null, new Dictionary<string, string> { { "Cookie", AuthCookie(host, "administrator") } });
 
             Assert.Equal(302, response.Status);
             Assert.EndsWith("/whoami.aspx", response.Headers["Location"]);
@@ -155,6 +155,20 @@ namespace CMS.Tests
                 var row = new EventLogProvider().GetObjectQuery().WhereEquals("Source", "Administration").First();
                 return row.EventCode + "|" + row.EventDescription;
             }));
+        }
+
+
+        [Fact]
+        public void ImpersonatingAUserWhoIsNoEditorEndsAtTheSiteRootThroughTheRedirectPage()
+        {
+            var host = SiteHost.Create(new Dictionary<string, string> { { "impersonate.aspx", ImpersonatePage } });
+
+            var response = host.Request("GET", "/impersonate.aspx", "user=reader", null, new Dictionary<string, string> { { "Cookie", AuthCookie(host, "administrator") } });
+
+            Assert.Equal(302, response.Status);
+            Assert.EndsWith("/CMSMessages/Redirect.aspx?frame=top&url=~/", response.Headers["Location"]);
+            Assert.Contains("top.location.href = '/';", host.Request("GET", "/CMSMessages/Redirect.aspx", "frame=top&url=~/").Body);
+            Assert.EndsWith("/whoami.aspx", host.Request("GET", "/CMSMessages/Redirect.aspx", "url=~/whoami.aspx").Headers["Location"]);
         }
 
 

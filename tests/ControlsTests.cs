@@ -88,9 +88,9 @@ namespace CMS.Tests
 
         /// <summary>
         /// Form post of the save button of the page's edit menu with the text of the region "text", as the signed-in user
-        /// (none: the public user).
+        /// (none: the public user); returns the edit-mode page the form came from.
         /// </summary>
-        private static void SaveRegion(SiteHost host, string userName, string text)
+        private static string SaveRegion(SiteHost host, string userName, string text)
         {
             var headers = new Dictionary<string, string>();
             if (userName != null)
@@ -103,6 +103,7 @@ namespace CMS.Tests
             string post = "__EVENTTARGET=" + HttpUtility.UrlEncode(target) + "&__EVENTARGUMENT=&__VIEWSTATE=" + HttpUtility.UrlEncode(state)
                 + "&layout%24text%24box=" + HttpUtility.UrlEncode(text);
             host.Request("POST", "/News.aspx", "viewmode=Edit", post, headers);
+            return form;
         }
 
 
@@ -116,9 +117,12 @@ namespace CMS.Tests
             string page = host.Request("GET", "/News.aspx").Body;
             SaveRegion(host, null, "Public text");
             string publicSaved = host.Eval(content);
-            SaveRegion(host, "administrator", "Saved text");
+            string editMode = SaveRegion(host, "administrator", "Saved text");
 
             Assert.Contains("<a href=\"/News/First.aspx\">First</a>", page);
+            Assert.Contains("<script type=\"text/javascript\" src=\"/cmsscripts/skmmenu.js\"></script>", page);
+            Assert.Contains("function skm_mousedOverMenu(", host.Request("GET", "/cmsscripts/skmmenu.js").Body);
+            Assert.Contains(">Edit mode of the page News.</span>", editMode);
             Assert.DoesNotContain("Public text", publicSaved);
             Assert.Contains("Saved text", host.Eval(content));
             Assert.Contains("Saved text", host.Request("GET", "/News.aspx", "viewmode=LiveSite").Body);

@@ -17,9 +17,10 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Newsletters (011): newsletters and the licence (J31), subscriptions with double opt-in (the mailed links fetched
-    /// from the approval and unsubscribe pages), role members, import and export (J32), issues mailed by the mailout
-    /// task to subscribers not blocked by bounces and to test recipients, a missing template (J33).
+    /// Newsletters (011): newsletters and the licence, the templates' style sheet page (J31), subscriptions with double
+    /// opt-in (the mailed links fetched from the approval and unsubscribe pages), role members, import and export (J32),
+    /// issues mailed by the mailout task to subscribers not blocked by bounces and to test recipients, a missing template
+    /// (J33).
     /// </summary>
     public class NewsletterTests
     {
@@ -177,6 +178,12 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create();
             Assert.Equal("Daily news,1,News,True,False,True,0", host.Eval(new Case().Crud));
+
+            // The style sheet that the issue mails link with IssueProvider.UseLinkedCSS
+            host.Run(() => EmailTemplateProvider.SetEmailTemplate(new EmailTemplate { TemplateName = "Styled", TemplateDisplayName = "Styled", TemplateSiteID = 1, TemplateGUID = Guid.NewGuid(), TemplateType = "I", TemplateStylesheetText = "body { color: red; }" }));
+            var css = host.Request("GET", "/CMSModules/Newsletters/CMSPages/GetCSS.aspx", "newslettertemplatename=Styled");
+            Assert.Equal("text/css|body { color: red; }", css.Headers["Content-Type"].Split(';')[0] + "|" + css.Body);
+            Assert.Equal(404, host.Request("GET", "/CMSModules/Newsletters/CMSPages/GetCSS.aspx", "newslettertemplatename=Nothing").Status);
         }
 
 

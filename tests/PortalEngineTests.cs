@@ -198,7 +198,7 @@ namespace CMS.Tests
             Assert.DoesNotContain("Czech text", english);
             Assert.Contains("Czech text", czech);
             Assert.Contains("EditTextProperty(event, this, 'welcome', 'Text', 'TextBox', 0, false, 'Welcome')", design);
-            Assert.Contains("/CMSScripts/DesignMode/Layouts.js", design);
+            Assert.Contains("/cmsscripts/DesignMode/Layouts.js", design);
             Assert.Contains(">Welcome</span>", publicSaved);
             Assert.Contains(">Designed</span>", designed);
             Assert.Contains("[Web part 'nosuchpart' not found]", designed);

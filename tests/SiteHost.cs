@@ -216,6 +216,13 @@ namespace CMS.Tests
             base.SendResponseFromMemory(data, length);
         }
 
+        // A static file (StaticFileHandler) comes as a file: its bytes are the response
+        public override void SendResponseFromFile(string filename, long offset, long length)
+        {
+            byte[] data = File.ReadAllBytes(filename).Skip((int)offset).Take((length < 0) ? int.MaxValue : (int)length).ToArray();
+            SendResponseFromMemory(data, data.Length);
+        }
+
         public override void EndOfRequest()
         {
             base.EndOfRequest();

@@ -51,7 +51,11 @@ namespace CMS.Tests
         private static string ServerTasks()
         {
             var rows = ConnectionHelper.ExecuteQuery("cms.webfarmservertask.selectall", null, null, "TaskID", 0, null).Tables[0].Rows.Cast<DataRow>();
-            return string.Join(" | ", rows.Select(r => WebFarmServerInfoProvider.GetWebFarmServerInfo(Convert.ToInt32(r["ServerID"])).ServerName + " " + new WebFarmTaskInfo(ConnectionHelper.ExecuteQuery("cms.webfarmtask.select", new object[,] { { "@ID", r["TaskID"], null } }).Tables[0].Rows[0]).TaskType + " " + r["ErrorMessage"]));
+            // A task that server B runs and deletes between the two queries is left out
+            return string.Join(" | ", from r in rows
+                                      let task = ConnectionHelper.ExecuteQuery("cms.webfarmtask.select", new object[,] { { "@ID", r["TaskID"], null } }).Tables[0]
+                                      where task.Rows.Count > 0
+                                      select WebFarmServerInfoProvider.GetWebFarmServerInfo(Convert.ToInt32(r["ServerID"])).ServerName + " " + new WebFarmTaskInfo(task.Rows[0]).TaskType + " " + r["ErrorMessage"]);
         }
 
 

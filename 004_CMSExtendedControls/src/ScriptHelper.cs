@@ -39,11 +39,11 @@ namespace CMS.ExtendedControls
 
 
         /// <summary>
-        /// Includes the script file once per page; a path not starting with "~/" is under ~/CMSScripts/.
+        /// Includes the script file once per page; a path not starting with "~/" is under ~/cmsscripts/.
         /// </summary>
         public static void RegisterScriptFile(Page page, string path, bool minify = true)
         {
-            string url = path.StartsWith("~/", StringComparison.Ordinal) ? path : "~/CMSScripts/" + path;
+            string url = path.StartsWith("~/", StringComparison.Ordinal) ? path : "~/cmsscripts/" + path;
             page.ClientScript.RegisterClientScriptBlock(typeof(string), "script_" + url, GetIncludeScript(url));
         }
 

@@ -20,6 +20,15 @@ namespace CMS.Newsletter
 
 
         /// <summary>
+        /// The template of the site with the code name, or null.
+        /// </summary>
+        public static EmailTemplate GetEmailTemplate(string templateName, int siteId)
+        {
+            return ProviderObject.GetInfoByCodeName(templateName, siteId, true);
+        }
+
+
+        /// <summary>
         /// Inserts or updates the template.
         /// </summary>
         public static void SetEmailTemplate(EmailTemplate template)

@@ -137,7 +137,7 @@ namespace CMS.PortalEngine
         /// </summary>
         public static void RegisterLayoutsScript(System.Web.UI.Page page)
         {
-            page.ClientScript.RegisterClientScriptInclude(typeof(PortalHelper), "layouts", page.ResolveUrl("~/CMSScripts/DesignMode/Layouts.js"));
+            page.ClientScript.RegisterClientScriptInclude(typeof(PortalHelper), "layouts", page.ResolveUrl("~/cmsscripts/DesignMode/Layouts.js"));
         }
     }
 }

@@ -39,11 +39,12 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
-        /// Resource string of the key, or the key itself if there is none.
+        /// Resource string of the key in the current UI culture (falling back to the default one), or the key itself if
+        /// there is none.
         /// </summary>
         public static string GetString(string stringName)
         {
-            return GetString(stringName, null, true);
+            return GetString(stringName, CMS.SiteProvider.CultureHelper.GetPreferredUICulture(), true);
         }
 
 
@@ -77,9 +78,8 @@ namespace CMS.GlobalHelper
 
 
         /// <summary>
-        /// The text with each {$key$} replaced by the resource string of the key (HTML-encoded when encode
-        /// is true). The application has one set of resource strings, so the culture and the fallback to the
-        /// default culture change nothing.
+        /// The text with each {$key$} replaced by the resource string of the key in the culture (the current UI culture
+        /// when none is given), HTML-encoded when encode is true.
         /// </summary>
         /// <param name="inputText">Text to localize</param>
         /// <param name="culture">Culture code</param>
@@ -94,7 +94,7 @@ namespace CMS.GlobalHelper
 
             return Regex.Replace(inputText, @"\{\$(.+?)\$\}", m =>
             {
-                string value = GetString(m.Groups[1].Value.Trim());
+                string value = GetString(m.Groups[1].Value.Trim(), string.IsNullOrEmpty(culture) ? CMS.SiteProvider.CultureHelper.GetPreferredUICulture() : culture, useDefault);
                 return encode ? HttpUtility.HtmlEncode(value) : value;
             });
         }

@@ -1826,7 +1826,7 @@ INSERT INTO CMS_Class (ClassName, ClassTableName) VALUES (N'cms.layout', N'CMS_L
 -- layout (CMS_Layout code, served as ~/CMSVirtualFiles/Layouts/<code name>.ascx) holds the web part zones and controls,
 -- the template's web parts (PageTemplateWebParts) sit in the zones; the web parts' files are under ~/CMSWebParts/.
 ALTER TABLE CMS_Document ADD COLUMN DocumentPageTemplateID int NULL;
-INSERT INTO CMS_Layout (LayoutCodeName, LayoutDisplayName, LayoutCode) VALUES (N'OneZone', N'One zone', N'<cms:CMSMenu ID="menu" runat="server" Path="/%" ExternalScriptPath="" /><cms:CMSEditableRegion ID="text" runat="server" RegionType="TextArea" /><cms:CMSWebPartZone ID="zoneMain" runat="server" />');
+INSERT INTO CMS_Layout (LayoutCodeName, LayoutDisplayName, LayoutCode) VALUES (N'OneZone', N'One zone', N'<cms:CMSMenu ID="menu" runat="server" Path="/%" /><cms:CMSEditableRegion ID="text" runat="server" RegionType="TextArea" /><cms:CMSWebPartZone ID="zoneMain" runat="server" />');
 INSERT INTO CMS_PageTemplate (PageTemplateCodeName, PageTemplateDisplayName, PageTemplateIsPortal, PageTemplateIsReusable, PageTemplateLayoutID, PageTemplateWebParts) SELECT N'OneZone', N'One zone', 1, 1, LayoutID, N'<page><webpartzone id="zoneMain"><webpart controlid="languages" type="languageselection" /><webpart controlid="welcome" type="statictext"><property name="Text">Welcome</property></webpart></webpartzone></page>' FROM CMS_Layout WHERE LayoutCodeName = N'OneZone';
 INSERT INTO CMS_WebPart (WebPartName, WebPartDisplayName, WebPartFileName) VALUES (N'languageselection', N'Language selection', N'General/languageselection.ascx');
 INSERT INTO CMS_WebPart (WebPartName, WebPartDisplayName, WebPartFileName) VALUES (N'statictext', N'Static text', N'Text/statictext.ascx');

@@ -1,7 +1,7 @@
 // Design mode of the portal pages: editing the properties of the page template's web parts in place
 // (040 EditableWebPartProperty); the page sets CMSPageTemplateID.
 
-// Root of the application: the folder that holds CMSScripts/DesignMode/Layouts.js
+// Root of the application: the folder that holds cmsscripts/DesignMode/Layouts.js
 var CMSLayoutsRoot = (function () {
     var scripts = document.getElementsByTagName('script');
     var src = scripts[scripts.length - 1].src;
