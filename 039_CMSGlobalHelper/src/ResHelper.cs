@@ -92,9 +92,10 @@ namespace CMS.GlobalHelper
                 return inputText;
             }
 
+            string uiCulture = string.IsNullOrEmpty(culture) ? CMS.SiteProvider.CultureHelper.GetPreferredUICulture() : culture;
             return Regex.Replace(inputText, @"\{\$(.+?)\$\}", m =>
             {
-                string value = GetString(m.Groups[1].Value.Trim(), string.IsNullOrEmpty(culture) ? CMS.SiteProvider.CultureHelper.GetPreferredUICulture() : culture, useDefault);
+                string value = GetString(m.Groups[1].Value.Trim(), uiCulture, useDefault);
                 return encode ? HttpUtility.HtmlEncode(value) : value;
             });
         }
