@@ -52,6 +52,7 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create(new Dictionary<string, string> { { "menu.aspx", MenuPage } });
             host.Eval(CreateNews);
+            host.Run(() => CMS.SettingsProvider.SqlHelperClass.ExecuteQuery("UPDATE CMS_Document SET DocumentMenuStyleOver = 'color: red' WHERE DocumentName = 'First'", null, CMS.IDataConnectionLibrary.QueryTypeEnum.SQLQuery));
 
             string body = host.Request("GET", "/menu.aspx").Body;
 
@@ -63,6 +64,9 @@ namespace CMS.Tests
             Assert.DoesNotContain("Secret", body);
             Assert.Contains("CMSTreeMenuTable", body);
             Assert.Contains("CMSTreeMenuSelectedItem", body);
+            Assert.Matches("OnMouseOut=\"TreeMenuOver\\('tree_tid_0_0','','other',1,'tree_0_1_\\d+'", body);
+            Assert.Contains("<script type=\"text/javascript\" src=\"/cmsscripts/Controls/treemenu.js\"></script>", body);
+            Assert.Contains("function TreeMenuOnClick(", host.Request("GET", "/cmsscripts/Controls/treemenu.js").Body);
         }
 
 

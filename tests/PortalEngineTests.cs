@@ -173,7 +173,7 @@ namespace CMS.Tests
         [Fact]
         public void J37_DocumentPagesSwitchCultureAndTheDialogSavesADesignedPropertyIntoTheTemplate()
         {
-            var host = SiteHost.Create();
+            var host = SiteHost.Create(new Dictionary<string, string> { { "Pictures/a.png", "" }, { "Pictures/b.GIF", "" }, { "Pictures/c.txt", "" }, { "Pictures/Inner/d.png", "" } });
             host.Eval(CreateCzechNews);
             string admin = CMSHelperTests.AuthCookie(host, "administrator");
             string dialog = "/CMSModules/PortalEngine/UI/WebParts/EditProperty.aspx";
@@ -193,16 +193,25 @@ namespace CMS.Tests
                 return "";
             });
             string designed = host.Request("GET", "/News.aspx", "lang=en-US").Body;
+            string selector = "/CMSFormControls/Selectors/SelectFileOrFolder/Default.aspx";
+            string query = host.Eval(() => CMS.SiteProvider.QueryHelper.BuildQueryWithHash("allowed_extensions", "png;gif", "starting_path", "~/Pictures", "editor_clientid", "img")).Substring(1);
+            string files = host.Request("GET", selector, query).Body;
+            string changed = host.Request("GET", selector, query.Replace("Pictures", "Pictures%2fInner")).Body;
 
             Assert.Contains("<a href=\"/News.aspx?lang=cs-CZ\">cs-CZ</a>", english);
             Assert.DoesNotContain("Czech text", english);
             Assert.Contains("Czech text", czech);
             Assert.Contains("EditTextProperty(event, this, 'welcome', 'Text', 'TextBox', 0, false, 'Welcome')", design);
             Assert.Contains("/cmsscripts/DesignMode/Layouts.js", design);
+            Assert.Contains("function ToggleProperty(", host.Request("GET", "/cmsscripts/DesignMode/Layouts.js").Body);
             Assert.Contains(">Welcome</span>", publicSaved);
             Assert.Contains(">Designed</span>", designed);
             Assert.Contains("[Web part 'nosuchpart' not found]", designed);
             Assert.Equal(404, host.Request("GET", "/CMSPages/PortalTemplate.aspx", "aliaspath=/Missing").Status);
+            Assert.Equal(new[] { "a.png", "b.GIF" }, System.Text.RegularExpressions.Regex.Matches(files, ">([^<]*)</a>").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value));
+            Assert.Contains("SelectImageProperty(&#39;img&#39;, &#39;~/Pictures/a.png&#39;)", files);
+            Assert.Contains("The link is not valid.", changed);
+            Assert.DoesNotContain("</a>", changed);
         }
     }
 

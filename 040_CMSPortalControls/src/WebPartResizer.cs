@@ -247,7 +247,7 @@ namespace CMS.PortalControls
                 // Add boxed image init
                 if (!String.IsNullOrEmpty(BoxedImageID))
                 {
-                    sb.Append("InitBoxedImage('", ResizedElementID, "', '", BoxedImageID, "')");
+                    sb.Append("InitBoxedImage('", ResizedElementID, "', '", BoxedImageID, "');");
                 }
 
                 // The handler ends with return false so the mouse-down does not start the

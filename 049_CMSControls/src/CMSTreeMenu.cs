@@ -895,7 +895,7 @@ namespace CMS.Controls
                         if (ValidationHelper.GetString(dr["DocumentMenuStyleOver"], string.Empty).Trim() != String.Empty)
                         {
                             menuDesignOver = "TreeMenuOver('" + cssItemId + "','" + ValidationHelper.GetString(dr["DocumentMenuStyleOver"], String.Empty) + "','" + browser + "',0,'" + topNodeId + "','" + base.ResolveUrl(ValidationHelper.GetString(dr["DocumentMenuItemLeftImageOver"], String.Empty)) + "','" + base.ResolveUrl(ValidationHelper.GetString(dr["DocumentMenuItemImageOver"], String.Empty)) + "','" + base.ResolveUrl(ValidationHelper.GetString(dr["DocumentMenuItemRightImageOver"], String.Empty)) + "');";
-                            menuDesignOut = "TreeMenuOver('" + cssItemId + "','','" + browser + "',1,'" + base.ResolveUrl(topNodeId) + "','" + base.ResolveUrl(ValidationHelper.GetString(leftImage, "")) + "','" + base.ResolveUrl(ValidationHelper.GetString(mainImage, "")) + "','" + base.ResolveUrl(ValidationHelper.GetString(rightImage, String.Empty)) + "');";
+                            menuDesignOut = "TreeMenuOver('" + cssItemId + "','','" + browser + "',1,'" + topNodeId + "','" + base.ResolveUrl(ValidationHelper.GetString(leftImage, "")) + "','" + base.ResolveUrl(ValidationHelper.GetString(mainImage, "")) + "','" + base.ResolveUrl(ValidationHelper.GetString(rightImage, String.Empty)) + "');";
 
                             // If style for highlighted item set, then if the current item is selected
                             if (selectedNode)
