@@ -198,9 +198,9 @@ namespace CMS.CMSHelper
                     AbstractObjectCollection collection;
 
                     int topN = GetIntParam(parameters[1]);
-                    collection = (AbstractObjectCollection)parameters[0];
-                    // Unlike OrderBy and Where, TopN sets the value on the passed collection
-                    // itself without cloning it.
+                    collection = ((AbstractObjectCollection)parameters[0]).CloneCollection();
+                    // Like OrderBy and Where, TopN sets the value on a clone of the passed
+                    // collection.
                     collection.TopN = topN;
 
                     return collection;
@@ -229,11 +229,11 @@ namespace CMS.CMSHelper
                     // Check security for non-global users
                     var user = UserInfoProvider.GetUserInfo(resolver.ParamUser);
                     bool checkGlobalAdmin = (user != null) && user.UserIsGlobalAdministrator;
-                    // Columns is checked like OrderBy but, like TopN, changes the passed
-                    // collection in place rather than a clone.
+                    // Columns is checked like OrderBy and, like TopN, changes a clone of the
+                    // passed collection.
                     if ((checkGlobalAdmin) || SecurityHelper.ColumnsRegex.IsMatch(param))
                     {
-                        col = (AbstractObjectCollection)parameters[0];
+                        col = ((AbstractObjectCollection)parameters[0]).CloneCollection();
                         col.Columns = param;
                         col.EnforceReadOnlyDataAccess = true;
                         return col;
@@ -930,8 +930,9 @@ namespace CMS.CMSHelper
                     // Loop through the items
                     IEnumerable items = (IEnumerable)parameters[0];
 
-                    // Unlike ApplyTransformation, source data is not restored after the loop, and
+                    // Source data is restored after the loop, and unlike ApplyTransformation
                     // the transformation text is resolved as given with no lookup by name.
+                    object[] previousSource = resolver.SourceData;
                     foreach (object o in items)
                     {
                         // Set the source data
@@ -939,6 +940,7 @@ namespace CMS.CMSHelper
                         string replaced = resolver.ResolveMacros(MacroMethods.GetStringParam(parameters[1]));
                         sb.Append(replaced);
                     }
+                    resolver.SourceData = previousSource;
 
                     // An empty collection returns an empty string here, not null.
                     return sb.ToString();
