@@ -496,6 +496,11 @@ namespace CMS.CMSHelper
             }
 
             Load();
+            if (!AllowCheck)
+            {
+                return true;
+            }
+
             // Check the page for invalid parameters
             bool check = true;
 
@@ -681,6 +686,10 @@ namespace CMS.CMSHelper
             }
 
             Load();
+            if (!AllowCheck)
+            {
+                return true;
+            }
 
             bool check = true;
 
