@@ -389,9 +389,9 @@ namespace CMS.CMSHelper
                     return (result > 0) ? result : 0;
                 }
 
-                // When expiration is disabled, this returns whatever the helper put into the out
-                // value, not null, so callers cannot tell "disabled" from a count by a null check.
-                return days;
+                // When expiration is disabled, this returns null, so callers can tell "disabled"
+                // from a count by a null check.
+                return null;
             }
         }
 
