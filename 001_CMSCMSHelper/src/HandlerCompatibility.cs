@@ -442,9 +442,9 @@ namespace CMS.CMSHelper
 
         public static void Object_GetContent_Execute(object sender, ObjectEventArgs e)
         {
-            // The return value is not stored, so e.Content changes only through what the handler
-            // does to the content it is passed.
-            EventHelper.GetDataHandler().OnGetContent(e.Object, e.Content);
+            // The returned content replaces e.Content, so the legacy handler may rewrite object
+            // content completely.
+            e.Content = EventHelper.GetDataHandler().OnGetContent(e.Object, e.Content);
         }
 
 
