@@ -157,8 +157,8 @@ namespace CMS.CMSHelper
             CMSPerformanceCounter counter = null;
             string where = null;
 
-            // Both keys count only waiting e-mails. They are split by whether a last send result
-            // is recorded, so each waiting e-mail falls into exactly one of the two counts.
+            // Both keys count only waiting e-mails. The error key counts those with a recorded last
+            // send result, and the all key counts every waiting e-mail.
             if (counterKey == "erroremailsinqueue")
             {
                 where = "EmailStatus = " + (int)EmailStatusEnum.Waiting + " AND (EmailLastSendResult <> '' AND EmailLastSendResult IS NOT NULL)";
@@ -166,7 +166,7 @@ namespace CMS.CMSHelper
             }
             else if (counterKey == "allemailsinqueue")
             {
-                where = "EmailStatus = " + (int)EmailStatusEnum.Waiting + " AND (EmailLastSendResult = '' OR EmailLastSendResult IS NULL)";
+                where = "EmailStatus = " + (int)EmailStatusEnum.Waiting;
                 counter = AllEmailsInQueue;
             }
             else
