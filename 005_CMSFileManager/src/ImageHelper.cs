@@ -354,8 +354,8 @@ namespace CMS.FileManager
                 {
                     // If either limit exceeds the original, both sides fall back to the original
                     // size. Example: 800 x 600 with limits 1000 x 300 gives 800 x 600.
-                    newWidth = width;
-                    newHeight = height;
+                    newWidth = (width < 0) ? ((height < 0) ? this.ImageWidth : 0) : width;
+                    newHeight = (height < 0) ? ((width < 0) ? this.ImageHeight : 0) : height;
 
                     // New dimensions cannot be more than the original size
                     if ((newWidth > this.ImageWidth) || (newHeight > this.ImageHeight))
