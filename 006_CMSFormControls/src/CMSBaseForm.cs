@@ -503,9 +503,9 @@ namespace CMS.FormControls
         /// <param name="tooltipText">Tooltip to show</param>
         public virtual void ShowInformation(string text, string tooltipText)
         {
-            // Information shown through the shorter overloads is persistent by default, unlike
-            // ShowConfirmation(text), which is not.
-            ShowInformation(text, tooltipText, true);
+            // Information shown through the shorter overloads is not persistent, like
+            // ShowConfirmation(text).
+            ShowInformation(text, tooltipText, false);
         }
 
 
