@@ -353,9 +353,9 @@ namespace CMS.FormControls
         protected override void OnLoad(EventArgs e)
         {
             // The wrapped control joins the tree only at load, so before that it has no parent and
-            // no view state of its own; base.OnLoad is not called, so the Load event of this
-            // control is not raised.
+            // no view state of its own.
             this.Controls.Add(mDecoratedControl);
+            base.OnLoad(e);
         }
     }
 }
