@@ -81,10 +81,12 @@ namespace CMS.Tests
             Assert.Equal(expected, new FacebookSession("abc", Secret).Validate(cookies));
         }
 
-        [Fact]
-        public void NonNumericExpiryGivesNoSession()
+        [Theory]
+        [InlineData("never")]
+        [InlineData("1")]
+        public void NonNumericOrPastExpiryGivesNoSession(string expires)
         {
-            Assert.Equal(FacebookValidationEnum.UnknownState, GetSessionInfo(Cookies("never"), out var userId, out _, out _));
+            Assert.Equal(FacebookValidationEnum.UnknownState, GetSessionInfo(Cookies(expires), out var userId, out _, out _));
             Assert.Null(userId);
         }
     }

@@ -136,6 +136,12 @@ namespace CMS.MembershipProvider
                     return FacebookValidationEnum.UnknownState;
                 }
 
+                // Zero means the session does not expire
+                if ((cookiesExpires != 0) && (cookiesExpires < (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds))
+                {
+                    return FacebookValidationEnum.UnknownState;
+                }
+
                 sessionKey = cookies[apiKey + "_session_key"].Value;
                 sessionSecret = cookies[apiKey + "_ss"].Value;
                 userId = cookies[apiKey + "_user"].Value;
