@@ -945,11 +945,19 @@ namespace CMS.Newsletter
                             {
                                 if (!IsSubscribed(newSubscriber.SubscriberID, (int)newsletterId))
                                 {
-                                    // The requireOptIn argument goes into Subscribe's
-                                    // sendOptInEmail slot. Opt-in e-mails therefore go out only
-                                    // when this is true and the newsletter itself has opt-in
-                                    // enabled.
-                                    Subscribe(newSubscriber.SubscriberID, (int)newsletterId, when, sendEmail, requireOptIn);
+                                    // When requireOptIn is true, opt-in is required even if the
+                                    // newsletter itself has it disabled. Otherwise the newsletter
+                                    // settings decide.
+                                    Newsletter importNewsletter = NewsletterProvider.GetNewsletter((int)newsletterId);
+                                    if (requireOptIn && (importNewsletter != null) && !importNewsletter.NewsletterEnableOptIn)
+                                    {
+                                        SubscriberNewsletterInfoProvider.AddSubscriberToNewsletter(newSubscriber.SubscriberID, importNewsletter.NewsletterID, DateTime.Now, false);
+                                        IssueProvider.SendDoubleOptInEmail(newSubscriber.SubscriberID, importNewsletter.NewsletterID);
+                                    }
+                                    else
+                                    {
+                                        Subscribe(newSubscriber.SubscriberID, (int)newsletterId, when, sendEmail, true);
+                                    }
                                 }
                             }
                         }
