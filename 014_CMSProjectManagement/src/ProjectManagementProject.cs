@@ -585,7 +585,7 @@ namespace CMS.ProjectManagement
             bool exists = false;
 
             // Get current user
-            UserInfo currentUser = MembershipContext.AuthenticatedUser;
+            UserInfo currentUser = (UserInfo)user ?? MembershipContext.AuthenticatedUser;
 
             // Check group permissions
             bool isAuthorizedModule = currentUser.IsGroupAdministrator(ProjectGroupID);
