@@ -28,10 +28,10 @@ namespace CMS.ProjectManagement
                     resolver.SetNamedSourceData("ProjectTask", ModuleManager.GetReadOnlyObject("pm.projecttask"));
                     resolver.SetNamedSourceData("Project", ModuleManager.GetReadOnlyObject(ProjectInfo.OBJECT_TYPE));
                     resolver.SetNamedSourceData("ProjectTaskStatus", ModuleManager.GetReadOnlyObject("pm.projecttaskstatus"));
-                    // Owner and Assignee are registered by object type name, not by instance, so
+                    // Owner and Assignee are registered with the read-only user object, so
                     // macros can resolve user fields against the user type.
-                    resolver.SetNamedSourceData("Owner", "cms.user");
-                    resolver.SetNamedSourceData("Assignee", "cms.user");
+                    resolver.SetNamedSourceData("Owner", ModuleManager.GetReadOnlyObject("cms.user"));
+                    resolver.SetNamedSourceData("Assignee", ModuleManager.GetReadOnlyObject("cms.user"));
                     // These names are registered as plain string values that the caller supplies
                     // when resolving, such as in reminder e-mails.
                     RegisterStringValues(resolver, new[] { "TaskURL", "ProjectTaskDescriptionPlain", "ReminderMessage", "ReminderMessagePlain" });
