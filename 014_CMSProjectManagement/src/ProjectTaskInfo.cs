@@ -69,7 +69,7 @@ namespace CMS.ProjectManagement
             },
             ModuleName = "cms.projectmanagement",
             AllowRestore = false,
-            OrderColumn = "ProjectTaskProjectOrder",
+            OrderColumn = "ProjectTaskUserOrder",
             HasMetaFiles = true,
             TouchCacheDependencies = true,
             LogSynchronization = SynchronizationTypeEnum.TouchParent,
