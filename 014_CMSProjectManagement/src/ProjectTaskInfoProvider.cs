@@ -706,9 +706,9 @@ namespace CMS.ProjectManagement
                 ProjectInfo projectInfo = ProjectInfoProvider.GetProjectInfo(taskInfo.ProjectTaskProjectID);
                 ProjectTaskStatusInfo taskStatus = ProjectTaskStatusInfoProvider.GetProjectTaskStatusInfo(taskInfo.ProjectTaskStatusID);
 
-                // The shared current resolver is reused and its data and encoding settings are
-                // changed here, so later use in the same context sees these values.
-                MacroResolver resolver = MacroContext.CurrentResolver;
+                // A child of the current resolver is used, so its data and encoding settings
+                // stay local to this email and later use in the same context is unaffected.
+                MacroResolver resolver = MacroContext.CurrentResolver.CreateChild();
                 resolver.SetAnonymousSourceData(taskInfo, taskStatus);
                 resolver.SetNamedSourceData("ProjectTask", taskInfo, true);
                 resolver.SetNamedSourceData("ProjectTaskStatus", taskStatus, true);
