@@ -393,7 +393,12 @@ namespace CMS.UIControls
         /// </summary>
         public override void RenderControl(HtmlTextWriter writer)
         {
-            // The enclosing div is always written; when disabled it holds only the child controls.
+            if (!Visible)
+            {
+                return;
+            }
+
+            // The enclosing div is always written for a visible control; when disabled it holds only the child controls.
             writer.RenderBeginTag(HtmlTextWriterTag.Div);
             if (Enabled)
             {
