@@ -266,14 +266,15 @@ namespace CMS.TranslationServices
         {
             HttpWebRequest request = BuildRequest(clientId, clientSecret, requestString);
             // Any HTTP error status makes GetResponse throw, and the calling method catches it.
-            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
-            Stream stream = response.GetResponseStream();
-
-            // Deserialize DataContract
-            DataContractSerializer dcs = new DataContractSerializer(Type.GetType("System.String"));
-            // The service replies with a single XML-serialized string, which is read back as a
-            // string.
-            return (string)dcs.ReadObject(stream);
+            using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
+            using (Stream stream = response.GetResponseStream())
+            {
+                // Deserialize DataContract
+                DataContractSerializer dcs = new DataContractSerializer(Type.GetType("System.String"));
+                // The service replies with a single XML-serialized string, which is read back as a
+                // string.
+                return (string)dcs.ReadObject(stream);
+            }
         }
 
 
@@ -383,6 +384,7 @@ namespace CMS.TranslationServices
 
                 // Get a DataContractObject from stream and serializer
                 BingTranslatorToken token = (BingTranslatorToken)oauthSerializer.ReadObject(oauthResponseStream);
+                oauthWebResponse.Close();
 
                 // Expiry is computed from the expires_in seconds at the moment the response is
                 // read. For example, "600" read at 10:00:00 gives ValidUntil 10:10:00. A value
