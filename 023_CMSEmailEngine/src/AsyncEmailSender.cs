@@ -47,7 +47,7 @@ namespace CMS.EmailEngine
         private EmailMessage mMessage = null;
         private object mParameter = null;
         private bool mSendImmediatelly = false;
-        private static WindowsIdentity mWindowsIdentity = null;
+        private WindowsIdentity mWindowsIdentity = null;
         
         #endregion
 
@@ -162,9 +162,8 @@ namespace CMS.EmailEngine
             }
 
             // Captured on the calling thread because the worker thread runs under the process
-            // identity. The field is static, so every call overwrites the identity that all
-            // pending senders read when their thread starts.
-            mWindowsIdentity = WindowsIdentity.GetCurrent();
+            // identity. Each sender keeps its own identity, which its thread reads when it starts.
+            sender.mWindowsIdentity = WindowsIdentity.GetCurrent();
 
             // Send runs on its own thread, so SendEmail returns before the mail is handed over.
             CMSThread thread = new CMSThread(sender.Send);
