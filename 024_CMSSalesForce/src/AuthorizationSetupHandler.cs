@@ -1,4 +1,5 @@
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Web;
 
 namespace CMS.SalesForce
@@ -14,7 +15,8 @@ namespace CMS.SalesForce
         /// <param name="context">HTTP context.</param>
         public void ProcessRequest(HttpContext context)
         {
-            string json = string.Format("{0}('{{enabled:true}}');", context.Request.Params["callback"]);
+            string callback = Regex.Replace(context.Request.Params["callback"] ?? string.Empty, @"[^\w\$\.]", string.Empty);
+            string json = string.Format("{0}('{{enabled:true}}');", callback);
 
             context.Response.ContentType = "application/json";
             context.Response.ContentEncoding = Encoding.UTF8;
