@@ -153,7 +153,7 @@ namespace CMS.Tests
 
             string answer = mStandIn.ChangeLead(site, LEAD, "LastName=Doe&HasOptedOutOfEmail=true&LastActivityDate=2026-11-30&NumberOfEmployees=250");
 
-            Assert.Equal("200 True", answer);
+            Assert.Equal("200 true", answer);
             Assert.Equal("Smith True 2026-11-30 250 " + LEAD, site.Eval(() => Contact()));
         }
 
@@ -172,7 +172,7 @@ namespace CMS.Tests
             site.Run(() => SettingsKeyProvider.SetValue(new SettingsKeyInfo { KeyName = "CMSSalesForceCredentials", KeyValue = "" }));
             string noCredentials = mStandIn.ChangeLead(site, LEAD, "NumberOfEmployees=9");
 
-            Assert.Equal("500 False|500 False|500 False", forgedAnswer.Status + " " + SalesForceStandIn.Ack(forgedAnswer.Body) + "|" + unlinked + "|" + noCredentials);
+            Assert.Equal("500 false|500 false|500 false", forgedAnswer.Status + " " + SalesForceStandIn.Ack(forgedAnswer.Body) + "|" + unlinked + "|" + noCredentials);
             Assert.Equal("ValidateSession,ProcessRequestAsync,ProcessRequestAsync,ProcessRequestAsync", site.Eval(() => Events("LeadOutboundMessageHandler")));
             Assert.Equal("Smith   5 " + LEAD, site.Eval(() => Contact()));
         }

@@ -223,7 +223,7 @@ namespace CMS.SalesForce
         private void Respond(HttpContext context, bool success)
         {
             string responseBody =
-                $"<soapenv:Envelope xmlns:soapenv=\"{SOAPENV_NS}\"><soapenv:Body><notificationsResponse xmlns=\"{OUTBOUND_NS}\"><Ack>{success}</Ack></notificationsResponse></soapenv:Body></soapenv:Envelope>";
+                $"<soapenv:Envelope xmlns:soapenv=\"{SOAPENV_NS}\"><soapenv:Body><notificationsResponse xmlns=\"{OUTBOUND_NS}\"><Ack>{(success ? "true" : "false")}</Ack></notificationsResponse></soapenv:Body></soapenv:Envelope>";
 
             context.Response.Write(responseBody);
 
