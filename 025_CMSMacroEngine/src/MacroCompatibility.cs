@@ -360,6 +360,7 @@ namespace CMS.MacroEngine
             // Indexed in step with paramNames. paramValues must hold at least as many entries as
             // paramNames.
             string[] nestedMacroTypes = new string[paramNames.Count];
+            string[] resolvedValues = new string[paramNames.Count];
 
             // The first pass collects truevalue, falsevalue and the default before any
             // transformation. This way conditions get them whatever their position in the
@@ -375,6 +376,7 @@ namespace CMS.MacroEngine
                     // For a nested macro, the concatenated expression replaces the raw text, so
                     // GetLiteral emits it without quotes.
                     originalValue = value;
+                    resolvedValues[i] = value;
                 }
 
                 switch (name.ToLowerCSafe())
@@ -411,6 +413,11 @@ namespace CMS.MacroEngine
                 {
                     remainingParams += "|(" + name + ")" + value;
                     continue;
+                }
+
+                if (nestedMacroTypes[i] != null)
+                {
+                    value = resolvedValues[i];
                 }
 
                 innerExpr = TransformParam(innerExpr, name, value, trueValue, falseValue, nestedMacroTypes[i]);
