@@ -97,6 +97,8 @@ namespace CMS.Tests
             string result = SiteHost.Start().Eval(() =>
             {
                 string package = ExportDefaultSite();
+                // Again, over the package of the first export
+                ExportProvider.ExportSite("Default", package, HttpRuntime.AppDomainAppPath, false);
                 string siteInfo;
                 using (ZipArchive zip = ZipFile.OpenRead(package))
                 {

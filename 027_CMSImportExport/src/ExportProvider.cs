@@ -262,6 +262,10 @@ namespace CMS.ImportExport
                     {
                         // The package is moved out of tmp so that DeleteTemporaryFiles, which
                         // removes all of tmp, does not delete it.
+                        if (File.Exists(exportFileName))
+                        {
+                            File.Delete(exportFileName);
+                        }
                         File.Move(tmpFileName, exportFileName);
                     }
                 }
@@ -301,9 +305,9 @@ namespace CMS.ImportExport
                     // Terminate operation if needed
                     if (settings.CancelExport)
                     {
-                        // Cancelling still returns true, so callers go on to rename and zip
+                        // Cancelling returns false, so callers do not rename or zip
                         // whatever was written so far.
-                        return true;
+                        return false;
                     }
 
                     settings.LogExportState(LogStatusEnum.Info, string.Format(ResHelper.GetString("ExportSite.Exporting"), pair.Key));
