@@ -521,8 +521,8 @@ namespace CMS.ImportExport
                         try
                         {
                             // An item is inserted only when its ACL was imported and the user IDs
-                            // resolved to non-zero values.
-                            if (aclsHashTable.ContainsKey(aclId) && (userId != 0) && (lastModifyUserId != 0))
+                            // that are present resolved to non-zero values.
+                            if (aclsHashTable.ContainsKey(aclId) && ((userId != 0) || !aclitemRow.Table.Columns.Contains("UserID") || aclitemRow.IsNull("UserID")) && (lastModifyUserId != 0))
                             {
                                 DataClass dc = new DataClass("cms.aclitem");
 
