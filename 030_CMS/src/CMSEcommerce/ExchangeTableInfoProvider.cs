@@ -472,9 +472,8 @@ namespace CMS.CMSEcommerce
             // Remove ExchangeTable by name
             if (extablesByName != null)
             {
-                // The name entry is set to null instead of being removed. Lookup then may find a
-                // cached null rather than going to the database.
-                extablesByName[dataText] = null;                
+                // The name entry is removed, so the next lookup by name goes to the database.
+                extablesByName.Remove(dataText);
             }
         }
 
