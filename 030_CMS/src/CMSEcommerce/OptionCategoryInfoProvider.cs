@@ -85,7 +85,7 @@ namespace CMS.CMSEcommerce
 
             IInfoObject result = null;
 
-            // The name cache only ever gains entries through this lookup, because the bulk load
+            // The name cache gains entries through this lookup and on save, because the bulk load
             // fills the ID dictionary alone.
             if (categoriesByName.Contains(categoryName, out result))
             {
@@ -94,9 +94,8 @@ namespace CMS.CMSEcommerce
             else
             {
                 info = GetOptionCategoryInfoFromDB(categoryName);
-                // Caches misses as null just like the ID lookup. Only the ID dictionary is updated
-                // on save and delete, so an entry added here is changed only when the tables are
-                // cleared or rebuilt.
+                // Caches misses as null just like the ID lookup. Save and delete update this
+                // entry as well, and clearing or rebuilding the tables drops it.
                 categoriesByName[categoryName] = info;
             }
 
@@ -125,8 +124,9 @@ namespace CMS.CMSEcommerce
                     optionCategory.Insert();
                 }
                 // Runs after Update or Insert so the ID key is the one held after saving. The name
-                // dictionary is left unchanged here.
+                // dictionary is updated under the saved code name.
                 categoriesById.Update(optionCategory.CategoryID, optionCategory);
+                categoriesByName.Update(optionCategory.CategoryName, optionCategory);
             }
             else
             {
@@ -155,6 +155,7 @@ namespace CMS.CMSEcommerce
                 // holds the category.
                 optionCategoryObj.Delete();
                 categoriesById.Delete(optionCategoryObj.CategoryID);
+                categoriesByName.Delete(optionCategoryObj.CategoryName);
             }
         }
 
