@@ -407,7 +407,7 @@ namespace CMS.CMSEcommerce
             // supply the gateway-specific amount and currency.
             cartObj.InitResolverData(mr);
             mr.SpecialMacros = new string[,] { 
-                                                { "{%amount%}", cartObj.TotalPrice.ToString() },
+                                                { "{%amount%}", cartObj.TotalPrice.ToString(System.Globalization.CultureInfo.InvariantCulture) },
                                                 { "{%currency%}", cartObj.CurrencyInfoObj.CurrencyCode }
                                              };
             url = mr.ResolveMacros(url);
