@@ -177,8 +177,7 @@ namespace CMS.CMSEcommerce
             {
                 // Get from DB, save null value if no data
                 result = GetShippingOptionInfoFromDB(shippingOptionName, siteName);
-                // Caches a null miss as well; a later insert under this name is only seen once
-                // this entry is removed or the tables are cleared.
+                // Caches a null miss as well; a later set under this name replaces this entry.
                 shippingOptionByIdSiteName[cachename] = result;
             }
             return result;
@@ -233,6 +232,16 @@ namespace CMS.CMSEcommerce
                 // The cache must exist before Update below, or the dictionary field could still be
                 // null.
                 LoadShippingOption();
+                // Drop the name key of the cached copy, which may hold an earlier name.
+                IInfoObject so = null;
+                if (shippingOptionById.Contains(shippingOption.ShippingOptionID, out so) && (so != null))
+                {
+                    SiteInfo oldSite = SiteInfoProvider.GetSiteInfo(((ShippingOptionInfo)so).ShippingOptionSiteID);
+                    if (oldSite != null)
+                    {
+                        shippingOptionByIdSiteName.Delete(GetShippingOptionFullCodeName(oldSite.SiteName, ((ShippingOptionInfo)so).ShippingOptionName));
+                    }
+                }
                 // Update existing shipping option
                 if (shippingOption.ShippingOptionID > 0)
                 {
@@ -244,8 +253,13 @@ namespace CMS.CMSEcommerce
                     shippingOption.Insert();
                 }
                 // Runs after Insert so a new option is stored under the ID it has just been given.
-                // Only the ID cache is refreshed here; the name cache is left as it is.
+                // The name cache is refreshed below as well.
                 shippingOptionById.Update(shippingOption.ShippingOptionID, shippingOption);
+                SiteInfo si = SiteInfoProvider.GetSiteInfo(shippingOption.ShippingOptionSiteID);
+                if (si != null)
+                {
+                    shippingOptionByIdSiteName.Update(GetShippingOptionFullCodeName(si.SiteName, shippingOption.ShippingOptionName), shippingOption);
+                }
             }
             else
             {
