@@ -591,8 +591,8 @@ namespace CMS.CMSEcommerce
 
             // Set final updates
             OrderInfoProvider.SetOrderInfo(orderInfo);
-            // Stock is reduced by every cart line each time an order is saved, so saving the same
-            // order again reduces it again.
+            // Stock is reduced by every cart line each time an order is saved; deleting the earlier
+            // order items above returned their units.
             shoppingCart.OrderId = orderInfo.OrderID;
 
             // Update SKU available items count
@@ -738,7 +738,7 @@ namespace CMS.CMSEcommerce
                     }
 
                     // Evaluate cart content
-                    double itemPrice = ci.SKUObj.SKUPrice;
+                    double itemPrice = (ci.SKUObj != null) ? ci.SKUObj.SKUPrice : 0;
                     double itemPriceAfterDiscount = GetSKUPriceAfterDiscount(shoppingCart, ci, shoppingCart.DiscountCouponInfoObj, shoppingCart.DiscountLevelInfoObj);
                     // The discount is per unit, in the main currency, before tax. Example: price
                     // 100, reduced price 72, discount 28.
