@@ -200,13 +200,13 @@ namespace CMS.Ecommerce
         /// </summary>
         public virtual bool IsValid
         {
-            // Because of operator precedence, DiscountLevelEnabled is only required when an end
-            // date is set. With ValidTo at ZERO_TIME, only the start date is checked.
+            // DiscountLevelEnabled is always required. A date set to ZERO_TIME is not
+            // checked.
             get
             {
                 // Check validity
                 return ((DiscountLevelValidFrom == DateTimeHelper.ZERO_TIME) || (DiscountLevelValidFrom <= DateTime.Now))
-                    && ((DiscountLevelValidTo == DateTimeHelper.ZERO_TIME) || (DiscountLevelValidTo >= DateTime.Now) && DiscountLevelEnabled);
+                    && ((DiscountLevelValidTo == DateTimeHelper.ZERO_TIME) || (DiscountLevelValidTo >= DateTime.Now)) && DiscountLevelEnabled;
             }
         }
 
