@@ -289,10 +289,11 @@ namespace CMS.Ecommerce
         /// <param name="onlyEnabled">Select only enabled discount levels</param>
         protected virtual InfoDataSet<DiscountLevelInfo> GetDiscountLevelsInternal(int siteId, bool onlyEnabled)
         {
-            // onlyEnabled is not passed on, so this returns every level for the site ordered by
+            // When onlyEnabled is false, this returns every level for the site ordered by
             // display name. Disabled levels are still filtered out later by
             // ValidateDiscountLevelInternal when discounts are calculated.
-            return GetDiscountLevelsInternal(null, "DiscountLevelDisplayName", -1, null, siteId);
+            string where = onlyEnabled ? "DiscountLevelEnabled = 1" : null;
+            return GetDiscountLevelsInternal(where, "DiscountLevelDisplayName", -1, null, siteId);
         }
 
 
