@@ -53,7 +53,7 @@ namespace CMS.PortalControls
                 // Get info and data
                 FormInfo fi = PartInfo.GetWebPartFormInfo();
                 // A data row is created and filled with defaults only to resolve defaults. The
-                // returned value is taken from the form field info.
+                // returned value is taken from that data row.
                 DataRow dr = fi.GetDataRow(true);
 
                 // Fill the row with default values
@@ -64,7 +64,7 @@ namespace CMS.PortalControls
                 // If the form has no field with this name, the original null value is returned.
                 if (ffi != null)
                 {
-                    return ffi.DefaultValue;
+                    return dr[propertyName];
                 }
             }
 
