@@ -382,7 +382,7 @@ namespace CMS.PortalControls
 				{ GetIconRe("x"), GetIconCode("WireframeCheckBoxChecked"), "" },
 				{ GetIconRe(@"\s?"), GetIconCode("WireframeCheckBox"), "" },
 				{ GetIconRe("-"), GetIconCode("WireframeMinus"), "" },
-				{ GetIconRe("+"), GetIconCode("WireframePlus"), "" },
+				{ GetIconRe(@"\+"), GetIconCode("WireframePlus"), "" },
 				{ GetIconRe(@"\^"), GetIconCode("WireframeUp"), "" },
 				{ GetIconRe("v"), GetIconCode("WireframeDown"), "" },
 				{ GetIconRe(@"\^v"), GetIconCode("WireframeUpDown"), "" },
