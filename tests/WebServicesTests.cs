@@ -27,8 +27,8 @@ namespace CMS.Tests
         [Theory]
         [InlineData("/a/b", " NodeAliasPath IN (N'/a',N'/a/b') ")]
         [InlineData("/a//b/", " NodeAliasPath IN (N'/a',N'/a/b') ")]
-        [InlineData("/a_b/it's", " NodeAliasPath IN (N'/a[_]b',N'/a[_]b/it''s') ")]
-        [InlineData("", " NodeAliasPath IN () ")]
+        [InlineData("/a_b/it's", " NodeAliasPath IN (N'/a_b',N'/a_b/it''s') ")]
+        [InlineData("", " (1 = 0) ")]
         public void WhereItemInPathBuildsInConditionOfThePathPrefixes(string path, string expected)
         {
             string result = new MacroResolver().ResolveMacros("{% WhereItemInPath(\"NodeAliasPath\", \"" + path.Replace("\"", "\\\"") + "\") %}");

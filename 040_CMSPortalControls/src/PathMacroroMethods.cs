@@ -47,6 +47,10 @@ namespace CMS.PortalControls
             // Leading, trailing and doubled slashes are dropped, so "/a//b/" gives the same parts
             // as "/a/b".
             var parts = path.Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+            {
+                return " (1 = 0) ";
+            }
             var result = new StringBuilder();
 
             result.Append(" ", pathColumn, " IN (");
@@ -61,10 +65,9 @@ namespace CMS.PortalControls
                     result.Append(',');
                 }
 
-                // Quotes are doubled and LIKE patterns escaped per segment before joining, so the
-                // slashes added here are never escaped. Each prefix is kept, so "/a/b" yields
+                // Quotes are doubled per segment. Each prefix is kept, so "/a/b" yields
                 // N'/a',N'/a/b'.
-                current += "/" + SecurityHelper.EscapeLikeQueryPatterns(part.Replace("'", "''"), true, true, true);
+                current += "/" + part.Replace("'", "''");
 
                 result.Append("N'", current, "'");
             }
