@@ -464,9 +464,9 @@ namespace CMS.Controls
         {
             if (!StopProcessing)
             {
-                // The CSS class is reset to the bare level-0 prefix just before rendering, which
-                // replaces the class set in ReloadData.
-                mMenu.CssClass = GetCSSPrefix(0);
+                // The CSS class is set to the level-0 prefix plus the class name just before
+                // rendering, matching the class set in ReloadData.
+                mMenu.CssClass = GetCSSPrefix(0) + mClass;
                 EnableViewState = false;
 
                 // Show error message instead of original table
