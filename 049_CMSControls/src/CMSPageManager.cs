@@ -116,7 +116,7 @@ namespace CMS.Controls
         /// <summary>
         /// Current information about permissions for the mCurrentPageInfo object.
         /// </summary>
-        protected bool? mIsAuthorized = true;
+        protected bool? mIsAuthorized = null;
 
 
         /// <summary>
