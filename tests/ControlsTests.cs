@@ -71,22 +71,21 @@ namespace CMS.Tests
 
 
         /// <summary>
-        /// LoadFromXML takes the root element as the level (its value attribute read as 0), so GetXML output, whose root
-        /// holds the levels, loads no transformations.
+        /// GetXML output, whose root holds the levels, loads back with each class of a level under its own ID; an ID is
+        /// deleted whatever its case.
         /// </summary>
         [Fact]
-        public void RichTransformationsLoadTheRootAsLevelZero()
+        public void RichTransformationsLoadBackFromTheirXml()
         {
             var saved = new TransformationCollection();
             saved.SetTransformation(new RichTransformation { ID = "news", ClassName = "cms.news", Templates = { { UniViewItemType.Item, "news.default" } } }, 2);
-            var loaded = new TransformationCollection();
-            loaded.LoadFromXML("<level value=\"1\"><class value=\"cms.news\" Item=\"news.default\" /></level>");
+            saved.SetTransformation(new RichTransformation { ID = "Article", ClassName = "cms.article", Templates = { { UniViewItemType.Item, "article.default" } } }, 2);
             var reloaded = new TransformationCollection();
             reloaded.LoadFromXML(saved.GetXML());
+            saved.DeleteTransformation("Article", 2);
 
             Assert.Equal("<Transformations><level value=\"2\"><class value=\"cms.news\" Item=\"news.default\" /></level></Transformations>", saved.GetXML());
-            Assert.Equal("cms.news news.default", loaded.GetTransformations(0)[""].ClassName + " " + loaded.GetTransformations(0)[""].GetTransformation(UniViewItemType.Item));
-            Assert.Throws<KeyNotFoundException>(() => reloaded.GetTransformations(0));
+            Assert.Equal("cms.article:article.default cms.news:news.default", string.Join(" ", reloaded.GetTransformations(2).Keys.OrderBy(k => k).Select(k => k + ":" + reloaded.GetTransformation(k, 2).GetTransformation(UniViewItemType.Item))));
         }
 
 

@@ -198,12 +198,12 @@ namespace CMS.Controls
         /// <param name="level">Level index</param>
         public void DeleteTransformation(string id, int level)
         {
-            // This indexer throws when the level is absent. The ID is matched exactly as given,
-            // while stored keys are lower case.
+            // This indexer throws when the level is absent. The ID is lower-cased to match the
+            // form used when storing in SetTransformation.
             Dictionary<string, RichTransformation> transformations = transformationLevels[level];
-            if (transformations != null && transformations.ContainsKey(id))
+            if (transformations != null && transformations.ContainsKey(id.ToLower()))
             {
-                transformations.Remove(id);
+                transformations.Remove(id.ToLower());
             }
         }
 
@@ -220,11 +220,11 @@ namespace CMS.Controls
                 level.LoadXml(xml);
 
                 // Go through the all level
-                foreach (XmlNode levelNode in level.ChildNodes)
+                foreach (XmlNode levelNode in level.DocumentElement.ChildNodes)
                 {
                     // A missing or non-numeric "value" attribute puts the transformations on level
                     // 0.
-                    int levelIndex = ValidationHelper.GetInteger(levelNode.Attributes["value"], 0);
+                    int levelIndex = ValidationHelper.GetInteger((levelNode.Attributes["value"] != null) ? levelNode.Attributes["value"].Value : null, 0);
 
                     // Go through the transformation of the level
                     foreach (XmlNode transformation in levelNode.ChildNodes)
@@ -241,6 +241,7 @@ namespace CMS.Controls
                             if (type.ToLower() == "value")
                             {
                                 transObj.ClassName = value;
+                                transObj.ID = value;
                             }
                             // Get the template name for particular transformation
                             else
