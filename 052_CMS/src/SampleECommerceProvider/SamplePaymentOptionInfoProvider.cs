@@ -40,14 +40,21 @@ namespace CMS.SampleECommerceProvider
         }
 
         /// <summary>
-        /// Matches by name alone and returns the first row found. A null name throws at Replace.
+        /// Matches by name, and by site name when one is given, and returns the first row found. A
+        /// null name throws at Replace.
         /// </summary>
         public object GetPaymentOptionInfo(string paymentOptionName, string siteName)
         {
             string query = "SELECT * FROM COM_PaymentOption WHERE PaymentOptionName = '" + paymentOptionName.Replace("'", "''") + "'";
+            object[,] parameters = null;
+            if (!String.IsNullOrEmpty(siteName))
+            {
+                query += " AND PaymentOptionSiteID IN (SELECT SiteID FROM CMS_Site WHERE SiteName = @SiteName)";
+                parameters = new object[,] { { "@SiteName", siteName, null } };
+            }
 
             // Get the data
-            DataSet ds = SqlHelperClass.ExecuteQuery(query, null, QueryTypeEnum.SQLQuery);
+            DataSet ds = SqlHelperClass.ExecuteQuery(query, parameters, QueryTypeEnum.SQLQuery);
 
             // Fill initial data to payment option
             if (!DataHelper.DataSourceIsEmpty(ds))
