@@ -41,10 +41,17 @@ namespace CMS.SampleECommerceProvider
 
 		public object GetShippingOptionInfo(string shippingOptionName, string siteName)
 		{
-			// Single quotes are doubled to keep the name inside the literal. The siteName argument
-			// is not used, so a name shared by two sites returns whichever row comes first.
+			// Single quotes are doubled to keep the name inside the literal. When the site is found,
+			// only shipping options of that site are matched.
 			string selectStr = "SELECT * FROM COM_ShippingOption WHERE ShippingOptionName = '" + shippingOptionName.Replace("'", "''") + "'";
-			DataSet ds = SqlHelperClass.ExecuteQuery(selectStr, null, QueryTypeEnum.Text);
+			object[,] parameters = null;
+			SiteInfo si = SiteInfoProvider.GetSiteInfo(siteName);
+			if (si != null)
+			{
+				selectStr += " AND ShippingOptionSiteID = @SiteID";
+				parameters = new object[,] { { "@SiteID", si.SiteID, null } };
+			}
+			DataSet ds = SqlHelperClass.ExecuteQuery(selectStr, parameters, QueryTypeEnum.Text);
 			if (!DataHelper.DataSourceIsEmpty(ds))
 			{
 				return new ShippingOptionInfo(ds.Tables[0].Rows[0]);
