@@ -461,10 +461,10 @@ namespace CMS.DataEngine
             mClassName = (string)info.GetValue("ClassName", typeof(String));
             mIDColumn = (string)info.GetValue("IDColumn", typeof(String));
 
-            ArrayList columns = (ArrayList)info.GetValue("Columns", typeof(ArrayList));
-            ArrayList dataTypes = (ArrayList)info.GetValue("DataTypes", typeof(ArrayList));
+            ArrayList columns = (ArrayList)GetOptionalValue(info, "Columns", typeof(ArrayList));
+            ArrayList dataTypes = (ArrayList)GetOptionalValue(info, "DataTypes", typeof(ArrayList));
 
-            object[] dataRowArr = (object[])info.GetValue("DataRow", typeof (object[]));
+            object[] dataRowArr = (object[])GetOptionalValue(info, "DataRow", typeof (object[]));
             if ((columns != null) && (dataTypes != null) && dataRowArr != null)
             {
                 mDataSet = new DataSet();
@@ -483,6 +483,22 @@ namespace CMS.DataEngine
                 dt.Rows.Add(dataRowArr);
                 this.mDataRow = dt.Rows[0];
             }
+        }
+
+
+        /// <summary>
+        /// Gets the value of the given entry from the serialization info, or null if it is not present.
+        /// </summary>
+        private static object GetOptionalValue(SerializationInfo info, string name, Type type)
+        {
+            foreach (SerializationEntry entry in info)
+            {
+                if (entry.Name == name)
+                {
+                    return info.GetValue(name, type);
+                }
+            }
+            return null;
         }
 
 
