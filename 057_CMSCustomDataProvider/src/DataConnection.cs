@@ -526,6 +526,19 @@ namespace CMS.CustomDataProvider
                 mOpenedConnections--;
             }
 
+            // Release the pending transaction (rolled back on dispose) and the connection
+            if (mSqlTransaction != null)
+            {
+                mSqlTransaction.Dispose();
+                mSqlTransaction = null;
+            }
+
+            if (mNativeConnection != null)
+            {
+                mNativeConnection.Dispose();
+                mNativeConnection = null;
+            }
+
             GC.SuppressFinalize(this);
         }
 
