@@ -7,7 +7,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J17: 031's ApplicationConfigurationProvider as the source of a Microsoft.Extensions.Configuration builder, in the
+    /// 031's ApplicationConfigurationProvider as the source of a Microsoft.Extensions.Configuration builder, in the
     /// site's application domain (web.config). Nothing in the tree creates the internal class, so the test does.
     /// </summary>
     public class ApplicationConfigurationTests

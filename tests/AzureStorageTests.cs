@@ -18,7 +18,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J66: Azure storage (026) on the emulator azurite (npm, in .azurite/) at the ports of web.config: the web farm
+    /// Azure storage (026) on the emulator azurite (npm, in .azurite/) at the ports of web.config: the web farm
     /// notifies the servers through the queue webfarmnotifications; a blob's times in local time.
     /// </summary>
     public sealed class AzureStorageTests : IDisposable

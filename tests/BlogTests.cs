@@ -15,7 +15,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J27: the scheduled task TrackbackSender (028) pings the trackback URLs of a blog post, in the
+    /// The scheduled task TrackbackSender (028) pings the trackback URLs of a blog post, in the
     /// background after a request, at the stand-in receiver (stubs/Trackback, on the first free port of
     /// 8120-8129).
     /// </summary>

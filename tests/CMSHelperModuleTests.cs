@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J05: the commands of the CMS.CMSHelper module, run by name in a request of the site.
+    /// The commands of the CMS.CMSHelper module, run by name in a request of the site.
     /// </summary>
     public class CMSHelperModuleTests
     {

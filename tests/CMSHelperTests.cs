@@ -18,8 +18,8 @@ namespace CMS.Tests
 {
     /// <summary>
     /// 001 current context in the site over a fresh database: the current user and site of a
-    /// request (J12), the parameter checks of parameters.config (J04), the current user's
-    /// permission checks and impersonation (J11).
+    /// request, the parameter checks of parameters.config, the current user's
+    /// permission checks and impersonation.
     /// </summary>
     public class CMSHelperTests
     {

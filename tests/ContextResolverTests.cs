@@ -9,7 +9,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// 001 ContextResolver (J18): context macros and the CMS macro methods in a request of the site over a
+    /// 001 ContextResolver: context macros and the CMS macro methods in a request of the site over a
     /// fresh database, the signature check, and its path forms.
     /// </summary>
     public class ContextResolverTests

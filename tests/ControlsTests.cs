@@ -14,7 +14,7 @@ using TreeNode = CMS.DocumentEngine.TreeNode;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J38: the menus over the documents (049 CMSMenu, CMSTreeMenu) and the page manager's editable regions in edit mode.
+    /// The menus over the documents (049 CMSMenu, CMSTreeMenu) and the page manager's editable regions in edit mode.
     /// </summary>
     public class ControlsTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J06 and J07 through the site's own configuration: the data provider named by
+    /// The data engine through the site's own configuration: the data provider named by
     /// CMSDataProviderClass (the SQLite stand-in) over a fresh database made from App_Data/CMS.sql.
     /// </summary>
     public class DataEngineTests

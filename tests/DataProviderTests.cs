@@ -15,7 +15,7 @@ using SqlHelper057 = CMS.CustomDataProvider.SqlHelper;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J06 without a database server: the query log, isolation levels and connection strings of 057 and 051.
+    /// The data providers without a database server: the query log, isolation levels and connection strings of 057 and 051.
     /// </summary>
     public class DataProviderTests
     {

@@ -9,7 +9,7 @@ using Win32Provider = CMS.DirectoryProviderWin32.DirectoryProvider;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J16: create, delete, copy and move folders and files with the two directory providers
+    /// Create, delete, copy and move folders and files with the two directory providers
     /// (038 over System.IO, 035 over msvcrt.dll, here through stubs/Msvcrt).
     /// </summary>
     public class DirectoryProviderTests : IDisposable

@@ -13,7 +13,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// 065 document engine through 001 TreeHelper (J21) and 029 FileImport (J23), over a fresh
+    /// 065 document engine through 001 TreeHelper and 029 FileImport, over a fresh
     /// database of the site.
     /// </summary>
     public class DocumentEngineTests

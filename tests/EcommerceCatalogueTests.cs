@@ -20,8 +20,8 @@ namespace CMS.Tests
 {
     /// <summary>
     /// 030 e-commerce catalogue over a fresh database in the site: products, departments and their
-    /// tax classes (J52), customers, addresses and statuses (J53), currencies, exchange rates, taxes
-    /// and shipping (J54), discount levels, coupons and volume discounts (J55).
+    /// tax classes, customers, addresses and statuses, currencies, exchange rates, taxes
+    /// and shipping, discount levels, coupons and volume discounts.
     /// </summary>
     public class EcommerceCatalogueTests
     {

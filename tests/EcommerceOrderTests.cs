@@ -15,8 +15,8 @@ using OldLevelProvider = CMS.CMSEcommerce.DiscountLevelInfoProvider;
 namespace CMS.Tests
 {
     /// <summary>
-    /// 030 carts, checkout and orders over a fresh database in the site: cart evaluation (J49), stored carts (J50),
-    /// orders, their statuses, invoice and e-mail (J51), sales of products (J52) and item discounts (J55).
+    /// 030 carts, checkout and orders over a fresh database in the site: cart evaluation, stored carts,
+    /// orders, their statuses, invoice and e-mail, sales of products and item discounts.
     /// </summary>
     public class EcommerceOrderTests
     {

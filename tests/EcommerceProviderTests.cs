@@ -11,8 +11,8 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// The e-commerce providers of 052 and 058 created by name through CMS.IECommerce (J56), and the e-commerce admin
-    /// page bases (J41).
+    /// The e-commerce providers of 052 and 058 created by name through CMS.IECommerce, and the e-commerce admin
+    /// page bases.
     /// </summary>
     public class EcommerceProviderTests
     {

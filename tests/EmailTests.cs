@@ -14,8 +14,8 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// E-mail (023, 048, 050): the providers hand mails to the SMTP receiver, EmailSender one with an attachment
-    /// (J29); the asynchronous sender's callbacks and the queue (J30).
+    /// E-mail (023, 048, 050): the providers hand mails to the SMTP receiver, EmailSender one with an attachment;
+    /// the asynchronous sender's callbacks and the queue.
     /// </summary>
     public class EmailTests
     {

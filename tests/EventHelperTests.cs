@@ -7,7 +7,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J09, loading: EventHelper creates the handlers of 002 from the assembly named by CMSCustomHandlersAssembly.
+    /// Loading: EventHelper creates the handlers of 002 from the assembly named by CMSCustomHandlersAssembly.
     /// </summary>
     public class EventHelperTests
     {

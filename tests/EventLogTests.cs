@@ -8,7 +8,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J08: the event log (003) written through its strategies, its provider's older and newer calls and
+    /// The event log (003) written through its strategies, its provider's older and newer calls and
     /// the module command "LogFullEvent", read back from CMS_EventLog in the site.
     /// </summary>
     public class EventLogTests

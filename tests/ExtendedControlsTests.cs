@@ -6,7 +6,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J40: extended controls (004) on a page: the accordion with its panes, the localized hyperlink and link button (a
+    /// Extended controls (004) on a page: the accordion with its panes, the localized hyperlink and link button (a
     /// database string in the visitor's UI culture), the template container.
     /// </summary>
     public class ExtendedControlsTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J39: forms (006, 007): the mode switch, the inheritable control, messages of the form, alternative forms and the
+    /// Forms (006, 007): the mode switch, the inheritable control, messages of the form, alternative forms and the
     /// refresh of the form controls' parameters.
     /// </summary>
     public class FormControlsTests

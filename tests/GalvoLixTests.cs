@@ -12,7 +12,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J45: the code-generator wizard (036): tables, column types, steps, the session's KFInfo, resource strings (read back through ResHelper).
+    /// The code-generator wizard (036): tables, column types, steps, the session's KFInfo, resource strings (read back through ResHelper).
     /// </summary>
     public class GalvoLixTests
     {

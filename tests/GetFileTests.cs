@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J42: the file page (web/CMSPages/GetFile.aspx, a GetFilePage) serves stored attachments, kept by browsers for CMSClientCacheMinutes.
+    /// The file page (web/CMSPages/GetFile.aspx, a GetFilePage) serves stored attachments, kept by browsers for CMSClientCacheMinutes.
     /// </summary>
     public class GetFileTests
     {

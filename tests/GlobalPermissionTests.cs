@@ -9,7 +9,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J10: global role permissions granted, checked and revoked through 015's GlobalPermissionProvider
+    /// Global role permissions granted, checked and revoked through 015's GlobalPermissionProvider
     /// over a fresh database in the site; revoking under a request domain meets the licence check.
     /// </summary>
     public class GlobalPermissionTests

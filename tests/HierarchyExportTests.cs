@@ -14,7 +14,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// 001 CMSHierarchyHelper: objects and documents exported as XML, JSON, RSS and Atom and loaded back; CSSWrapper over stylesheets (J22).
+    /// 001 CMSHierarchyHelper: objects and documents exported as XML, JSON, RSS and Atom and loaded back; CSSWrapper over stylesheets.
     /// </summary>
     public class HierarchyExportTests
     {

@@ -16,8 +16,8 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// 027 site export to a zip package (J58), its import as a new site (J57) with the inline
-    /// control files (J35), over a fresh database of the site.
+    /// 027 site export to a zip package, its import as a new site with the inline
+    /// control files, over a fresh database of the site.
     /// </summary>
     public class ImportExportTests
     {

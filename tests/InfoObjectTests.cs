@@ -9,7 +9,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J07: info objects saved, changed and deleted through their providers (032's SyncLogInfo),
+    /// Info objects saved, changed and deleted through their providers (032's SyncLogInfo),
     /// the provider hashtables and 055's ProviderHashtable, over a fresh database in the site.
     /// </summary>
     public class InfoObjectTests

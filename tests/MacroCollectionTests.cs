@@ -16,7 +16,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J19: 025's collection methods over an info-object collection read from the database, and
+    /// 025's collection methods over an info-object collection read from the database, and
     /// MacroCompatibility rewriting old-syntax macros stored on an object.
     /// </summary>
     public class MacroCollectionTests

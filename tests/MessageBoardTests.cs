@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J34: message board subscriptions listed with the names of their users, page by page (010 BoardSubscriptionListInfo, object type board.subscriptionlist).
+    /// Message board subscriptions listed with the names of their users, page by page (010 BoardSubscriptionListInfo, object type board.subscriptionlist).
     /// </summary>
     public class MessageBoardTests
     {

@@ -17,10 +17,9 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// Newsletters (011): newsletters and the licence, the templates' style sheet page (J31), subscriptions with double
-    /// opt-in (the mailed links fetched from the approval and unsubscribe pages), role members, import and export (J32),
-    /// issues mailed by the mailout task to subscribers not blocked by bounces and to test recipients, a missing template
-    /// (J33).
+    /// Newsletters (011): newsletters and the licence, the templates' style sheet page, subscriptions with double
+    /// opt-in (the mailed links fetched from the approval and unsubscribe pages), role members, import and export,
+    /// issues mailed by the mailout task to subscribers not blocked by bounces and to test recipients, a missing template.
     /// </summary>
     public class NewsletterTests
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J63: online marketing (042): the rules selecting contacts (WhereAssembler), the AB test statistics
+    /// Online marketing (042): the rules selecting contacts (WhereAssembler), the AB test statistics
     /// generator, the evaluation of a contact group's dynamic condition and the status name of the grids.
     /// </summary>
     public class OnlineMarketingTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J35-J37: inline controls, the web part tree, language and wireframe web parts (013, 040).
+    /// Inline controls, the web part tree, language and wireframe web parts (013, 040).
     /// </summary>
     public class PortalEngineTests
     {

@@ -17,7 +17,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J46-J48: projects, tasks, statuses, priorities and role permissions of project management (014), the
+    /// Projects, tasks, statuses, priorities and role permissions of project management (014), the
     /// Reminder task and the module start; the licence refuses saves under a request domain.
     /// </summary>
     public class ProjectManagementTests

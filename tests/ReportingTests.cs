@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J43: report queries with macros and parameters; saved reports listed with their users' names through the object collection.
+    /// Report queries with macros and parameters; saved reports listed with their users' names through the object collection.
     /// </summary>
     public class ReportingTests
     {

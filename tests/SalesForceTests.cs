@@ -95,7 +95,7 @@ namespace CMS.Tests
 
 
     /// <summary>
-    /// J64: SalesForce (024) in the site against the stand-in.
+    /// SalesForce (024) in the site against the stand-in.
     /// </summary>
     public class SalesForceTests
     {

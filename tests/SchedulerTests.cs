@@ -13,7 +13,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J61: the scheduler (037) runs the due tasks at a request's end: the file-system cache cleaner, the
+    /// The scheduler (037) runs the due tasks at a request's end: the file-system cache cleaner, the
     /// database session update and a task whose class is missing; the run intervals of the tasks.
     /// </summary>
     public class SchedulerTests

@@ -39,7 +39,7 @@ namespace CMS.Tests
 
 
     /// <summary>
-    /// Staging tasks: 029 DocumentTaskWorker (J26) and 032 SynchronizationWorker through SynchronizationHelper.LogObjectChange (J60),
+    /// Staging tasks: 029 DocumentTaskWorker and 032 SynchronizationWorker through SynchronizationHelper.LogObjectChange,
     /// against a staging server of the site Default and a disabled one.
     /// </summary>
     public class StagingTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J60, the sync-log half: sync-log records set, listed with their server and task names
+    /// The sync-log half: sync-log records set, listed with their server and task names
     /// (SyncLogListInfo through staging.synclog.selectlog) and deleted.
     /// </summary>
     public class SyncLogTests

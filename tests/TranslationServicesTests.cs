@@ -73,7 +73,7 @@ namespace CMS.Tests
 
 
     /// <summary>
-    /// J65: machine translation (BingTranslatorService) and the Translations.com SOAP clients (020) in the site,
+    /// Machine translation (BingTranslatorService) and the Translations.com SOAP clients (020) in the site,
     /// against the stand-ins.
     /// </summary>
     public class TranslationServicesTests

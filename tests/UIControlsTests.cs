@@ -10,7 +10,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J41: the page bases' gates (security attributes, global administrators, licence).
+    /// The page bases' gates (security attributes, global administrators, licence).
     /// </summary>
     public class UIControlsTests
     {

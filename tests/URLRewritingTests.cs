@@ -8,7 +8,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J44: the URL rewriting module raises its events for page requests.
+    /// The URL rewriting module raises its events for page requests.
     /// </summary>
     public class URLRewritingTests
     {

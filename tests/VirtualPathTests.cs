@@ -7,7 +7,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J28: the virtual path provider (046 DbPathProvider) registered at the start serves the
+    /// The virtual path provider (046 DbPathProvider) registered at the start serves the
     /// transformations of the database at the paths of 044 VirtualPathHelper.
     /// </summary>
     public class VirtualPathTests

@@ -13,7 +13,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J59: two servers A and B of a web farm on one database: tasks made in A wait for B, whose web farm
+    /// Two servers A and B of a web farm on one database: tasks made in A wait for B, whose web farm
     /// updater page runs them behind the licence check.
     /// </summary>
     public class WebFarmTests

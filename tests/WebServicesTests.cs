@@ -6,7 +6,7 @@ using Xunit;
 namespace CMS.Tests
 {
     /// <summary>
-    /// J20: the web services' resolver reads the query string and the cookies of the request; WhereItemInPath builds its IN condition.
+    /// The web services' resolver reads the query string and the cookies of the request; WhereItemInPath builds its IN condition.
     /// </summary>
     public class WebServicesTests
     {

@@ -50,7 +50,7 @@ namespace CMS.Tests
 
 
     /// <summary>
-    /// 029 workflow: the document manager's steps and action steps (J26), its events reaching the custom handlers (J09).
+    /// 029 workflow: the document manager's steps and action steps, its events reaching the custom handlers.
     /// </summary>
     public class WorkflowTests
     {
