@@ -17,7 +17,7 @@ namespace CMS.MacroEngine
             MacroMethodContainer.RegisterContainer(typeof(MacroBuiltInMethods), null);
             RegisterCMS();
             RegisterCollections();
-            MacroMethodContainer.RegisterContainer(typeof(PathMacroroMethods), null);
+            MacroMethodContainer.RegisterContainer(typeof(PathMacroMethods), null);
         }
 
 

@@ -19,7 +19,7 @@ namespace CMS.PortalControls
     /// <summary>
     /// Defines path macro methods
     /// </summary>
-    class PathMacroroMethods : MacroMethodContainer
+    class PathMacroMethods : MacroMethodContainer
     {
         /// <summary>
         /// Returns where condition for path parts for current path.
