@@ -37,10 +37,6 @@ namespace CMS.FormEngine
 
 
         /// <summary>
-        /// The field of the name (ignoring case), or null.
-        /// </summary>
-        /// <param name="fieldName">Field (column) name</param>
-        /// <summary>
         /// New data row of a table with a (string) column for each field.
         /// </summary>
         /// <param name="convertColumnNames">Not used: the column names are the field names</param>
@@ -84,6 +80,10 @@ namespace CMS.FormEngine
         }
 
 
+        /// <summary>
+        /// The field of the name (ignoring case), or null.
+        /// </summary>
+        /// <param name="fieldName">Field (column) name</param>
         public FormFieldInfo GetFormField(string fieldName)
         {
             return ItemsList.OfType<FormFieldInfo>().FirstOrDefault(f => string.Equals(f.Name, fieldName, System.StringComparison.OrdinalIgnoreCase));
