@@ -46,6 +46,10 @@ namespace CMS.Tests
             Assert.Equal("bytes 5-15/16", range.Headers["Content-Range"]);
 
             Assert.Equal(404, host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + System.Guid.NewGuid()).Status);
+
+            // A file of another type than the required one sends the visitor to the default path on this site, not to another host
+            Assert.EndsWith("/x.png", host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid + "&requiredtype=image&defaultfilepath=/x.png").Headers["Location"]);
+            Assert.Equal(404, host.Request("GET", "/CMSPages/GetFile.aspx", "guid=" + guid + "&requiredtype=image&defaultfilepath=//example.com/x.png").Status);
         }
 
 

@@ -847,11 +847,11 @@ namespace CMS.UIControls
         {
             if (GetFileEndRequest)
             {
-                RequestHelper.CompleteRequest();
+                RequestHelper.EndResponse();
             }
             else
             {
-                RequestHelper.EndResponse();
+                RequestHelper.CompleteRequest();
             }
 
             // This flag makes Render skip output. It is set even when the response is completed
@@ -1011,8 +1011,8 @@ namespace CMS.UIControls
 
                     // Only application-relative "~" paths and root-relative "/" paths are accepted
                     // for the redirect, so a query value cannot send the visitor to an absolute
-                    // external URL.
-                    bool filePathOk = defaultFilePath.StartsWithCSafe("~") || defaultFilePath.StartsWithCSafe("/");
+                    // or protocol-relative ("//host") external URL.
+                    bool filePathOk = defaultFilePath.StartsWithCSafe("~") || (defaultFilePath.StartsWithCSafe("/") && !defaultFilePath.StartsWithCSafe("//") && !defaultFilePath.StartsWithCSafe("/\\"));
                     if (String.IsNullOrEmpty(defaultFilePath) || !filePathOk)
                     {
                         // A mismatch with no usable default path returns false and leaves the

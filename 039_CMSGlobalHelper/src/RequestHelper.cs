@@ -155,7 +155,7 @@ namespace CMS.GlobalHelper
     
 
         /// <summary>
-        /// Whether the file pages end their requests by CompleteRequest (app setting CMSGetFileEndRequest, default true) rather than by ending the response.
+        /// Whether the file pages end the response (app setting CMSGetFileEndRequest, default true) rather than only completing the request.
         /// </summary>
         public static bool GetFileEndRequest => ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSGetFileEndRequest"], true);
 
