@@ -91,15 +91,17 @@ namespace CMS.Tests
                 var nodeJson = new TreeNode();
                 settings.Format = ExportFormatEnum.JSON;
                 CMSHierarchyHelper.LoadObjectFromJSON(nodeJson, CMSHierarchyHelper.ExportObject(settings, file));
+                // The root document with its child is valid JSON
+                var rootJson = (System.Collections.IDictionary)new JavaScriptSerializer().DeserializeObject(CMSHierarchyHelper.ExportObject(settings, tree.SelectSingleNode(file.NodeParentID, "en-US")));
 
                 string original = Values(resource).Replace("ResourceID=" + resource.Generalized.ObjectID + ";", "") + " " + resource.Generalized.Children["cms.uielement"].Count;
                 string originalNode = Values(file);
                 return (Values(resourceXml).Replace("ResourceID=" + resource.Generalized.ObjectID + ";", "") + " " + resourceXml.Generalized.Children["cms.uielement"].Count == original) + " "
                     + (Values(resourceJson).Replace("ResourceID=" + resource.Generalized.ObjectID + ";", "") + " " + resourceJson.Generalized.Children["cms.uielement"].Count == original) + " "
-                    + (Values(nodeXml) == originalNode) + " " + (Values(nodeJson) == originalNode) + " " + original + " " + nodeJson.GetValue("FileName");
+                    + (Values(nodeXml) == originalNode) + " " + (Values(nodeJson) == originalNode) + " " + original + " " + nodeJson.GetValue("FileName") + " " + ((object[])rootJson["children"]).Length;
             });
 
-            Assert.Equal("True True True True ResourceName=CMS.Exported 2 report.pdf", result);
+            Assert.Equal("True True True True ResourceName=CMS.Exported 2 report.pdf 1", result);
         }
 
 

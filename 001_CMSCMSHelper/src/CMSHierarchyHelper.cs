@@ -881,6 +881,12 @@ namespace CMS.CMSHelper
         /// <param name="collection">Collection of tree nodes</param>
         private static void TraverseTreeCollection(TraverseObjectSettings settings, IEnumerable<TreeNode> collection, string name, int currentLevel)
         {
+            // The named array follows the node's own data, from which a separator parts it
+            if (settings.ProcessArraySeparatorCallback != null)
+            {
+                settings.ProcessArraySeparatorCallback(settings);
+            }
+
             if (settings.ProcessStartCollectionCallback != null)
             {
                 settings.ProcessStartCollectionCallback(settings, name, true);
@@ -1126,7 +1132,7 @@ namespace CMS.CMSHelper
                     // The ATOM and RSS formats are built on top of the XML output: the wrapped XML
                     // string is re-read as a stream and embedded as the item's XML content, so the
                     // XML produced above has to be well formed.
-                    XmlReader reader = new XmlTextReader(GeneralStream.New(MemoryStream.New(Encoding.Default.GetBytes(result))));
+                    XmlReader reader = new XmlTextReader(GeneralStream.New(MemoryStream.New(Encoding.UTF8.GetBytes(result))));
                     SyndicationContent content = SyndicationContent.CreateXmlContent(reader);
 
                     SyndicationItem item = null;
@@ -1201,13 +1207,10 @@ namespace CMS.CMSHelper
                 {
                     case ExportFormatEnum.JSON:
                         string json = node.ToJSON(null, thisSettings.Binary);
-                        // Only the root node loses its braces here. Nested nodes keep them, and
-                        // ProcessItemMethod adds a second pair around each collection item.
-                        if (currentLevel == 0)
-                        {
-                            // Remove the JSON brackets to have XML/JSON result consistent
-                            json = json.Substring(1, json.Length - 2);
-                        }
+                        // Every node loses its braces, like the info objects below; ProcessItemMethod,
+                        // or WrapResult at the root, supplies the enclosing braces.
+                        // Remove the JSON brackets to have XML/JSON result consistent
+                        json = json.Substring(1, json.Length - 2);
                         mResultBuilder.Append(json);
                         break;
 
