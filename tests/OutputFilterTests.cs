@@ -11,11 +11,19 @@ namespace CMS.Tests
         [Fact]
         public void HtmlResponseGoesThroughTheOutputFilter()
         {
-            var host = SiteHost.Create(new Dictionary<string, string> { { "page.aspx", "<%@ Page Language=\"C#\" %><a href=\"~/x.aspx\">x</a>" } });
+            var host = SiteHost.Create(new Dictionary<string, string>
+            {
+                { "page.aspx", "<%@ Page Language=\"C#\" %><a href=\"~/x.aspx\">x</a>" },
+                { "logged.aspx", "<%@ Page Language=\"C#\" %><% CMS.OutputFilter.OutputHelper.LogCurrentOutputToFile = true; %>logged page" }
+            });
 
             var response = host.Request("GET", "/page.aspx");
 
             Assert.Contains("<a href=\"/x.aspx\">", response.Body);
+
+            // A request whose output is to be logged goes to the output log
+            host.Request("GET", "/logged.aspx");
+            Assert.Contains("logged page", host.Eval(() => System.IO.File.ReadAllText(CMS.GlobalHelper.URLHelper.GetPhysicalPath("~/App_Data/logs/output.log"))));
         }
 
 

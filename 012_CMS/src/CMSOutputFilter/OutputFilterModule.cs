@@ -61,19 +61,12 @@ namespace CMS.CMSOutputFilter
             // Check GZIP
             bool useGZip = RequestHelper.UseGZip;
 
-            bool logToFile = false;
-            bool logToDebug = false;
+            // Check logging
+            bool logToFile = OutputHelper.LogCurrentOutputToFile;
+            bool logToDebug = OutputHelper.DebugCurrentRequest;
 
             bool isVirtualInitialized = VirtualContext.IsInitialized;
 
-            // Logging and debug flags are read only when the output filter cache is in use;
-            // otherwise they stay false.
-            if (OutputFilter.UseOutputFilterCache)
-            {
-                // Check logging
-                logToFile = OutputHelper.LogCurrentOutputToFile;
-                logToDebug = OutputHelper.DebugCurrentRequest;
-            }
             // The filter is attached whenever any mode is needed, including when the virtual
             // context is initialized, even if all its own flags are false.
             if (applyFilter || logToFile || logToDebug || useGZip || isVirtualInitialized)

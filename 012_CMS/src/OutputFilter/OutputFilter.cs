@@ -45,18 +45,6 @@ namespace CMS.OutputFilter
             }
         }
 
-
-        /// <summary>
-        /// True if the filter keeps the output for logging, by the setting CMSUseOutputFilterCache.
-        /// </summary>
-        public static bool UseOutputFilterCache
-        {
-            get
-            {
-                return ValidationHelper.GetBoolean(SettingsHelper.AppSettings["CMSUseOutputFilterCache"], false);
-            }
-        }
-
         #endregion
 
 
