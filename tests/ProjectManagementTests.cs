@@ -246,11 +246,13 @@ namespace CMS.Tests
         {
             var host = SiteHost.Create(new System.Collections.Generic.Dictionary<string, string>
             {
-                { "pm.aspx", "<%@ Page Language=\"C#\" Inherits=\"CMS.UIControls.CMSProjectManagementPage\" %><script runat=\"server\">protected override void OnPreInit(EventArgs e) { Context.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(\"administrator\"), null); base.OnPreInit(e); }</script>projects" }
+                { "pm.aspx", UIControlsTests.GatedPage("CMSProjectManagementPage") }
             });
-            var page = host.Request("GET", "/pm.aspx");
+            var page = host.Request("GET", "/pm.aspx", "as=administrator");
             Assert.Equal(302, page.Status);
             Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=ProjectManagement", page.Headers["Location"]);
+            // The pages check no document permissions: a user who may not read the document reaches the same licence check
+            Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=ProjectManagement", host.Request("GET", "/pm.aspx", "as=public&nodeid=1").Headers["Location"]);
 
             Assert.Equal("A2,B3 21 FalseTrue | Done1,Open2 2 FalseTrue | High1True,Low2False High 2 True | True/False | True 2/1", host.Eval(Configuration));
         }

@@ -59,11 +59,11 @@ namespace CMS.UIControls
 
         protected override void OnInit(EventArgs e)
         {
-            base.OnInit(e);
-
-            // Set after base.OnInit has run, so project management pages skip the document
+            // Set before base.OnInit runs, so project management pages skip the document
             // permission check.
             CheckDocPermissions = false;
+
+            base.OnInit(e);
         }
 
 
