@@ -85,13 +85,15 @@ namespace CMS.Tests
 
 
         // CMS.Ecommerce on the site Default with the UI elements OrdersGroup and Orders and the permission EcommerceRead;
-        // editor holds OrdersGroup through the role OrderClerks.
+        // editor holds OrdersGroup through the role OrderClerks. config.aspx checks the modification of the shared configuration.
         private static SiteHost OrderPages()
         {
             var host = SiteHost.Create(new Dictionary<string, string>
             {
                 { "orders.aspx", UIControlsTests.GatedPage("CMS.Ecommerce.CMSOrdersPage") },
                 { "reports.aspx", UIControlsTests.GatedPage("CMSEcommerceReportingPage") },
+                { "config.aspx", UIControlsTests.GatedPage("CMS.Ecommerce.CMSEcommerceSharedConfigurationPage").Replace("</script>",
+                    "protected override void OnInit(EventArgs e) { GlobalObjectsKeyName = \"CMSStoreUseGlobalCurrencies\"; base.OnInit(e); CheckConfigurationModification(); }</script>") },
             });
             Sql(host, "INSERT INTO CMS_Resource (ResourceName) VALUES ('CMS.Ecommerce');"
                 + "INSERT INTO CMS_ResourceSite (ResourceID, SiteID) SELECT ResourceID, 1 FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
@@ -149,6 +151,22 @@ namespace CMS.Tests
             Sql(host, "INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT R.RoleID, P.PermissionID FROM CMS_Role R, CMS_Permission P WHERE R.RoleName = 'OrderClerks' AND P.PermissionName = 'EcommerceRead'");
 
             Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=Ecommerce", host.Request("GET", "/orders.aspx", "as=editor").Headers["Location"]);
+        }
+
+
+        [Fact]
+        public void GlobalConfigurationModifyLetsItsHolderPastTheSharedConfigurationCheck()
+        {
+            var host = OrderPages();
+            host.Run(new Setting { Name = "CMSStoreUseGlobalCurrencies", Value = "true" }.Set);
+            Sql(host, "INSERT INTO CMS_UIElement (ElementName, ElementResourceID) SELECT 'Configuration', ResourceID FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_RoleUIElement (RoleID, ElementID) SELECT R.RoleID, E.ElementID FROM CMS_Role R, CMS_UIElement E WHERE R.RoleName = 'OrderClerks' AND E.ElementName = 'Configuration';"
+                + "INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT 'ConfigurationRead', ResourceID FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_Permission (PermissionName, ResourceID) SELECT 'ConfigurationGlobalModify', ResourceID FROM CMS_Resource WHERE ResourceName = 'CMS.Ecommerce';"
+                + "INSERT INTO CMS_RolePermission (RoleID, PermissionID) SELECT R.RoleID, P.PermissionID FROM CMS_Role R, CMS_Permission P WHERE R.RoleName = 'OrderClerks' AND P.PermissionName LIKE 'Configuration%'");
+
+            // The global configuration is modified only by holders of ConfigurationGlobalModify; the page goes on to its licence check
+            Assert.Contains("/CMSMessages/LicenseLimit.aspx?feature=Ecommerce", host.Request("GET", "/config.aspx", "as=editor").Headers["Location"]);
         }
     }
 }

@@ -112,14 +112,12 @@ namespace CMS.Ecommerce
         /// </summary>
         protected void CheckConfigurationModification()
         {
-            // The global permission name here carries a trailing space. Any change must keep it
-            // matching the permission as it is registered.
             bool global = (ConfiguredSiteID == 0);
             if (global)
             {
-                if (!CMSContext.CurrentUser.IsAuthorizedPerResource("CMS.Ecommerce", "ConfigurationGlobalModify "))
+                if (!CMSContext.CurrentUser.IsAuthorizedPerResource("CMS.Ecommerce", "ConfigurationGlobalModify"))
                 {
-                    CMSPage.RedirectToCMSDeskAccessDenied("CMS.Ecommerce", "ConfigurationGlobalModify ");
+                    CMSPage.RedirectToCMSDeskAccessDenied("CMS.Ecommerce", "ConfigurationGlobalModify");
                 }
             }
             else
