@@ -881,7 +881,7 @@ namespace CMS.CMSHelper
         /// <param name="collection">Collection of tree nodes</param>
         private static void TraverseTreeCollection(TraverseObjectSettings settings, IEnumerable<TreeNode> collection, string name, int currentLevel)
         {
-            // The named array follows the node's own data, from which a separator parts it
+            // A separator parts the named array from the data written before it
             if (settings.ProcessArraySeparatorCallback != null)
             {
                 settings.ProcessArraySeparatorCallback(settings);
